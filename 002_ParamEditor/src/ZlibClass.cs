@@ -1,0 +1,159 @@
+namespace ParamEditor
+{
+    using ICSharpCode.SharpZipLib.Zip;
+    using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
+    using System;
+    using System.IO;
+
+    internal class ZlibClass
+    {
+        /// <summary>
+        /// A null or empty password leaves the entry unencrypted. Level 9 is maximum compression.
+        /// </summary>
+        public void CompressData(byte[] inData, string compressfile, string password)
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                using (ZipOutputStream stream2 = new ZipOutputStream(stream))
+                {
+                    using (MemoryStream stream3 = new MemoryStream(inData))
+                    {
+                        if ((password != null) && (password != string.Empty))
+                        {
+                            stream2.Password = password;
+                        }
+                        stream2.SetLevel(9);
+                        ZipEntry entry = new ZipEntry(compressfile);
+                        entry.DateTime = DateTime.Now;
+                        stream2.PutNextEntry(entry);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Extracts into a folder named after the archive, with every ".zip" removed from the path.
+        /// Any error is written to the console and swallowed, so files extracted earlier stay on
+        /// disk.
+        /// </summary>
+        public void UnZipFiles(string path, string password)
+        {
+            ZipInputStream stream = null;
+            try
+            {
+                ZipEntry nextEntry;
+                string str2;
+                FileStream stream2;
+                int buffersize = 0x800;
+                byte[] buffer = new byte[0x800];
+                string directory = path.Replace(".zip", "");
+                Directory.CreateDirectory(directory);
+                // The trailing separator keeps a sibling such as "out2" from matching the prefix
+                // "out".
+                string baseFull = Path.GetFullPath(directory);
+                if (!baseFull.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                {
+                    baseFull += Path.DirectorySeparatorChar;
+                }
+                stream = new ZipInputStream(File.OpenRead(path));
+                if ((password != null) && (password != string.Empty))
+                {
+                    stream.Password = password;
+                }
+                while ((nextEntry = stream.GetNextEntry()) != null)
+                {
+                    str2 = directory + @"\" + nextEntry.Name;
+                    // Entries with an empty name are skipped.
+                    if (nextEntry.Name != string.Empty)
+                    {
+                        str2 = Path.GetFullPath(str2);
+                        // Entries whose resolved path falls outside the target folder are skipped
+                        // silently.
+                        if (!str2.StartsWith(baseFull, StringComparison.OrdinalIgnoreCase))
+                        {
+                            continue;
+                        }
+                        stream2 = File.Create(str2);
+                        while (true)
+                        {
+                            buffersize = stream.Read(buffer, 0, buffer.Length);
+                            if (buffersize <= 0)
+                            {
+                                break;
+                            }
+                            stream2.Write(buffer, 0, buffersize);
+                        }
+                        stream2.Close();
+                        stream2.Dispose();
+                    }
+                }
+            }
+            catch (Exception exception)
+            {
+                Console.WriteLine(exception.Message);
+            }
+            finally
+            {
+                if (stream != null)
+                {
+                    stream.Close();
+                    stream.Dispose();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Zips the single file at path into test.zip in the current working directory. The entry
+        /// keeps only the file name, not its folder.
+        /// </summary>
+        public void ZipFiles(string path, string password, string comment)
+        {
+            ZipOutputStream s = null;
+            try
+            {
+                byte[] buffer = new byte[0x1000];
+                string filename = Environment.CurrentDirectory + @"\test.zip";
+                s = new ZipOutputStream(File.Create(filename));
+                if ((password != null) && (password != string.Empty))
+                {
+                    s.Password = password;
+                }
+                if ((comment != null) && (comment != ""))
+                {
+                    s.SetComment(comment);
+                }
+                s.SetLevel(9);
+                ZipEntry entry = new ZipEntry(Path.GetFileName(path));
+                entry.DateTime = DateTime.Now;
+                s.PutNextEntry(entry);
+                using (FileStream stream2 = File.OpenRead(path))
+                {
+                    int num;
+                    // The final pass writes zero bytes before the loop ends. This leaves the
+                    // output unchanged.
+                    do
+                    {
+                        num = stream2.Read(buffer, 0, buffer.Length);
+                        s.Write(buffer, 0, num);
+                    }
+                    while (num > 0);
+                }
+            }
+            catch (Exception exception)
+            {
+                Console.WriteLine(exception.Message);
+            }
+            finally
+            {
+                if (s != null)
+                {
+                    // Finish writes the central directory. The archive is only readable after this
+                    // step.
+                    s.Finish();
+                    s.Close();
+                    s.Dispose();
+                }
+            }
+        }
+    }
+}
