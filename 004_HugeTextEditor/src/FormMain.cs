@@ -763,11 +763,11 @@ namespace HugeTextEditor
         /// Number of chunks in m_listPos. Every index helper walks chunks 0 to m_nTotalList - 1, so
         /// this must match m_listPos.Count.
         /// </summary>
-        static int m_nTotalList = 1;
+        int m_nTotalList = 1;
         /// <summary>
         /// Chunk that InitialPos is filling while a file is indexed.
         /// </summary>
-        static int m_nCurPosList = 0;
+        int m_nCurPosList = 0;
         /// <summary>
         /// Chunk size. InitialPos opens a new chunk when the current one reaches this size.
         /// RearrangeStrings moves anything beyond it into the next chunk.
@@ -782,13 +782,13 @@ namespace HugeTextEditor
         /// the open file. Once a line has been edited its entry becomes -1, and its text lives in
         /// m_listStr at the same chunk and index.
         /// </summary>
-        List<List<Int64>> m_listPos = new List<List<Int64>>();
+        List<List<Int64>> m_listPos = new List<List<Int64>>() { new List<Int64>() };
         /// <summary>
         /// Runs parallel to m_listPos, with the same number of chunks and the same count in each
         /// chunk. A slot holds text only where the matching m_listPos entry is -1. InitialString
         /// fills every other slot with null.
         /// </summary>
-        List<List<string>> m_listStr = new List<List<string>>();
+        List<List<string>> m_listStr = new List<List<string>>() { new List<string>() };
         /// <summary>
         /// Rows visible in the editor, recomputed by ControlLayout. The value 25 applies only until
         /// the first layout.
@@ -2019,7 +2019,7 @@ namespace HugeTextEditor
         }
         /// <summary>
         /// Rebuilds the editor text from the model, from row vScrollBar1.Value for up to
-        /// m_nLimitLine lines, each ending in "\r\n". Setting Text fires TextChanged (SyncList,
+        /// m_nLimitLine lines, each ending in "\n". Setting Text fires TextChanged (SyncList,
         /// TrimAppendView) and resets the caret, so SelectionStart is restored afterwards.
         /// </summary>
         private void UpdateView()
@@ -2034,7 +2034,7 @@ namespace HugeTextEditor
                 int nSelStart = richTextBoxEditor.SelectionStart;
                 string strTemp = "";
                 for (int i = vScrollBar1.Value; i < nLast; i++)
-                { strTemp += (GetAString(i)) + "\r\n"; }
+                { strTemp += (GetAString(i)) + "\n"; }
                 richTextBoxEditor.Text = strTemp;
                 richTextBoxEditor.SelectionStart = nSelStart;
                 m_nCurLineCount = nLast - vScrollBar1.Value;
@@ -2054,7 +2054,7 @@ namespace HugeTextEditor
                 GetStringCount() : (Int64)(vScrollBar1.Value + m_nLimitLine));
             string strTemp = "";
             for (int i = vScrollBar1.Value; i < nLast; i++)
-            { strTemp += (GetAString(i)) + "\r\n"; }
+            { strTemp += (GetAString(i)) + "\n"; }
             richTextBoxEditor.Text = strTemp;
             m_nCurLineCount = nLast - vScrollBar1.Value;
             if (bCalSelection)
@@ -2257,7 +2257,7 @@ namespace HugeTextEditor
         }
         /// <summary>
         /// Restores a full window after an edit changes how many rows the editor holds. With fewer
-        /// than m_nLimitLine + 1 rows (the +1 is the empty entry after the final "\r\n"), the
+        /// than m_nLimitLine + 1 rows (the +1 is the empty entry after the final "\n"), the
         /// missing rows are appended from the model; with more, the text is rebuilt. Nothing
         /// happens when the whole document fits.
         /// </summary>
@@ -2279,7 +2279,7 @@ namespace HugeTextEditor
                         // line just after them.
                         for (int i = vScrollBar1.Value + GetTotalLines(); i < nLast; i++)
                         {
-                            strAppend = strAppend + GetAString(i) + "\r\n";
+                            strAppend = strAppend + GetAString(i) + "\n";
                         }
                         if (strAppend.Length > 0)
                             richTextBoxEditor.AppendText(strAppend);
@@ -2290,7 +2290,7 @@ namespace HugeTextEditor
                     {
                         for (int i = vScrollBar1.Value; i < nLast; i++)
                         {
-                            strAppend = strAppend + GetAString(i) + "\r\n";
+                            strAppend = strAppend + GetAString(i) + "\n";
                         }
                         richTextBoxEditor.Text = strAppend;
                         richTextBoxEditor.SelectionStart = nSelStart;
@@ -2316,7 +2316,7 @@ namespace HugeTextEditor
                     ? GetStringCount() : (Int64)(vScrollBar1.Value + m_nLimitLine);
                 int nSelStart = richTextBoxEditor.SelectionStart;
                 int nSelLength = richTextBoxEditor.SelectionLength;
-                // The row count equals a full window plus the empty entry after the final "\r\n",
+                // The row count equals a full window plus the empty entry after the final "\n",
                 // so lines were only changed. Each differing row gets a one-line undo step holding
                 // its old text and is then overwritten.
                 if (richTextBoxEditor.Lines.Length == m_nLimitLine + 1)
@@ -2383,7 +2383,7 @@ namespace HugeTextEditor
                             }
                         }
                     }
-                    // The editor's last entry is the empty text after the final "\r\n" and is
+                    // The editor's last entry is the empty text after the final "\n" and is
                     // dropped. With at most one model line, it is kept.
                     if (GetStringCount() <= 1)
                     {
@@ -2723,7 +2723,7 @@ namespace HugeTextEditor
             UpdateView(bCal);
         }
         /// <summary>
-        /// The view text ends in "\r\n", which leaves an empty last row. A caret on that row, or
+        /// The view text ends in "\n", which leaves an empty last row. A caret on that row, or
         /// past the document's last line, moves to Text.Length - 1, just before that final break.
         /// </summary>
         private void LimitCaret()
@@ -2885,8 +2885,9 @@ namespace HugeTextEditor
                     CProgressGlobal.m_Total = GetStringCount();
                     StartProgress();
                     // WriteLine ends every line with Environment.NewLine, so the saved file uses
-                    // CRLF and ends with a line break.
-                    writer = new StreamWriter(strTempName, false, Encoding.Default);
+                    // CRLF (LF under Mono) and ends with a line break. Mono's default encoding is
+                    // UTF-8, written without the byte-order mark an ANSI file never has.
+                    writer = new StreamWriter(strTempName, false, Encoding.Default is UTF8Encoding ? new UTF8Encoding(false) : Encoding.Default);
                     Int64 nCount = GetStringCount();
                     m_bLinearPos = false;
                     string strTemp = "";
@@ -3944,7 +3945,7 @@ namespace HugeTextEditor
                 CalSelectionRange();
                 e.SuppressKeyPress = true;
             }
-            // Keeps the caret off the empty row after the final "\r\n".
+            // Keeps the caret off the empty row after the final "\n".
             LimitCaret();
         }
         /// <summary>

@@ -1,0 +1,221 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using HugeTextEditor;
+
+namespace Robotics.Tests.HugeTextEditor
+{
+    /// <summary>
+    /// Test driver: shows a real FormMain, reaches its private members by name, and answers the
+    /// modal dialogs it opens (message boxes, its own dialogs, Mono's file dialogs). The editor
+    /// reads and writes its files in Application.StartupPath, which under the test host is the
+    /// host's folder: the language files are put there first, and what was there is put back
+    /// when this is disposed.
+    /// </summary>
+    internal sealed class Editor : IDisposable
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+        static readonly string[] Files = { "TextEditLanguage/Languages.txt", "TextEditLanguage/English.xml", "RecentFiles.xml" };
+        readonly Dictionary<string, byte[]> m_saved = new Dictionary<string, byte[]>();
+        public FormMain Form;
+        /// <summary>Texts of the message boxes answered so far.</summary>
+        public readonly List<string> Messages = new List<string>();
+
+        public Editor(string strPath = null)
+        {
+            foreach (string name in Files)
+            {
+                string path = Path.Combine(Application.StartupPath, name);
+                string source = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name);
+                m_saved[path] = File.Exists(path) ? File.ReadAllBytes(path) : null;
+                if (name.StartsWith("TextEditLanguage") && Path.GetFullPath(source) != Path.GetFullPath(path))
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(path));
+                    File.Copy(source, path, true);
+                }
+                else if (!name.StartsWith("TextEditLanguage"))
+                    File.Delete(path);
+            }
+            Start(strPath);
+        }
+
+        /// <summary>Opens a new window, as the program or TelroRo does.</summary>
+        public void Start(string strPath = null)
+        {
+            Form = new FormMain();
+            if (strPath != null)
+                Form.m_strCurFilePath = strPath;
+            Answer(() => Form.Show());
+        }
+
+        public object Call(string strName, params object[] args)
+        {
+            foreach (MethodInfo m in typeof(FormMain).GetMethods(Any))
+                if (m.Name == strName && m.GetParameters().Length == args.Length)
+                {
+                    try { return m.Invoke(Form, args); }
+                    catch (TargetInvocationException ex) { throw ex.InnerException; }
+                }
+            throw new MissingMethodException(strName);
+        }
+
+        public T Get<T>(string strField) { return (T)Field(Form, strField); }
+        public void Set(string strField, object value) { typeof(FormMain).GetField(strField, Any).SetValue(Form, value); }
+        public RichTextBox View { get { return Get<RichTextBox>("richTextBoxEditor"); } }
+        public VScrollBar Bar { get { return Get<VScrollBar>("vScrollBar1"); } }
+        public long LineCount { get { return (long)Call("GetStringCount"); } }
+        public string Line(long n) { return (string)Call("GetAString", n); }
+        /// <summary>The numbers the gutter paints, one per visible row.</summary>
+        public string[] Gutter { get { return (string[])Field(Field(Form, "richTextBoxLineNum"), "m_Text"); } }
+        /// <summary>The document text, lines joined by "\n".</summary>
+        public string Text
+        {
+            get
+            {
+                var lines = new List<string>();
+                for (long i = 0; i < LineCount; i++)
+                    lines.Add(Line(i));
+                return string.Join("\n", lines);
+            }
+        }
+
+        static object Field(object o, string strName)
+        {
+            return o.GetType().GetField(strName, Any).GetValue(o);
+        }
+
+        /// <summary>
+        /// Runs the action; each modal dialog that opens meanwhile goes to the next answer in
+        /// turn. A message box answer gets the box and its text. Fails when answers are left over.
+        /// </summary>
+        public void Answer(Action action, params Action<Form>[] answers)
+        {
+            var queue = new Queue<Action<Form>>(answers);
+            var seen = new HashSet<Form>();
+            var timer = new Timer { Interval = 50 };
+            string strError = null;
+            timer.Tick += (s, e) =>
+            {
+                var forms = new List<Form>();
+                foreach (Form f in Application.OpenForms)
+                    forms.Add(f);
+                foreach (Form f in forms)
+                {
+                    if (f == Form || f is FormProgress || !f.Visible || !f.Modal || seen.Contains(f))
+                        continue;
+                    seen.Add(f);
+                    timer.Stop();
+                    FieldInfo text = f.GetType().GetField("msgbox_text", Any);
+                    if (text != null)
+                        Messages.Add((string)text.GetValue(f));
+                    if (queue.Count == 0)
+                    {
+                        strError = "unexpected dialog " + f.GetType().Name + ": " + (text != null ? text.GetValue(f) : f.Text);
+                        f.DialogResult = DialogResult.Cancel;
+                    }
+                    else
+                        queue.Dequeue()(f);
+                    timer.Start();
+                    break;
+                }
+            };
+            timer.Start();
+            try { action(); }
+            finally { timer.Dispose(); }
+            WaitIdle();
+            if (strError != null)
+                throw new InvalidOperationException(strError);
+            if (queue.Count > 0)
+                throw new InvalidOperationException(queue.Count + " dialog(s) did not open");
+        }
+
+        /// <summary>Answers for Answer().</summary>
+        public static Action<Form> Reply(DialogResult result)
+        {
+            return f => f.DialogResult = result;
+        }
+
+        /// <summary>Fills a dialog's controls by name, then clicks the named button.</summary>
+        public static Action<Form> Fill(string strButton, Action<Func<string, Control>> fill)
+        {
+            return f =>
+            {
+                Func<string, Control> find = name => f.Controls.Find(name, true)[0];
+                fill(find);
+                ((Button)find(strButton)).PerformClick();
+            };
+        }
+
+        /// <summary>Types a full path into Mono's file dialog and clicks Open or Save.</summary>
+        public static Action<Form> PickFile(string strPath)
+        {
+            return f =>
+            {
+                foreach (Control c in All(f))
+                    if (c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown && c.GetType() == typeof(ComboBox))
+                        c.Text = strPath;
+                foreach (Control c in All(f))
+                    if (c is Button && (c.Text.Contains("Save") || c.Text.Contains("Open")))
+                    {
+                        ((Button)c).PerformClick();
+                        return;
+                    }
+            };
+        }
+
+        static IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control d in All(c))
+                    yield return d;
+            }
+        }
+
+        /// <summary>Processes pending messages and waits for the progress window to close.</summary>
+        public static void WaitIdle()
+        {
+            DateTime end = DateTime.Now.AddSeconds(10);
+            do
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            } while (ProgressOpen() && DateTime.Now < end);
+        }
+
+        static bool ProgressOpen()
+        {
+            foreach (Form f in Application.OpenForms)
+                if (f is FormProgress)
+                    return true;
+            return false;
+        }
+
+        public void Dispose()
+        {
+            Form.Dispose();
+            WaitIdle();
+            foreach (KeyValuePair<string, byte[]> file in m_saved)
+            {
+                if (file.Value != null)
+                    File.WriteAllBytes(file.Key, file.Value);
+                else if (File.Exists(file.Key))
+                    File.Delete(file.Key);
+            }
+            string dir = Path.Combine(Application.StartupPath, "TextEditLanguage");
+            if (Directory.GetFileSystemEntries(dir).Length == 0)
+                Directory.Delete(dir);
+        }
+
+        /// <summary>A temporary folder that is removed again.</summary>
+        public static string NewDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "hte_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+    }
+}
