@@ -143,6 +143,9 @@ namespace ParamEditor
                 frmOrg2.DoCompareAServoID = new CompareAServoID_(this.CompareAServoID);
                 frmOrg2.DoCompareAnUserVarID = new CompareAnUserVarID_(this.CompareAnUserVarID);
                 frmOrg2.DoCompareEquipVarID = new CompareEquipVarID_(this.CompareEquipVarID);
+                frmOrg2.DoCompareLatheCutterOffsetID = new CompareLatheCutterOffsetID_(this.CompareLatheCutterOffsetID);
+                frmOrg2.DoCompareLatheCutterWearID = new CompareLatheCutterWearID_(this.CompareLatheCutterWearID);
+                frmOrg2.CompareLatheCutterPointID = new CompareLatheCutterPointID_(this.CompareLatheCutterPointID);
                 frmOrg2.DoCompareCutterInfoID = new CompareCutterInfoID_(this.CompareCutterInfoID);
                 frmOrg2.DoCompareGCoordID = new CompareGCoordID_(this.CompareGCoordID);
                 frmOrg2.DoCompareHoldVarID = new CompareHoldVarID_(this.CompareHoldVarID);
@@ -249,7 +252,7 @@ namespace ParamEditor
                         {
                             writer.Write("<Row>");
                             int n;
-                            for (n = 0; (m < this.m_frmOrg1.GetListView().Items.Count) && (n < this.m_frmOrg1.GetListView().Columns.Count); n++)
+                            for (n = 0; (m < this.m_frmOrg1.GetListView().Items.Count) && (n < this.m_frmOrg1.GetListView().Columns.Count) && (n < this.m_frmOrg1.GetListView().Items[m].SubItems.Count); n++)
                             {
                                 double num7;
                                 if (double.TryParse(this.m_frmOrg1.GetListView().Items[m].SubItems[n].Text, out num7))
@@ -269,7 +272,7 @@ namespace ParamEditor
                                 writer.Write("<Cell  ss:StyleID=\"sStr\"><Data ss:Type=\"String\"></Data></Cell>\n");
                                 n++;
                             }
-                            for (n = 0; (m < this.m_frmOrg2.GetListView().Items.Count) && (n < this.m_frmOrg2.GetListView().Columns.Count); n++)
+                            for (n = 0; (m < this.m_frmOrg2.GetListView().Items.Count) && (n < this.m_frmOrg2.GetListView().Columns.Count) && (n < this.m_frmOrg2.GetListView().Items[m].SubItems.Count); n++)
                             {
                                 double num8;
                                 if (double.TryParse(this.m_frmOrg2.GetListView().Items[m].SubItems[n].Text, out num8))
@@ -1628,6 +1631,9 @@ namespace ParamEditor
                         }
                     }
                 }
+                // Both passes meet every ID that differs on both sides; each side keeps it once.
+                this.m_frmOrg1.m_listDiff = new List<ushort>(new SortedSet<ushort>(this.m_frmOrg1.m_listDiff));
+                this.m_frmOrg2.m_listDiff = new List<ushort>(new SortedSet<ushort>(this.m_frmOrg2.m_listDiff));
                 for (int k = 0; k < this.m_frmOrg1.m_listServoInfo.Count; k++)
                 {
                     for (int num7 = 0; num7 < this.m_frmOrg1.m_listServoInfo[k].Count; num7++)
@@ -1701,7 +1707,7 @@ namespace ParamEditor
                     }
                     for (int num19 = 0; num19 < this.m_frmOrg2.m_listLatheCutterOffset.Count; num19++)
                     {
-                        num17 = (this.m_frmOrg2.m_listLatheCutterOffset[num19].Count > count) ? this.m_frmOrg2.m_listLatheCutterOffset[num19].Count : count;
+                        num17 = (this.m_frmOrg2.m_listLatheCutterOffset[num19].Count > num17) ? this.m_frmOrg2.m_listLatheCutterOffset[num19].Count : num17;
                     }
                     if ((count > 0) || (num17 > 0))
                     {
@@ -1783,7 +1789,7 @@ namespace ParamEditor
             }
             // Only general parameter differences decide the result. Servo and variable differences
             // don't affect it.
-            if (this.m_frmOrg1.m_listDiff.Count == 0)
+            if ((this.m_frmOrg1 == null) || (this.m_frmOrg1.m_listDiff.Count == 0))
             {
                 return false;
             }

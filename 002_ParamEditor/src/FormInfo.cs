@@ -326,7 +326,7 @@ namespace ParamEditor
                     #region
                     // These sections are left as loaded. Their bytes reach the output unchanged
                     // apart from the recomputed CRC.
-                    if (m_SectionID[i] == 0x13 || m_SectionID[i] == 0x2000 || m_SectionID[i] == 0x0D || m_SectionID[i] == 0x0D00 || m_SectionID[i] == 0x3001)
+                    if (m_SectionID[i] == 0x13 || (m_SectionID[i] & 0xFF00) == 0x2000 || m_SectionID[i] == 0x0D || m_SectionID[i] == 0x0D00 || m_SectionID[i] == 0x3001 || m_SectionID[i] == 0xF000 || m_SectionID[i] == 0x5004 || m_SectionID[i] == 0x5005 || m_SectionID[i] == 0)
                     {
                         continue;//内部变量 暂不修改
                     }
@@ -387,13 +387,13 @@ namespace ParamEditor
                         {
                             section_ID = (ushort)BitConverter.ToUInt16(m_buff, (int)m_SectionAddr[m_SectionID[i]] + 256 + index_total);
                             ID = (ushort)BitConverter.ToUInt16(m_buff, (int)m_SectionAddr[m_SectionID[i]] + 256 + index_total + 2);
-                            // Consecutive packets with the same ID are treated as one multi-packet
+                            // Consecutive packets with the same axis and ID are treated as one multi-packet
                             // parameter. IndexOf finds the first copy and item_num_temp steps past
                             // it. For example, three packets for ID 500 take save slots
                             // IndexOf(500), +1 and +2, so those copies must stay adjacent and in
                             // file order in the save lists. The starting value -2 can never equal
                             // a ushort ID.
-                            if (index_prev == ID)
+                            if (index_prev == (ID | section_ID << 16))
                             {
                                 Array.Copy(BitConverter.GetBytes(m_listSaveAllDataValues[section_ID][m_listSaveAllDataIDs[section_ID].IndexOf(ID) + item_num_temp]),
                                     0, m_buff, m_SectionAddr[m_SectionID[i]] + 256 + index_total + 4, 4);
@@ -417,7 +417,7 @@ namespace ParamEditor
                                     0, m_buff, m_SectionAddr[m_SectionID[i]] + 256 + index_total + 4, 4);
                                 item_num_temp = 1;
                             }
-                            index_prev = ID;
+                            index_prev = ID | section_ID << 16;
                             index_total += 8;
                         }
                     }
@@ -596,6 +596,8 @@ namespace ParamEditor
                                     }
                                     num_all = num_temp;
                                     section_Text = item_text;
+                                    if (k == item_num - 1)
+                                        m_VersionList.Add(num_all, section_Text);
                                 }
                                 else
                                 {
@@ -712,6 +714,7 @@ namespace ParamEditor
                         try
                         {
                             ushort axes_num = (ushort)BitConverter.ToUInt16(m_buff, (int)m_SectionAddr[m_SectionID[i]] + 6);
+                            int nRecord = 0;
                             for (int j = 0; j < axes_num; j++)
                             {
                                 ushort user_var_num = (ushort)BitConverter.ToUInt16(m_buff, (int)m_SectionAddr[m_SectionID[i]] + 32 + j*4);
@@ -722,7 +725,7 @@ namespace ParamEditor
                                     // number, then a double. Record 1 has its number at 0x10E and
                                     // its value at 0x110. A repeated number makes Add throw, and
                                     // the catch clears the whole table.
-                                    int index = 0x100 + 2 + 12 * k;
+                                    int index = 0x100 + 2 + 12 * nRecord++;
                                     UInt16 var_num = (UInt16)BitConverter.ToUInt16(m_buff, (int)m_SectionAddr[m_SectionID[i]] + index);
                                     index += 2;
                                     var_value = (double)BitConverter.ToDouble(m_buff, (int)m_SectionAddr[m_SectionID[i]] + index);
@@ -743,13 +746,14 @@ namespace ParamEditor
                         try
                         {
                             ushort axes_num = (ushort)BitConverter.ToUInt16(m_buff, (int)m_SectionAddr[m_SectionID[i]] + 6);
+                            int nRecord = 0;
                             for (int j = 0; j < axes_num; j++)
                             {
                                 ushort user_var_num = (ushort)BitConverter.ToUInt16(m_buff, (int)m_SectionAddr[m_SectionID[i]] + 32 + j * 4);
                                 for (int k = 0; k < user_var_num; k++)
                                 {
                                     double var_value = (double)0;
-                                    int index = 0x100 + 2 + 12 * k;
+                                    int index = 0x100 + 2 + 12 * nRecord++;
                                     UInt16 var_num = (UInt16)BitConverter.ToUInt16(m_buff, (int)m_SectionAddr[m_SectionID[i]] + index);
                                     index += 2;
                                     var_value = (double)BitConverter.ToDouble(m_buff, (int)m_SectionAddr[m_SectionID[i]] + index);

@@ -28,7 +28,7 @@ namespace ParamEditor
 		/// Kept next to the executable and shared by Load and both transfers.
 		/// </summary>
 		private string strNetworkInfoFile = 
-            Application.StartupPath + "\\" + "NetworkInfo.xml";
+            Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NetworkInfo.xml");
         private string strLocalAddress = "";
 		private string strCNCAddress = "";
 		private int	iTimeout = 10000;

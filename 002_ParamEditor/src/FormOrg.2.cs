@@ -1224,7 +1224,7 @@ namespace ParamEditor
                                     {
                                         if (nIndex == 10030)
                                         {
-                                            if (m_listAllDataIDs[i1 + 1].IndexOf(nIndex, index + 1) != -1)
+                                            if (m_listAllDataIDs[i1].IndexOf(nIndex, index + 1) != -1)
                                             {
                                                 // Parameter 10030 is shown as two consecutive
                                                 // values, at index and index + 1, joined into one

@@ -78,17 +78,17 @@ namespace ParamEditor
                                 {
                                     if (i % 2 == 0)
                                     {
-                                        SetUserVarData(item.Index, (ushort)(i - 1), textBoxEdit.Text, ref strValueStringOut);
+                                        SetUserVarData(item.Index, (ushort)(i - 2), textBoxEdit.Text, ref strValueStringOut);
                                         item.SubItems[i].Text = strValueStringOut;
-                                        SetUserVarData(item.Index, i, textBoxEdit.Text, ref strValueStringOut);
+                                        SetUserVarData(item.Index, (ushort)(i - 1), textBoxEdit.Text, ref strValueStringOut);
                                         item.SubItems[i + 1].Text = strValueStringOut;
                                     }
                                     else
                                     {
 
-                                        SetUserVarData(item.Index, (ushort)(i - 2), textBoxEdit.Text, ref strValueStringOut);
+                                        SetUserVarData(item.Index, (ushort)(i - 3), textBoxEdit.Text, ref strValueStringOut);
                                         item.SubItems[i - 1].Text = strValueStringOut;
-                                        SetUserVarData(item.Index, (ushort)(i - 1), textBoxEdit.Text, ref strValueStringOut);
+                                        SetUserVarData(item.Index, (ushort)(i - 2), textBoxEdit.Text, ref strValueStringOut);
                                         item.SubItems[i].Text = strValueStringOut;
                                     }
                                 }
@@ -162,17 +162,17 @@ namespace ParamEditor
                                 {
                                     if (i % 2 == 0)
                                     {
-                                        SetEquipVarData(item.Index, (ushort)(i - 1), textBoxEdit.Text, ref strValueStringOut);
+                                        SetEquipVarData(item.Index, (ushort)(i - 2), textBoxEdit.Text, ref strValueStringOut);
                                         item.SubItems[i].Text = strValueStringOut;
-                                        SetEquipVarData(item.Index, i, textBoxEdit.Text, ref strValueStringOut);
+                                        SetEquipVarData(item.Index, (ushort)(i - 1), textBoxEdit.Text, ref strValueStringOut);
                                         item.SubItems[i + 1].Text = strValueStringOut;
                                     }
                                     else
                                     {
 
-                                        SetEquipVarData(item.Index, (ushort)(i - 2), textBoxEdit.Text, ref strValueStringOut);
+                                        SetEquipVarData(item.Index, (ushort)(i - 3), textBoxEdit.Text, ref strValueStringOut);
                                         item.SubItems[i - 1].Text = strValueStringOut;
-                                        SetEquipVarData(item.Index, (ushort)(i - 1), textBoxEdit.Text, ref strValueStringOut);
+                                        SetEquipVarData(item.Index, (ushort)(i - 2), textBoxEdit.Text, ref strValueStringOut);
                                         item.SubItems[i].Text = strValueStringOut;
                                     }
                                 }
@@ -362,7 +362,7 @@ namespace ParamEditor
                                 subItem.Text = textBoxEdit.Text;
                                 SyncWriteMLC_Var_D(2, (ushort)Convert.ToInt32(item.SubItems[1].Text.Substring(1)), Convert.ToUInt16(textBoxEdit.Text));
                                 if (DoCompareMLCHoldVar_D_ID != null)
-                                    DoCompareMLCHoldVar_D_ID(Convert.ToUInt16(item.SubItems[1].Text));
+                                    DoCompareMLCHoldVar_D_ID(Convert.ToUInt16(item.SubItems[1].Text.Substring(1)));
                                 break;
                             }
                         }
@@ -765,7 +765,7 @@ namespace ParamEditor
                         sw.Write("<Row>");
                         // The Items.Count check guards against the list shrinking while the rows
                         // are written.
-                        for (int j = 0; this.GetListView().Items.Count > i1 && j < this.GetListView().Columns.Count; j++)
+                        for (int j = 0; this.GetListView().Items.Count > i1 && j < this.GetListView().Columns.Count && j < this.GetListView().Items[i1].SubItems.Count; j++)
                         {
                             // Cells that parse as a number are typed Number so the spreadsheet can
                             // compute with them. Everything else is typed String.
