@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using ParamEditor;
+using Xunit;
 
 namespace Robotics.Tests.ParamEditor
 {
@@ -109,15 +110,16 @@ namespace Robotics.Tests.ParamEditor
         }
 
         /// <summary>
-        /// Double-clicks the cell, types the text into the edit box and leaves it.
+        /// Double-clicks the cell, types the text into the edit box and clicks back into the list.
         /// </summary>
         public static void Edit(FormOrg frm, int row, int col, string text)
         {
             DoubleClick(frm, row, col);
             TextBox box = Get<TextBox>(frm, "textBoxEdit");
             box.Text = text;
-            Call(frm, "textBoxEdit_Leave", box, EventArgs.Empty);
+            List(frm).Focus();
             Application.DoEvents();
+            Assert.False(box.Visible);
         }
 
         public static void DoubleClick(FormOrg frm, int row, int col)
@@ -155,15 +157,31 @@ namespace Robotics.Tests.ParamEditor
 
         private void OnTick(object sender, EventArgs e)
         {
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+            Form[] forms;
+            try
+            {
+                forms = Application.OpenForms.Cast<Form>().ToArray();
+            }
+            catch (InvalidOperationException)
+            {
+                // FormNetwork's message thread opened or closed a window meanwhile.
+                return;
+            }
+            foreach (Form f in forms)
             {
                 // FormMsg belongs to FormNetwork's own thread and closes itself.
                 if (!f.Modal || !f.Visible || f is FormMsg || !m_seen.Add(f))
                     continue;
                 FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                 Texts.Add(f.Text + "|" + (text == null ? "" : text.GetValue(f)));
-                if (Answer == null || !Answer(f))
-                    f.Close();
+                // The answer runs after this tick, so the windows it opens are answered too.
+                Func<Form, bool> answer = Answer;
+                Form form = f;
+                f.BeginInvoke((Action)(() =>
+                {
+                    if (answer == null || !answer(form))
+                        form.Close();
+                }));
             }
         }
 
