@@ -56,6 +56,7 @@ namespace TelroRo
 					if (ex.SocketErrorCode == SocketError.WouldBlock)
 					{
 						socket.Blocking = true;
+						continue;
 					}
 					else
 					{
@@ -101,6 +102,7 @@ namespace TelroRo
 						else
 						{
 							Array.Copy(encoding.GetBytes("ACK"), sendCmd, encoding.GetByteCount("ACK"));
+							cmdLength = (ushort)encoding.GetByteCount("ACK");
 							Array.Copy(encoding.GetBytes(""), sendData, encoding.GetByteCount(""));
 							dataLength = (ushort)encoding.GetByteCount("");
 						}
@@ -129,6 +131,7 @@ namespace TelroRo
 						else
 						{
 							Array.Copy(encoding.GetBytes("ERR"), sendCmd, encoding.GetByteCount("ERR"));
+							cmdLength = (ushort)encoding.GetByteCount("ERR");
 							dataLength = 0;
 						}
 						packetLength = this.MakePacket(packet, sendCmd, cmdLength, sendData, (uint)dataLength, 0u, dataLength);
@@ -170,7 +173,8 @@ namespace TelroRo
 						}
 						if (File.Exists(this.GetShareFileFullName(argument, fileList)))
 						{
-							StreamReader streamReader = new StreamReader(this.GetShareFileFullName(argument, fileList));
+							string openPath = this.GetShareFileFullName(argument, fileList);
+							StreamReader streamReader = new StreamReader(new FileStream(openPath, FileMode.Open, (File.GetAttributes(openPath) & FileAttributes.ReadOnly) != 0 ? FileAccess.Read : FileAccess.ReadWrite, FileShare.ReadWrite));
 							openFiles[nextHandle - 1000] = streamReader;
 							openFileNames[nextHandle - 1000] = argument;
 							this.m_listDNCFiles.Clear();
@@ -224,7 +228,6 @@ namespace TelroRo
 					try
 					{
 						uint handle = Convert.ToUInt32(argument);
-						if (handle >= 1000u)
 						{
 							handle -= 1000u;
 							if (handle >= 0u && (long)handle < (long)maxFiles && openFiles[handle] != null)
@@ -276,7 +279,7 @@ namespace TelroRo
 						if (parts.Length == 3)
 						{
 							uint index = Convert.ToUInt32(parts[0]) - 1000u;
-							if (openFileNames[index] != null)
+							if ((long)index < (long)maxFiles && openFileNames[index] != null)
 							{
 								this.GetShareFileFullName(openFileNames[index], this.m_listShare);
 							}
@@ -362,7 +365,7 @@ namespace TelroRo
 						if (index >= 0u && (long)index < (long)maxFiles && openFiles[index] != null)
 						{
 							Stream baseStream4 = openFiles[index].BaseStream;
-							baseStream4.Write(sendData, 0, (int)dataLength);
+							baseStream4.Write(recvData, parts[0].Length + 1, (int)dataLength - parts[0].Length - 1);
 							Array.Copy(encoding.GetBytes("ACK"), sendCmd, encoding.GetByteCount("ACK"));
 							cmdLength = (ushort)encoding.GetByteCount("ACK");
 							dataLength = 0;
@@ -629,7 +632,7 @@ namespace TelroRo
 								for (chunkIndex = 0; chunkIndex < fileInfo.Length / chunkSize; chunkIndex++)
 								{
 									stream.Read(chunk, 0, chunkSize);
-									packetLength = this.MakePacket(packet, sendCmd, 5, chunk, (uint)fileInfo.Length, (uint)chunkIndex, (ushort)chunkSize);
+									packetLength = this.MakePacket(packet, sendCmd, 4, chunk, (uint)fileInfo.Length, (uint)chunkIndex, (ushort)chunkSize);
 									networkStream.Write(packet, 0, packetLength);
 									while (!networkStream.DataAvailable)
 									{
@@ -650,7 +653,7 @@ namespace TelroRo
 								{
 									Array.Copy(encoding.GetBytes("STOR"), sendCmd, encoding.GetByteCount("STOR"));
 									stream.Read(chunk, 0, (int)(fileInfo.Length % (long)chunkSize));
-									packetLength = this.MakePacket(packet, sendCmd, 5, chunk, (uint)fileInfo.Length, (uint)chunkIndex, (ushort)(fileInfo.Length % (long)chunkSize));
+									packetLength = this.MakePacket(packet, sendCmd, 4, chunk, (uint)fileInfo.Length, (uint)chunkIndex, (ushort)(fileInfo.Length % (long)chunkSize));
 									socket.Send(packet, packetLength, SocketFlags.None);
 									if (socket.Receive(packet, 4000, SocketFlags.None) > 13)
 									{

@@ -15,11 +15,11 @@ namespace TelroRo
         {
             try
             {
-                // The path has the form "\\host\CF:\dir\...". After the split, index 0 and 1 are
-                // empty, 2 is the host, 3 and on are the drive and folders. A bare host gives
-                // length 2 and shows the drive root list.
+                // The path has the form "\\host\CF:\dir\...". After the split, index 0 is empty,
+                // 1 is the host, 2 and on are the drive and folders. A bare host gives length 2
+                // and shows the drive root list.
                 String[] strSplit = strUpdate.TrimEnd('\\').Split('\\');
-                String strCurDir = "";
+                String strCurDir = "\\";
                 String strCurDir2 = "";
 
                 foreach (String s in strSplit)
@@ -34,8 +34,6 @@ namespace TelroRo
                 // maps to B:, and anything else maps to D:.
                 if (strSplit.Length > 2)
                 {
-                    // This compares index 2, which for "\\host\CF:" is the host, so the drive test
-                    // depends on how the caller built strUpdate.
                     if (strSplit[2] == "CF:")
                     {
                         strCurDir2 = "B:\\";
@@ -64,7 +62,7 @@ namespace TelroRo
                     GlobalVar.StringEncoding = GetCNCEncoding();
                     if (m_strCurRemoteDir == "")
                     {
-                        String ip = GetRemoteIP(listView2.SelectedItems[0].Text);
+                        String ip = GetRemoteIP(strUpdate);
                         // The recent-address list is kept most-recent-first and capped at 5
                         // entries. A host already in the list is not moved.
                         if (!GlobalVar.m_CNCIPAddress.Contains(ip))
@@ -371,7 +369,7 @@ namespace TelroRo
             if (m_strCurRemoteDir != "")
             {
                 String[] strSplit = m_strCurRemoteDir.TrimEnd('\\').Split('\\');
-                String strCurDir = "";
+                String strCurDir = "\\";
 
                 // Length 2 is the host itself, so going up returns to the host list and drops the
                 // connection target.

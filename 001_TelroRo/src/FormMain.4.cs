@@ -89,11 +89,11 @@ namespace TelroRo
 	        // download is refused.
 	        if (( listView2.SelectedItems.Count < 1 ) || (GetRemotePath(m_strCurRemoteDir) == ""))//remote path can't be null
 	        {
-		        MessageBox.Show(CLangGlobal.m_dictLanguage["41"], "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+		        MessageBox.Show(CLangGlobal.m_dictLanguage["40"], "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 	        }
 	        else if (m_strCurDir == "")
 	        {
-		        MessageBox.Show(CLangGlobal.m_dictLanguage["40"], "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+		        MessageBox.Show(CLangGlobal.m_dictLanguage["41"], "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 	        }
 	        else
 	        {
@@ -625,7 +625,7 @@ namespace TelroRo
         {
             MsgThreadStart(CLangGlobal.m_dictLanguage["57"]);
             RemoveFromShareListView();
-            BroadcastUpdateList("UPDATELIST", "N:\\");
+            BroadcastUpdateList("UpdateList", "N:\\");
             MsgThreadStop();
             GC.Collect();
         }
@@ -785,9 +785,8 @@ namespace TelroRo
 
             m_strRemoteIPPort = GetRemoteIP(m_strDefaultRemoteDir) + ":6000";
 
-            // The length test on the IP part filters out empty or truncated addresses before a
-            // connection is tried on port 6000.
-            if (m_strRemoteIPPort.Length > 0 && GetRemoteIP(m_strDefaultRemoteDir).Length > 8)
+            // Only a saved path whose host part is an IP address is tried on port 6000.
+            if (m_strRemoteIPPort.Length > 0 && System.Net.IPAddress.TryParse(GetRemoteIP(m_strDefaultRemoteDir), out System.Net.IPAddress ipDefault))
             {
                 RefreshRemoteHostListView();
                 UpdateRemoteShareListView();
