@@ -638,7 +638,7 @@ namespace TelroRo
 									{
 										Thread.Sleep(5);
 									}
-									if (networkStream.Read(packet, 0, 4000) <= 13)
+									if (this.ReceivePacket(socket, packet) <= 13)
 									{
 										break;
 									}
@@ -655,7 +655,7 @@ namespace TelroRo
 									stream.Read(chunk, 0, (int)(fileInfo.Length % (long)chunkSize));
 									packetLength = this.MakePacket(packet, sendCmd, 4, chunk, (uint)fileInfo.Length, (uint)chunkIndex, (ushort)(fileInfo.Length % (long)chunkSize));
 									socket.Send(packet, packetLength, SocketFlags.None);
-									if (socket.Receive(packet, 4000, SocketFlags.None) > 13)
+									if (this.ReceivePacket(socket, packet) > 13)
 									{
 										this.ParsePacket(packet, recvCmd, ref cmdLength, recvData, ref totalSize, ref packetIndex, ref dataLength, out flag1, out flag2);
 									}

@@ -311,6 +311,9 @@ namespace TelroRo
         // Connection to the controller used by the Cmd* methods, opened by ConnectTo.
         private TcpClient m_TcpClient = null;
 
+        // The "\ip" entry in comboBoxDNCHosts of each connection that announced a DNC feed.
+        private readonly Dictionary<Socket, string> m_dictDNCHost = new Dictionary<Socket, string>();
+
         #region Packets
         private int MakePacket(byte[] pkt, byte[] cmd, ushort cmdLen, byte[] data, uint total, uint index, ushort dataLen)
         {
@@ -657,11 +660,16 @@ namespace TelroRo
         }
 
         /// <summary>
-        /// A controller feeding a file (DNC) appears in comboBoxDNCHosts as "\ip".
+        /// A controller feeding a file (DNC) appears in comboBoxDNCHosts as "\ip" until the last
+        /// of its connections that announced a feed ends.
         /// </summary>
         private void AddDNCHost(Socket socket)
         {
             string strHost = "\\" + ((IPEndPoint)socket.RemoteEndPoint).Address.ToString();
+            lock (m_dictDNCHost)
+            {
+                m_dictDNCHost[socket] = strHost;
+            }
             RunOnUI(delegate
             {
                 if (!comboBoxDNCHosts.Items.Contains(strHost))
@@ -673,7 +681,19 @@ namespace TelroRo
 
         private void RemoveDNCHost(Socket socket)
         {
-            string strHost = "\\" + ((IPEndPoint)socket.RemoteEndPoint).Address.ToString();
+            string strHost;
+            lock (m_dictDNCHost)
+            {
+                if (!m_dictDNCHost.TryGetValue(socket, out strHost))
+                {
+                    return;
+                }
+                m_dictDNCHost.Remove(socket);
+                if (m_dictDNCHost.ContainsValue(strHost))
+                {
+                    return;
+                }
+            }
             RunOnUI(delegate { comboBoxDNCHosts.Items.Remove(strHost); });
         }
         #endregion

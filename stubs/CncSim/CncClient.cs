@@ -24,7 +24,7 @@ namespace CncSim
         {
             m_client = new TcpClient();
             m_client.Connect(IPAddress.Loopback, nPCPort);
-            m_client.ReceiveTimeout = 30000;
+            m_client.ReceiveTimeout = 10000;
             m_socket = m_client.Client;
         }
 

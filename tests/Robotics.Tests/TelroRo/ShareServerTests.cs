@@ -1,0 +1,183 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using CncSim;
+using TelroRo;
+using Xunit;
+
+namespace Robotics.Tests.TelroRo
+{
+    /// <summary>
+    /// The PC's N: file server as the controller stand-in uses it: reading and writing shared
+    /// files, and feeding one line by line (DNC) under the monitor.
+    /// </summary>
+    public class ShareServerTests
+    {
+        /// <summary>Shares these entries of the bench's local folder with the Share button.</summary>
+        static void Share(Bench b, params string[] names)
+        {
+            ListView view = b.App.Control<ListView>("listViewLocalShare");
+            b.App.Control<TabControl>("tabControl1").SelectedIndex = 1;
+            Ui.Set(b.Form, "m_strCurLocalShareDir", b.LocalDir + "\\");
+            Ui.Call(b.Form, "UpdateLocalListView", view, b.LocalDir + "\\");
+            Ui.Select(view, names);
+            Ui.Handler(b.Form, "buttonShare_Click");
+        }
+
+        [Fact]
+        public void ControllerReadsAndWritesTheSharedDriveIntact()
+        {
+            Ui.Run(() =>
+            {
+                using (Bench b = new Bench())
+                {
+                    byte[] o1 = Enumerable.Range(0, 7500).Select(i => (byte)(i % 251)).ToArray();
+                    File.WriteAllBytes(b.Local("O1"), o1);
+                    Directory.CreateDirectory(b.Local("DIR"));
+                    File.WriteAllText(b.Local("DIR/O2"), "O2\r\nM30\r\n");
+                    string root = b.Local("ROOT");
+                    Directory.CreateDirectory(root);
+                    Ui.Set(b.Form, "m_strSharedRoot", root);
+                    b.App.Control<TextBox>("textBoxSharedRoot").Text = root;
+                    b.ServeOnLoopback();
+                    Share(b, "O1", "DIR");
+
+                    using (CncClient cnc = new CncClient(b.PcPort))
+                    {
+                        Assert.Equal(new[] { "DIR", "O1" }, cnc.FindAll("N:\\*.*").Select(e => e.Split(',')[0]).OrderBy(n => n));
+                        Assert.Equal(new[] { "O2" }, cnc.FindAll("N:\\DIR\\*.*").Select(e => e.Split(',')[0]));
+                        Assert.Equal(o1, cnc.ReadAll("N:\\O1"));
+                        Assert.Equal("O2\r\nM30\r\n", Encoding.ASCII.GetString(cnc.ReadAll("N:\\DIR\\O2")));
+                        Assert.Equal(o1, cnc.Get("N:\\O1"));
+                        Assert.True(cnc.Put(o1, "B:\\O7", "N:\\O7"));
+                        Assert.Equal(o1, File.ReadAllBytes(Path.Combine(root, "O7")));
+                        Assert.True(cnc.CopyFile("N:\\O1", "N:\\O8"));
+                        Assert.Equal(o1, File.ReadAllBytes(Path.Combine(root, "O8")));
+                        Assert.True(cnc.DiskFree() > 0);
+                        Assert.True(cnc.Remove("N:\\O8"));
+                        Assert.False(File.Exists(Path.Combine(root, "O8")));
+                    }
+                    Bench.WaitFor(() => Ui.Texts(b.App.Control<ListView>("listViewRemoteShare")).Contains("O7"));
+                }
+            });
+        }
+
+        [Fact]
+        public void ServerRepliesToEveryRequestWithItsOwnReplyAndWritesWhatItIsSent()
+        {
+            Ui.Run(() =>
+            {
+                using (Bench b = new Bench())
+                {
+                    File.WriteAllText(b.Local("O1"), "0123456789");
+                    b.ServeOnLoopback();
+                    GlobalVar.m_CNCIPAddress.Add("127.0.0.1");
+                    Share(b, "O1");
+                    Assert.Equal(new[] { "N:\\" }, b.Cnc.m_listUpdateList);
+
+                    using (CncClient cnc = new CncClient(b.PcPort))
+                    {
+                        Assert.Equal("", cnc.Ask("NetFindFirst", "N:\\ZZ*"));
+                        Assert.Equal("ACK", cnc.m_strLastReply);
+                        Assert.NotNull(cnc.Ask("NetFindFirst", "N:\\O*"));
+                        Assert.Null(cnc.Ask("NetFindNext", ""));
+                        Assert.Equal("ERR", cnc.m_strLastReply);
+
+                        int handle = cnc.Open("N:\\O1");
+                        Assert.False(cnc.Seek(handle + 5000, 0, 0));
+                        Assert.Equal("ERR", cnc.m_strLastReply);
+                        Assert.False(cnc.Close(5));
+                        Assert.Equal("ERR", cnc.m_strLastReply);
+                        Assert.True(cnc.Seek(handle, 2, 0));
+                        Assert.True(cnc.Write(handle, Encoding.ASCII.GetBytes("AB")));
+                        Assert.True(cnc.Close(handle));
+                    }
+                    Assert.Equal("01AB456789", File.ReadAllText(b.Local("O1")));
+
+                    // A connection whose socket would block is waited on, not dropped.
+                    TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+                    listener.Start();
+                    using (TcpClient client = new TcpClient())
+                    {
+                        client.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
+                        client.ReceiveTimeout = 5000;
+                        Socket accepted = listener.AcceptSocket();
+                        listener.Stop();
+                        accepted.Blocking = false;
+                        new Thread(() => Ui.Call(b.Form, "ShareFileThread", accepted)).Start();
+                        Thread.Sleep(300);
+                        Assert.Equal("ACK", CNCProtocol.Ask(client.Client, Encoding.UTF8, "NOOP", "").m_strCmd);
+                    }
+
+                    // Unsharing tells the controller as sharing does.
+                    b.Cnc.m_listUpdateList.Clear();
+                    Ui.Select(b.App.Control<ListView>("listViewRemoteShare"), "O1");
+                    Ui.Handler(b.Form, "buttonUnshare_Click");
+                    Assert.Equal(new[] { "N:\\" }, b.Cnc.m_listUpdateList);
+                }
+            });
+        }
+
+        [Fact]
+        public void DncFeedShowsOnTheMonitorAndTheFileBeingFedIsKept()
+        {
+            Ui.Run(() =>
+            {
+                using (Bench b = new Bench())
+                {
+                    string program = string.Concat(Enumerable.Range(1, 12).Select(i => "N" + i * 10 + " G01 X" + i + "\r\n"));
+                    File.WriteAllText(b.Local("O1"), program);
+                    b.RefreshPcView();
+                    b.ServeOnLoopback();
+                    Share(b, "O1");
+                    b.App.Control<TabControl>("tabControl1").SelectedIndex = 2;
+                    ComboBox hosts = b.App.Control<ComboBox>("comboBoxDNCHosts");
+                    byte[] fed = null;
+                    Thread controller = new Thread(() =>
+                    {
+                        using (CncClient cnc = new CncClient(b.PcPort))
+                            fed = cnc.Feed("N:\\O1", 300, null);
+                    });
+                    controller.Start();
+                    Bench.WaitFor(() => hosts.Items.Count == 1);
+                    hosts.SelectedIndex = 0;
+                    ListBox lines = b.App.Control<ListBox>("listBoxDNC");
+                    Bench.WaitFor(() => b.App.Control<Label>("labelLineNum").Text == "3" && lines.Items.Count > 0
+                        && lines.Items[0].ToString().StartsWith("N30 G01 X3") && lines.Items.Count == Math.Min(10, Ui.Get<int>(b.Form, "m_nlistBoxDNCItems")));
+                    Assert.Equal("N:\\O1", b.App.Control<Label>("labelFileName").Text);
+                    Assert.Equal("12", b.App.Control<Label>("labelTotalLines").Text);
+
+                    // While it is fed, the file can't be deleted, and the editor is told.
+                    List<string> told = new List<string>();
+                    Ui.Select(b.PcView, "O1");
+                    using (Ui.Answer("MessageBoxForm", box => Ui.Click(box, Ui.All(box).Any(c => c.Text == "Yes") ? "Yes" : "OK"), told))
+                        Ui.Handler(b.Form, "buttonDeleteLocal_Click");
+                    Assert.Equal(new[] { b.Lang("77"), b.Lang("72") }, told);
+                    bool dncInEditor = false;
+                    using (Ui.Answer("MessageBoxForm", box => Ui.Click(box, "OK")))
+                    using (Ui.Answer("FormMain", form =>
+                    {
+                        if (form is HugeTextEditor.FormMain)
+                        {
+                            dncInEditor = ((HugeTextEditor.FormMain)form).m_bDNCFile;
+                            form.Close();
+                        }
+                    }))
+                        Ui.Handler(b.Form, "buttonEdit_Click");
+                    Assert.True(dncInEditor);
+
+                    Bench.WaitFor(() => !controller.IsAlive);
+                    Assert.Equal(program, Encoding.ASCII.GetString(fed));
+                    Assert.True(File.Exists(b.Local("O1")));
+                    Bench.WaitFor(() => hosts.Items.Count == 0);
+                }
+            });
+        }
+    }
+}
