@@ -68,7 +68,8 @@ namespace TelroRo
                 this.timerOut.Interval = this.m_nTimeOut;
                 this.timerOut.Enabled = true;
             }
-            string[] strArray = Application.ProductVersion.Split(new char[] { '.' });
+            // The version of this program's own assembly, four parts, whichever program hosts it.
+            string[] strArray = typeof(FormAbout).Assembly.GetName().Version.ToString().Split(new char[] { '.' });
             if (strArray[3] != "0")
             {
                 this.labelAbout.Text = "Version: " + strArray[0] + "." + strArray[1] + strArray[2] + "." + strArray[3] + "(Test)";

@@ -1,0 +1,240 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace Robotics.Tests.TelroRo
+{
+    /// <summary>
+    /// Drives TelroRo's FormMain as a user would: on its own UI thread, through the handlers the
+    /// designer wires, answering the dialogs it opens.
+    /// </summary>
+    internal static class Ui
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+        /// <summary>Runs the body on a fresh STA thread and rethrows what it threw.</summary>
+        public static void Run(Action body)
+        {
+            Exception error = null;
+            Thread thread = new Thread(() =>
+            {
+                try { body(); }
+                catch (Exception ex) { error = ex; }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            if (!thread.Join(TimeSpan.FromSeconds(90)))
+                throw new TimeoutException("UI thread did not finish");
+            if (error != null)
+                throw new Exception(error.Message, error);
+        }
+
+        public static void Pump(int ms)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(ms);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>
+        /// While the returned timer runs, each dialog of this thread whose type name is given (a
+        /// message box is "MessageBoxForm") is handed to answer once; the texts seen are kept.
+        /// </summary>
+        public static System.Windows.Forms.Timer Answer(string typeName, Action<Form> answer, List<string> seen = null)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 150;
+            HashSet<Form> done = new HashSet<Form>();
+            timer.Tick += delegate
+            {
+                foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
+                {
+                    if (form.GetType().Name == typeName && !form.InvokeRequired && form.Visible && done.Add(form))
+                    {
+                        if (seen != null)
+                            seen.Add(MessageText(form));
+                        answer(form);
+                    }
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        static IEnumerable<Form> Cast(this FormCollection forms)
+        {
+            foreach (Form form in forms)
+                yield return form;
+        }
+
+        /// <summary>Clicks the button with this text on the form.</summary>
+        public static void Click(Form form, string text)
+        {
+            foreach (Control control in All(form))
+            {
+                if (control is Button && control.Text == text)
+                {
+                    ((Button)control).PerformClick();
+                    return;
+                }
+            }
+            throw new InvalidOperationException("no button " + text + " on " + form.GetType().Name);
+        }
+
+        public static IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                yield return control;
+                foreach (Control child in All(control))
+                    yield return child;
+            }
+        }
+
+        static string MessageText(Form form)
+        {
+            FieldInfo field = form.GetType().GetField("msgbox_text", Any);
+            return field != null ? (string)field.GetValue(form) : form.Text;
+        }
+
+        public static object Call(object target, string method, params object[] args)
+        {
+            Type type = target as Type ?? target.GetType();
+            MethodInfo info = type.GetMethod(method, Any);
+            try
+            {
+                return info.Invoke(target is Type ? null : target, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                throw ex.InnerException;
+            }
+        }
+
+        /// <summary>Calls a handler the designer wires, as the control would.</summary>
+        public static void Handler(object form, string method)
+        {
+            Call(form, method, form, EventArgs.Empty);
+        }
+
+        public static T Get<T>(object target, string field)
+        {
+            Type type = target as Type ?? target.GetType();
+            return (T)type.GetField(field, Any).GetValue(target is Type ? null : target);
+        }
+
+        public static void Set(object target, string field, object value)
+        {
+            Type type = target as Type ?? target.GetType();
+            type.GetField(field, Any).SetValue(target is Type ? null : target, value);
+        }
+
+        /// <summary>Selects exactly the items with these texts.</summary>
+        public static void Select(ListView view, params string[] texts)
+        {
+            foreach (ListViewItem item in view.Items)
+                item.Selected = Array.IndexOf(texts, item.Text) >= 0;
+        }
+
+        public static List<string> Texts(ListView view)
+        {
+            List<string> texts = new List<string>();
+            foreach (ListViewItem item in view.Items)
+                texts.Add(item.Text);
+            return texts;
+        }
+
+        public static string NewTempDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "telroro-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+    }
+
+    /// <summary>
+    /// One running TelroRo window, started as Program.Main starts it (holding the mutex). The
+    /// program reads and writes its files in Application.StartupPath, which under the test host
+    /// is the host's folder: the language files are put there first, and every file the jobs
+    /// write there is put back as it was when this is disposed.
+    /// </summary>
+    internal sealed class App : IDisposable
+    {
+        public static readonly string StartupPath = Application.StartupPath;
+        static readonly string Source = AppDomain.CurrentDomain.BaseDirectory;
+        static readonly string[] Files = { "IPInfos.xml", "SharedList.lst", "TelroRo.log", "Language/Languages.txt", "Language/English.xml",
+            "TextEditLanguage/Languages.txt", "TextEditLanguage/English.xml", "RecentFiles.xml" };
+        readonly Dictionary<string, byte[]> m_saved = new Dictionary<string, byte[]>();
+        public global::TelroRo.FormMain Form;
+
+        public App()
+        {
+            foreach (string name in Files)
+            {
+                string path = Path.Combine(StartupPath, name);
+                m_saved[path] = File.Exists(path) ? File.ReadAllBytes(path) : null;
+                if (name.Contains("Language/") && File.Exists(Path.Combine(Source, name)) && Path.GetFullPath(Source) != Path.GetFullPath(StartupPath + "/"))
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(path));
+                    File.Copy(Path.Combine(Source, name), path, true);
+                }
+                else if (!name.Contains("Language") && name != "TelroRo.log" && File.Exists(path))
+                {
+                    File.Delete(path);
+                }
+            }
+            Start();
+        }
+
+        public void Start()
+        {
+            Type mutex = typeof(global::TelroRo.FormMain).Assembly.GetType("TelroRo.gMutex");
+            Ui.Set(mutex, "m_Mutex", new Mutex(true, "CNCNetwork"));
+            Form = new global::TelroRo.FormMain();
+            Form.Show();
+            Ui.Pump(500);
+        }
+
+        public T Control<T>(string name) where T : Control
+        {
+            return Ui.Get<T>(Form, name);
+        }
+
+        /// <summary>Closes the window as the user does, confirming the question it asks.</summary>
+        public void Close()
+        {
+            if (Form == null || Form.IsDisposed)
+                return;
+            using (Ui.Answer("MessageBoxForm", box => Ui.Click(box, "OK")))
+            {
+                Form.Close();
+            }
+            Form.Dispose();
+            Ui.Get<Mutex>(typeof(global::TelroRo.FormMain).Assembly.GetType("TelroRo.gMutex"), "m_Mutex").Close();
+        }
+
+        public void Dispose()
+        {
+            Close();
+            foreach (KeyValuePair<string, byte[]> file in m_saved)
+            {
+                if (file.Value != null)
+                    File.WriteAllBytes(file.Key, file.Value);
+                else if (File.Exists(file.Key))
+                    File.Delete(file.Key);
+            }
+            foreach (string dir in new[] { "Language", "TextEditLanguage" })
+            {
+                string path = Path.Combine(StartupPath, dir);
+                if (Directory.Exists(path) && Directory.GetFileSystemEntries(path).Length == 0)
+                    Directory.Delete(path);
+            }
+        }
+    }
+}
