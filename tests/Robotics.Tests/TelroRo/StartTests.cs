@@ -21,6 +21,7 @@ namespace Robotics.Tests.TelroRo
                     Assert.Equal("PC - CNC", tabs.TabPages[0].Text);
                     string dir = Ui.Get<string>(app.Form, "m_strCurDir");
                     Assert.True(Directory.Exists(dir));
+                    Assert.True(Ui.WaitFor(() => app.Control<ListView>("listView1").Items.Count > 0));
                     List<string> shown = Ui.Texts(app.Control<ListView>("listView1"));
                     Assert.Equal("..", shown[0]);
                     foreach (string sub in Directory.GetDirectories(dir))

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -21,6 +22,8 @@ namespace Robotics.Tests.TelroRo
             Exception error = null;
             Thread thread = new Thread(() =>
             {
+                // As on the program's own UI thread, where workers report back.
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                 try { body(); }
                 catch (Exception ex) { error = ex; }
             });
@@ -40,6 +43,18 @@ namespace Robotics.Tests.TelroRo
                 Application.DoEvents();
                 Thread.Sleep(20);
             }
+        }
+
+        /// <summary>Pumps messages until the condition holds, for at most the given time.</summary>
+        public static bool WaitFor(Func<bool> condition, int ms = 5000)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(ms);
+            while (!condition() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return condition();
         }
 
         /// <summary>
@@ -73,18 +88,21 @@ namespace Robotics.Tests.TelroRo
                 yield return form;
         }
 
-        /// <summary>Clicks the button with this text on the form.</summary>
-        public static void Click(Form form, string text)
+        /// <summary>Clicks the first button found with one of these texts, in their order.</summary>
+        public static void Click(Form form, params string[] texts)
         {
-            foreach (Control control in All(form))
+            foreach (string text in texts)
             {
-                if (control is Button && control.Text == text)
+                foreach (Control control in All(form))
                 {
-                    ((Button)control).PerformClick();
-                    return;
+                    if (control is Button && control.Text == text)
+                    {
+                        ((Button)control).PerformClick();
+                        return;
+                    }
                 }
             }
-            throw new InvalidOperationException("no button " + text + " on " + form.GetType().Name);
+            throw new InvalidOperationException("no button " + string.Join("/", texts) + " on " + form.GetType().Name);
         }
 
         public static IEnumerable<Control> All(Control parent)
@@ -171,10 +189,23 @@ namespace Robotics.Tests.TelroRo
         static readonly string[] Files = { "IPInfos.xml", "SharedList.lst", "TelroRo.log", "Language/Languages.txt", "Language/English.xml",
             "TextEditLanguage/Languages.txt", "TextEditLanguage/English.xml", "RecentFiles.xml" };
         readonly Dictionary<string, byte[]> m_saved = new Dictionary<string, byte[]>();
+        readonly Dictionary<string, object> m_settings = new Dictionary<string, object>();
         public global::TelroRo.FormMain Form;
+
+        /// <summary>The program's user settings (CNCNetwork.Properties.Settings.Default).</summary>
+        public static ApplicationSettingsBase Settings
+        {
+            get
+            {
+                Type type = typeof(global::TelroRo.FormMain).Assembly.GetType("CNCNetwork.Properties.Settings");
+                return (ApplicationSettingsBase)type.GetProperty("Default", BindingFlags.Static | BindingFlags.Public).GetValue(null, null);
+            }
+        }
 
         public App()
         {
+            foreach (SettingsProperty property in Settings.Properties)
+                m_settings[property.Name] = Settings[property.Name];
             foreach (string name in Files)
             {
                 string path = Path.Combine(StartupPath, name);
@@ -222,6 +253,9 @@ namespace Robotics.Tests.TelroRo
         public void Dispose()
         {
             Close();
+            foreach (KeyValuePair<string, object> setting in m_settings)
+                Settings[setting.Key] = setting.Value;
+            Settings.Save();
             foreach (KeyValuePair<string, byte[]> file in m_saved)
             {
                 if (file.Value != null)
