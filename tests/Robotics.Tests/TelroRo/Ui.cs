@@ -22,10 +22,13 @@ namespace Robotics.Tests.TelroRo
             Exception error = null;
             Thread thread = new Thread(() =>
             {
-                // As on the program's own UI thread, where workers report back.
-                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                // Workers report back to this thread, as to the program's own UI thread. Mono's
+                // context reaches only the first UI thread of the process, so this one is used.
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                SynchronizationContext.SetSynchronizationContext(new ThreadContext());
                 try { body(); }
                 catch (Exception ex) { error = ex; }
+                finally { WindowsFormsSynchronizationContext.AutoInstall = true; }
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
@@ -33,6 +36,31 @@ namespace Robotics.Tests.TelroRo
                 throw new TimeoutException("UI thread did not finish");
             if (error != null)
                 throw new Exception(error.Message, error);
+        }
+
+        sealed class ThreadContext : SynchronizationContext
+        {
+            readonly Control m_control = new Control();
+
+            public ThreadContext()
+            {
+                m_control.CreateControl();
+            }
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                m_control.BeginInvoke(d, state);
+            }
+
+            public override void Send(SendOrPostCallback d, object state)
+            {
+                m_control.Invoke(d, state);
+            }
+
+            public override SynchronizationContext CreateCopy()
+            {
+                return this;
+            }
         }
 
         public static void Pump(int ms)
