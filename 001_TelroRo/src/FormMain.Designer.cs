@@ -141,17 +141,17 @@ namespace TelroRo
             // columnHeader1
             // 
             this.columnHeader1.Text = "Name";
-            this.columnHeader1.Width = 200;
+            this.columnHeader1.Width = 180;
             // 
             // columnHeader2
             // 
             this.columnHeader2.Text = "Size";
-            this.columnHeader2.Width = 80;
+            this.columnHeader2.Width = 70;
             // 
             // columnHeader3
             // 
             this.columnHeader3.Text = "Date";
-            this.columnHeader3.Width = 130;
+            this.columnHeader3.Width = 150;
             // 
             // buttonEdit
             // 
@@ -246,17 +246,17 @@ namespace TelroRo
             // columnHeader4
             // 
             this.columnHeader4.Text = "Name";
-            this.columnHeader4.Width = 200;
+            this.columnHeader4.Width = 180;
             // 
             // columnHeader5
             // 
             this.columnHeader5.Text = "Size";
-            this.columnHeader5.Width = 80;
+            this.columnHeader5.Width = 70;
             // 
             // columnHeader6
             // 
             this.columnHeader6.Text = "Date";
-            this.columnHeader6.Width = 130;
+            this.columnHeader6.Width = 150;
             // 
             // buttonSearchCNC
             // 
@@ -361,17 +361,17 @@ namespace TelroRo
             // columnHeader7
             // 
             this.columnHeader7.Text = "Name";
-            this.columnHeader7.Width = 200;
+            this.columnHeader7.Width = 180;
             // 
             // columnHeader8
             // 
             this.columnHeader8.Text = "Size";
-            this.columnHeader8.Width = 80;
+            this.columnHeader8.Width = 70;
             // 
             // columnHeader9
             // 
             this.columnHeader9.Text = "Date";
-            this.columnHeader9.Width = 130;
+            this.columnHeader9.Width = 150;
             // 
             // buttonShare
             // 
@@ -414,17 +414,17 @@ namespace TelroRo
             // columnHeader10
             // 
             this.columnHeader10.Text = "Name";
-            this.columnHeader10.Width = 150;
+            this.columnHeader10.Width = 130;
             // 
             // columnHeader11
             // 
             this.columnHeader11.Text = "Size";
-            this.columnHeader11.Width = 70;
+            this.columnHeader11.Width = 60;
             // 
             // columnHeader12
             // 
             this.columnHeader12.Text = "Date";
-            this.columnHeader12.Width = 130;
+            this.columnHeader12.Width = 150;
             // 
             // columnHeader13
             // 

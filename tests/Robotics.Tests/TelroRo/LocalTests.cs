@@ -172,5 +172,31 @@ namespace Robotics.Tests.TelroRo
             });
             Directory.Delete(dir, true);
         }
+
+        [Fact]
+        public void EditOpensTheSelectedFileInTheTextEditor()
+        {
+            string dir = MakeFolder();
+            Ui.Run(() =>
+            {
+                using (App app = new App())
+                {
+                    Open(app, dir);
+                    Ui.Select(app.Control<ListView>("listView1"), "b.nc");
+                    string path = null, text = null;
+                    using (Ui.Answer("HugeTextEditor.FormMain", editor =>
+                    {
+                        path = Ui.Get<string>(editor, "m_strCurFilePath");
+                        text = Ui.Get<RichTextBox>(editor, "richTextBoxEditor").Text;
+                        editor.Close();
+                    }))
+                        Ui.Handler(app.Form, "buttonEdit_Click");
+                    Assert.Equal(dir + "\\b.nc", path);
+                    Assert.StartsWith("G00 X0", text);
+                    Assert.Null(Ui.Get<object>(app.Form, "frmEditor"));
+                }
+            });
+            Directory.Delete(dir, true);
+        }
     }
 }

@@ -87,7 +87,8 @@ namespace Robotics.Tests.TelroRo
 
         /// <summary>
         /// While the returned timer runs, each dialog of this thread whose type name is given (a
-        /// message box is "MessageBoxForm") is handed to answer once; the texts seen are kept.
+        /// message box is "MessageBoxForm") is handed to answer once (a full name tells apart types of one name); the texts seen are
+        /// kept.
         /// </summary>
         public static System.Windows.Forms.Timer Answer(string typeName, Action<Form> answer, List<string> seen = null)
         {
@@ -98,7 +99,7 @@ namespace Robotics.Tests.TelroRo
             {
                 foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
                 {
-                    if (form.GetType().Name == typeName && !form.InvokeRequired && form.Visible && done.Add(form))
+                    if ((form.GetType().Name == typeName || form.GetType().FullName == typeName) && !form.InvokeRequired && form.Visible && done.Add(form))
                     {
                         if (seen != null)
                             seen.Add(MessageText(form));
