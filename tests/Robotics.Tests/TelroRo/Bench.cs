@@ -13,8 +13,8 @@ namespace Robotics.Tests.TelroRo
 {
     /// <summary>
     /// A TelroRo window with the controller stand-in on 127.0.0.1:6000 serving a temp folder as
-    /// its drives, and a temp folder open in the PC view. Settings and statics it touches are put
-    /// back when disposed.
+    /// its drives, and a temp folder open in the PC view. The saved CNC folder it starts with and
+    /// the statics it touches are put back when disposed.
     /// </summary>
     internal sealed class Bench : IDisposable
     {
@@ -23,14 +23,13 @@ namespace Robotics.Tests.TelroRo
         public readonly CncController Cnc;
         public readonly App App;
         public int PcPort;
-        readonly object m_savedRemoteDir = Setting("m_strDefaultRemoteDir");
-        readonly object m_savedAdaptor = Setting("m_nSelectedNetAdaptorIndex");
+        readonly object m_savedRemoteDir = App.Settings["m_strDefaultRemoteDir"];
 
         public Bench(string savedRemoteDir = "")
         {
             Cnc = new CncController(CncRoot);
             GlobalVar.m_CNCIPAddress.Clear();
-            Setting("m_strDefaultRemoteDir", savedRemoteDir);
+            App.Settings["m_strDefaultRemoteDir"] = savedRemoteDir;
             App = new App();
             Ui.Set(Form, "m_strCurDir", LocalDir + "\\");
             Ui.Call(Form, "UpdateLocalListView", App.Control<ListView>("listView1"), LocalDir + "\\");
@@ -40,20 +39,6 @@ namespace Robotics.Tests.TelroRo
         public ListView CncView { get { return App.Control<ListView>("listView2"); } }
         public ListView PcView { get { return App.Control<ListView>("listView1"); } }
         public string Lang(string key) { return CLangGlobal.m_dictLanguage[key]; }
-
-        /// <summary>TelroRo's user settings (CNCNetwork.Properties.Settings.Default).</summary>
-        static object SettingsDefault
-        {
-            get { return typeof(FormMain).Assembly.GetType("CNCNetwork.Properties.Settings").GetProperty("Default").GetValue(null); }
-        }
-
-        static object Setting(string name, object value = null)
-        {
-            System.Reflection.PropertyInfo property = SettingsDefault.GetType().GetProperty(name);
-            if (value != null)
-                property.SetValue(SettingsDefault, value);
-            return property.GetValue(SettingsDefault);
-        }
 
         /// <summary>A path below the controller's CF: drive (B:\).</summary>
         public string Cf(string rel)
@@ -103,16 +88,7 @@ namespace Robotics.Tests.TelroRo
             using (Ui.Answer("MessageBoxForm", box => Ui.Click(box, "OK")))
                 Ui.Handler(Form, "buttonReconnect_Click");
             Assert.Equal("127.0.0.1", Ui.Get<string>(Form, "m_thisIP"));
-            for (int i = 0; i < 100 && !Ui.Get<bool>(Form, "m_bThreadRunning"); i++)
-                Ui.Pump(50);
-        }
-
-        /// <summary>Pumps the window until the condition holds, at most 10 s.</summary>
-        public static void WaitFor(Func<bool> condition)
-        {
-            for (int i = 0; i < 200 && !condition(); i++)
-                Ui.Pump(50);
-            Assert.True(condition());
+            Assert.True(Ui.WaitFor(() => Ui.Get<bool>(Form, "m_bThreadRunning")));
         }
 
         public void Dispose()
@@ -122,9 +98,8 @@ namespace Robotics.Tests.TelroRo
             GlobalVar.m_CNCIPAddress.Clear();
             GlobalVar.m_bRunning = false;
             GlobalVar.StringEncoding = System.Text.Encoding.Default;
-            Setting("m_strDefaultRemoteDir", m_savedRemoteDir);
-            Setting("m_nSelectedNetAdaptorIndex", m_savedAdaptor);
-            Ui.Call(SettingsDefault, "Save");
+            App.Settings["m_strDefaultRemoteDir"] = m_savedRemoteDir;
+            App.Settings.Save();
             foreach (string dir in new[] { CncRoot, LocalDir })
             {
                 try { Directory.Delete(dir, true); }

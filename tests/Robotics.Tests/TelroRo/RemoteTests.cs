@@ -56,7 +56,7 @@ namespace Robotics.Tests.TelroRo
                 // "127.1" is 127.0.0.1 written short.
                 using (Bench b = new Bench("\\127.1"))
                 {
-                    Bench.WaitFor(() => Ui.Texts(b.CncView).SequenceEqual(new[] { "CF:\\" }));
+                    Assert.True(Ui.WaitFor(() => Ui.Texts(b.CncView).SequenceEqual(new[] { "CF:\\" }), 10000));
                     Assert.Equal("\\127.1\\", Ui.Get<string>(b.Form, "m_strCurRemoteDir"));
                     Assert.Equal("127.1:6000", Ui.Get<string>(b.Form, "m_strRemoteIPPort"));
                 }
@@ -242,7 +242,7 @@ namespace Robotics.Tests.TelroRo
                     Assert.False(banner.Visible);
 
                     b.Cnc.m_bRunning = true;
-                    Bench.WaitFor(() => banner.Visible);
+                    Assert.True(Ui.WaitFor(() => banner.Visible, 10000));
                     Assert.Equal(b.Lang("74"), banner.Text);
                     List<string> told = new List<string>();
                     Ui.Select(b.CncView, "O1");
@@ -252,7 +252,7 @@ namespace Robotics.Tests.TelroRo
                     Assert.False(File.Exists(b.Local("O1")));
 
                     b.Cnc.m_bRunning = false;
-                    Bench.WaitFor(() => !banner.Visible);
+                    Assert.True(Ui.WaitFor(() => !banner.Visible, 10000));
                 }
             });
         }

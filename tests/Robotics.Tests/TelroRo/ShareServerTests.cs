@@ -63,7 +63,7 @@ namespace Robotics.Tests.TelroRo
                         Assert.True(cnc.Remove("N:\\O8"));
                         Assert.False(File.Exists(Path.Combine(root, "O8")));
                     }
-                    Bench.WaitFor(() => Ui.Texts(b.App.Control<ListView>("listViewRemoteShare")).Contains("O7"));
+                    Assert.True(Ui.WaitFor(() => Ui.Texts(b.App.Control<ListView>("listViewRemoteShare")).Contains("O7"), 10000));
                 }
             });
         }
@@ -145,11 +145,11 @@ namespace Robotics.Tests.TelroRo
                             fed = cnc.Feed("N:\\O1", 300, null);
                     });
                     controller.Start();
-                    Bench.WaitFor(() => hosts.Items.Count == 1);
+                    Assert.True(Ui.WaitFor(() => hosts.Items.Count == 1, 10000));
                     hosts.SelectedIndex = 0;
                     ListBox lines = b.App.Control<ListBox>("listBoxDNC");
-                    Bench.WaitFor(() => b.App.Control<Label>("labelLineNum").Text == "3" && lines.Items.Count > 0
-                        && lines.Items[0].ToString().StartsWith("N30 G01 X3") && lines.Items.Count == Math.Min(10, Ui.Get<int>(b.Form, "m_nlistBoxDNCItems")));
+                    Assert.True(Ui.WaitFor(() => b.App.Control<Label>("labelLineNum").Text == "3" && lines.Items.Count > 0
+                        && lines.Items[0].ToString().StartsWith("N30 G01 X3") && lines.Items.Count == Math.Min(10, Ui.Get<int>(b.Form, "m_nlistBoxDNCItems")), 10000));
                     Assert.Equal("N:\\O1", b.App.Control<Label>("labelFileName").Text);
                     Assert.Equal("12", b.App.Control<Label>("labelTotalLines").Text);
 
@@ -172,10 +172,10 @@ namespace Robotics.Tests.TelroRo
                         Ui.Handler(b.Form, "buttonEdit_Click");
                     Assert.True(dncInEditor);
 
-                    Bench.WaitFor(() => !controller.IsAlive);
+                    Assert.True(Ui.WaitFor(() => !controller.IsAlive, 10000));
                     Assert.Equal(program, Encoding.ASCII.GetString(fed));
                     Assert.True(File.Exists(b.Local("O1")));
-                    Bench.WaitFor(() => hosts.Items.Count == 0);
+                    Assert.True(Ui.WaitFor(() => hosts.Items.Count == 0, 10000));
                 }
             });
         }
