@@ -189,7 +189,7 @@ namespace Robotics.Tests.TelroRo
                         path = Ui.Get<string>(editor, "m_strCurFilePath");
                         text = Ui.Get<RichTextBox>(editor, "richTextBoxEditor").Text;
                         editor.Close();
-                    }))
+                    }, null, true))
                         Ui.Handler(app.Form, "buttonEdit_Click");
                     Assert.Equal(dir + "\\b.nc", path);
                     Assert.StartsWith("G00 X0", text);

@@ -88,9 +88,10 @@ namespace Robotics.Tests.TelroRo
         /// <summary>
         /// While the returned timer runs, each dialog of this thread whose type name is given (a
         /// message box is "MessageBoxForm") is handed to answer once (a full name tells apart types of one name); the texts seen are
-        /// kept.
+        /// kept. A window that may ignore a close while it loads is answered on every tick
+        /// until it has closed.
         /// </summary>
-        public static System.Windows.Forms.Timer Answer(string typeName, Action<Form> answer, List<string> seen = null)
+        public static System.Windows.Forms.Timer Answer(string typeName, Action<Form> answer, List<string> seen = null, bool untilClosed = false)
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
             timer.Interval = 150;
@@ -99,7 +100,7 @@ namespace Robotics.Tests.TelroRo
             {
                 foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
                 {
-                    if ((form.GetType().Name == typeName || form.GetType().FullName == typeName) && !form.InvokeRequired && form.Visible && done.Add(form))
+                    if ((form.GetType().Name == typeName || form.GetType().FullName == typeName) && !form.InvokeRequired && form.Visible && (done.Add(form) || untilClosed))
                     {
                         if (seen != null)
                             seen.Add(MessageText(form));
@@ -255,7 +256,7 @@ namespace Robotics.Tests.TelroRo
         public void Start()
         {
             Type mutex = typeof(global::TelroRo.FormMain).Assembly.GetType("TelroRo.gMutex");
-            Ui.Set(mutex, "m_Mutex", new Mutex(true, "CNCNetwork"));
+            Ui.Set(mutex, "m_Mutex", new Mutex(true));
             Form = new global::TelroRo.FormMain();
             Form.Show();
             Ui.Pump(500);
