@@ -125,8 +125,8 @@ namespace TelroRo
                 m_nlistBoxDNCItems = listBoxDNC.Height / listBoxDNC.ItemHeight;
             }
 
-            // A later copy of the program finds this window through these registry entries;
-            // FormMain_FormClosing deletes them.
+            // The window handle, for the wake-up message 0x8001 that WndProc answers;
+            // FormMain_FormClosing deletes these entries.
             RegistryKey key = Registry.CurrentUser;
             key.CreateSubKey("CNCNetwork");
             key.SetValue("CNCNetworkHandle", Handle.ToString());
