@@ -433,6 +433,7 @@ namespace TelroRo
             // 
             // label2
             // 
+            this.label2.AutoSize = true;
             this.label2.Location = new System.Drawing.Point(10, 12);
             this.label2.Name = "label2";
             this.label2.Size = new System.Drawing.Size(110, 18);
@@ -451,6 +452,7 @@ namespace TelroRo
             // 
             // labelLabelFileName
             // 
+            this.labelLabelFileName.AutoSize = true;
             this.labelLabelFileName.Location = new System.Drawing.Point(10, 44);
             this.labelLabelFileName.Name = "labelLabelFileName";
             this.labelLabelFileName.Size = new System.Drawing.Size(110, 18);
@@ -467,6 +469,7 @@ namespace TelroRo
             // 
             // label5
             // 
+            this.label5.AutoSize = true;
             this.label5.Location = new System.Drawing.Point(10, 70);
             this.label5.Name = "label5";
             this.label5.Size = new System.Drawing.Size(110, 18);
@@ -483,6 +486,7 @@ namespace TelroRo
             // 
             // labelLabelLineNum
             // 
+            this.labelLabelLineNum.AutoSize = true;
             this.labelLabelLineNum.Location = new System.Drawing.Point(10, 96);
             this.labelLabelLineNum.Name = "labelLabelLineNum";
             this.labelLabelLineNum.Size = new System.Drawing.Size(110, 18);
@@ -508,6 +512,7 @@ namespace TelroRo
             // 
             // label6
             // 
+            this.label6.AutoSize = true;
             this.label6.Location = new System.Drawing.Point(12, 28);
             this.label6.Name = "label6";
             this.label6.Size = new System.Drawing.Size(96, 18);
@@ -527,6 +532,7 @@ namespace TelroRo
             // 
             // label4
             // 
+            this.label4.AutoSize = true;
             this.label4.Location = new System.Drawing.Point(12, 58);
             this.label4.Name = "label4";
             this.label4.Size = new System.Drawing.Size(96, 18);
@@ -553,6 +559,7 @@ namespace TelroRo
             // 
             // label3
             // 
+            this.label3.AutoSize = true;
             this.label3.Location = new System.Drawing.Point(12, 116);
             this.label3.Name = "label3";
             this.label3.Size = new System.Drawing.Size(96, 18);
@@ -568,6 +575,7 @@ namespace TelroRo
             // 
             // label7
             // 
+            this.label7.AutoSize = true;
             this.label7.Location = new System.Drawing.Point(12, 146);
             this.label7.Name = "label7";
             this.label7.Size = new System.Drawing.Size(96, 18);
@@ -583,6 +591,7 @@ namespace TelroRo
             // 
             // label8
             // 
+            this.label8.AutoSize = true;
             this.label8.Location = new System.Drawing.Point(12, 176);
             this.label8.Name = "label8";
             this.label8.Size = new System.Drawing.Size(96, 18);
@@ -598,6 +607,7 @@ namespace TelroRo
             // 
             // label9
             // 
+            this.label9.AutoSize = true;
             this.label9.Location = new System.Drawing.Point(12, 206);
             this.label9.Name = "label9";
             this.label9.Size = new System.Drawing.Size(96, 18);
@@ -662,6 +672,7 @@ namespace TelroRo
             // 
             // label1
             // 
+            this.label1.AutoSize = true;
             this.label1.Location = new System.Drawing.Point(12, 28);
             this.label1.Name = "label1";
             this.label1.Size = new System.Drawing.Size(96, 18);
@@ -706,6 +717,7 @@ namespace TelroRo
             // 
             // labelFontName
             // 
+            this.labelFontName.AutoSize = true;
             this.labelFontName.Location = new System.Drawing.Point(12, 62);
             this.labelFontName.Name = "labelFontName";
             this.labelFontName.Size = new System.Drawing.Size(96, 18);
@@ -724,6 +736,7 @@ namespace TelroRo
             // 
             // labelFontSize
             // 
+            this.labelFontSize.AutoSize = true;
             this.labelFontSize.Location = new System.Drawing.Point(12, 94);
             this.labelFontSize.Name = "labelFontSize";
             this.labelFontSize.Size = new System.Drawing.Size(96, 18);

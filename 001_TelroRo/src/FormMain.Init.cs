@@ -73,7 +73,7 @@ namespace TelroRo
             {
                 comboBoxFontName.Items.Add(family.Name);
             }
-            foreach (int nSize in new int[] { 8, 9, 10, 11, 12, 14, 16 })
+            foreach (int nSize in new int[] { 8, 9, 10, 11, 12 })
             {
                 comboBoxFontSize.Items.Add(nSize.ToString());
             }
