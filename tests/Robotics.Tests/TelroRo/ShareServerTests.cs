@@ -156,19 +156,15 @@ namespace Robotics.Tests.TelroRo
                     // While it is fed, the file can't be deleted, and the editor is told.
                     List<string> told = new List<string>();
                     Ui.Select(b.PcView, "O1");
-                    using (Ui.Answer("MessageBoxForm", box => Ui.Click(box, Ui.All(box).Any(c => c.Text == "Yes") ? "Yes" : "OK"), told))
+                    using (Ui.Answer("MessageBoxForm", box => Ui.Click(box, "Yes", "OK"), told))
                         Ui.Handler(b.Form, "buttonDeleteLocal_Click");
                     Assert.Equal(new[] { b.Lang("77"), b.Lang("72") }, told);
                     bool dncInEditor = false;
-                    using (Ui.Answer("MessageBoxForm", box => Ui.Click(box, "OK")))
-                    using (Ui.Answer("FormMain", form =>
+                    using (Ui.Answer("HugeTextEditor.FormMain", editor =>
                     {
-                        if (form is HugeTextEditor.FormMain)
-                        {
-                            dncInEditor = ((HugeTextEditor.FormMain)form).m_bDNCFile;
-                            form.Close();
-                        }
-                    }))
+                        dncInEditor = Ui.Get<bool>(editor, "m_bDNCFile");
+                        editor.Close();
+                    }, null, true))
                         Ui.Handler(b.Form, "buttonEdit_Click");
                     Assert.True(dncInEditor);
 
