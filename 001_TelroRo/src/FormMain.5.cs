@@ -454,34 +454,24 @@ namespace TelroRo
             textBoxCNCMsg.Font = new Font(GlobalParam.font.Name, 16, FontStyle.Bold);
             
             
-            FileStream stream = null;
-            StreamWriter writer = null;
             try
             {   
                 string pathName = System.Windows.Forms.Application.StartupPath + "\\Language\\Languages.txt";
-                stream = File.Open(pathName, FileMode.Open);
                 UTF8Encoding utf8WithBom = new UTF8Encoding(true);
-                writer = new StreamWriter(stream, utf8WithBom);
+                // Only the first line, the index, is replaced; the language list below it stays.
+                string[] lines = File.ReadAllLines(pathName);
                 // The cast to byte keeps only the low 8 bits of the index. For example, index 3 is
                 // written as the text "3". The same value goes to both the main and the text-edit
                 // language files so they stay in step.
-                writer.Write((int)(byte)Properties.Settings.Default.m_nCurLanSel);
-                writer.Close();
-                stream.Close();
+                lines[0] = Convert.ToString((int)(byte)Properties.Settings.Default.m_nCurLanSel);
+                File.WriteAllLines(pathName, lines, utf8WithBom);
                 pathName = System.Windows.Forms.Application.StartupPath + "\\TextEditLanguage\\Languages.txt";
-                stream = File.Open(pathName, FileMode.Open);
-                writer = new StreamWriter(stream, utf8WithBom);
-                writer.Write((int)(byte)Properties.Settings.Default.m_nCurLanSel);
-                writer.Close();
-                stream.Close();
+                lines = File.ReadAllLines(pathName);
+                lines[0] = Convert.ToString((int)(byte)Properties.Settings.Default.m_nCurLanSel);
+                File.WriteAllLines(pathName, lines, utf8WithBom);
             }
             catch
             {
-            }
-            finally
-            {
-                if (writer != null)
-                    writer.Close();
             }
             // The visible row count is recomputed for the new font. The guard avoids dividing by
             // zero.

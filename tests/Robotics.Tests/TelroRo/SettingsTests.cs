@@ -128,6 +128,9 @@ namespace Robotics.Tests.TelroRo
                     Assert.Equal(12f, app.Control<Button>("buttonEdit").Font.Size);
                     Assert.Equal(16f, app.Control<TextBox>("textBoxCNCMsg").Font.Size);
                     Assert.Equal("Share", app.Control<TabControl>("tabControl1").TabPages[1].Text);
+                    // The index is rewritten in both language lists, which keep their entries.
+                    foreach (string list in new[] { "Language", "TextEditLanguage" })
+                        Assert.Equal(new[] { "0", "English=English.xml" }, File.ReadAllLines(Path.Combine(App.StartupPath, list, "Languages.txt")));
 
                     app.Close();
                     app.Start();
