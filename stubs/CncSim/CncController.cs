@@ -38,7 +38,6 @@ namespace CncSim
             Directory.CreateDirectory(Path.Combine(m_strRoot, "B"));
             Directory.CreateDirectory(Path.Combine(m_strRoot, "D"));
             m_listener = new TcpListener(IPAddress.Loopback, nPort);
-            m_listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
             m_listener.Start();
             new Thread(AcceptLoop) { IsBackground = true }.Start();
         }
