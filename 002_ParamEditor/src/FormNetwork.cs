@@ -28,7 +28,7 @@ namespace ParamEditor
 		/// Kept next to the executable and shared by Load and both transfers.
 		/// </summary>
 		private string strNetworkInfoFile = 
-            Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NetworkInfo.xml");
+            Path.Combine(Application.StartupPath, "NetworkInfo.xml");
         private string strLocalAddress = "";
 		private string strCNCAddress = "";
 		private int	iTimeout = 10000;

@@ -27,7 +27,7 @@ namespace ParamEditor
             Properties.Settings.Default.Save();
             try
             {
-                string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Language", "Languages.txt");
+                string path = Application.StartupPath + @"\Language\Languages.txt";
                 stream = File.Open(path, FileMode.Open);
                 writer = new StreamWriter(stream, Encoding.UTF8);
                 this.m_CurLanSel = this.comboBoxLanguage.SelectedIndex;
@@ -92,7 +92,7 @@ namespace ParamEditor
             this.Text = CLangGlobal.m_dictLanguage["59"];
             this.buttonOK.Text = CLangGlobal.m_dictLanguage["70"];
             this.buttonCancel.Text = CLangGlobal.m_dictLanguage["71"];
-            using (StreamReader reader = new StreamReader(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Language", "Languages.txt")))
+            using (StreamReader reader = new StreamReader(Application.StartupPath + @"\Language\Languages.txt"))
             {
                 this.comboBoxLanguage.Items.Clear();
                 this.m_LangDesc.Clear();

@@ -118,7 +118,7 @@ namespace ParamEditor
         /// </summary>
         private void GetLang()
         {
-            string strLangPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Language");
+            string strLangPath = Path.Combine(Application.StartupPath, "Language");
             using (StreamReader sr = new StreamReader(Path.Combine(strLangPath, "Languages.txt")))
             {
                 m_LangDesc.Clear();
@@ -168,7 +168,7 @@ namespace ParamEditor
         /// </summary>
         private void LoadDefinitions()
         {
-            string strParamPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Param");
+            string strParamPath = Path.Combine(Application.StartupPath, "Param");
             m_Params = (CParams)ReadXml(typeof(CParams), Path.Combine(strParamPath, "Params.xml"));
             m_Groups = (CGroupMap)ReadXml(typeof(CGroupMap), Path.Combine(strParamPath, "Groups" + GlobalParam.SeriesType + ".xml"));
             m_ServoInfo = (CServoInfo)ReadXml(typeof(CServoInfo), Path.Combine(strParamPath, "Servo.xml"));

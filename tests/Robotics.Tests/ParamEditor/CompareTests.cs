@@ -16,12 +16,14 @@ namespace Robotics.Tests.ParamEditor
     {
         private readonly string m_dir = Ui.TempDir();
         private readonly Dialogs m_dialogs = new Dialogs();
+        private readonly StartupFiles m_files = Ui.Files();
         private readonly MDIMain m_main = Ui.Start();
 
         public void Dispose()
         {
             Ui.Quit(m_main);
             m_dialogs.Dispose();
+            m_files.Dispose();
             Directory.Delete(m_dir, true);
         }
 

@@ -19,10 +19,12 @@ namespace Robotics.Tests.ParamEditor
     {
         private readonly string m_dir = Ui.TempDir();
         private readonly Dialogs m_dialogs = new Dialogs();
+        private readonly StartupFiles m_files = Ui.Files();
 
         public void Dispose()
         {
             m_dialogs.Dispose();
+            m_files.Dispose();
             Directory.Delete(m_dir, true);
         }
 
@@ -265,7 +267,7 @@ namespace Robotics.Tests.ParamEditor
             object settings = typeof(MDIMain).Assembly.GetType("ParamEditor.Properties.Settings").GetProperty("Default").GetValue(null);
             PropertyInfo fontSize = settings.GetType().GetProperty("FontSize");
             float oldSize = (float)fontSize.GetValue(settings);
-            string languages = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Language", "Languages.txt");
+            string languages = Path.Combine(StartupFiles.StartupPath, "Language", "Languages.txt");
             byte[] oldLanguages = File.ReadAllBytes(languages);
             MDIMain main = Ui.Start(Save(Samples.Mill()));
             try

@@ -15,15 +15,15 @@ namespace Robotics.Tests.ParamEditor
     {
         private readonly string m_dir = Ui.TempDir();
         private readonly string m_device;
-        private readonly string m_networkInfo = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NetworkInfo.xml");
+        private readonly string m_networkInfo = Path.Combine(StartupFiles.StartupPath, "NetworkInfo.xml");
         private readonly Dialogs m_dialogs = new Dialogs();
+        private readonly StartupFiles m_files = Ui.Files();
         private MDIMain m_main;
 
         public NetworkTests()
         {
             m_device = Path.Combine(m_dir, "controller");
             Environment.SetEnvironmentVariable("PARAMEDITOR_CNC_DIR", m_device);
-            File.Delete(m_networkInfo);
             // A password the program took earlier in this run must not open this controller.
             typeof(MDIMain).Assembly.GetType("GlobalParam").GetField("m_bPassPerm").SetValue(null, false);
         }
@@ -34,7 +34,7 @@ namespace Robotics.Tests.ParamEditor
                 Ui.Quit(m_main);
             m_dialogs.Dispose();
             Environment.SetEnvironmentVariable("PARAMEDITOR_CNC_DIR", null);
-            File.Delete(m_networkInfo);
+            m_files.Dispose();
             Directory.Delete(m_dir, true);
         }
 

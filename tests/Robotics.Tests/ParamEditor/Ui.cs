@@ -40,6 +40,15 @@ namespace Robotics.Tests.ParamEditor
             return dir;
         }
 
+        /// <summary>
+        /// The editor's language files and parameter definitions where it reads them, and no
+        /// saved controller list.
+        /// </summary>
+        public static StartupFiles Files()
+        {
+            return new StartupFiles(new[] { "002_ParamEditor/Language", "002_ParamEditor/Param" }, "NetworkInfo.xml");
+        }
+
         public static MDIMain Start(string file = null)
         {
             MDIMain main = file == null ? new MDIMain() : new MDIMain(file);

@@ -207,18 +207,14 @@ namespace Robotics.Tests.TelroRo
     }
 
     /// <summary>
-    /// One running TelroRo window, started as Program.Main starts it (holding the mutex). The
-    /// program reads and writes its files in Application.StartupPath, which under the test host
-    /// is the host's folder: the language files are put there first, and every file the jobs
-    /// write there is put back as it was when this is disposed.
+    /// One running TelroRo window, started as Program.Main starts it (holding the mutex), with its
+    /// language files (and the editor's) in Application.StartupPath; every file the jobs write
+    /// there is put back as it was when this is disposed.
     /// </summary>
     internal sealed class App : IDisposable
     {
-        public static readonly string StartupPath = Application.StartupPath;
-        static readonly string Source = AppDomain.CurrentDomain.BaseDirectory;
-        static readonly string[] Files = { "IPInfos.xml", "SharedList.lst", "TelroRo.log", "Language/Languages.txt", "Language/English.xml",
-            "TextEditLanguage/Languages.txt", "TextEditLanguage/English.xml", "RecentFiles.xml" };
-        readonly Dictionary<string, byte[]> m_saved = new Dictionary<string, byte[]>();
+        public static readonly string StartupPath = StartupFiles.StartupPath;
+        readonly StartupFiles m_files;
         readonly Dictionary<string, object> m_settings = new Dictionary<string, object>();
         public global::TelroRo.FormMain Form;
 
@@ -236,20 +232,8 @@ namespace Robotics.Tests.TelroRo
         {
             foreach (SettingsProperty property in Settings.Properties)
                 m_settings[property.Name] = Settings[property.Name];
-            foreach (string name in Files)
-            {
-                string path = Path.Combine(StartupPath, name);
-                m_saved[path] = File.Exists(path) ? File.ReadAllBytes(path) : null;
-                if (name.Contains("Language/") && File.Exists(Path.Combine(Source, name)) && Path.GetFullPath(Source) != Path.GetFullPath(StartupPath + "/"))
-                {
-                    Directory.CreateDirectory(Path.GetDirectoryName(path));
-                    File.Copy(Path.Combine(Source, name), path, true);
-                }
-                else if (!name.Contains("Language") && name != "TelroRo.log" && File.Exists(path))
-                {
-                    File.Delete(path);
-                }
-            }
+            m_files = new StartupFiles(new[] { "001_TelroRo/Language", "004_HugeTextEditor/TextEditLanguage" },
+                "IPInfos.xml", "SharedList.lst", "TelroRo.log", "RecentFiles.xml");
             Start();
         }
 
@@ -286,19 +270,7 @@ namespace Robotics.Tests.TelroRo
             foreach (KeyValuePair<string, object> setting in m_settings)
                 Settings[setting.Key] = setting.Value;
             Settings.Save();
-            foreach (KeyValuePair<string, byte[]> file in m_saved)
-            {
-                if (file.Value != null)
-                    File.WriteAllBytes(file.Key, file.Value);
-                else if (File.Exists(file.Key))
-                    File.Delete(file.Key);
-            }
-            foreach (string dir in new[] { "Language", "TextEditLanguage" })
-            {
-                string path = Path.Combine(StartupPath, dir);
-                if (Directory.Exists(path) && Directory.GetFileSystemEntries(path).Length == 0)
-                    Directory.Delete(path);
-            }
+            m_files.Dispose();
         }
     }
 }
