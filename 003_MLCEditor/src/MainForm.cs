@@ -966,7 +966,7 @@ namespace MLCEditor
         {
             //对应于系统设定表
             MainData.SysLang = (string)MLCEditor.Properties.Settings.Default.SystemLanguage;
-            MainData.MLCVersion = (string)MLCEditor.Properties.Settings.Default.SystemVersion;
+            MainData.MLCVersion = MLCEditor.Properties.Settings.Default.SystemVersion;
             //Set System parameter
             MainData.OnlineModeFg = false;
 
@@ -1002,7 +1002,7 @@ namespace MLCEditor
             this.Height = (int)MLCEditor.Properties.Settings.Default.Height;
 
             //对应于管理选项--MLCEdit选项卡
-            MainData.SizeStyle = (int)MLCEditor.Properties.Settings.Default.ZoomSize;
+            MainData.SizeStyle = (ushort)MLCEditor.Properties.Settings.Default.ZoomSize;
             MainData.isPromptCommentEdit = MLCEditor.Properties.Settings.Default.PromptCommentEdit;
             MainData.CheckMultiOutputInst = MLCEditor.Properties.Settings.Default.CheckMultipleOutput;
             //"编译完成提示"选项
