@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace MLCEditor
+{
+    /// <summary>
+    /// Swaps pairs of devices by symbol: each row names two devices (or their symbols); Swap puts
+    /// the second device wherever the first stands in the ladder and the first wherever the
+    /// second stands, and exchanges their symbols and comments, so every element keeps its
+    /// symbol. All pairs go in one undo step; nothing is changed when one place refuses its new
+    /// device.
+    /// </summary>
+    public partial class DeviceSwapForm : Form
+    {
+        private Ladder LDB;
+
+        public DeviceSwapForm(Ladder ld)
+        {
+            InitializeComponent();
+            LDB = ld;
+        }
+
+        /// <summary>
+        /// The device a cell names: a device name, or the first device with that symbol.
+        /// </summary>
+        private string DeviceOf(object cellValue)
+        {
+            string text = Convert.ToString(cellValue).Trim();
+            if (text.Length == 0)
+            {
+                return "";
+            }
+            if (LDB.Device.isCorrectDeviceName(text.ToUpper()))
+            {
+                return text.ToUpper();
+            }
+            List<string> devs = LDB.Comment.GetDevNameformUserDefineName(text);
+            return (devs.Count > 0) ? devs[0] : "";
+        }
+
+        private void dgvSwap_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+        {
+            DataGridViewRow row = dgvSwap.Rows[e.RowIndex];
+            if (e.ColumnIndex == colDevice1.Index || e.ColumnIndex == colDevice2.Index)
+            {
+                string dev = DeviceOf(row.Cells[e.ColumnIndex].Value);
+                if (dev.Length > 0)
+                {
+                    row.Cells[e.ColumnIndex].Value = dev;
+                }
+                int symbolCol = (e.ColumnIndex == colDevice1.Index) ? colSymbol1.Index : colSymbol2.Index;
+                row.Cells[symbolCol].Value = LDB.Comment.GetUserDefineName(dev);
+            }
+        }
+
+        private void btnSwap_Click(object sender, EventArgs e)
+        {
+            dgvSwap.EndEdit();
+            List<string[]> pairs = new List<string[]>();
+            List<List<Point>[]> places = new List<List<Point>[]>();
+            foreach (DataGridViewRow row in dgvSwap.Rows)
+            {
+                if (row.IsNewRow)
+                {
+                    continue;
+                }
+                string dev1 = DeviceOf(row.Cells[colDevice1.Index].Value);
+                string dev2 = DeviceOf(row.Cells[colDevice2.Index].Value);
+                if (dev1.Length == 0 || dev2.Length == 0 || dev1 == dev2)
+                {
+                    MessageBox.Show(this, MainData.rmLang.GetString("Input Error") + ": " + MainData.rmLang.GetString("Row") + " " + (row.Index + 1).ToString(),
+                        this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
+                List<Point> at1 = SearchDialog.FindAllDevice(LDB, new List<strLadSrchInfo> { new strLadSrchInfo(dev1, 0) });
+                List<Point> at2 = SearchDialog.FindAllDevice(LDB, new List<strLadSrchInfo> { new strLadSrchInfo(dev2, 0) });
+                // Every place must take its new device before anything is changed.
+                foreach (Point pt in at1)
+                {
+                    if (!LDB.LadderEdit.LadderReplaceforDeviceSimulation(dev2, 0, pt.X, pt.Y))
+                    {
+                        RefuseMessage(dev1, dev2, pt);
+                        return;
+                    }
+                }
+                foreach (Point pt in at2)
+                {
+                    if (!LDB.LadderEdit.LadderReplaceforDeviceSimulation(dev1, 0, pt.X, pt.Y))
+                    {
+                        RefuseMessage(dev2, dev1, pt);
+                        return;
+                    }
+                }
+                pairs.Add(new string[] { dev1, dev2 });
+                places.Add(new List<Point>[] { at1, at2 });
+            }
+            if (pairs.Count == 0)
+            {
+                return;
+            }
+            LDB.LadderEdit.LadderUndoAdd();
+            LDB.LadderEdit.RowCommentUndoAdd();
+            for (int i = 0; i < pairs.Count; i++)
+            {
+                string dev1 = pairs[i][0];
+                string dev2 = pairs[i][1];
+                foreach (Point pt in places[i][0])
+                {
+                    LDB.LadderEdit.LadderReplaceforDevice(dev2, 0, pt.X, pt.Y);
+                }
+                foreach (Point pt in places[i][1])
+                {
+                    LDB.LadderEdit.LadderReplaceforDevice(dev1, 0, pt.X, pt.Y);
+                }
+                string cmt1 = LDB.Comment.GetDeviceComment(dev1);
+                string sym1 = LDB.Comment.GetUserDefineName(dev1);
+                LDB.Comment.SetDeviceComment(dev1, LDB.Comment.GetDeviceComment(dev2));
+                LDB.Comment.SetUserDefineName(dev1, LDB.Comment.GetUserDefineName(dev2));
+                LDB.Comment.SetDeviceComment(dev2, cmt1);
+                LDB.Comment.SetUserDefineName(dev2, sym1);
+            }
+            MainData.DataChangeFg = true;
+            MainData.CompileFg = false;
+            dgvSwap.Rows.Clear();
+            MainForm.Control.ProjTreeUpdate();
+            MainForm.Control.UpdateState();
+            if ((LadderForm.Control != null) && !LadderForm.Control.IsDisposed)
+            {
+                LadderForm.Control.Invalidate();
+            }
+        }
+
+        private void RefuseMessage(string dev, string newDev, Point pt)
+        {
+            MessageBox.Show(this, dev + " -> " + newDev + ": " + MainData.rmLang.GetString("Operating forbidden") + " (" +
+                MainData.rmLang.GetString("Row") + " " + pt.X.ToString() + ")", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        private void btnClose_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+    }
+}
