@@ -226,8 +226,8 @@ namespace MLCEditor
         {
             int pos = memx * linesize + memy;
             int len = 1;
-            while (pos + (len + 1) * tokenlen <= LdMem.Length && (memy + len * tokenlen) < linesize
-                   && isOperand((byte)(LdMem[pos + len * tokenlen + 1] & 0xF0)))
+            // A line's first cell is never an operand, so the count stops at the line end.
+            while (pos + (len + 1) * tokenlen <= LdMem.Length && isOperand((byte)(LdMem[pos + len * tokenlen + 1] & 0xF0)))
             {
                 len++;
             }
@@ -647,7 +647,8 @@ namespace MLCEditor
         private void AfterKey()
         {
             CursorMoved();
-            MainForm.Control.UpdateState();
+            if (isMainFormOpen())
+                MainForm.Control.UpdateState();
         }
 
         public void KeyDown_Direction_Action(Keys key)
@@ -1008,21 +1009,26 @@ namespace MLCEditor
         #endregion
 
         #region Status strip
+        private static bool isMainFormOpen()
+        {
+            return MainForm.Control != null && !MainForm.Control.IsDisposed;
+        }
+
         public void MainStatusStrip_ModeItem_Update(bool isInsert)
         {
-            if (MainForm.Control != null)
+            if (isMainFormOpen())
                 MainForm.Control.tslModeItem.Text = isInsert ? "Insert" : "Overwrite";
         }
 
         public void MainStatusStrip_CursorItem_Update(int memx, int memy)
         {
-            if (MainForm.Control != null && MainData.rmLang != null)
+            if (isMainFormOpen() && MainData.rmLang != null)
                 MainForm.Control.tslCursorItem.Text = MainData.rmLang.GetString("Row") + " " + memx.ToString() + " : " + (memy / tokenlen + 1).ToString();
         }
 
         public void MainStatusStrip_MonitorItem_Update(bool isOnline, bool isRun)
         {
-            if (MainForm.Control != null)
+            if (isMainFormOpen())
                 MainForm.Control.MainStatusStrip_MonitorItem_SetAction(isOnline ? (isRun ? "RUN" : "STOP") : "");
         }
         #endregion
@@ -1116,12 +1122,15 @@ namespace MLCEditor
             if (MainData.MonitorFlag)
                 MLCMonitor.LadderMonitorStop();
             DisableLadderBlock();
-            if (MainForm.Control != null)
+            if (isMainFormOpen())
                 MainForm.Control.UpdateState();
         }
         #endregion
 
         #region Drawing
+        private static readonly StringFormat fmtMiddle = new StringFormat { LineAlignment = StringAlignment.Center };
+        private static readonly StringFormat fmtCenter = new StringFormat { Alignment = StringAlignment.Center };
+        private static readonly StringFormat fmtCenterMiddle = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center };
         private Font fntDevice;
         private Font fntComment;
         private float fFontZoom;
@@ -1186,7 +1195,7 @@ namespace MLCEditor
             {
                 using (Brush brush = new SolidBrush(MainData.ColorList[7]))
                     g.DrawString(SegmentCommentText(memx), fntDevice, brush, new RectangleF(whorzlen, y0, right - whorzlen, wvertlen),
-                                 new StringFormat { LineAlignment = StringAlignment.Center });
+                                 fmtMiddle);
             }
             else
             {
@@ -1323,15 +1332,14 @@ namespace MLCEditor
                     color = MainData.ColorList[3];
                 }
             }
-            StringFormat center = new StringFormat { Alignment = StringAlignment.Center };
             using (Brush brush = new SolidBrush(color))
-                g.DrawString(shown, fntDevice, brush, new RectangleF(x0, y0 + 2 * fZoom, w, fntDevice.Height + 2), center);
+                g.DrawString(shown, fntDevice, brush, new RectangleF(x0, y0 + 2 * fZoom, w, fntDevice.Height + 2), fmtCenter);
             if (MainData.bShowDevComFlag)
             {
                 string comment = Comment.GetDeviceComment(Device.CmdTokenToDeviceName(name));
                 if (comment != "")
                     using (Brush brush = new SolidBrush(MainData.ColorList[6]))
-                        g.DrawString(comment, fntComment, brush, new RectangleF(x0, yComment + 1, w, y0 + wvertlen - yComment - 1), center);
+                        g.DrawString(comment, fntComment, brush, new RectangleF(x0, yComment + 1, w, y0 + wvertlen - yComment - 1), fmtCenter);
             }
         }
 
@@ -1388,9 +1396,8 @@ namespace MLCEditor
                 }
                 text = string.Join(" ", words);
             }
-            StringFormat format = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center };
             using (Brush brush = new SolidBrush(MainData.ColorList[2]))
-                g.DrawString(text, fntDevice, brush, box, format);
+                g.DrawString(text, fntDevice, brush, box, fmtCenterMiddle);
 
             int yValue = box.Bottom + 1;
             if (MainData.MonitorFlag)
@@ -1478,12 +1485,14 @@ namespace MLCEditor
 
         private void DrawCursor(Graphics g)
         {
-            int width;
-            if (isLadderCommentState(mem_x))
+            // On a comment line the cursor covers the whole comment.
+            int x = whorzlen + whorzlen * mem_y / tokenlen;
+            int width = whorzlen * ((mem_y < 0) ? 1 : GetTokenLen(mem_x, mem_y));
+            if (isLadderCommentState(mem_x) && mem_y >= 0)
+            {
+                x = whorzlen;
                 width = whorzlen * 10;
-            else
-                width = whorzlen * ((mem_y < 0) ? 1 : GetTokenLen(mem_x, mem_y));
-            int x = whorzlen + whorzlen * ((isLadderCommentState(mem_x) && mem_y >= 0) ? 0 : mem_y / tokenlen);
+            }
             using (Pen pen = new Pen(MainData.ColorList[4], 2))
                 g.DrawRectangle(pen, x + 1, mem_x * wvertlen + 1, width - 2, wvertlen - 2);
         }
