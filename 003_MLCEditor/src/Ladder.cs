@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using System.Text;
 using System.Windows.Forms;
+using static MLCEditor.SysDef;
 
 namespace MLCEditor
 {
@@ -18,29 +18,6 @@ namespace MLCEditor
     /// </summary>
     public class Ladder
     {
-        private const int tokenlen = 5;
-        private const int linesize = 50;
-        private const int LadMaxLine = 10000;
-
-        //Token Type
-        private const byte OpenRy = 0x10;
-        private const byte CloseRy = 0x20;
-        private const byte OutRy = 0x30;
-        private const byte SpecFun = 0x40;
-        private const byte Hline = 0x50;
-        private const byte Vline = 0x60;
-        private const byte Reline = 0x70;
-        private const byte Spectoken = 0x80;
-        private const byte Token32bs = 0x90;
-        private const byte LdtuRy = 0xB0;
-        private const byte LdtdRy = 0xC0;
-        private const byte InvRy = 0xD0;
-        private const byte CmpRy = 0xE0;
-        private const byte TBL = 0xF0;
-        private const byte ladcmtState = 0x10;
-        private const byte ladtblState = 0x20;
-        private const byte Dcorvline = 0x10;
-
         /// <summary>
         /// Letter of each device kind code stored in the low nibble of cell byte 2 (see
         /// LadderEditAction.TexttoladType).
