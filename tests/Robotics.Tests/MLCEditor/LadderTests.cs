@@ -58,6 +58,11 @@ namespace Robotics.Tests.MLCEditor
         [Fact]
         public void WrittenElementsReadBackAsTheirInstructions()
         {
+            Ui.OnUiThread(WrittenElementsReadBackAsTheirInstructionsOn);
+        }
+
+        private static void WrittenElementsReadBackAsTheirInstructionsOn()
+        {
             Ladder ld = Build();
             Assert.Equal("LD X0", ld.ConvertLadderTokentoInstruction(0, 0));
             Assert.Equal("AND X1", ld.ConvertLadderTokentoInstruction(0, 5));
@@ -80,6 +85,11 @@ namespace Robotics.Tests.MLCEditor
 
         [Fact]
         public void BlockRunsInMemoryOrderAndTakesWholeElements()
+        {
+            Ui.OnUiThread(BlockRunsInMemoryOrderAndTakesWholeElementsOn);
+        }
+
+        private static void BlockRunsInMemoryOrderAndTakesWholeElementsOn()
         {
             Ladder ld = Build();
             ld.SetBlockRange(2, 45, 1);
@@ -111,6 +121,11 @@ namespace Robotics.Tests.MLCEditor
         [Fact]
         public void CursorKeysStepOverFunctionsAndStayInTheLadder()
         {
+            Ui.OnUiThread(CursorKeysStepOverFunctionsAndStayInTheLadderOn);
+        }
+
+        private static void CursorKeysStepOverFunctionsAndStayInTheLadderOn()
+        {
             Ladder ld = Build();
             ld.MoveCurrsortoPostion(0, 20);
             ld.KeyDown_Direction_Action(Keys.Right);
@@ -137,6 +152,11 @@ namespace Robotics.Tests.MLCEditor
 
         [Fact]
         public void ZoomStaysWithinItsSteps()
+        {
+            Ui.OnUiThread(ZoomStaysWithinItsStepsOn);
+        }
+
+        private static void ZoomStaysWithinItsStepsOn()
         {
             Ladder ld = Build();
             ld.LadderZoomToAction(0);

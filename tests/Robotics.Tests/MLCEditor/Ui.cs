@@ -19,8 +19,7 @@ namespace Robotics.Tests.MLCEditor
     {
         public static void Run(Action<MainForm> body)
         {
-            Exception error = null;
-            Thread thread = new Thread(() =>
+            OnUiThread(() =>
             {
                 Dictionary<string, object> settings = new Dictionary<string, object>();
                 foreach (SettingsProperty p in global::MLCEditor.Properties.Settings.Default.Properties)
@@ -28,14 +27,12 @@ namespace Robotics.Tests.MLCEditor
                 MainForm form = null;
                 try
                 {
+                    // No earlier test's edits are left to save.
+                    MainData.DataChangeFg = false;
                     form = new MainForm();
                     form.Show();
                     Pump(200);
                     body(form);
-                }
-                catch (Exception e)
-                {
-                    error = e;
                 }
                 finally
                 {
@@ -51,6 +48,26 @@ namespace Robotics.Tests.MLCEditor
                     MainData.InsertMode = false;
                     MainData.OnlineModeFg = false;
                     MainData.MonitorFlag = false;
+                }
+            });
+        }
+
+        /// <summary>
+        /// Runs a body on a new STA thread, as the program's own UI thread, and rethrows what
+        /// it throws.
+        /// </summary>
+        public static void OnUiThread(Action body)
+        {
+            Exception error = null;
+            Thread thread = new Thread(() =>
+            {
+                try
+                {
+                    body();
+                }
+                catch (Exception e)
+                {
+                    error = e;
                 }
             });
             thread.SetApartmentState(ApartmentState.STA);
