@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using System.Text.RegularExpressions;
 
 namespace PLCCompile
@@ -63,8 +64,9 @@ namespace PLCCompile
         private static readonly Regex VZPattern = new Regex(@"^([VZ])(\d+)$");
 
         /// <summary>
-        /// Ranges of the first machine section of DeviceRange.txt beside the program (or in its
-        /// Resources folder). Without the file every device is out of range.
+        /// Ranges of the first machine section of DeviceRange.txt beside the program, else of a
+        /// resource of that name in the program's assemblies.
+        /// Without it every device is out of range.
         /// </summary>
         private static Dictionary<char, List<Group>> Ranges
         {
@@ -73,14 +75,28 @@ namespace PLCCompile
                 if (m_Ranges == null)
                 {
                     m_Ranges = new Dictionary<char, List<Group>>();
-                    string dir = AppDomain.CurrentDomain.BaseDirectory;
-                    string path = Path.Combine(dir, "DeviceRange.txt");
-                    if (!File.Exists(path))
-                        path = Path.Combine(Path.Combine(dir, "Resources"), "DeviceRange.txt");
+                    string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceRange.txt");
                     if (File.Exists(path))
                         ReadRanges(File.ReadAllLines(path));
+                    else
+                        ReadRangeResource();
                 }
                 return m_Ranges;
+            }
+        }
+
+        private static void ReadRangeResource()
+        {
+            foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                if (asm.IsDynamic) continue;
+                foreach (string name in asm.GetManifestResourceNames())
+                {
+                    if (!name.EndsWith(".DeviceRange.txt")) continue;
+                    using (StreamReader reader = new StreamReader(asm.GetManifestResourceStream(name)))
+                        ReadRanges(reader.ReadToEnd().Split('\n'));
+                    return;
+                }
             }
         }
 
