@@ -90,24 +90,44 @@ namespace MLCEditor
             int count = DeviceCount;
             for (int r = 0; r < Rows; r++)
             {
-                dgvBit.Rows[r].HeaderCell.Value = (r * Columns < count) ? dev + (start + r * Columns).ToString() : "";
+                SetIfChanged(dgvBit.Rows[r].HeaderCell, (r * Columns < count) ? dev + (start + r * Columns).ToString() : "");
                 for (int c = 0; c < Columns; c++)
                 {
                     int i = r * Columns + c;
                     DataGridViewCell cell = dgvBit.Rows[r].Cells[c];
                     bool on = m_State[i];
-                    cell.Value = (i < count) ? (on ? "1" : "0") : "";
-                    cell.Style.BackColor = (i < count && on) ? MainData.ColorList[5] : Color.White;
+                    SetIfChanged(cell, (i < count) ? (on ? "1" : "0") : "");
+                    Color back = (i < count && on) ? MainData.ColorList[5] : Color.White;
+                    if (cell.Style.BackColor != back)
+                    {
+                        cell.Style.BackColor = back;
+                    }
                 }
             }
         }
 
-        private void Range_Changed(object sender, EventArgs e)
+        /// <summary>
+        /// The monitor refreshes many times a second; only cells whose text changes are set.
+        /// </summary>
+        internal static void SetIfChanged(DataGridViewCell cell, string text)
+        {
+            if (!text.Equals(cell.Value))
+            {
+                cell.Value = text;
+            }
+        }
+
+        private void Type_Changed(object sender, EventArgs e)
         {
             if (LDB != null)
             {
                 nudStart.Maximum = Math.Max(0, LDB.Device.maxDeviceValue(DevTypes[cbType.SelectedIndex]));
             }
+            Range_Changed(sender, e);
+        }
+
+        private void Range_Changed(object sender, EventArgs e)
+        {
             BitDeviceDataClear();
             if (LDB != null)
             {
@@ -117,7 +137,7 @@ namespace MLCEditor
 
         private void BitDeviceMonitorForm_Load(object sender, EventArgs e)
         {
-            Range_Changed(sender, e);
+            Type_Changed(sender, e);
             if (LDB != null && MainData.OnlineModeFg)
             {
                 LDB.MLCMonitor.BitDeviceMonitorStart();

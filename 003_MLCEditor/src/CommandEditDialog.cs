@@ -40,7 +40,11 @@ namespace MLCEditor
 
         private void CommandEditDialog_Shown(object sender, EventArgs e)
         {
-            // A typed first letter stays as it is, with the caret behind it.
+            // A typed first letter stays, with the caret behind it; instructions are upper case.
+            if (m_Type == InputCmdType.LadderCmd)
+            {
+                tb_InputCmd.Text = tb_InputCmd.Text.ToUpper();
+            }
             tb_InputCmd.Focus();
             tb_InputCmd.SelectionStart = tb_InputCmd.Text.Length;
         }

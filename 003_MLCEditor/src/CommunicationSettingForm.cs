@@ -30,7 +30,7 @@ namespace MLCEditor
             }
             if (cbLocalIP.Items.Count > 0)
             {
-                cbLocalIP.SelectedIndex = Math.Max(0, cbLocalIP.Items.IndexOf(MainData.DefaultLocalIP));
+                cbLocalIP.SelectedIndex = Math.Max(0, cbLocalIP.FindStringExact(MainData.DefaultLocalIP ?? ""));
             }
             cbCNCIP.Text = MainData.DefaultCNCIP ?? "";
         }

@@ -22,25 +22,69 @@ namespace MLCEditor
             this.colStatus = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.colValue = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.colComment = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.pnlTop = new System.Windows.Forms.Panel();
+            this.tbDevice = new System.Windows.Forms.TextBox();
+            this.btnAdd = new System.Windows.Forms.Button();
+            this.btnRemove = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.dgvDevice)).BeginInit();
             this.SuspendLayout();
             // 
             // dgvDevice
             // 
+            this.dgvDevice.AllowUserToAddRows = false;
+            this.dgvDevice.AllowUserToDeleteRows = false;
             this.dgvDevice.AllowUserToResizeRows = false;
+            this.dgvDevice.ReadOnly = true;
+            this.dgvDevice.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.dgvDevice.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
                 this.colDevice, this.colStatus, this.colValue, this.colComment });
             this.dgvDevice.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dgvDevice.Name = "dgvDevice";
             this.dgvDevice.RowHeadersWidth = 24;
             this.dgvDevice.TabIndex = 0;
-            this.dgvDevice.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvDevice_CellEndEdit);
-            this.dgvDevice.UserDeletedRow += new System.Windows.Forms.DataGridViewRowEventHandler(this.dgvDevice_UserDeletedRow);
+            // 
+            // pnlTop
+            // 
+            this.pnlTop.Controls.Add(this.tbDevice);
+            this.pnlTop.Controls.Add(this.btnAdd);
+            this.pnlTop.Controls.Add(this.btnRemove);
+            this.pnlTop.Dock = System.Windows.Forms.DockStyle.Top;
+            this.pnlTop.Name = "pnlTop";
+            this.pnlTop.Size = new System.Drawing.Size(480, 34);
+            // 
+            // tbDevice
+            // 
+            this.tbDevice.CharacterCasing = System.Windows.Forms.CharacterCasing.Upper;
+            this.tbDevice.Location = new System.Drawing.Point(6, 7);
+            this.tbDevice.MaxLength = 8;
+            this.tbDevice.Name = "tbDevice";
+            this.tbDevice.Size = new System.Drawing.Size(100, 20);
+            this.tbDevice.TabIndex = 0;
+            this.tbDevice.KeyDown += new System.Windows.Forms.KeyEventHandler(this.tbDevice_KeyDown);
+            // 
+            // btnAdd
+            // 
+            this.btnAdd.Location = new System.Drawing.Point(112, 5);
+            this.btnAdd.Name = "btnAdd";
+            this.btnAdd.Size = new System.Drawing.Size(75, 23);
+            this.btnAdd.TabIndex = 1;
+            this.btnAdd.Text = "Add";
+            this.btnAdd.UseVisualStyleBackColor = true;
+            this.btnAdd.Click += new System.EventHandler(this.btnAdd_Click);
+            // 
+            // btnRemove
+            // 
+            this.btnRemove.Location = new System.Drawing.Point(193, 5);
+            this.btnRemove.Name = "btnRemove";
+            this.btnRemove.Size = new System.Drawing.Size(75, 23);
+            this.btnRemove.TabIndex = 2;
+            this.btnRemove.Text = "Remove";
+            this.btnRemove.UseVisualStyleBackColor = true;
+            this.btnRemove.Click += new System.EventHandler(this.btnRemove_Click);
             // 
             // colDevice
             // 
             this.colDevice.HeaderText = "Device";
-            this.colDevice.MaxInputLength = 8;
             this.colDevice.Name = "colDevice";
             this.colDevice.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.colDevice.Width = 90;
@@ -74,6 +118,7 @@ namespace MLCEditor
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(480, 320);
             this.Controls.Add(this.dgvDevice);
+            this.Controls.Add(this.pnlTop);
             this.Name = "DeviceMonitorForm";
             this.Text = "Device Monitor";
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.DeviceMonitorForm_FormClosed);
@@ -89,5 +134,9 @@ namespace MLCEditor
         private System.Windows.Forms.DataGridViewTextBoxColumn colStatus;
         private System.Windows.Forms.DataGridViewTextBoxColumn colValue;
         private System.Windows.Forms.DataGridViewTextBoxColumn colComment;
+        private System.Windows.Forms.Panel pnlTop;
+        private System.Windows.Forms.TextBox tbDevice;
+        private System.Windows.Forms.Button btnAdd;
+        private System.Windows.Forms.Button btnRemove;
     }
 }

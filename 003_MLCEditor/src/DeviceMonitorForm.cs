@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace MLCEditor
 {
     /// <summary>
-    /// Online view of a list of devices typed by the user: state, value and comment of each.
+    /// Online view of a list of devices added by the user: state, value and comment of each.
     /// The names are kept in MLCMonitor.DeviceNameList; getDeviceList builds
     /// MLCMonitor.DeviceStateList from them for the monitor, and DeviceDataUpdate shows what the
     /// monitor read into it.
@@ -26,21 +26,20 @@ namespace MLCEditor
             colComment.HeaderText = MainData.rmLang.GetString("Device Comment");
             foreach (string name in LDB.MLCMonitor.DeviceNameList)
             {
-                dgvDevice.Rows.Add(name);
+                dgvDevice.Rows.Add(name, "", "", LDB.Comment.GetDeviceComment(name));
             }
         }
 
         /// <summary>
-        /// Device names of the list that the monitor can read: a device letter and a number in
-        /// the device's range.
+        /// Device names of the list, each once.
         /// </summary>
         private List<string> ListedNames()
         {
             List<string> names = new List<string>();
             foreach (DataGridViewRow row in dgvDevice.Rows)
             {
-                string name = Convert.ToString(row.Cells[colDevice.Index].Value).Trim().ToUpper();
-                if (Regex.IsMatch(name, "^[XYMATCDVZ][0-9]+$") && LDB.Device.isCorrectDeviceName(name) && !names.Contains(name))
+                string name = Convert.ToString(row.Cells[colDevice.Index].Value);
+                if (!names.Contains(name))
                 {
                     names.Add(name);
                 }
@@ -78,11 +77,7 @@ namespace MLCEditor
         {
             foreach (DataGridViewRow row in dgvDevice.Rows)
             {
-                if (row.IsNewRow)
-                {
-                    continue;
-                }
-                string name = Convert.ToString(row.Cells[colDevice.Index].Value).Trim().ToUpper();
+                string name = Convert.ToString(row.Cells[colDevice.Index].Value);
                 TDEVSTATE state = (LDB.MLCMonitor.DeviceStateList == null) ? null : LDB.MLCMonitor.DeviceStateList.Find(s => s.DevName == name);
                 string status = "";
                 string value = "";
@@ -98,37 +93,65 @@ namespace MLCEditor
                         value = RegisterDeviceMonitorForm.FormatValue(state.ValState, 0, 2);
                     }
                 }
-                row.Cells[colStatus.Index].Value = status;
-                row.Cells[colValue.Index].Value = value;
+                BitDeviceMonitorForm.SetIfChanged(row.Cells[colStatus.Index], status);
+                BitDeviceMonitorForm.SetIfChanged(row.Cells[colValue.Index], value);
             }
         }
 
-        private void dgvDevice_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+        private void btnAdd_Click(object sender, EventArgs e)
         {
-            DataGridViewCell cell = dgvDevice.Rows[e.RowIndex].Cells[colDevice.Index];
-            string name = Convert.ToString(cell.Value).Trim().ToUpper();
-            cell.Value = name;
-            dgvDevice.Rows[e.RowIndex].Cells[colComment.Index].Value = LDB.Comment.GetDeviceComment(name);
+            string name = tbDevice.Text.Trim().ToUpper();
+            if (!IsPlainDevice(LDB, name))
+            {
+                MessageBox.Show(this, MainData.rmLang.GetString("Input Error") + ": " + tbDevice.Text, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            dgvDevice.Rows.Add(name, "", "", LDB.Comment.GetDeviceComment(name));
+            tbDevice.Clear();
+            ListChanged();
+        }
+
+        private void tbDevice_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Enter)
+            {
+                e.SuppressKeyPress = true;
+                btnAdd_Click(sender, e);
+            }
+        }
+
+        /// <summary>
+        /// A device the controller reads by name: a device letter and a number in the device's
+        /// range (no constant, index register or Kn group).
+        /// </summary>
+        internal static bool IsPlainDevice(Ladder ld, string name)
+        {
+            if (!Regex.IsMatch(name, "^[XYMATCDVZ][0-9]{1,6}$"))
+            {
+                return false;
+            }
+            TDevType type = (TDevType)Array.IndexOf(ld.Device.DeviceType, name.Substring(0, 1));
+            return ld.Device.isCorrectDevNum(type, int.Parse(name.Substring(1)));
+        }
+
+        private void btnRemove_Click(object sender, EventArgs e)
+        {
+            if (dgvDevice.CurrentRow != null)
+            {
+                dgvDevice.Rows.Remove(dgvDevice.CurrentRow);
+                ListChanged();
+            }
+        }
+
+        private void ListChanged()
+        {
             getDeviceList();
             // The monitor sends the new list at its next step.
             LDB.MLCMonitor.DeviceMonitorUpdate();
         }
 
-        private void dgvDevice_UserDeletedRow(object sender, DataGridViewRowEventArgs e)
-        {
-            getDeviceList();
-            LDB.MLCMonitor.DeviceMonitorUpdate();
-        }
-
         private void DeviceMonitorForm_Load(object sender, EventArgs e)
         {
-            foreach (DataGridViewRow row in dgvDevice.Rows)
-            {
-                if (!row.IsNewRow)
-                {
-                    row.Cells[colComment.Index].Value = LDB.Comment.GetDeviceComment(Convert.ToString(row.Cells[colDevice.Index].Value));
-                }
-            }
             if (MainData.OnlineModeFg)
             {
                 getDeviceList();

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace MLCEditor
 {
     /// <summary>
-    /// Swaps pairs of devices by symbol: each row names two devices (or their symbols); Swap puts
+    /// Swaps pairs of devices by symbol: each pair names two devices (or their symbols); Swap puts
     /// the second device wherever the first stands in the ladder and the first wherever the
     /// second stands, and exchanges their symbols and comments, so every element keeps its
     /// symbol. All pairs go in one undo step; nothing is changed when one place refuses its new
@@ -23,11 +23,11 @@ namespace MLCEditor
         }
 
         /// <summary>
-        /// The device a cell names: a device name, or the first device with that symbol.
+        /// The device a text names: a device name, or the first device with that symbol.
         /// </summary>
-        private string DeviceOf(object cellValue)
+        private string DeviceOf(string text)
         {
-            string text = Convert.ToString(cellValue).Trim();
+            text = text.Trim();
             if (text.Length == 0)
             {
                 return "";
@@ -40,40 +40,46 @@ namespace MLCEditor
             return (devs.Count > 0) ? devs[0] : "";
         }
 
-        private void dgvSwap_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+        private void btnAdd_Click(object sender, EventArgs e)
         {
-            DataGridViewRow row = dgvSwap.Rows[e.RowIndex];
-            if (e.ColumnIndex == colDevice1.Index || e.ColumnIndex == colDevice2.Index)
+            string dev1 = DeviceOf(tbDevice1.Text);
+            string dev2 = DeviceOf(tbDevice2.Text);
+            if (dev1.Length == 0 || dev2.Length == 0 || dev1 == dev2)
             {
-                string dev = DeviceOf(row.Cells[e.ColumnIndex].Value);
-                if (dev.Length > 0)
-                {
-                    row.Cells[e.ColumnIndex].Value = dev;
-                }
-                int symbolCol = (e.ColumnIndex == colDevice1.Index) ? colSymbol1.Index : colSymbol2.Index;
-                row.Cells[symbolCol].Value = LDB.Comment.GetUserDefineName(dev);
+                MessageBox.Show(this, MainData.rmLang.GetString("Input Error"), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            dgvSwap.Rows.Add(dev1, LDB.Comment.GetUserDefineName(dev1), dev2, LDB.Comment.GetUserDefineName(dev2));
+            tbDevice1.Clear();
+            tbDevice2.Clear();
+            tbDevice1.Focus();
+        }
+
+        private void tbDevice2_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Enter)
+            {
+                e.SuppressKeyPress = true;
+                btnAdd_Click(sender, e);
+            }
+        }
+
+        private void btnRemove_Click(object sender, EventArgs e)
+        {
+            if (dgvSwap.CurrentRow != null)
+            {
+                dgvSwap.Rows.Remove(dgvSwap.CurrentRow);
             }
         }
 
         private void btnSwap_Click(object sender, EventArgs e)
         {
-            dgvSwap.EndEdit();
             List<string[]> pairs = new List<string[]>();
             List<List<Point>[]> places = new List<List<Point>[]>();
             foreach (DataGridViewRow row in dgvSwap.Rows)
             {
-                if (row.IsNewRow)
-                {
-                    continue;
-                }
-                string dev1 = DeviceOf(row.Cells[colDevice1.Index].Value);
-                string dev2 = DeviceOf(row.Cells[colDevice2.Index].Value);
-                if (dev1.Length == 0 || dev2.Length == 0 || dev1 == dev2)
-                {
-                    MessageBox.Show(this, MainData.rmLang.GetString("Input Error") + ": " + MainData.rmLang.GetString("Row") + " " + (row.Index + 1).ToString(),
-                        this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    return;
-                }
+                string dev1 = Convert.ToString(row.Cells[colDevice1.Index].Value);
+                string dev2 = Convert.ToString(row.Cells[colDevice2.Index].Value);
                 List<Point> at1 = SearchDialog.FindAllDevice(LDB, new List<strLadSrchInfo> { new strLadSrchInfo(dev1, 0) });
                 List<Point> at2 = SearchDialog.FindAllDevice(LDB, new List<strLadSrchInfo> { new strLadSrchInfo(dev2, 0) });
                 // Every place must take its new device before anything is changed.

@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace MLCEditor
@@ -28,7 +27,7 @@ namespace MLCEditor
             bool done = false;
             bool valid = false;
             // Only a plain device (letter and number, no index register) can be written.
-            if (Regex.IsMatch(name, "^[XYMATCDVZ][0-9]+$") && LDB.Device.isCorrectDeviceName(name))
+            if (DeviceMonitorForm.IsPlainDevice(LDB, name))
             {
                 long lValue;
                 float fValue;

@@ -40,7 +40,7 @@ namespace MLCEditor
             this.cbType.Name = "cbType";
             this.cbType.Size = new System.Drawing.Size(60, 21);
             this.cbType.TabIndex = 0;
-            this.cbType.SelectedIndexChanged += new System.EventHandler(this.Range_Changed);
+            this.cbType.SelectedIndexChanged += new System.EventHandler(this.Type_Changed);
             // 
             // lblStart
             // 

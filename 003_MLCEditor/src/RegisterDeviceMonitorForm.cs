@@ -136,11 +136,11 @@ namespace MLCEditor
 
         private void FillRow(int row, string dev, int group, int start, int count, byte[] data, int[] offset)
         {
-            dgvReg.Rows[row].HeaderCell.Value = dev + (start + group * Columns).ToString();
+            BitDeviceMonitorForm.SetIfChanged(dgvReg.Rows[row].HeaderCell, dev + (start + group * Columns).ToString());
             for (int c = 0; c < Columns; c++)
             {
                 int i = group * Columns + c;
-                dgvReg.Rows[row].Cells[c].Value = (i < count) ? FormatValue(data, offset[i], offset[i + 1] - offset[i]) : "";
+                BitDeviceMonitorForm.SetIfChanged(dgvReg.Rows[row].Cells[c], (i < count) ? FormatValue(data, offset[i], offset[i + 1] - offset[i]) : "");
             }
         }
 
@@ -159,12 +159,17 @@ namespace MLCEditor
             return offset;
         }
 
-        private void Range_Changed(object sender, EventArgs e)
+        private void Type_Changed(object sender, EventArgs e)
         {
             if (LDB != null)
             {
                 nudStart.Maximum = Math.Max(0, LDB.Device.maxDeviceValue(DevTypes[cbType.SelectedIndex]));
             }
+            Range_Changed(sender, e);
+        }
+
+        private void Range_Changed(object sender, EventArgs e)
+        {
             RegisterDeviceDataClear();
             if (LDB != null)
             {
@@ -174,7 +179,7 @@ namespace MLCEditor
 
         private void RegisterDeviceMonitorForm_Load(object sender, EventArgs e)
         {
-            Range_Changed(sender, e);
+            Type_Changed(sender, e);
             if (LDB != null && MainData.OnlineModeFg)
             {
                 LDB.MLCMonitor.RegisterDeviceMonitorStart();

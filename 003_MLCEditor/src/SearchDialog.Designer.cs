@@ -211,17 +211,17 @@ namespace MLCEditor
             // 
             // rbUp
             // 
-            this.rbUp.AutoSize = true;
-            this.rbUp.Location = new System.Drawing.Point(12, 18);
+            this.rbUp.Location = new System.Drawing.Point(12, 16);
+            this.rbUp.Size = new System.Drawing.Size(70, 22);
             this.rbUp.Name = "rbUp";
             this.rbUp.TabIndex = 0;
             this.rbUp.Text = "Up";
             // 
             // rbDown
             // 
-            this.rbDown.AutoSize = true;
             this.rbDown.Checked = true;
-            this.rbDown.Location = new System.Drawing.Point(90, 18);
+            this.rbDown.Location = new System.Drawing.Point(90, 16);
+            this.rbDown.Size = new System.Drawing.Size(80, 22);
             this.rbDown.Name = "rbDown";
             this.rbDown.TabIndex = 1;
             this.rbDown.TabStop = true;
