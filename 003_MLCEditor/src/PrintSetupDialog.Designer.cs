@@ -51,6 +51,7 @@ namespace MLCEditor
             this.ppdPrintPreview.ClientSize = new System.Drawing.Size(800, 600);
             this.ppdPrintPreview.Document = this.pdPrint;
             this.ppdPrintPreview.Name = "ppdPrintPreview";
+            this.ppdPrintPreview.Text = "Print Preview";
             // 
             // lblFrom
             // 

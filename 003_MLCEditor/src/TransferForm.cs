@@ -12,6 +12,9 @@ namespace MLCEditor
     public partial class TransferForm : Form
     {
         private const int iTimeout = 3000;
+        // Controller answers: -1 unreachable, -3 permission refused.
+        private const int ErrConnect = -1;
+        private const int ErrPermission = -3;
         private TransferType m_Type;
 
         public TransferForm(TransferType type)
@@ -113,7 +116,8 @@ namespace MLCEditor
             else
             {
                 SetProgress(0, "");
-                MessageBox.Show((iErr == -1 ? MainData.rmLang.GetString("Connect Error") : MainData.rmLang.GetString("FileError")) + " (" + iErr.ToString() + ")",
+                string msg = (iErr == ErrConnect) ? "Connect Error" : ((iErr == ErrPermission) ? "Operating forbidden" : "FileError");
+                MessageBox.Show(MainData.rmLang.GetString(msg) + " (" + iErr.ToString() + ")",
                     MainData.rmLang.GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
@@ -124,8 +128,12 @@ namespace MLCEditor
             if (pCNCinfo.Check_current_permission((ushort)16) != 0)
             {
                 formPassword frmPassword = new formPassword();
-                frmPassword.ShowDialog(this);
+                DialogResult result = frmPassword.ShowDialog(this);
                 frmPassword.Dispose();
+                if (result != DialogResult.OK)
+                {
+                    return ErrPermission;
+                }
             }
             string strBase = MainData.OpenFilePath.Substring(0, MainData.OpenFilePath.Length - Path.GetExtension(MainData.OpenFilePath).Length);
             string strLad = strBase + ".LAD";
