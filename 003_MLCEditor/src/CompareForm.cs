@@ -67,7 +67,8 @@ namespace MLCEditor
         {
             if (!LoadAndAlign())
             {
-                Close();
+                // Closed once the dialog runs; closing inside Load fails under Mono.
+                BeginInvoke(new MethodInvoker(Close));
             }
         }
 
@@ -533,10 +534,12 @@ namespace MLCEditor
             }
             int k = m_UndoSide.Pop();
             Install(k);
+            // The state before the step is what the history keeps for the way back.
+            List<SaveStatusCompare> current = Snapshot(k);
             m_Lad[k].LadderEdit.LadderUndoAction(m_View[k].VerticalScroll, m_View[k].HorizontalScroll);
             m_Lad[k].LadderEdit.RowCommentUndo();
             m_Sections = m_SectionUnRedo.Undo(m_Sections);
-            m_bChanged[k] = m_SaveStatus[k].Undo(Snapshot(k));
+            m_bChanged[k] = m_SaveStatus[k].Undo(current);
             m_RedoSide.Push(k);
             ShowAll();
         }
@@ -549,10 +552,12 @@ namespace MLCEditor
             }
             int k = m_RedoSide.Pop();
             Install(k);
+            // The state before the step is what the history keeps for the way back.
+            List<SaveStatusCompare> current = Snapshot(k);
             m_Lad[k].LadderEdit.LadderRedoAction(m_View[k].VerticalScroll, m_View[k].HorizontalScroll);
             m_Lad[k].LadderEdit.RowCommentRedo();
             m_Sections = m_SectionUnRedo.Redo(m_Sections);
-            m_bChanged[k] = m_SaveStatus[k].Redo(Snapshot(k));
+            m_bChanged[k] = m_SaveStatus[k].Redo(current);
             m_UndoSide.Push(k);
             ShowAll();
         }
@@ -627,9 +632,9 @@ namespace MLCEditor
 
         private void OpenSide(int k)
         {
-            if (m_bChanged[k])
+            if (m_bChanged[0] || m_bChanged[1])
             {
-                DialogResult result = MessageBox.Show(MainData.rmLang.GetString("want to save") + " " + Path.GetFileName(m_strFile[k]) + " ?",
+                DialogResult result = MessageBox.Show(MainData.rmLang.GetString("want to save") + " ?",
                     MainData.rmLang.GetString("Confirm"), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                 if (result == DialogResult.Cancel || (result == DialogResult.Yes && !SaveChanged()))
                 {
