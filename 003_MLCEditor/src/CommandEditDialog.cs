@@ -28,7 +28,7 @@ namespace MLCEditor
                     this.Text = "Segment Comment";
                     break;
                 case InputCmdType.LadderGoToLine:
-                    this.Text = MainData.rmLang.GetString("Row");
+                    this.Text = "Go to Row";
                     break;
                 default:
                     this.Text = "Instruction";

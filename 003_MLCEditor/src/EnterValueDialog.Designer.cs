@@ -58,9 +58,9 @@ namespace MLCEditor
             // 
             // rb16Bit
             // 
-            this.rb16Bit.AutoSize = true;
             this.rb16Bit.Checked = true;
-            this.rb16Bit.Location = new System.Drawing.Point(12, 72);
+            this.rb16Bit.Location = new System.Drawing.Point(12, 70);
+            this.rb16Bit.Size = new System.Drawing.Size(72, 22);
             this.rb16Bit.Name = "rb16Bit";
             this.rb16Bit.TabIndex = 2;
             this.rb16Bit.TabStop = true;
@@ -68,16 +68,16 @@ namespace MLCEditor
             // 
             // rb32Bit
             // 
-            this.rb32Bit.AutoSize = true;
-            this.rb32Bit.Location = new System.Drawing.Point(90, 72);
+            this.rb32Bit.Location = new System.Drawing.Point(90, 70);
+            this.rb32Bit.Size = new System.Drawing.Size(72, 22);
             this.rb32Bit.Name = "rb32Bit";
             this.rb32Bit.TabIndex = 3;
             this.rb32Bit.Text = "32 bit";
             // 
             // rbFloat
             // 
-            this.rbFloat.AutoSize = true;
-            this.rbFloat.Location = new System.Drawing.Point(168, 72);
+            this.rbFloat.Location = new System.Drawing.Point(168, 70);
+            this.rbFloat.Size = new System.Drawing.Size(72, 22);
             this.rbFloat.Name = "rbFloat";
             this.rbFloat.TabIndex = 4;
             this.rbFloat.Text = "Float";
