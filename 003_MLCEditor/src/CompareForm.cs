@@ -528,37 +528,46 @@ namespace MLCEditor
 
         private void btnUndo_Click(object sender, EventArgs e)
         {
-            if (m_UndoSide.Count == 0)
-            {
-                return;
-            }
-            int k = m_UndoSide.Pop();
-            Install(k);
-            // The state before the step is what the history keeps for the way back.
-            List<SaveStatusCompare> current = Snapshot(k);
-            m_Lad[k].LadderEdit.LadderUndoAction(m_View[k].VerticalScroll, m_View[k].HorizontalScroll);
-            m_Lad[k].LadderEdit.RowCommentUndo();
-            m_Sections = m_SectionUnRedo.Undo(m_Sections);
-            m_bChanged[k] = m_SaveStatus[k].Undo(current);
-            m_RedoSide.Push(k);
-            ShowAll();
+            Step(true);
         }
 
         private void btnRedo_Click(object sender, EventArgs e)
         {
-            if (m_RedoSide.Count == 0)
+            Step(false);
+        }
+
+        /// <summary>
+        /// Undoes (or redoes) the last copy: the ladder and row comments of the side it changed,
+        /// the sections and that side's changed mark.
+        /// </summary>
+        private void Step(bool undo)
+        {
+            Stack<int> from = undo ? m_UndoSide : m_RedoSide;
+            if (from.Count == 0)
             {
                 return;
             }
-            int k = m_RedoSide.Pop();
+            int k = from.Pop();
             Install(k);
             // The state before the step is what the history keeps for the way back.
             List<SaveStatusCompare> current = Snapshot(k);
-            m_Lad[k].LadderEdit.LadderRedoAction(m_View[k].VerticalScroll, m_View[k].HorizontalScroll);
-            m_Lad[k].LadderEdit.RowCommentRedo();
-            m_Sections = m_SectionUnRedo.Redo(m_Sections);
-            m_bChanged[k] = m_SaveStatus[k].Redo(current);
-            m_UndoSide.Push(k);
+            LadderEditAction edit = m_Lad[k].LadderEdit;
+            if (undo)
+            {
+                edit.LadderUndoAction(m_View[k].VerticalScroll, m_View[k].HorizontalScroll);
+                edit.RowCommentUndo();
+                m_Sections = m_SectionUnRedo.Undo(m_Sections);
+                m_bChanged[k] = m_SaveStatus[k].Undo(current);
+                m_RedoSide.Push(k);
+            }
+            else
+            {
+                edit.LadderRedoAction(m_View[k].VerticalScroll, m_View[k].HorizontalScroll);
+                edit.RowCommentRedo();
+                m_Sections = m_SectionUnRedo.Redo(m_Sections);
+                m_bChanged[k] = m_SaveStatus[k].Redo(current);
+                m_UndoSide.Push(k);
+            }
             ShowAll();
         }
         #endregion
