@@ -67,7 +67,8 @@ namespace MLCEditor
         {
             if (!LoadAndAlign())
             {
-                Close();
+                // Closed once the dialog runs; closing inside Load fails under Mono.
+                BeginInvoke(new MethodInvoker(Close));
             }
         }
 
@@ -527,33 +528,46 @@ namespace MLCEditor
 
         private void btnUndo_Click(object sender, EventArgs e)
         {
-            if (m_UndoSide.Count == 0)
-            {
-                return;
-            }
-            int k = m_UndoSide.Pop();
-            Install(k);
-            m_Lad[k].LadderEdit.LadderUndoAction(m_View[k].VerticalScroll, m_View[k].HorizontalScroll);
-            m_Lad[k].LadderEdit.RowCommentUndo();
-            m_Sections = m_SectionUnRedo.Undo(m_Sections);
-            m_bChanged[k] = m_SaveStatus[k].Undo(Snapshot(k));
-            m_RedoSide.Push(k);
-            ShowAll();
+            Step(true);
         }
 
         private void btnRedo_Click(object sender, EventArgs e)
         {
-            if (m_RedoSide.Count == 0)
+            Step(false);
+        }
+
+        /// <summary>
+        /// Undoes (or redoes) the last copy: the ladder and row comments of the side it changed,
+        /// the sections and that side's changed mark.
+        /// </summary>
+        private void Step(bool undo)
+        {
+            Stack<int> from = undo ? m_UndoSide : m_RedoSide;
+            if (from.Count == 0)
             {
                 return;
             }
-            int k = m_RedoSide.Pop();
+            int k = from.Pop();
             Install(k);
-            m_Lad[k].LadderEdit.LadderRedoAction(m_View[k].VerticalScroll, m_View[k].HorizontalScroll);
-            m_Lad[k].LadderEdit.RowCommentRedo();
-            m_Sections = m_SectionUnRedo.Redo(m_Sections);
-            m_bChanged[k] = m_SaveStatus[k].Redo(Snapshot(k));
-            m_UndoSide.Push(k);
+            // The state before the step is what the history keeps for the way back.
+            List<SaveStatusCompare> current = Snapshot(k);
+            LadderEditAction edit = m_Lad[k].LadderEdit;
+            if (undo)
+            {
+                edit.LadderUndoAction(m_View[k].VerticalScroll, m_View[k].HorizontalScroll);
+                edit.RowCommentUndo();
+                m_Sections = m_SectionUnRedo.Undo(m_Sections);
+                m_bChanged[k] = m_SaveStatus[k].Undo(current);
+                m_RedoSide.Push(k);
+            }
+            else
+            {
+                edit.LadderRedoAction(m_View[k].VerticalScroll, m_View[k].HorizontalScroll);
+                edit.RowCommentRedo();
+                m_Sections = m_SectionUnRedo.Redo(m_Sections);
+                m_bChanged[k] = m_SaveStatus[k].Redo(current);
+                m_UndoSide.Push(k);
+            }
             ShowAll();
         }
         #endregion
@@ -627,9 +641,9 @@ namespace MLCEditor
 
         private void OpenSide(int k)
         {
-            if (m_bChanged[k])
+            if (m_bChanged[0] || m_bChanged[1])
             {
-                DialogResult result = MessageBox.Show(MainData.rmLang.GetString("want to save") + " " + Path.GetFileName(m_strFile[k]) + " ?",
+                DialogResult result = MessageBox.Show(MainData.rmLang.GetString("want to save") + " ?",
                     MainData.rmLang.GetString("Confirm"), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                 if (result == DialogResult.Cancel || (result == DialogResult.Yes && !SaveChanged()))
                 {
