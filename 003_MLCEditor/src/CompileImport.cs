@@ -4,74 +4,13 @@ using System.Linq;
 using System.Collections;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using static PLCCompile.PLCCompileDll;
 
 namespace MLCEditor
 {
     [Serializable]
     class CompileImport
     {
-        /// <summary>
-        /// Every import uses Cdecl, which must match the calling convention PLCCompile.dll exports
-        /// with, or the stack is unbalanced after each call. Strings go through the default ANSI
-        /// marshalling.
-        /// </summary>
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern int Dll_IndexCatchFromCode(UInt16 Codereg, UInt16 NextCodereg);
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern int Dll_spaceskip(string inputline, ref Int32 inputlinefg);
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern string Dll_regtransfer(string regtoken, string inputline, ref Int32 inputlinefg);
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern int DLL_TestComdFromCode(byte[] CodeData, Int32 start, string Comd);
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern void Dll_InitCompile();
-        /// <summary>
-        /// Converts one instruction line to machine code. The line position, code length, code
-        /// pointer, command index, VZ flag and the two offset-table pointers are all written back
-        /// through ref.
-        /// </summary>
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern int Dll_InputCodeTest(string instline, ref Int32 instlinefg, ref int Len, ref IntPtr CodeDataptr, ref Int32 CodeIndex, ref bool EFflag, ref IntPtr IOffTab, ref IntPtr POffTab, byte[] table);
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern IntPtr Dll_CodeTree(byte[] rung_mem, Int32 rung_maxlength, Int32 start_row, Int32 Plable, Int32 Ilable, ref bool TestErrorFg, Int32 ladmemline);
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern int Dll_pass1(byte[] PassCode, UInt32 CodeEndPt, ref IntPtr ErrLocation, ref byte errorbreak, ref UInt32 errorcode);
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern bool Dll_para4_Single_P(string parareg, bool isVZSet);
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern bool Dll_para4_I_pro(string parareg);
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern bool Dll_para4_X(string parareg, bool isVZSet);
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern bool Dll_para4_Y(string parareg, bool isVZSet);
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern bool Dll_para4_M(string parareg, bool isVZSet);
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern bool Dll_para4_A(string parareg, bool isVZSet);
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern bool Dll_para4_T(string parareg, bool isVZSet);
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern bool Dll_para4_C(string parareg, bool isVZSet);
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern bool Dll_para4_D(string parareg, bool isVZSet);
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern bool Dll_para1_K(string parareg,byte isBit32);
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern bool Dll_para1_DK(string parareg, byte isBit32);
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern bool Dll_para1_F(string parareg);
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern bool Dll_para3_KnX(string parareg, bool isVZSet);
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern bool Dll_para3_KnY(string parareg, bool isVZSet);
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern bool Dll_para3_KnM(string parareg, bool isVZSet);
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern bool Dll_para3_KnA(string parareg, bool isVZSet);
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern bool Dll_para4_N(string parareg);
-        [DllImport("PLCCompile.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern bool Dll_Para5_VZ(string regtoken);
 
 
         public byte[] Plccode = new byte[2];
