@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using MLCEditor;
 using Xunit;
-using Settings = MLCEditor.Properties.Settings;
+using MLCSettings = MLCEditor.Properties.Settings;
 
 namespace Robotics.Tests.MLCEditor
 {
@@ -29,9 +29,9 @@ namespace Robotics.Tests.MLCEditor
                 form.Width = 1001;
                 MainData.SizeStyle = 4;
                 form.Close();
-                Settings.Default.Reload();
-                Assert.Equal(1001, Settings.Default.Width);
-                Assert.Equal((ushort)4, Settings.Default.ZoomSize);
+                MLCSettings.Default.Reload();
+                Assert.Equal(1001, MLCSettings.Default.Width);
+                Assert.Equal((ushort)4, MLCSettings.Default.ZoomSize);
             });
         }
 
@@ -243,7 +243,7 @@ namespace Robotics.Tests.MLCEditor
                     MainData.ProgramTitle = title;
                     MainData.isPromptCommentEdit = prompt;
                     MainData.CheckMultiOutputInst = multi;
-                    MainData.ColorList[0] = Settings.Default.LadderBackgroundColor;
+                    MainData.ColorList[0] = MLCSettings.Default.LadderBackgroundColor;
                 }
             });
         }
