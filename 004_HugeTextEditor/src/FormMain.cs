@@ -2268,7 +2268,7 @@ namespace HugeTextEditor
                 Int64 nLast = GetStringCount() < vScrollBar1.Value + m_nLimitLine
                     ? GetStringCount() : vScrollBar1.Value + m_nLimitLine;
                 int nSelStart = richTextBoxEditor.SelectionStart;
-                int nSelLength = richTextBoxEditor.SelectionLength;
+                int nSelLength = richTextBoxEditor.SelectedText.Length;
 
                 string strAppend = "";
                 if (GetStringCount() > m_nLimitLine)
@@ -2315,7 +2315,7 @@ namespace HugeTextEditor
                 Int64 nLast = GetStringCount() < (Int64)(vScrollBar1.Value + m_nLimitLine)
                     ? GetStringCount() : (Int64)(vScrollBar1.Value + m_nLimitLine);
                 int nSelStart = richTextBoxEditor.SelectionStart;
-                int nSelLength = richTextBoxEditor.SelectionLength;
+                int nSelLength = richTextBoxEditor.SelectedText.Length;
                 // The row count equals a full window plus the empty entry after the final "\n",
                 // so lines were only changed. Each differing row gets a one-line undo step holding
                 // its old text and is then overwritten.
@@ -2384,8 +2384,9 @@ namespace HugeTextEditor
                         }
                     }
                     // The editor's last entry is the empty text after the final "\n" and is
-                    // dropped. With at most one model line, it is kept.
-                    if (GetStringCount() <= 1)
+                    // dropped. A view without a final "\n" (text typed into an empty document)
+                    // has no such entry, and every row is kept.
+                    if (!richTextBoxEditor.Text.EndsWith("\n"))
                     {
                         StringRemoveRange(vScrollBar1.Value, nLast - vScrollBar1.Value);
                         for (int i = 0; i < richTextBoxEditor.Lines.Length; i++)
@@ -2425,7 +2426,7 @@ namespace HugeTextEditor
             Int64 nLast = GetStringCount() < (Int64)(vScrollBar1.Value + m_nLimitLine)
                         ? GetStringCount() : (Int64)(vScrollBar1.Value + m_nLimitLine);
             int nSelStart = richTextBoxEditor.SelectionStart;
-            int nSelLength = richTextBoxEditor.SelectionLength;
+            int nSelLength = richTextBoxEditor.SelectedText.Length;
 
             PosXY posStart;
             PosXY posEnd;
@@ -2750,13 +2751,13 @@ namespace HugeTextEditor
         /// </summary>
         private void richTextBox1_KeyUp(object sender, KeyEventArgs e)
         {
-            if (e.KeyValue == 17 || (e.Control && (e.KeyValue == 67 || e.KeyValue == 45 || e.KeyValue == 86)))
+            if ((int)e.KeyCode == 17 || (e.Control && ((int)e.KeyCode == 67 || (int)e.KeyCode == 45 || (int)e.KeyCode == 86)))
             {
                 e.SuppressKeyPress = true;
                 return;
             }
             // After Shift+Insert the selection collapses to its start.
-            if (e.Shift && e.KeyValue == 45)
+            if (e.Shift && (int)e.KeyCode == 45)
             {
                 m_ptEnd.X = m_ptStart.X;
                 m_ptEnd.Y = m_ptStart.Y;
@@ -2764,12 +2765,12 @@ namespace HugeTextEditor
                 e.SuppressKeyPress = true;
                 return;
             }
-            if (e.Shift && (e.KeyValue == 37 || e.KeyValue == 38 || e.KeyValue == 39 || e.KeyValue == 40 || e.KeyValue == 33 || e.KeyValue == 34))
+            if (e.Shift && ((int)e.KeyCode == 37 || (int)e.KeyCode == 38 || (int)e.KeyCode == 39 || (int)e.KeyCode == 40 || (int)e.KeyCode == 33 || (int)e.KeyCode == 34))
             {
                 e.SuppressKeyPress = true;
                 return;
             }
-            if (e.KeyValue == 17)
+            if ((int)e.KeyCode == 17)
             {
                 e.SuppressKeyPress = true;
                 CalSelectionRange();
@@ -2777,7 +2778,7 @@ namespace HugeTextEditor
             }
             // Releasing Shift ends shift selection: the direction resets and the ends are put in
             // order.
-            if (e.KeyValue == 16)
+            if ((int)e.KeyCode == 16)
             {
                 m_bShiftDown = false;
                 m_nDirection = 0;
@@ -3292,12 +3293,13 @@ namespace HugeTextEditor
         }
         /// <summary>
         /// Document line of the selection end. A selection ending just after a "\n" counts as the
-        /// line before it.
+        /// line before it. The selection's length is taken from SelectedText here and below:
+        /// Mono's SelectionLength counts each selected line break twice.
         /// </summary>
         private int GetCurSelLineEnd()
         {
             int nEnd = 0;
-            string strTemp = richTextBoxEditor.Text.Substring(0, richTextBoxEditor.SelectionStart + richTextBoxEditor.SelectionLength);
+            string strTemp = richTextBoxEditor.Text.Substring(0, richTextBoxEditor.SelectionStart + richTextBoxEditor.SelectedText.Length);
             string[] strTempStrings = strTemp.Split(new Char[] { '\n' });
             for (int i = 0; i < strTemp.Length; i++)
             {
@@ -3338,9 +3340,9 @@ namespace HugeTextEditor
         /// </summary>
         private int GetCurSelEndPos()
         {
-            if (richTextBoxEditor.SelectionStart + richTextBoxEditor.SelectionLength > 0)
+            if (richTextBoxEditor.SelectionStart + richTextBoxEditor.SelectedText.Length > 0)
             {
-                string strTemp = richTextBoxEditor.Text.Substring(0, richTextBoxEditor.SelectionStart + richTextBoxEditor.SelectionLength);
+                string strTemp = richTextBoxEditor.Text.Substring(0, richTextBoxEditor.SelectionStart + richTextBoxEditor.SelectedText.Length);
                 string[] strTempStrings = strTemp.TrimEnd(new Char[] { '\n' }).Split(new Char[] { '\n' });
                 if (strTempStrings.Length > 0)
                 {
@@ -3370,7 +3372,7 @@ namespace HugeTextEditor
             }
             else
             {
-                string strTemp = richTextBoxEditor.Text.Substring(0, richTextBoxEditor.SelectionStart + richTextBoxEditor.SelectionLength);
+                string strTemp = richTextBoxEditor.Text.Substring(0, richTextBoxEditor.SelectionStart + richTextBoxEditor.SelectedText.Length);
                 string[] strTempStrings = strTemp.Split(new Char[] { '\n' });
                 if (strTempStrings.Length > 0)
                 {
@@ -3405,7 +3407,7 @@ namespace HugeTextEditor
         }
         private int MoveCaretToLineStart()
         {
-            string strTemp = richTextBoxEditor.Text.Substring(0, richTextBoxEditor.SelectionStart + richTextBoxEditor.SelectionLength);
+            string strTemp = richTextBoxEditor.Text.Substring(0, richTextBoxEditor.SelectionStart + richTextBoxEditor.SelectedText.Length);
             string[] strTempStrings = strTemp.Split(new Char[] { '\n' });
             string strPre = "";
             if (strTempStrings.Length > 0)
@@ -3487,8 +3489,9 @@ namespace HugeTextEditor
             CalSelectionRange();
         }
         /// <summary>
-        /// Key values are Windows virtual-key codes. Keys that change text are applied to the model
-        /// here and suppressed, so the RichTextBox does not apply them a second time.
+        /// Key values are Windows virtual-key codes, read from KeyCode: under Mono KeyValue also
+        /// carries the modifier bits. Keys that change text are applied to the model here and
+        /// suppressed, so the RichTextBox does not apply them a second time.
         /// </summary>
         private void richTextBox1_KeyDown(object sender, KeyEventArgs e)
         {
@@ -3509,20 +3512,20 @@ namespace HugeTextEditor
             // the caret.
             if (e.Control)
             {
-                if (e.KeyValue == 67 || e.KeyValue == 45)    //VK_INSERT
+                if ((int)e.KeyCode == 67 || (int)e.KeyCode == 45)    //VK_INSERT
                 {
                     CopyToClipboard();
                 }
-                else if (e.KeyValue == 86)  //v
+                else if ((int)e.KeyCode == 86)  //v
                 {
                     PasteFromClipboard();
                 }
-                else if (e.KeyValue == 36)  //VK_HOME
+                else if ((int)e.KeyCode == 36)  //VK_HOME
                 {
                     vScrollBar1.Value = 0;
                     UpdateView();
                 }
-                else if (e.KeyValue == 35)  //VK_END
+                else if ((int)e.KeyCode == 35)  //VK_END
                 {
                     if (GetStringCount() > m_nLimitLine)
                     {
@@ -3531,15 +3534,15 @@ namespace HugeTextEditor
                     }
                     UpdateView();
                 }
-                else if (e.KeyValue == 90)
+                else if ((int)e.KeyCode == 90)
                 {
                     UnDo(m_listUndo);
                 }
-                else if (e.KeyValue == 89)
+                else if ((int)e.KeyCode == 89)
                 {
                     UnDo(m_listRedo);
                 }
-                else if (e.KeyValue == 88)  //x
+                else if ((int)e.KeyCode == 88)  //x
                 {
                     if (richTextBoxEditor.Text.Length > 0)
                     {
@@ -3559,7 +3562,7 @@ namespace HugeTextEditor
             }
             // Shift+Insert pastes. m_bSetEndPos is cleared meanwhile so SelectionChanged cannot
             // move m_ptEnd, and the selection collapses to the caret afterwards.
-            if (e.Shift && e.KeyValue == 45)
+            if (e.Shift && (int)e.KeyCode == 45)
             {
                 m_bSetEndPos = false;
                 PasteFromClipboard();
@@ -3573,7 +3576,7 @@ namespace HugeTextEditor
             }
             else
             {
-                if (e.KeyValue == 8)   //backspace
+                if ((int)e.KeyCode == 8)   //backspace
                 {
                     // Deletion happens in the model, and the key is suppressed so the control does
                     // not delete again.
@@ -3588,7 +3591,7 @@ namespace HugeTextEditor
                     }
                     e.SuppressKeyPress = true;
                 }
-                else if (e.KeyValue == 46)   //del
+                else if ((int)e.KeyCode == 46)   //del
                 {
                     if (richTextBoxEditor.Text.Length > 0)
                     {
@@ -3604,7 +3607,7 @@ namespace HugeTextEditor
                     }
                     e.SuppressKeyPress = true;
                 }
-                else if (e.KeyValue == 38)    //上鍵
+                else if ((int)e.KeyCode == 38)    //上鍵
                 {
                     // Shift+Up moves only m_ptEnd and scrolls one line when it leaves the top.
                     // When the new line is shorter, the column is clamped to Length - 1.
@@ -3636,8 +3639,12 @@ namespace HugeTextEditor
                                     m_ptEnd.X = 0;
                             }
                         }
+                        // m_ptEnd is set above; SelectionChanged must not move it while the view
+                        // selection is redrawn (under Mono it fires before the new length is set).
+                        m_bSetEndPos = false;
                         CalSelectionRange();
                         e.SuppressKeyPress = true;
+                        m_bSetEndPos = true;
                         return;
                     }
                     else
@@ -3651,7 +3658,7 @@ namespace HugeTextEditor
                         }
                     }
                 }
-                else if (e.KeyValue == 40) //下鍵
+                else if ((int)e.KeyCode == 40) //下鍵
                 {
                     if (e.Shift)
                     {
@@ -3681,8 +3688,10 @@ namespace HugeTextEditor
                                     m_ptEnd.X = 0;
                             }
                         }
+                        m_bSetEndPos = false;
                         CalSelectionRange();
                         e.SuppressKeyPress = true;
+                        m_bSetEndPos = true;
                         return;
                     }
                     else
@@ -3695,7 +3704,7 @@ namespace HugeTextEditor
                         }
                     }
                 }
-                else if (e.KeyValue == 37)  //←鍵
+                else if ((int)e.KeyCode == 37)  //←鍵
                 {
                     if (e.Shift)
                     {
@@ -3756,7 +3765,7 @@ namespace HugeTextEditor
                         CalSelectionRange();
                     }
                 }
-                else if (e.KeyValue == 39) //→鍵
+                else if ((int)e.KeyCode == 39) //→鍵
                 {
                     if (e.Shift)
                     {
@@ -3809,7 +3818,7 @@ namespace HugeTextEditor
                         CalSelectionRange();
                     }
                 }
-                else if (e.KeyValue == 33)    //pageup鍵
+                else if ((int)e.KeyCode == 33)    //pageup鍵
                 {
                     if (e.Shift)
                     {
@@ -3837,8 +3846,10 @@ namespace HugeTextEditor
                                     m_ptEnd.X = 0;
                             }
                         }
+                        m_bSetEndPos = false;
                         CalSelectionRange();
                         e.SuppressKeyPress = true;
+                        m_bSetEndPos = true;
                         return;
                     }
                     else
@@ -3862,7 +3873,7 @@ namespace HugeTextEditor
                         return;
                     }
                 }
-                else if (e.KeyValue == 34)    //pagedown鍵
+                else if ((int)e.KeyCode == 34)    //pagedown鍵
                 {
                     if (e.Shift)
                     {
@@ -3887,8 +3898,10 @@ namespace HugeTextEditor
                                     m_ptEnd.X = 0;
                             }
                         }
+                        m_bSetEndPos = false;
                         CalSelectionRange();
                         e.SuppressKeyPress = true;
+                        m_bSetEndPos = true;
                         return;
                     }
                     else
@@ -3905,7 +3918,7 @@ namespace HugeTextEditor
                         return;
                     }
                 }
-                else if (e.KeyValue == 229)//處理輸入時的IMEkeydown
+                else if ((int)e.KeyCode == 229)//處理輸入時的IMEkeydown
                 {
                     e.SuppressKeyPress = true;
                     return;
@@ -3922,7 +3935,7 @@ namespace HugeTextEditor
             }
             // Brings the model up to date with anything typed before Enter is handled.
             SyncList();
-            if (e.KeyValue == 13)
+            if ((int)e.KeyCode == 13)
             {
                 // Enter is performed in the model. Deleting the selection and splitting the line
                 // share one group id, so a single undo reverts both. The key is suppressed so the
@@ -4160,9 +4173,9 @@ namespace HugeTextEditor
                 }
                 if (m_ptStart.Y == m_ptEnd.Y)
                 {
-                    if (GetAString(m_ptStart.Y).Length - m_ptStart.X == m_ptEnd.X)
+                    if (GetAString(m_ptStart.Y).Length == m_ptEnd.X)
                     {
-                        strCopy = strCopy + GetAString(m_ptStart.Y).Substring(0, m_ptEnd.X)
+                        strCopy = strCopy + GetAString(m_ptStart.Y).Substring(m_ptStart.X)
                             + "\n";
                     }
                     else if (m_ptEnd.X != m_ptStart.X)
@@ -4203,7 +4216,7 @@ namespace HugeTextEditor
                             }
                             else if (m_ptEnd.X < GetAString(i).Length)
                             {
-                                strCopy += GetAString(i).Substring(0, m_ptEnd.X + 1);
+                                strCopy += GetAString(i).Substring(0, m_ptEnd.X);
                             }
                             else
                             {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using HugeTextEditor;
 
@@ -81,6 +82,58 @@ namespace Robotics.Tests.HugeTextEditor
             }
         }
 
+        /// <summary>
+        /// Presses a key as the editor's KeyDown handler sees it; a key the handler lets through
+        /// is then applied by the control, as a typed character is.
+        /// </summary>
+        public void Key(Keys keys, string strTyped = null)
+        {
+            var e = new KeyEventArgs(keys);
+            Call("richTextBox1_KeyDown", View, e);
+            if (!e.SuppressKeyPress && strTyped != null)
+                View.SelectedText = strTyped;
+            Call("richTextBox1_KeyUp", View, new KeyEventArgs(keys));
+        }
+
+        /// <summary>Types letters, digits and spaces.</summary>
+        public void Type(string strText)
+        {
+            foreach (char c in strText)
+                Key((Keys)char.ToUpper(c), c.ToString());
+        }
+
+        /// <summary>Releases Shift after a shift selection.</summary>
+        public void ReleaseShift()
+        {
+            Call("richTextBox1_KeyUp", View, new KeyEventArgs(Keys.ShiftKey));
+        }
+
+        /// <summary>
+        /// Clicks at a row and column of the view, or drags from there to a second place.
+        /// </summary>
+        public void Click(int nRow, int nCol, int nToRow = -1, int nToCol = 0)
+        {
+            int nStart = View.GetFirstCharIndexFromLine(nRow) + nCol;
+            View.SelectionStart = nStart;
+            View.SelectionLength = 0;
+            var e = new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0);
+            Call("richTextBox1_MouseDown", View, e);
+            if (nToRow >= 0)
+            {
+                int nEnd = View.GetFirstCharIndexFromLine(nToRow) + nToCol;
+                // Mono raises SelectionChanged before a new selection has its length.
+                View.Select(Math.Min(nStart, nEnd), Math.Abs(nEnd - nStart));
+                Call("richTextBox1_SelectionChanged", View, EventArgs.Empty);
+            }
+            Call("richTextBox1_MouseUp", View, e);
+        }
+
+        /// <summary>Runs a menu or toolbar handler of the form.</summary>
+        public void Menu(string strHandler)
+        {
+            Call(strHandler, null, EventArgs.Empty);
+        }
+
         static object Field(object o, string strName)
         {
             return o.GetType().GetField(strName, Any).GetValue(o);
@@ -153,10 +206,10 @@ namespace Robotics.Tests.HugeTextEditor
         {
             return f =>
             {
-                foreach (Control c in All(f))
+                foreach (Control c in Controls(f))
                     if (c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown && c.GetType() == typeof(ComboBox))
                         c.Text = strPath;
-                foreach (Control c in All(f))
+                foreach (Control c in Controls(f))
                     if (c is Button && (c.Text.Contains("Save") || c.Text.Contains("Open")))
                     {
                         ((Button)c).PerformClick();
@@ -165,12 +218,12 @@ namespace Robotics.Tests.HugeTextEditor
             };
         }
 
-        static IEnumerable<Control> All(Control parent)
+        public static IEnumerable<Control> Controls(Control parent)
         {
             foreach (Control c in parent.Controls)
             {
                 yield return c;
-                foreach (Control d in All(c))
+                foreach (Control d in Controls(c))
                     yield return d;
             }
         }
@@ -210,12 +263,28 @@ namespace Robotics.Tests.HugeTextEditor
                 Directory.Delete(dir);
         }
 
-        /// <summary>A temporary folder that is removed again.</summary>
-        public static string NewDir()
+    }
+
+    /// <summary>Base of the test classes: a temporary folder for the files a test makes.</summary>
+    public abstract class FileTest : IDisposable
+    {
+        protected readonly string m_dir = Path.Combine(Path.GetTempPath(), "hte_" + Guid.NewGuid().ToString("N"));
+
+        protected FileTest()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "hte_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
+            Directory.CreateDirectory(m_dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(m_dir, true);
+        }
+
+        protected string MakeFile(string strName, string strText)
+        {
+            string path = Path.Combine(m_dir, strName);
+            File.WriteAllBytes(path, Encoding.ASCII.GetBytes(strText));
+            return path;
         }
     }
 }

@@ -7,22 +7,8 @@ using Xunit;
 namespace Robotics.Tests.HugeTextEditor
 {
     /// <summary>Issue 2's jobs: start, open, scroll, go to line, save, save as, exit.</summary>
-    public class StartOpenSaveTests : IDisposable
+    public class StartOpenSaveTests : FileTest
     {
-        readonly string m_dir = Editor.NewDir();
-
-        public void Dispose()
-        {
-            Directory.Delete(m_dir, true);
-        }
-
-        string MakeFile(string strName, string strText)
-        {
-            string path = Path.Combine(m_dir, strName);
-            File.WriteAllBytes(path, Encoding.ASCII.GetBytes(strText));
-            return path;
-        }
-
         static string Numbered(int nLines, string strBreak)
         {
             var sb = new StringBuilder();

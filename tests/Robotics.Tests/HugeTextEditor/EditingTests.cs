@@ -1,0 +1,175 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Robotics.Tests.HugeTextEditor
+{
+    /// <summary>Issue 3's editing jobs: keys, selection, clipboard, undo, find, replace, new.</summary>
+    public class EditingTests : FileTest
+    {
+        Editor Open(string strText)
+        {
+            return new Editor(MakeFile("edit.nc", strText));
+        }
+
+        static void AssertShows(Editor ed, params string[] lines)
+        {
+            Assert.Equal(string.Join("\n", lines), ed.Text);
+            int nTop = ed.Bar.Value;
+            Assert.Equal(lines.Skip(nTop).ToArray(), ed.View.Lines.Take(lines.Length - nTop).ToArray());
+            Assert.Equal(Enumerable.Range(nTop + 1, lines.Length - nTop).Select(n => n.ToString()).ToArray(), ed.Gutter);
+        }
+
+        [Fact]
+        public void TypingEnterBackspaceDeleteAndCtrlXEditOneAndSeveralLines()
+        {
+            using (var ed = Open("G00 X0\nG01 X5\nM30\n"))
+            {
+                ed.Click(0, 3);
+                ed.Type("A");
+                AssertShows(ed, "G00A X0", "G01 X5", "M30");
+                ed.Key(Keys.Enter);
+                AssertShows(ed, "G00A", " X0", "G01 X5", "M30");
+                ed.Key(Keys.Back);
+                AssertShows(ed, "G00A X0", "G01 X5", "M30");
+                ed.Click(1, 0);
+                ed.Key(Keys.Delete);
+                AssertShows(ed, "G00A X0", "01 X5", "M30");
+                ed.Click(0, 2, 1, 1);
+                ed.Key(Keys.Control | Keys.X);
+                AssertShows(ed, "G01 X5", "M30");
+                ed.Click(1, 0);
+                ed.Key(Keys.Control | Keys.X);
+                ed.Key(Keys.Enter);
+                ed.Type("N9");
+                AssertShows(ed, "G01 X5", "", "N930");
+            }
+        }
+
+        [Fact]
+        public void SelectionByKeysMouseAndSelectAllIsCopiedPastedAndDeleted()
+        {
+            using (var ed = Open("G01 X1 Y1\nG02 X2\nM30\n"))
+            {
+                ed.Click(0, 4);
+                ed.Key(Keys.Shift | Keys.Right);
+                ed.ReleaseShift();
+                ed.Menu("CopyToolStripMenuItem_Click");
+                Assert.Equal("X", Clipboard.GetText());
+                ed.Click(0, 4);
+                ed.Key(Keys.Shift | Keys.Down);
+                ed.Key(Keys.Shift | Keys.Down);
+                ed.ReleaseShift();
+                ed.Menu("CopyToolStripMenuItem_Click");
+                Assert.Equal("X1 Y1\nG02 X2\nM3", Clipboard.GetText());
+                ed.Click(0, 4, 1, 2);
+                ed.Menu("CopyToolStripMenuItem_Click");
+                Assert.Equal("X1 Y1\nG0", Clipboard.GetText());
+                ed.Click(1, 2, 0, 4);
+                ed.Menu("CopyToolStripMenuItem_Click");
+                Assert.Equal("X1 Y1\nG0", Clipboard.GetText());
+                ed.Menu("SelAllToolStripMenuItem_Click");
+                ed.Menu("CopyToolStripMenuItem_Click");
+                Assert.Equal("G01 X1 Y1\nG02 X2\nM30\n", Clipboard.GetText());
+                Clipboard.SetText("N5\r\nN6");
+                ed.Click(2, 0);
+                ed.Menu("PasteToolStripMenuItem_Click");
+                AssertShows(ed, "G01 X1 Y1", "G02 X2", "N5", "N6M30");
+                ed.Click(3, 0, 3, 2);
+                ed.Menu("DeleteToolStripMenuItem_Click");
+                AssertShows(ed, "G01 X1 Y1", "G02 X2", "N5", "M30");
+            }
+        }
+
+        [Fact]
+        public void UndoAndRedoRevertSingleAndGroupedSteps()
+        {
+            using (var ed = Open("A1\nB1\nC1\n"))
+            {
+                ed.Click(0, 2);
+                ed.Type("Z");
+                AssertShows(ed, "A1Z", "B1", "C1");
+                ed.Key(Keys.Control | Keys.Z);
+                AssertShows(ed, "A1", "B1", "C1");
+                ed.Key(Keys.Control | Keys.Y);
+                AssertShows(ed, "A1Z", "B1", "C1");
+                ed.Key(Keys.Control | Keys.Z);
+                ed.Answer(() => ed.Menu("ReplaceToolStripMenuItem_Click"), Editor.Fill("buttonReplaceAll", c =>
+                {
+                    c("textBoxFind").Text = "1";
+                    c("textBoxNew").Text = "2";
+                }), Editor.Reply(DialogResult.OK));
+                AssertShows(ed, "A2", "B2", "C2");
+                ed.Menu("UndoToolStripMenuItem_Click");
+                AssertShows(ed, "A1", "B1", "C1");
+                ed.Menu("RedoToolStripMenuItem_Click");
+                AssertShows(ed, "A2", "B2", "C2");
+            }
+        }
+
+        [Fact]
+        public void FindAsksAtEachHitAndCountsAndReplaceHonoursCase()
+        {
+            using (var ed = Open("G01 x1\nG01 X2\nG00 X3\n"))
+            {
+                Action<Form> find = Editor.Fill("buttonOK", c => c("textBoxFind").Text = "X");
+                ed.Answer(() => ed.Call("Search"), find, Editor.Reply(DialogResult.OK), Editor.Reply(DialogResult.OK),
+                    Editor.Reply(DialogResult.OK));
+                Assert.Equal(new[] { "Found. Search for the next one?", "Found. Search for the next one?", "Matches found: 2" }, ed.Messages);
+                ed.Key(Keys.Control | Keys.Home);
+                ed.Click(0, 0);
+                ed.Messages.Clear();
+                ed.Answer(() => ed.Call("Search"), Editor.Fill("buttonOK", c =>
+                {
+                    c("textBoxFind").Text = "x";
+                    ((CheckBox)c("checkBoxIgnoreCase")).Checked = true;
+                }), Editor.Reply(DialogResult.OK), Editor.Reply(DialogResult.Cancel), Editor.Reply(DialogResult.OK));
+                Assert.Equal("Matches found: 2", ed.Messages[2]);
+                Assert.Equal("X", ed.View.SelectedText);
+                Assert.Equal("G01 X2", ed.View.Lines[0]);
+
+                ed.Key(Keys.Control | Keys.Home);
+                ed.Click(0, 0);
+                ed.Messages.Clear();
+                ed.Answer(() => ed.Menu("ReplaceToolStripMenuItem_Click"), Editor.Fill("buttonReplace", c =>
+                {
+                    c("textBoxFind").Text = "X";
+                    c("textBoxNew").Text = "Y";
+                }), Editor.Reply(DialogResult.OK), Editor.Reply(DialogResult.Cancel), Editor.Reply(DialogResult.OK));
+                Assert.Equal(new[] { "Replace this match?", "Replace this match?", "Replaced 1 time(s)." }, ed.Messages);
+                Assert.Equal("G01 x1\nG01 Y2\nG00 X3", ed.Text);
+                ed.Key(Keys.Control | Keys.Home);
+                ed.Click(0, 0);
+                ed.Answer(() => ed.Menu("ReplaceToolStripMenuItem_Click"), Editor.Fill("buttonReplaceAll", c =>
+                {
+                    c("textBoxFind").Text = "x";
+                    c("textBoxNew").Text = "Z";
+                    ((CheckBox)c("checkBoxIgnoreCase")).Checked = true;
+                }), Editor.Reply(DialogResult.OK));
+                Assert.Equal("Replaced 2 time(s).", ed.Messages.Last());
+                AssertShows(ed, "G01 Z1", "G01 Y2", "G00 Z3");
+            }
+        }
+
+        [Fact]
+        public void NewDocumentAsksWhileTheCurrentOneHasText()
+        {
+            using (var ed = Open("G00 X0\nM30\n"))
+            {
+                ed.Answer(() => ed.Menu("NewFileToolStripMenuItem_Click"), Editor.Reply(DialogResult.Cancel));
+                Assert.Equal(2, ed.LineCount);
+                ed.Answer(() => ed.Menu("NewFileToolStripMenuItem_Click"), Editor.Reply(DialogResult.OK));
+                Assert.Equal(0, ed.LineCount);
+                Assert.Equal("", ed.Form.m_strCurFilePath);
+                ed.Type("G00");
+                Assert.Equal("G00", ed.Text);
+                ed.Answer(() => ed.Menu("NewFileToolStripMenuItem_Click"), Editor.Reply(DialogResult.OK));
+                Assert.Equal(new[] { "Discard the current document and start a new one?" }, ed.Messages.Distinct());
+                Assert.Equal("", ed.View.Text);
+            }
+        }
+    }
+}
