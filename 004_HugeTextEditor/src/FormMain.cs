@@ -873,7 +873,7 @@ namespace HugeTextEditor
                     m_listRecentFiles.RemoveRange(5, m_listRecentFiles.Count - 5);
                 }
                 string strCurPath = Application.StartupPath;
-                writer = new XmlTextWriter(strCurPath + "\\RecentFiles.xml", null);
+                writer = new XmlTextWriter(Path.Combine(strCurPath, "RecentFiles.xml"), null);
                 if (writer != null)
                 {
                     writer.Formatting = Formatting.Indented;
@@ -914,7 +914,7 @@ namespace HugeTextEditor
             XmlTextReader reader = null;
             try
             {
-                reader = new XmlTextReader(strCurPath + "\\RecentFiles.xml");
+                reader = new XmlTextReader(Path.Combine(strCurPath, "RecentFiles.xml"));
                 if (reader != null)
                 {
                     reader.DtdProcessing = DtdProcessing.Prohibit;
@@ -973,7 +973,7 @@ namespace HugeTextEditor
             {
                 nStep = -(m_nLimitLine / 5 == 0 ? 1 : m_nLimitLine / 5);
             }
-            if (((vScrollBar1.Value - nStep) < vScrollBar1.Minimum) || ((vScrollBar1.Value - nStep) > vScrollBar1.Maximum))
+            if (((vScrollBar1.Value - nStep) < vScrollBar1.Minimum) || ((vScrollBar1.Value - nStep) >= vScrollBar1.Maximum))
                 return;
             vScrollBar1.Value -= nStep;
         }
@@ -1854,8 +1854,8 @@ namespace HugeTextEditor
         }
         /// <summary>
         /// Moves the entries beyond m_TotalElementsPerList from each chunk to the start of the next
-        /// chunk. Both lists move together so offsets and texts stay paired. The code writes to
-        /// chunk i + 1, so a chunk that overflows needs a following chunk.
+        /// chunk. Both lists move together so offsets and texts stay paired. A last chunk that
+        /// overflows first gets a new empty chunk after it.
         /// </summary>
         private void RearrangeStrings()
         {
@@ -1863,6 +1863,12 @@ namespace HugeTextEditor
             {
                 if (m_listPos[i].Count > m_TotalElementsPerList)
                 {
+                    if (i == m_nTotalList - 1)
+                    {
+                        m_listPos.Add(new List<Int64>());
+                        m_listStr.Add(new List<string>());
+                        m_nTotalList++;
+                    }
                     m_listPos[i + 1].InsertRange(0, m_listPos[i].GetRange((int)m_TotalElementsPerList,
                         (int)(m_listPos[i].Count - m_TotalElementsPerList)));
                     m_listStr[i + 1].InsertRange(0, m_listStr[i].GetRange((int)m_TotalElementsPerList,
@@ -2614,11 +2620,15 @@ namespace HugeTextEditor
                             InitialPos(m_nPos);
                             nPos = nCurPos;
                         }
-                        else if (buff[i] == 13 && i == nBuffSize - 1)
+                        else if (buff[i] == 13)
                         {
                             nTemp = fileIn.ReadByte();
-                            if (nTemp == -1)
+                            if (nTemp != 10)
                             {
+                                // A lone CR ends the line; a byte peeked after it starts the next
+                                // line and is read again with the next block.
+                                if (nTemp != -1)
+                                    fileIn.Seek(-1, SeekOrigin.Current);
                                 m_nPos += nCurPos - nPos;
                                 m_nTotalLines++;
                                 InitialPos(m_nPos);
@@ -2649,18 +2659,20 @@ namespace HugeTextEditor
                         break;
                     CProgressGlobal.m_Pos = m_nPos;
                 }
-                // Once every byte is accounted for, this removes the entry at index m_nTotalLines.
-                // For a file that ends in a line break, that entry is the end-of-file offset,
-                // which starts no line. Example: "a\n" gives offsets 0 and 2; 2 equals the length
-                // and is dropped, leaving one line. An empty file loses its only entry and ends up
-                // with zero lines.
-                if(m_nPos == file.Length)
+                // When the entry at index m_nTotalLines is the end-of-file offset, the file ends
+                // in a line break and that entry starts no line, so it is removed. Example: "a\n"
+                // gives offsets 0 and 2; 2 equals the length and is dropped, leaving one line. An
+                // empty file loses its only entry and ends up with zero lines. Otherwise that
+                // entry starts a last line without a break, which is counted.
+                if (GetAPosValue(m_nTotalLines) == file.Length)
                     PosRemoveAt((int)m_nTotalLines);
+                else
+                    m_nTotalLines++;
                 // This reader stays open for the life of the document, because every unedited line
                 // is read through it. InitialAll and SaveFile close it.
                 m_CurStream = new StreamReader(strName, Encoding.Default);
                 // When loading was cancelled, the partial index is discarded and the document is
-                // left empty.
+                // left empty and unnamed, so that a later save cannot overwrite the file.
                 if (!CProgressGlobal.m_bBreak)
                 {
                     InitialString(m_nTotalLines);
@@ -2668,6 +2680,7 @@ namespace HugeTextEditor
                 else
                 {
                     InitialAll();
+                    m_strCurFilePath = "";
                 }
                 CProgressGlobal.m_Pos = 100;
                 CProgressGlobal.m_Total = 100;
@@ -2679,7 +2692,7 @@ namespace HugeTextEditor
                 // to the line count.
                 vScrollBar1.Maximum = (int)m_nTotalLines;
                 vScrollBar1.Minimum = 0;
-                m_lFileSize = m_CurStream.BaseStream.Length;
+                m_lFileSize = file.Length;
                 m_ptStart.X = 0;
                 m_ptStart.Y = 0;
                 m_ptEnd.X = 0;
@@ -3143,7 +3156,7 @@ namespace HugeTextEditor
                     }
                     else if ((int)(Search.m_nLine) >= vScrollBar1.Maximum)
                     {
-                        vScrollBar1.Value = vScrollBar1.Maximum;
+                        vScrollBar1.Value = Math.Max(vScrollBar1.Maximum - 1, 0);
                         return;
                     }
                     else
@@ -4427,7 +4440,9 @@ namespace HugeTextEditor
                 int nLastCompare = -1;
                 m_ptStart.X = 0;
                 m_ptEnd.X = 0;
-                // The loop also stops when CProgressGlobal.m_bBreak is set.
+                // The loop also stops when CProgressGlobal.m_bBreak is set; one left over from a
+                // cancelled load or save is cleared first.
+                CProgressGlobal.m_bBreak = false;
                 for (int i = nOriginal; i < nTotalCount && !CProgressGlobal.m_bBreak; )
                 {
                     if (i % 1000 == 0)
@@ -4952,7 +4967,7 @@ namespace HugeTextEditor
             StreamReader sr = null;
             try
             {
-                string strFilePath = System.Windows.Forms.Application.StartupPath + "\\TextEditLanguage\\Languages.txt";
+                string strFilePath = Path.Combine(System.Windows.Forms.Application.StartupPath, "TextEditLanguage", "Languages.txt");
                 sr = new StreamReader(strFilePath);
                 m_LangDesc.Clear();
                 string strReadLine = sr.ReadLine();
@@ -4983,8 +4998,8 @@ namespace HugeTextEditor
                 xmlSettings.IgnoreComments = true;
                 xmlSettings.IgnoreWhitespace = true;
                 xmlSettings.ValidationType = ValidationType.None;
-                XmlReader reader = XmlReader.Create(System.Windows.Forms.Application.StartupPath + "\\TextEditLanguage\\"
-                    + m_LangDesc[m_nCurLanSel], xmlSettings);
+                XmlReader reader = XmlReader.Create(Path.Combine(System.Windows.Forms.Application.StartupPath, "TextEditLanguage",
+                    m_LangDesc[m_nCurLanSel]), xmlSettings);
                 CLangGlobal.m_dictLanguage.Clear();
                 while (reader.Read())
                 {
@@ -5091,8 +5106,8 @@ namespace HugeTextEditor
                 Point ptMouse = MousePosition;
                 if (ptMouse.Y > this.PointToScreen(vScrollBar1.Location).Y + vScrollBar1.Height)
                 {
-                    if (vScrollBar1.Value + 10 > vScrollBar1.Maximum)
-                        vScrollBar1.Value = vScrollBar1.Maximum;
+                    if (vScrollBar1.Value + 10 >= vScrollBar1.Maximum)
+                        vScrollBar1.Value = Math.Max(vScrollBar1.Maximum - 1, vScrollBar1.Minimum);
                     else
                         vScrollBar1.Value += 10;
                 }

@@ -15,19 +15,32 @@ namespace HugeTextEditor
             InitializeComponent();
         }
 
+        private static bool IsDone()
+        {
+            return CProgressGlobal.m_bClose || (CProgressGlobal.m_Total > 0 && CProgressGlobal.m_Pos >= CProgressGlobal.m_Total);
+        }
+
+        /// <summary>
+        /// A job that ends within half a second closes the window before it is drawn: drawing on
+        /// this thread while the main thread draws is not safe under Mono.
+        /// </summary>
         private void FormProgress_Load(object sender, EventArgs e)
         {
+            for (int i = 0; i < 50 && !IsDone(); i++)
+                System.Threading.Thread.Sleep(10);
             if (CProgressGlobal.m_strTitle != "")
                 Text = CProgressGlobal.m_strTitle;
             labelMsg.Text = CProgressGlobal.m_strMsg;
             timerPoll.Enabled = true;
+            if (IsDone())
+                Close();
         }
 
         private void timerPoll_Tick(object sender, EventArgs e)
         {
             long nPos = CProgressGlobal.m_Pos;
             long nTotal = CProgressGlobal.m_Total;
-            if (CProgressGlobal.m_bClose || (nTotal > 0 && nPos >= nTotal))
+            if (IsDone())
             {
                 // The timer keeps running: under Mono the modal loop of this thread ends only
                 // when a further message arrives after Close.

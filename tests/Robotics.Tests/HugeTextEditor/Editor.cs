@@ -128,6 +128,12 @@ namespace Robotics.Tests.HugeTextEditor
             Call("richTextBox1_MouseUp", View, e);
         }
 
+        /// <summary>Loads a file as Open does after its dialog; any message box fails.</summary>
+        public void Load(string strPath)
+        {
+            Answer(() => Call("LoadFile", strPath));
+        }
+
         /// <summary>Runs a menu or toolbar handler of the form.</summary>
         public void Menu(string strHandler)
         {
@@ -228,22 +234,30 @@ namespace Robotics.Tests.HugeTextEditor
             }
         }
 
-        /// <summary>Processes pending messages and waits for the progress window to close.</summary>
+        /// <summary>
+        /// Waits for the progress window to close, without drawing meanwhile (two threads drawing
+        /// at once is not safe under Mono), then processes pending messages.
+        /// </summary>
         public static void WaitIdle()
         {
             DateTime end = DateTime.Now.AddSeconds(10);
-            do
-            {
-                Application.DoEvents();
+            while (ProgressOpen() && DateTime.Now < end)
                 System.Threading.Thread.Sleep(20);
-            } while (ProgressOpen() && DateTime.Now < end);
+            Application.DoEvents();
         }
 
-        static bool ProgressOpen()
+        public static bool ProgressOpen()
         {
-            foreach (Form f in Application.OpenForms)
-                if (f is FormProgress)
-                    return true;
+            try
+            {
+                foreach (Form f in Application.OpenForms)
+                    if (f is FormProgress)
+                        return true;
+            }
+            catch (InvalidOperationException)
+            {
+                return true;
+            }
             return false;
         }
 

@@ -41,8 +41,7 @@ namespace Robotics.Tests.HugeTextEditor
             {
                 foreach (string strBreak in new[] { "\r\n", "\n" })
                 {
-                    ed.Call("LoadFile", MakeFile("b" + strBreak.Length + ".nc", Numbered(5000, strBreak)));
-                    Editor.WaitIdle();
+                    ed.Load(MakeFile("b" + strBreak.Length + ".nc", Numbered(5000, strBreak)));
                     Assert.Equal(5000, ed.LineCount);
                     Assert.Equal("N1 G01 X1", ed.View.Lines[0]);
                     ed.Bar.Value = 4000;
