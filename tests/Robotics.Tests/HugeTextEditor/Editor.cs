@@ -10,35 +10,20 @@ namespace Robotics.Tests.HugeTextEditor
 {
     /// <summary>
     /// Test driver: shows a real FormMain, reaches its private members by name, and answers the
-    /// modal dialogs it opens (message boxes, its own dialogs, Mono's file dialogs). The editor
-    /// reads and writes its files in Application.StartupPath, which under the test host is the
-    /// host's folder: the language files are put there first, and what was there is put back
-    /// when this is disposed.
+    /// modal dialogs it opens (message boxes, its own dialogs, Mono's file dialogs). The editor's
+    /// language files are put where it reads them, and the files it writes there are put back
+    /// as they were when this is disposed.
     /// </summary>
     internal sealed class Editor : IDisposable
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-        static readonly string[] Files = { "TextEditLanguage/Languages.txt", "TextEditLanguage/English.xml", "RecentFiles.xml" };
-        readonly Dictionary<string, byte[]> m_saved = new Dictionary<string, byte[]>();
+        readonly StartupFiles m_files = new StartupFiles(new[] { "004_HugeTextEditor/TextEditLanguage" }, "RecentFiles.xml");
         public FormMain Form;
         /// <summary>Texts of the message boxes answered so far.</summary>
         public readonly List<string> Messages = new List<string>();
 
         public Editor(string strPath = null)
         {
-            foreach (string name in Files)
-            {
-                string path = Path.Combine(Application.StartupPath, name);
-                string source = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name);
-                m_saved[path] = File.Exists(path) ? File.ReadAllBytes(path) : null;
-                if (name.StartsWith("TextEditLanguage") && Path.GetFullPath(source) != Path.GetFullPath(path))
-                {
-                    Directory.CreateDirectory(Path.GetDirectoryName(path));
-                    File.Copy(source, path, true);
-                }
-                else if (!name.StartsWith("TextEditLanguage"))
-                    File.Delete(path);
-            }
             Start(strPath);
         }
 
@@ -265,16 +250,7 @@ namespace Robotics.Tests.HugeTextEditor
         {
             Form.Dispose();
             WaitIdle();
-            foreach (KeyValuePair<string, byte[]> file in m_saved)
-            {
-                if (file.Value != null)
-                    File.WriteAllBytes(file.Key, file.Value);
-                else if (File.Exists(file.Key))
-                    File.Delete(file.Key);
-            }
-            string dir = Path.Combine(Application.StartupPath, "TextEditLanguage");
-            if (Directory.GetFileSystemEntries(dir).Length == 0)
-                Directory.Delete(dir);
+            m_files.Dispose();
         }
 
     }
