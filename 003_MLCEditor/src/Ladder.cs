@@ -82,45 +82,13 @@ namespace MLCEditor
             Comment = new CommentCollection(Device);
             LadderEdit = new LadderEditAction(this);
             MLCMonitor = new Monitor();
-            dtAppHint = CreateAppHint();
+            // Operand sizes of the application instructions, from the instruction database.
+            dtAppHint = MLCCompile.GetDataTable("Select ID, INST, ParaLen From AppHint", null);
             LadLineEnd = 0;
             mem_x = 0;
             mem_y = 0;
             SetZoom(MainData.SizeStyle);
         }
-
-        #region Application instruction operand sizes
-        /// <summary>
-        /// Builds the operand-size table from the instruction tables. An instruction's code is one
-        /// word, its operands' type bytes follow the data (one per operand, four for three
-        /// operands, and two more for DMOV and FMOV), and the data words are shared out one per
-        /// operand with any extra words going to the first operands. MOV (8 bytes) gives 1 and 1,
-        /// DMOV (12) gives 2 and 1, DADD (16) gives 2, 2 and 1.
-        /// </summary>
-        private DataTable CreateAppHint()
-        {
-            DataTable dt = new DataTable("AppHint");
-            dt.Columns.Add("ID", typeof(int));
-            dt.Columns.Add("INST", typeof(string));
-            dt.Columns.Add("ParaLen", typeof(int));
-            for (int index = 0; index < CmdInfo.CommandName.Length - 1; index++)
-            {
-                int ops = (CmdInfo.CommandWide[index] & 0x0F) - 1;
-                if (ops <= 0)
-                    continue;
-                int typeBytes = (ops >= 3) ? 4 : ops;
-                if (index == (int)TCmdSet.DMOV || index == (int)TCmdSet.FMOV)
-                    typeBytes += 2;
-                int words = (CmdInfo.CommandLen[index] - 2 - typeBytes) / 2;
-                for (int i = 0; i < ops; i++)
-                {
-                    int len = words / ops + ((i < words % ops) ? 1 : 0);
-                    dt.Rows.Add(new object[] { i + 1, CmdInfo.CommandName[index], Math.Max(len, 1) });
-                }
-            }
-            return dt;
-        }
-        #endregion
 
         #region Memory access
         private byte Cell(int memx, int memy, int state)

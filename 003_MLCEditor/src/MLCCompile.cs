@@ -1,8 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using System.Data.OleDb;
 using System.Data;
+using System.IO;
+using Mono.Data.Sqlite;
 using System.Windows.Forms;
 using System.Drawing;
 using CNCNetLib;
@@ -214,21 +215,29 @@ namespace MLCEditor
         /// <summary>
         /// Runs a query against the application's command database and returns its first table. It
         /// returns null after showing the message if the database cannot be opened or the query
-        /// fails, so callers must test for null.
+        /// fails, so callers must test for null. The database is built in memory from the SQL
+        /// script the program carries (Resources/AppCmdDB.sql).
         /// </summary>
-        private DataTable GetDataTable(string selectCmd, string paramValue)
+        internal static DataTable GetDataTable(string selectCmd, string paramValue)
         {
             DataSet data = new DataSet();
-            OleDbConnectionStringBuilder StrBuilder = new OleDbConnectionStringBuilder();
-            StrBuilder.ConnectionString = "Provider = Microsoft.Jet.OLEDB.4.0;Data Source =" + Application.StartupPath + "\\AppCmdDB.mdb;Jet OLEDB:Database Password = " + SysDef.MLCAppDBPwd + ";";
+            SqliteConnectionStringBuilder StrBuilder = new SqliteConnectionStringBuilder();
+            StrBuilder.DataSource = ":memory:";
             data.Clear();
             try
             {
-                using (OleDbConnection con = new OleDbConnection(StrBuilder.ConnectionString))
+                using (SqliteConnection con = new SqliteConnection(StrBuilder.ConnectionString))
                 {
-                    using (OleDbDataAdapter adapter = new OleDbDataAdapter(selectCmd, con))
+                    con.Open();
+                    using (Stream stream = typeof(MLCCompile).Assembly.GetManifestResourceStream("MLCEditor.Resources.AppCmdDB.sql"))
+                    using (StreamReader reader = new StreamReader(stream, Encoding.UTF8))
+                    using (SqliteCommand build = new SqliteCommand(reader.ReadToEnd(), con))
                     {
-                        // The query text uses a single positional "?" placeholder. OLE DB binds by
+                        build.ExecuteNonQuery();
+                    }
+                    using (SqliteDataAdapter adapter = new SqliteDataAdapter(selectCmd, con))
+                    {
+                        // The query text uses a single positional "?" placeholder, bound by
                         // position, so the parameter name is never matched.
                         if (paramValue != null)
                         {
