@@ -569,6 +569,13 @@ namespace MLCEditor
             return true;
         }
 
+        protected override bool IsInputChar(char charCode)
+        {
+            // Likewise every typed character reaches KeyPress, to start an instruction; Mono would
+            // otherwise take a letter that is a menu mnemonic (O, M, C, ...) for the main menu.
+            return true;
+        }
+
         private void LadderForm_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.Alt)
