@@ -185,6 +185,8 @@ namespace Robotics.Tests.MLCEditor
                 Assert.False(MainData.CompileFg);
                 Assert.Equal(new[] { "Failed to compile", " [ Error ]  C405\tCJ or CALL jumps to a P label that is not in the program;\n" },
                              form.lb_OutputMsg.Items.Cast<string>().ToArray());
+                // The first line is not hidden under the output window's tool strip.
+                Assert.True(form.lb_OutputMsg.Top >= form.toolStrip1.Bottom);
 
                 // A label inside a network of two rows: the error names the row.
                 ld.MoveCurrsortoPostion(0, 0);
