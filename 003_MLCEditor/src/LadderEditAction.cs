@@ -2171,6 +2171,7 @@ namespace MLCEditor
                         MemoryStream fs = new MemoryStream();
                         IFormatter bFormat = new BinaryFormatter();
                         bFormat.Serialize(fs, Copyobj);
+                        fs.Position = 0;
                         Clipboard.SetData(frm, fs);
                     }
                     catch (Exception Excep)
@@ -2195,6 +2196,7 @@ namespace MLCEditor
                     MemoryStream fs = new MemoryStream();
                     IFormatter bFormat = new BinaryFormatter();
                     bFormat.Serialize(fs, Copyobj);
+                    fs.Position = 0;
                     Clipboard.SetData(frm, fs);
                 }
                 catch (Exception Excep)
