@@ -8,9 +8,9 @@ namespace MLCEditor
     /// <summary>
     /// Swaps pairs of devices by symbol: each pair names two devices (or their symbols); Swap puts
     /// the second device wherever the first stands in the ladder and the first wherever the
-    /// second stands, and exchanges their symbols and comments, so every element keeps its
-    /// symbol. All pairs go in one undo step; nothing is changed when one place refuses its new
-    /// device.
+    /// second stands. Symbols and comments stay with their devices, as the ladder undo restores
+    /// the ladder only. All pairs go in one undo step; nothing is changed when one place refuses
+    /// its new device.
     /// </summary>
     public partial class DeviceSwapForm : Form
     {
@@ -120,12 +120,6 @@ namespace MLCEditor
                 {
                     LDB.LadderEdit.LadderReplaceforDevice(dev1, 0, pt.X, pt.Y);
                 }
-                string cmt1 = LDB.Comment.GetDeviceComment(dev1);
-                string sym1 = LDB.Comment.GetUserDefineName(dev1);
-                LDB.Comment.SetDeviceComment(dev1, LDB.Comment.GetDeviceComment(dev2));
-                LDB.Comment.SetUserDefineName(dev1, LDB.Comment.GetUserDefineName(dev2));
-                LDB.Comment.SetDeviceComment(dev2, cmt1);
-                LDB.Comment.SetUserDefineName(dev2, sym1);
             }
             MainData.DataChangeFg = true;
             MainData.CompileFg = false;
