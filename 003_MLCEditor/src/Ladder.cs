@@ -993,8 +993,8 @@ namespace MLCEditor
 
         public void MainStatusStrip_ModeItem_Update(bool isInsert)
         {
-            if (isMainFormOpen())
-                MainForm.Control.tslModeItem.Text = isInsert ? "Insert" : "Overwrite";
+            if (isMainFormOpen() && MainData.rmLang != null)
+                MainForm.Control.tslModeItem.Text = MainData.rmLang.GetString(isInsert ? "Insert" : "Overwrite");
         }
 
         public void MainStatusStrip_CursorItem_Update(int memx, int memy)

@@ -319,6 +319,9 @@ namespace MLCEditor
             MmViewReg.Enabled = isOpen;
             MmViewDevice.Enabled = isOpen;
             networkToolStripMenuItem.Enabled = !isOnline;
+            // The language items carry their culture name in Tag.
+            foreach (ToolStripMenuItem item in new ToolStripMenuItem[] { traditionalLanguageToolStripMenuItem, simplifiedChineseToolStripMenuItem, englishToolStripMenuItem })
+                item.Checked = (item.Tag.ToString() == System.Threading.Thread.CurrentThread.CurrentUICulture.Name);
         }
 
         /// <summary>
