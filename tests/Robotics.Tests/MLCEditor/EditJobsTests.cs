@@ -334,6 +334,71 @@ namespace Robotics.Tests.MLCEditor
         }
 
         [Fact]
+        public void ANewEditDropsTheRedoHistoryAndUndoStopsAtTheFirstStep()
+        {
+            Ui.Run(form =>
+            {
+                Ui.NewProject(form);
+                Ladder ld = form.LDB;
+                Assert.False(ld.LadderEdit.AbleToUndo());
+                Put(ld, 0, 0, "LD X0");
+                Put(ld, 0, 5, "OUT Y0");
+                ld.LadderEdit.LadderUndoAction();
+                ld.LadderEdit.RowCommentUndo();
+                Assert.True(ld.LadderEdit.AbleToRedo());
+                Put(ld, 1, 0, "LD X1");
+                Assert.False(ld.LadderEdit.AbleToRedo());
+                for (int i = 0; i < 3; i++)
+                {
+                    ld.LadderEdit.LadderUndoAction();
+                    ld.LadderEdit.RowCommentUndo();
+                }
+                Assert.False(ld.LadderEdit.AbleToUndo());
+                Assert.Equal("", Row(ld, 0) + Row(ld, 1));
+                Assert.Equal(0, ld.Comment.dsRowCmt.Tables["RowComment"].Rows.Count);
+            });
+        }
+
+        [Fact]
+        public void SwapIsRefusedWholeAndReplaceAllSkipsWhereAnElementCannotTakeTheNewDevice()
+        {
+            Ui.Run(form =>
+            {
+                Ladder ld = Program(form);
+                Put(ld, 4, 0, "LD Y0");
+                form.MmDevConvert.PerformClick();
+                DeviceSwapForm swap = (DeviceSwapForm)form.MdiChildren.Single(f => f is DeviceSwapForm);
+                Ui.Find<TextBox>(swap, "tbDevice1").Text = "X0";
+                Ui.Find<TextBox>(swap, "tbDevice2").Text = "Y0";
+                Ui.Find<Button>(swap, "btnAdd").PerformClick();
+                string refused = null;
+                When(f => f.GetType().Name == "MessageBoxForm", f =>
+                {
+                    refused = f.Text;
+                    f.Close();
+                });
+                // The coil OUT Y0 cannot take X0.
+                Ui.Find<Button>(swap, "btnSwap").PerformClick();
+                Assert.Equal(swap.Text, refused);
+                Assert.Equal("LD X0 | AND X1 | OUT Y0", Row(ld, 0));
+                Assert.Equal("LD Y0", Row(ld, 4));
+                swap.Close();
+
+                form.LdForm.Activate();
+                form.MmRep.PerformClick();
+                SearchDialog dialog = (SearchDialog)Application.OpenForms.Cast<Form>().Single(f => f is SearchDialog);
+                Ui.Find<TabControl>(dialog, "tabControl1").SelectedIndex = 1;
+                Ui.Find<TextBox>(dialog, "tbRepFind").Text = "Y0";
+                Ui.Find<TextBox>(dialog, "tbRepWith").Text = "X5";
+                When(f => f.GetType().Name == "MessageBoxForm", f => f.Close());
+                Ui.Find<Button>(dialog, "btnReplaceAll").PerformClick();
+                Assert.Equal("LD X0 | AND X1 | OUT Y0", Row(ld, 0));
+                Assert.Equal("LD X5", Row(ld, 4));
+                dialog.Close();
+            });
+        }
+
+        [Fact]
         public void PrintPreviewShowsTheRowsOnPages()
         {
             Ui.Run(form =>
