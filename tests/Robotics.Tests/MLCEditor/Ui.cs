@@ -27,8 +27,10 @@ namespace Robotics.Tests.MLCEditor
                 MainForm form = null;
                 try
                 {
-                    // No earlier test's edits are left to save.
+                    // No earlier test's edits are left to save, and no earlier test's project
+                    // is opened at start (MainForm_Load reads MainData.OpenFilePath).
                     MainData.DataChangeFg = false;
+                    MainData.OpenFilePath = "";
                     form = new MainForm();
                     form.Show();
                     Pump(200);
@@ -54,7 +56,8 @@ namespace Robotics.Tests.MLCEditor
 
         /// <summary>
         /// Runs a body on a new STA thread, as the program's own UI thread, and rethrows what
-        /// it throws.
+        /// it throws. A body still running after a minute waits on a window nobody answers:
+        /// the thread is stopped and the test fails naming the open windows, so the run goes on.
         /// </summary>
         public static void OnUiThread(Action body)
         {
@@ -72,7 +75,17 @@ namespace Robotics.Tests.MLCEditor
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
-            thread.Join();
+            if (!thread.Join(TimeSpan.FromSeconds(60)))
+            {
+                List<string> open = new List<string>();
+                foreach (Form f in Application.OpenForms)
+                {
+                    FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                    open.Add(f.GetType().Name + " \"" + (text != null ? text.GetValue(f) : f.Text) + "\"");
+                }
+                thread.Abort();
+                throw new TimeoutException("The UI thread is blocked; open windows: " + string.Join(", ", open));
+            }
             if (error != null)
                 ExceptionDispatchInfo.Capture(error).Throw();
         }
