@@ -140,6 +140,8 @@ namespace MLCEditor
     /// TBLStruct를 이용하여 List를 작성 할 수 있는 Class. 
     /// </summary>
     [Serializable]
+    // Undo snapshots copy the list through a DataContractSerializer, which must know its items.
+    [System.Runtime.Serialization.KnownType(typeof(TblDataStruct))]
     public class TBLStructCollection : System.Collections.CollectionBase
     {
         public TBLStructCollection()

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
+using System.Text;
 using System.Windows.Forms;
 
 namespace MLCEditor
@@ -119,25 +121,214 @@ namespace MLCEditor
         }
 
         /// <summary>
-        /// Reads a project into a new ladder. The project file format is not part of this
-        /// program yet, so nothing can be read.
+        /// Reads a project into a new ladder: the program (.gmc), then the ladder (.LAD) and the
+        /// comments (.LCM) beside it. Without a .LAD the ladder is rebuilt from the code.
         /// </summary>
         public bool MLCFileRead(string FilePath)
         {
-            MessageBox.Show(MainData.rmLang.GetString("FileError") + ": " + FilePath, MainData.rmLang.GetString("Error"),
-                            MessageBoxButtons.OK, MessageBoxIcon.Error);
-            return false;
+            try
+            {
+                byte[] gmc = File.ReadAllBytes(FilePath);
+                // The CRC is taken over the whole file with its own two bytes set to 0.
+                ushort crc = BitConverter.ToUInt16(gmc, gmc.Length - 2);
+                gmc[gmc.Length - 2] = 0;
+                gmc[gmc.Length - 1] = 0;
+                if (CRC_Check(gmc, (uint)gmc.Length) != crc)
+                    throw new InvalidDataException("CRC");
+                using (BinaryReader br = new BinaryReader(new MemoryStream(gmc), Encoding.UTF8))
+                {
+                    int machine = Array.IndexOf(SysDef.MachineTypeString, br.ReadString());
+                    if (machine < 0)
+                    {
+                        MessageBox.Show(MainData.rmLang.GetString("MTypeError") + ": " + FilePath, MainData.rmLang.GetString("Error"),
+                                        MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return false;
+                    }
+                    br.ReadInt16();		// version of the editor that wrote it
+                    MainData.MachineType = machine;
+                    OpenProject();
+                    MainData.ProgramTitle = br.ReadString();
+                    MainData.DesignerName = br.ReadString();
+                    MainData.CompanyName = br.ReadString();
+                    MainData.MLCCodeSize = br.ReadUInt32();
+                    for (int i = 0; i < INST.InsData.Label_P_Offset.Length; i++)
+                        INST.InsData.Label_P_Offset[i] = br.ReadInt32();
+                    for (int i = 0; i < INST.InsData.Label_I_Offset.Length; i++)
+                        INST.InsData.Label_I_Offset[i] = br.ReadInt32();
+                    Array.Copy(br.ReadBytes((int)MainData.MLCCodeSize), INST.InsData.MLCCode, (int)MainData.MLCCodeSize);
+                }
+
+                string lad = Path.ChangeExtension(FilePath, ".LAD");
+                string lcm = Path.ChangeExtension(FilePath, ".LCM");
+                if (File.Exists(lad))
+                {
+                    using (BinaryReader br = new BinaryReader(File.OpenRead(lad)))
+                    {
+                        LDB.LdData.LdMemLen = br.ReadUInt32();
+                        br.Read(LDB.LdData.LdMem, 0, (int)LDB.LdData.LdMemLen);
+                        for (int i = 0; i < LDB.LdData.Ladder_LABEL_P.Length; i++)
+                            LDB.LdData.Ladder_LABEL_P[i] = br.ReadInt32();
+                        for (int i = 0; i < LDB.LdData.Ladder_LABEL_I.Length; i++)
+                            LDB.LdData.Ladder_LABEL_I[i] = br.ReadInt32();
+                        LDB.LadLineEnd = br.ReadUInt32();
+                        for (int n = br.ReadInt32(); n > 0; n--)
+                        {
+                            int ladNum = br.ReadInt32();
+                            int instNum = br.ReadInt32();
+                            bool isFloat = br.ReadBoolean();
+                            int count = br.ReadInt32();
+                            if (isFloat)
+                            {
+                                float[] table = new float[count];
+                                for (int i = 0; i < count; i++)
+                                    table[i] = br.ReadSingle();
+                                MainData.TblDataList.Add<float>(ladNum, instNum, table);
+                            }
+                            else
+                            {
+                                ushort[] table = new ushort[count];
+                                for (int i = 0; i < count; i++)
+                                    table[i] = br.ReadUInt16();
+                                MainData.TblDataList.Add<ushort>(ladNum, instNum, table);
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    new MLCCompile(LDB, INST).Code_to_Ladder();
+                    LDB.GetLineEnd(true);
+                }
+                if (File.Exists(lcm))
+                {
+                    DataSet ds = CommentFileDataSet();
+                    ds.ReadXml(lcm);
+                    LDB.Comment.dsDevCmt.Merge(ds, false, MissingSchemaAction.Ignore);
+                    LDB.Comment.dsDevCmt.AcceptChanges();
+                    DataTable rowCmt = LDB.Comment.dsRowCmt.Tables["RowComment"];
+                    foreach (DataRow row in ds.Tables["RowComment"].Rows)
+                    {
+                        int line = (int)row["Row"];
+                        if (line >= rowCmt.Rows.Count)
+                            LDB.Comment.ReviseRowCmtDataSet(line + 1);
+                        rowCmt.Rows[line]["Comment"] = row["Comment"];
+                    }
+                    rowCmt.AcceptChanges();
+                }
+                // The code and the ladder read belong together.
+                MainData.CompileFg = true;
+                MainData.DataChangeFg = false;
+                return true;
+            }
+            catch
+            {
+                LDB = null;
+                INST = null;
+                MainMonitor = null;
+                MainData.TblDataList.Clear();
+                MessageBox.Show(MainData.rmLang.GetString("FileError") + ": " + FilePath, MainData.rmLang.GetString("Error"),
+                                MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
         }
 
         /// <summary>
-        /// Writes the project. The project file format is not part of this program yet, so
-        /// nothing can be written.
+        /// Writes the project: the compiled program (.gmc; the ladder is compiled first when it
+        /// changed since), the ladder (.LAD) and the device and row comments (.LCM).
         /// </summary>
         public bool MLCFileWrite(string FilePath)
         {
-            MessageBox.Show(MainData.rmLang.GetString("FileError") + ": " + FilePath, MainData.rmLang.GetString("Error"),
-                            MessageBoxButtons.OK, MessageBoxIcon.Error);
-            return false;
+            if (LDB == null)
+                return false;
+            // LadderCompile answers true when the ladder has an error; the output window lists it.
+            if (!MainData.CompileFg && new MLCCompile(LDB, INST).LadderCompile())
+            {
+                MessageBox.Show(MainData.rmLang.GetString("Failed to compile"), MainData.rmLang.GetString("Ladder Diagram Error"),
+                                MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+            // Compiling redraws the ladder from the code.
+            if (LdForm != null && !LdForm.IsDisposed)
+                LdForm.Invalidate();
+            try
+            {
+                MemoryStream ms = new MemoryStream();
+                BinaryWriter bw = new BinaryWriter(ms, Encoding.UTF8);
+                bw.Write(SysDef.MachineTypeString[MainData.MachineType]);
+                bw.Write(MainData.MLCVersion);
+                bw.Write(MainData.ProgramTitle ?? "");
+                bw.Write(MainData.DesignerName ?? "");
+                bw.Write(MainData.CompanyName ?? "");
+                bw.Write(MainData.MLCCodeSize);
+                foreach (int offset in INST.InsData.Label_P_Offset)
+                    bw.Write(offset);
+                foreach (int offset in INST.InsData.Label_I_Offset)
+                    bw.Write(offset);
+                bw.Write(INST.InsData.MLCCode, 0, (int)MainData.MLCCodeSize);
+                bw.Write((ushort)0);
+                byte[] gmc = ms.ToArray();
+                Array.Copy(BitConverter.GetBytes(CRC_Check(gmc, (uint)gmc.Length)), 0, gmc, gmc.Length - 2, 2);
+                File.WriteAllBytes(FilePath, gmc);
+
+                using (BinaryWriter lad = new BinaryWriter(File.Create(Path.ChangeExtension(FilePath, ".LAD"))))
+                {
+                    LDB.LdData.LdMemLen = (LDB.GetLineEnd(true) + 1) * SysDef.linesize;
+                    lad.Write(LDB.LdData.LdMemLen);
+                    lad.Write(LDB.LdData.LdMem, 0, (int)LDB.LdData.LdMemLen);
+                    foreach (int line in LDB.LdData.Ladder_LABEL_P)
+                        lad.Write(line);
+                    foreach (int line in LDB.LdData.Ladder_LABEL_I)
+                        lad.Write(line);
+                    lad.Write(LDB.LadLineEnd);
+                    lad.Write(MainData.TblDataList.Count);
+                    foreach (TblDataStruct tbl in MainData.TblDataList)
+                    {
+                        lad.Write(tbl.LadNum);
+                        lad.Write(tbl.InstNum);
+                        lad.Write(tbl.DVrtFg);
+                        if (tbl.DVrtFg)
+                        {
+                            lad.Write(tbl.ftable.Length);
+                            foreach (float value in tbl.ftable)
+                                lad.Write(value);
+                        }
+                        else
+                        {
+                            lad.Write(tbl.table.Length);
+                            foreach (ushort value in tbl.table)
+                                lad.Write(value);
+                        }
+                    }
+                }
+
+                // Only the devices and rows that have a symbol or a comment are written.
+                DataSet lcm = CommentFileDataSet();
+                foreach (DataTable dt in LDB.Comment.dsDevCmt.Tables)
+                {
+                    foreach (DataRow row in dt.Select("Symbol <> '' OR Comment <> ''"))
+                        lcm.Tables[dt.TableName].ImportRow(row);
+                }
+                foreach (DataRow row in LDB.Comment.dsRowCmt.Tables["RowComment"].Select("Comment <> ''"))
+                    lcm.Tables["RowComment"].ImportRow(row);
+                lcm.WriteXml(Path.ChangeExtension(FilePath, ".LCM"));
+                return true;
+            }
+            catch
+            {
+                MessageBox.Show(MainData.rmLang.GetString("FileError") + ": " + FilePath, MainData.rmLang.GetString("Error"),
+                                MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The tables of the comment file (.LCM): the device comment tables and the row comments.
+        /// </summary>
+        private DataSet CommentFileDataSet()
+        {
+            DataSet ds = LDB.Comment.dsDevCmt.Clone();
+            ds.Tables.Add(LDB.Comment.dsRowCmt.Tables["RowComment"].Clone());
+            return ds;
         }
 
         /// <summary>
