@@ -634,6 +634,9 @@ namespace MLCEditor
                             ms = new MemoryStream();
                             BinaryFormatter bf = new BinaryFormatter();
                             bf.Serialize(ms, Obj);
+                            // The clipboard hands out copies of the stream as it is; the paste
+                            // reads them from the start.
+                            ms.Position = 0;
 
                             // SetData must come before the paste below, because the paste reads
                             // this clipboard entry.
@@ -647,12 +650,6 @@ namespace MLCEditor
                             // paste runs.
                             LDB.bBlocking = false;
                             LDB.LadderEdit.LadderPasteAction(ref LDB.mem_x, ref LDB.mem_y);
-
-                            //Delete t version info and the blank line
-                            if (SubroutineDialog.WriteVersionAuthor == false)
-                            {
-                                LDB.LadderEdit.LadderDeleteLineAction(ref LDB.mem_x, ref LDB.mem_y);
-                            }
 
                             //Insert Label
                             LDB.mem_x = (iInsPos + 1);
@@ -685,11 +682,9 @@ namespace MLCEditor
                                 for (int i = 0; i < listRelayData.Count; i++)
                                 {
                                     Relay dData = listRelayData[i];
-                                    // Every comment and symbol field must contain a '\0'. If one
-                                    // does not, IndexOf returns -1, Substring throws, and the
-                                    // import ends in the catch.
-                                    LDB.Comment.SetDeviceComment(dData.Name, dData.Comment.Substring(0, dData.Comment.IndexOf('\0')));
-                                    LDB.Comment.SetUserDefineName(dData.Name, dData.Symbol.Substring(0, dData.Symbol.IndexOf('\0')));
+                                    // Each field ends at its first '\0', or fills its whole width.
+                                    LDB.Comment.SetDeviceComment(dData.Name, dData.Comment.Split('\0')[0]);
+                                    LDB.Comment.SetUserDefineName(dData.Name, dData.Symbol.Split('\0')[0]);
                                 }
                             }
                             if (SubroutineDialog.OverWriteLineComm)
@@ -700,10 +695,20 @@ namespace MLCEditor
                                 DataTable RowCmtTable = LDB.Comment.dsRowCmt.Tables["RowComment"];
                                 for (int i = 0; i < listRowComment.Count; i++)
                                 {
-                                    RowCmtTable.Rows[iInsPos + i][1] = listRowComment[i].Substring(0, listRowComment[i].IndexOf('\0'));
+                                    RowCmtTable.Rows[iInsPos + i][1] = listRowComment[i].Split('\0')[0];
                                 }
                                 // AcceptChanges commits the edited row comments in the table.
                                 RowCmtTable.AcceptChanges();
+                            }
+
+                            //Delete t version info and the blank line
+                            // The labels and row comments above are placed by the rows of the file,
+                            // whose first row is the version row; deleting it moves them up.
+                            if (SubroutineDialog.WriteVersionAuthor == false)
+                            {
+                                LDB.mem_x = iInsPos;
+                                LDB.mem_y = 0;
+                                LDB.LadderEdit.LadderDeleteLineAction(ref LDB.mem_x, ref LDB.mem_y);
                             }
                         }
 
@@ -713,7 +718,7 @@ namespace MLCEditor
                         for (int i = 0; i < listLabelInfo.Count; i++)
                         {
                             LabelInfo LInfo = listLabelInfo[i];
-                            LDB.Comment.SetDeviceComment(LInfo.Name, LInfo.Comment.Substring(0, LInfo.Comment.IndexOf('\0')));
+                            LDB.Comment.SetDeviceComment(LInfo.Name, LInfo.Comment.Split('\0')[0]);
                         }
 
                         scrollPos = LdForm.AutoScrollPosition;

@@ -22,7 +22,7 @@ namespace Robotics.Tests.MLCEditor
         /// 2: LD X3, AND>= D0 K-5, OUT Y0
         /// 3: P3, LD X4, MOV K2X10 D20
         /// 4: segment comment
-        /// 5: label I101 only
+        /// 5: label IR01 only
         /// </summary>
         private static Ladder Build()
         {
@@ -44,7 +44,7 @@ namespace Robotics.Tests.MLCEditor
             Put(ld, 3, 5, "MOV K2X10 D20", AppSign);
             ld.mem_x = 4;
             ld.LadderEdit.input_SegmentComment(ref ld.mem_x, ref ld.mem_y, ref ld.cu_x, ref ld.cu_y, "Pump control");
-            Put(ld, 5, -5, "I101", LabI);
+            Put(ld, 5, -5, "IR01", LabI);
             return ld;
         }
 
@@ -78,7 +78,7 @@ namespace Robotics.Tests.MLCEditor
             Assert.Equal("X10", ld.ConvertLadderTokentoDevName(3, 35).Substring(2));
             Assert.True(ld.isLadderCommentState(4));
             Assert.Equal("Pump control", ld.ConvertLadderTokentoInstruction(4, 15));
-            Assert.Equal("I101", ld.CallLabeLineMatch(5));
+            Assert.Equal("IR01", ld.CallLabeLineMatch(5));
             Assert.Equal("", ld.CallLabeLineMatch(6));
             Assert.Equal(5u, ld.GetLineEnd(false));
         }
