@@ -69,26 +69,6 @@ namespace Robotics.Tests.MLCEditor
             Ui.Mouse(form.LdForm, "OnMouseUp", CellX(form.LDB, form.LdForm, y2), CellY(form.LDB, form.LdForm, x2));
         }
 
-        /// <summary>
-        /// Answers the next shown window that matches, as a user would (Ui.Answer by type cannot
-        /// tell a plain Form or a message box from the main window).
-        /// </summary>
-        private static void When(Func<Form, bool> match, Action<Form> action)
-        {
-            Timer timer = new Timer();
-            timer.Interval = 50;
-            timer.Tick += (s, e) =>
-            {
-                Form found = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f));
-                if (found != null)
-                {
-                    timer.Dispose();
-                    action(found);
-                }
-            };
-            timer.Start();
-        }
-
         [Fact]
         public void UndoAndRedoRestoreTheLadderCursorScrollAndRowComments()
         {
@@ -289,14 +269,8 @@ namespace Robotics.Tests.MLCEditor
                 Ui.Find<TabControl>(dialog, "tabControl1").SelectedIndex = 1;
                 Ui.Find<TextBox>(dialog, "tbRepFind").Text = "X1";
                 Ui.Find<TextBox>(dialog, "tbRepWith").Text = "X9";
-                string replaced = null;
-                When(f => f.GetType().Name == "MessageBoxForm", f =>
-                {
-                    replaced = f.Text;
-                    f.Close();
-                });
-                Ui.Find<Button>(dialog, "btnReplaceAll").PerformClick();
-                Assert.Equal(dialog.Text, replaced);
+                Assert.Equal(new[] { "3 / 3 replaced." },
+                             Modal.Answer(Ui.Find<Button>(dialog, "btnReplaceAll").PerformClick, Modal.Reply(DialogResult.OK)));
                 Assert.Equal("AND X9", ld.ConvertLadderTokentoInstruction(0, 5));
                 Assert.Equal("LD X9", ld.ConvertLadderTokentoInstruction(4, 0));
                 Assert.Equal("LDP X9", ld.ConvertLadderTokentoInstruction(6, 0));
@@ -371,15 +345,9 @@ namespace Robotics.Tests.MLCEditor
                 Ui.Find<TextBox>(swap, "tbDevice1").Text = "X0";
                 Ui.Find<TextBox>(swap, "tbDevice2").Text = "Y0";
                 Ui.Find<Button>(swap, "btnAdd").PerformClick();
-                string refused = null;
-                When(f => f.GetType().Name == "MessageBoxForm", f =>
-                {
-                    refused = f.Text;
-                    f.Close();
-                });
                 // The coil OUT Y0 cannot take X0.
-                Ui.Find<Button>(swap, "btnSwap").PerformClick();
-                Assert.Equal(swap.Text, refused);
+                string refused = Modal.Answer(Ui.Find<Button>(swap, "btnSwap").PerformClick, Modal.Reply(DialogResult.OK)).Single();
+                Assert.StartsWith("Y0 -> X0: " + MainData.rmLang.GetString("Operating forbidden"), refused);
                 Assert.Equal("LD X0 | AND X1 | OUT Y0", Row(ld, 0));
                 Assert.Equal("LD Y0", Row(ld, 4));
                 swap.Close();
@@ -390,8 +358,8 @@ namespace Robotics.Tests.MLCEditor
                 Ui.Find<TabControl>(dialog, "tabControl1").SelectedIndex = 1;
                 Ui.Find<TextBox>(dialog, "tbRepFind").Text = "Y0";
                 Ui.Find<TextBox>(dialog, "tbRepWith").Text = "X5";
-                When(f => f.GetType().Name == "MessageBoxForm", f => f.Close());
-                Ui.Find<Button>(dialog, "btnReplaceAll").PerformClick();
+                Assert.Equal(new[] { "1 / 2 replaced." },
+                             Modal.Answer(Ui.Find<Button>(dialog, "btnReplaceAll").PerformClick, Modal.Reply(DialogResult.OK)));
                 Assert.Equal("LD X0 | AND X1 | OUT Y0", Row(ld, 0));
                 Assert.Equal("LD X5", Row(ld, 4));
                 dialog.Close();
@@ -406,28 +374,27 @@ namespace Robotics.Tests.MLCEditor
                 Ladder ld = Program(form);
                 for (int x = 3; x < 80; x++)
                     Put(ld, x, 0, "LD X" + x);
-                int pages = 0;
-                Ui.Answer<PrintSetupDialog>(d =>
+                int pages = 0, ink = 0;
+                decimal to = 0;
+                Modal.Answer(form.MmPrn.PerformClick, d =>
                 {
-                    Assert.Equal(79m, Ui.Find<NumericUpDown>(d, "nudTo").Value);
-                    When(f => f.Text == "Print Preview", p =>
-                    {
-                        PictureBox[] boxes = p.Controls[0].Controls.OfType<PictureBox>().ToArray();
-                        pages = boxes.Length;
-                        Bitmap first = (Bitmap)boxes[0].Image;
-                        int ink = 0;
-                        for (int y = 0; y < first.Height; y += 3)
-                            for (int x = 0; x < first.Width; x += 3)
-                                if (first.GetPixel(x, y).ToArgb() != Color.White.ToArgb())
-                                    ink++;
-                        Assert.True(ink > 100);
-                        p.Close();
-                    });
+                    to = Ui.Find<NumericUpDown>(d, "nudTo").Value;
                     Ui.Find<Button>(d, "btnPreview").PerformClick();
                     d.Close();
+                }, p =>
+                {
+                    PictureBox[] boxes = p.Controls[0].Controls.OfType<PictureBox>().ToArray();
+                    pages = boxes.Length;
+                    Bitmap first = (Bitmap)boxes[0].Image;
+                    for (int y = 0; y < first.Height; y += 3)
+                        for (int x = 0; x < first.Width; x += 3)
+                            if (first.GetPixel(x, y).ToArgb() != Color.White.ToArgb())
+                                ink++;
+                    p.Close();
                 });
-                form.MmPrn.PerformClick();
+                Assert.Equal(79m, to);
                 Assert.True(pages >= 2);
+                Assert.True(ink > 100);
             });
         }
 
