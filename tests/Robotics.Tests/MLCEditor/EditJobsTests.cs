@@ -366,6 +366,108 @@ namespace Robotics.Tests.MLCEditor
             });
         }
 
+        /// <summary>
+        /// Two saved programs: the second has X3 for X1 in row 0 and an extra row 2.
+        /// </summary>
+        private static string[] SaveTwoPrograms(MainForm form)
+        {
+            string[] paths = new string[2];
+            string[][] programs =
+            {
+                new[] { "LD X0", "AND X1", "OUT Y0", "LD X2", "MOV K5 D0", "LDI M5", "OUT Y1" },
+                new[] { "LD X0", "AND X3", "OUT Y0", "LD X2", "MOV K5 D0", "LD X8", "OUT Y8", "LDI M5", "OUT Y1" },
+            };
+            for (int k = 0; k < 2; k++)
+            {
+                form.MmClose.PerformClick();
+                paths[k] = Ui.NewProject(form);
+                foreach (string line in programs[k])
+                    Assert.True(form.LDB.InstructionCommandInput(line));
+                Modal.Answer(form.MmSave.PerformClick, Modal.Reply(DialogResult.OK));
+            }
+            return paths;
+        }
+
+        private static void Delete(string[] paths)
+        {
+            foreach (string path in paths)
+                foreach (string ext in new[] { ".gmc", ".LAD", ".LCM" })
+                    System.IO.File.Delete(System.IO.Path.ChangeExtension(path, ext));
+        }
+
+        [Fact]
+        public void CompareMarksTheDifferencesSideBySideAndOpensASideInTheEditor()
+        {
+            Ui.Run(form =>
+            {
+                string[] paths = SaveTwoPrograms(form);
+                try
+                {
+                    string[] found = null, copied = null, undone = null;
+                    DiffSection[] sections = null;
+                    Modal.Answer(form.MmCompare.PerformClick, Modal.PickFile(paths[0]), Modal.PickFile(paths[1]), f =>
+                    {
+                        CompareForm compare = (CompareForm)f;
+                        ListBox clue = Ui.Find<ListBox>(compare, "lbClue");
+                        found = clue.Items.Cast<string>().ToArray();
+                        sections = compare.Sections.ToArray();
+                        clue.SelectedIndex = 0;
+                        Ui.Find<Button>(compare, "btnToRight").PerformClick();
+                        copied = clue.Items.Cast<string>().ToArray();
+                        Ui.Find<Button>(compare, "btnUndo").PerformClick();
+                        undone = clue.Items.Cast<string>().ToArray();
+                        Ui.Find<Button>(compare, "btnOpenRight").PerformClick();
+                    });
+                    Assert.Equal(new[] { "Row 0-0: changed", "Row 2-2: only right" }, found);
+                    Assert.Equal(new[] { 0, 1 }, sections.Select(d => d.SyncDir).ToArray());
+                    Assert.Equal("Row 0-0: copied", copied[0]);
+                    Assert.Equal(found, undone);
+                    Assert.Equal(paths[1], MainData.OpenFilePath);
+                    Assert.Equal("LD X8", form.LDB.ConvertLadderTokentoInstruction(2, 0));
+                    Assert.Equal("AND X3", form.LDB.ConvertLadderTokentoInstruction(0, 5));
+                    Assert.True(form.LdForm.Visible);
+                }
+                finally
+                {
+                    Delete(paths);
+                }
+            });
+        }
+
+        [Fact]
+        public void CompareSavesCopiedSectionsIntoTheFilesAndComparesThemAnew()
+        {
+            Ui.Run(form =>
+            {
+                string[] paths = SaveTwoPrograms(form);
+                try
+                {
+                    string count = null;
+                    Modal.Answer(form.MmCompare.PerformClick, Modal.PickFile(paths[0]), Modal.PickFile(paths[1]), f =>
+                    {
+                        CompareForm compare = (CompareForm)f;
+                        ListBox clue = Ui.Find<ListBox>(compare, "lbClue");
+                        clue.SelectedIndex = 1;
+                        Ui.Find<Button>(compare, "btnToLeft").PerformClick();
+                        clue.SelectedIndex = 0;
+                        Ui.Find<Button>(compare, "btnToLeft").PerformClick();
+                        Ui.Find<Button>(compare, "btnSave").PerformClick();
+                        count = Ui.Find<Label>(compare, "lblCount").Text;
+                        Ui.Find<Button>(compare, "btnOpenLeft").PerformClick();
+                    }, Modal.Reply(DialogResult.OK));
+                    Assert.Equal("0 differences", count);
+                    Assert.Equal(paths[0], MainData.OpenFilePath);
+                    Assert.Equal("AND X3", form.LDB.ConvertLadderTokentoInstruction(0, 5));
+                    Assert.Equal("LD X8", form.LDB.ConvertLadderTokentoInstruction(2, 0));
+                    Assert.Equal("LDI M5", form.LDB.ConvertLadderTokentoInstruction(3, 0));
+                }
+                finally
+                {
+                    Delete(paths);
+                }
+            });
+        }
+
         [Fact]
         public void PrintPreviewShowsTheRowsOnPages()
         {
