@@ -564,6 +564,12 @@ namespace Robotics.Tests.MLCEditor
             Ui.Run(form =>
             {
                 Ui.NewProject(form);
+                // Every window of the main window takes the new language.
+                form.MmDevConvert.PerformClick();
+                form.MmViewBit.PerformClick();
+                form.MmViewReg.PerformClick();
+                form.MmViewDevice.PerformClick();
+                form.LdForm.Activate();
                 form.traditionalLanguageToolStripMenuItem.PerformClick();
                 Assert.Equal("檔案(&F)", form.FileMenu.Text);
                 Assert.Equal("復原(&U)", form.MmUndo.Text);
