@@ -122,11 +122,12 @@ namespace MLCEditor
 
         /// <summary>
         /// A device the controller reads by name: a device letter and a number in the device's
-        /// range (no constant, index register or Kn group).
+        /// range (no constant, index register or Kn group), at most the 8 characters of the
+        /// monitor's name field.
         /// </summary>
         internal static bool IsPlainDevice(Ladder ld, string name)
         {
-            if (!Regex.IsMatch(name, "^[XYMATCDVZ][0-9]{1,6}$"))
+            if (!Regex.IsMatch(name, "^[XYMATCDVZ][0-9]{1,7}$"))
             {
                 return false;
             }

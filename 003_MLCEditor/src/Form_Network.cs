@@ -28,7 +28,7 @@ namespace MLCEditor
         private Button btnCancel;
         private CheckBox chkComment;
 
-        private String strNetworkInfoFile = Application.StartupPath + @"\NetworkInfo.xml";
+        private String strNetworkInfoFile = Path.Combine(Application.StartupPath, "NetworkInfo.xml");
         private String strLocalAddress = "";
         private String strCNCAddress = "";
         private int iTimeout = 3000;
@@ -186,14 +186,14 @@ namespace MLCEditor
             {
                 //传送之前,是否保存？
                 strMessageBuilder.Append(MainData.rmLang.GetString("want to save") +  " " + MainData.GmcName + " ?");
-                if (MessageBox.Show(strMessageBuilder.ToString(), MainData.rmLang.GetString("Confirm"),
-                                    MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question)
-                                    == DialogResult.Yes)
+                DialogResult result = MessageBox.Show(strMessageBuilder.ToString(), MainData.rmLang.GetString("Confirm"),
+                                                      MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+                if (result == DialogResult.Yes)
                 {
                     if (((MainForm)this.Tag).SaveFile() == false)
                         return;
                 }
-                else
+                else if (result == DialogResult.Cancel)
                 {
                     return;
                 }
@@ -235,6 +235,8 @@ namespace MLCEditor
                     iErr = pCNCinfo.UPLOAD_MLC(strMLCFile, string.Empty, string.Empty);
                 }
             }
+            pCNCinfo.Disconnect();
+            pCNCinfo.Dispose();
 
             MsgThreadStop();
 
@@ -328,7 +330,7 @@ namespace MLCEditor
                     // CNC write permission attestation.
                     if (0 != pCNCinfo.Check_current_permission((ushort)16))
                     {
-                        formPassword frmPassword = new formPassword();
+                        formPassword frmPassword = new formPassword(pCNCinfo);
                         frmPassword.ShowDialog();
                     }
 

@@ -1050,9 +1050,8 @@ namespace MLCEditor
             //对应于管理选项--Others选项卡
             MainData.SystemUICulture = MLCEditor.Properties.Settings.Default.UserUICulture;
             MainData.bMLCTransferComment = MLCEditor.Properties.Settings.Default.TransferComment;
-            // Network addresses start unset on every launch. They are not read from settings.
-            MainData.DefaultLocalIP = null;
-            MainData.DefaultCNCIP = null;
+            MainData.DefaultLocalIP = MLCEditor.Properties.Settings.Default.LocalIPAddr;
+            MainData.DefaultCNCIP = MLCEditor.Properties.Settings.Default.CNCIPAddr;
         }
 
         #endregion

@@ -374,8 +374,6 @@ namespace MLCEditor
                 foreach (TDEVSTATE DeviceState in DeviceStateList)
                 {
                     TransMonitorStr = MainData.MLCEncoding.GetString(Buffer, TransIndex, 8);
-                    //nullstr沒用，但緩衝區會以這方式跳區段(添加的時候會加null)
-                    string nullstr = TransMonitorStr.Substring(0, TransMonitorStr.IndexOf('\0'));
                     if (String.Compare(TransMonitorStr, DeviceState.DevName) == 0)
                     {
                         RevUShort = BitConverter.ToUInt16(Buffer, TransIndex + 8);

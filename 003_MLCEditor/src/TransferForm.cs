@@ -127,7 +127,7 @@ namespace MLCEditor
             // CNC write permission attestation.
             if (pCNCinfo.Check_current_permission((ushort)16) != 0)
             {
-                formPassword frmPassword = new formPassword();
+                formPassword frmPassword = new formPassword(pCNCinfo);
                 DialogResult result = frmPassword.ShowDialog(this);
                 frmPassword.Dispose();
                 if (result != DialogResult.OK)

@@ -1,7 +1,8 @@
 // Stand-in for the maker's controller library CNCNetLib (as 003_MLCEditor calls it): one
 // connection to the simulated controller (SimController) for program transfer and its write
 // permission. Return codes: 0 ok, -1 unreachable or not connected, -2 file error, -3 permission
-// refused, -4 no program on the controller, -5 bad argument.
+// refused or wrong password, -4 no program on the controller, -5 bad argument, -6 another
+// transfer connection is open.
 using System;
 using System.Net;
 
@@ -31,14 +32,39 @@ namespace CNCNetLib
         public int Connect()
         {
             int iErr = SimController.Connect(m_strLocalIP, m_strCNCIP, out m_iPermission);
+            if (iErr == SimController.OK)
+            {
+                iErr = SimController.OpenTransfer(this);
+            }
             m_bConnect = (iErr == SimController.OK);
             return iErr;
         }
 
         public void Disconnect()
         {
+            SimController.CloseTransfer(this);
             m_bConnect = false;
             m_iPermission = 0;
+        }
+
+        /// <summary>
+        /// Grants this connection the rights usMode when strPassword is the controller's
+        /// password (Controller.ini).
+        /// </summary>
+        public int UnLockPermission(ushort usMode, string strPassword)
+        {
+            if (!m_bConnect)
+            {
+                return SimController.ErrConnect;
+            }
+            string strCNCPassword;
+            int iErr = SimController.Setting("Password", out strCNCPassword);
+            if (iErr != SimController.OK || strPassword != strCNCPassword)
+            {
+                return (iErr != SimController.OK) ? iErr : SimController.ErrPermission;
+            }
+            m_iPermission |= usMode;
+            return SimController.OK;
         }
 
         public void Dispose()

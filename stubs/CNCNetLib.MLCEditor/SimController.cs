@@ -3,7 +3,8 @@
 // talks to. It answers at 127.0.0.1 only and sends nothing on the network; it runs no ladder
 // program. Its state lives in a folder of its own (environment variable MLC_SIM_DIR, default
 // <temp>/CNCNetLib.MLCEditor): the device memory (Dev<type code>.mem), the stored program
-// (Program/<name>.gmc, .LAD, .LCM) and the settings file Controller.ini (granted permissions).
+// (Program/<name>.gmc, .LAD, .LCM) and the settings file Controller.ini (granted permissions and
+// the password that unlocks more). It serves one program-transfer connection at a time.
 using System;
 using System.IO;
 using System.Net;
@@ -20,6 +21,7 @@ namespace CNCNetLib
         public const int ErrPermission = -3;    //权限不足
         public const int ErrNoProgram = -4;     //控制器没有程序
         public const int ErrParam = -5;         //参数错误 (设备类型, 范围, 地址)
+        public const int ErrBusy = -6;          //已有另一个传送连接
 
         public const string Address = "127.0.0.1";
         public const string Name = "SIMCNC";
@@ -41,11 +43,13 @@ namespace CNCNetLib
         private const string DefaultSettings =
             "; Simulated controller of the CNCNetLib stand-in for 003_MLCEditor (stubs/CNCNetLib.MLCEditor).\r\n" +
             "; Permission: rights granted to a new connection, added up: 1 = I/O monitor, 16 = write (program upload).\r\n" +
-            "Permission=1\r\n";
+            "; Password: unlocks further rights for one connection (CNCInfoClass.UnLockPermission).\r\n" +
+            "Permission=1\r\nPassword=0000\r\n";
 
         private static readonly object m_Sync = new object();
         private static string m_strLoadedFolder = null;
         private static byte[][] m_DevMem;
+        private static object m_TransferOwner = null;
 
         public static string Folder
         {
@@ -74,6 +78,19 @@ namespace CNCNetLib
             {
                 return ErrConnect;
             }
+            string strPermission;
+            int iErr = Setting("Permission", out strPermission);
+            int.TryParse(strPermission, out iPermission);
+            return iErr;
+        }
+
+        /// <summary>
+        /// A value of the settings file ("" if it has none); the file is written with the
+        /// defaults when missing.
+        /// </summary>
+        public static int Setting(string strKey, out string strValue)
+        {
+            strValue = "";
             lock (m_Sync)
             {
                 try
@@ -87,9 +104,9 @@ namespace CNCNetLib
                     foreach (string strLine in File.ReadAllLines(strFile))
                     {
                         string[] strPair = strLine.Split('=');
-                        if (strPair.Length == 2 && strPair[0].Trim() == "Permission")
+                        if (strPair.Length == 2 && strPair[0].Trim() == strKey)
                         {
-                            int.TryParse(strPair[1].Trim(), out iPermission);
+                            strValue = strPair[1].Trim();
                         }
                     }
                 }
@@ -99,6 +116,34 @@ namespace CNCNetLib
                 }
             }
             return OK;
+        }
+
+        /// <summary>
+        /// Takes the program-transfer channel for a connection; ErrBusy while another connection
+        /// holds it.
+        /// </summary>
+        public static int OpenTransfer(object Owner)
+        {
+            lock (m_Sync)
+            {
+                if (m_TransferOwner != null && m_TransferOwner != Owner)
+                {
+                    return ErrBusy;
+                }
+                m_TransferOwner = Owner;
+            }
+            return OK;
+        }
+
+        public static void CloseTransfer(object Owner)
+        {
+            lock (m_Sync)
+            {
+                if (m_TransferOwner == Owner)
+                {
+                    m_TransferOwner = null;
+                }
+            }
         }
 
         //设备数据大小 (字节), <0 = 错误
