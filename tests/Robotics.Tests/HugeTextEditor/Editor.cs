@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using HugeTextEditor;
 
@@ -9,35 +10,20 @@ namespace Robotics.Tests.HugeTextEditor
 {
     /// <summary>
     /// Test driver: shows a real FormMain, reaches its private members by name, and answers the
-    /// modal dialogs it opens (message boxes, its own dialogs, Mono's file dialogs). The editor
-    /// reads and writes its files in Application.StartupPath, which under the test host is the
-    /// host's folder: the language files are put there first, and what was there is put back
-    /// when this is disposed.
+    /// modal dialogs it opens (message boxes, its own dialogs, Mono's file dialogs). The editor's
+    /// language files are put where it reads them, and the files it writes there are put back
+    /// as they were when this is disposed.
     /// </summary>
     internal sealed class Editor : IDisposable
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-        static readonly string[] Files = { "TextEditLanguage/Languages.txt", "TextEditLanguage/English.xml", "RecentFiles.xml" };
-        readonly Dictionary<string, byte[]> m_saved = new Dictionary<string, byte[]>();
+        readonly StartupFiles m_files = new StartupFiles(new[] { "004_HugeTextEditor/TextEditLanguage" }, "RecentFiles.xml");
         public FormMain Form;
         /// <summary>Texts of the message boxes answered so far.</summary>
         public readonly List<string> Messages = new List<string>();
 
         public Editor(string strPath = null)
         {
-            foreach (string name in Files)
-            {
-                string path = Path.Combine(Application.StartupPath, name);
-                string source = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name);
-                m_saved[path] = File.Exists(path) ? File.ReadAllBytes(path) : null;
-                if (name.StartsWith("TextEditLanguage") && Path.GetFullPath(source) != Path.GetFullPath(path))
-                {
-                    Directory.CreateDirectory(Path.GetDirectoryName(path));
-                    File.Copy(source, path, true);
-                }
-                else if (!name.StartsWith("TextEditLanguage"))
-                    File.Delete(path);
-            }
             Start(strPath);
         }
 
@@ -79,6 +65,64 @@ namespace Robotics.Tests.HugeTextEditor
                     lines.Add(Line(i));
                 return string.Join("\n", lines);
             }
+        }
+
+        /// <summary>
+        /// Presses a key as the editor's KeyDown handler sees it; a key the handler lets through
+        /// is then applied by the control, as a typed character is.
+        /// </summary>
+        public void Key(Keys keys, string strTyped = null)
+        {
+            var e = new KeyEventArgs(keys);
+            Call("richTextBox1_KeyDown", View, e);
+            if (!e.SuppressKeyPress && strTyped != null)
+                View.SelectedText = strTyped;
+            Call("richTextBox1_KeyUp", View, new KeyEventArgs(keys));
+        }
+
+        /// <summary>Types letters, digits and spaces.</summary>
+        public void Type(string strText)
+        {
+            foreach (char c in strText)
+                Key((Keys)char.ToUpper(c), c.ToString());
+        }
+
+        /// <summary>Releases Shift after a shift selection.</summary>
+        public void ReleaseShift()
+        {
+            Call("richTextBox1_KeyUp", View, new KeyEventArgs(Keys.ShiftKey));
+        }
+
+        /// <summary>
+        /// Clicks at a row and column of the view, or drags from there to a second place.
+        /// </summary>
+        public void Click(int nRow, int nCol, int nToRow = -1, int nToCol = 0)
+        {
+            int nStart = View.GetFirstCharIndexFromLine(nRow) + nCol;
+            View.SelectionStart = nStart;
+            View.SelectionLength = 0;
+            var e = new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0);
+            Call("richTextBox1_MouseDown", View, e);
+            if (nToRow >= 0)
+            {
+                int nEnd = View.GetFirstCharIndexFromLine(nToRow) + nToCol;
+                // Mono raises SelectionChanged before a new selection has its length.
+                View.Select(Math.Min(nStart, nEnd), Math.Abs(nEnd - nStart));
+                Call("richTextBox1_SelectionChanged", View, EventArgs.Empty);
+            }
+            Call("richTextBox1_MouseUp", View, e);
+        }
+
+        /// <summary>Loads a file as Open does after its dialog; any message box fails.</summary>
+        public void Load(string strPath)
+        {
+            Answer(() => Call("LoadFile", strPath));
+        }
+
+        /// <summary>Runs a menu or toolbar handler of the form.</summary>
+        public void Menu(string strHandler)
+        {
+            Call(strHandler, null, EventArgs.Empty);
         }
 
         static object Field(object o, string strName)
@@ -153,10 +197,10 @@ namespace Robotics.Tests.HugeTextEditor
         {
             return f =>
             {
-                foreach (Control c in All(f))
+                foreach (Control c in Controls(f))
                     if (c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown && c.GetType() == typeof(ComboBox))
                         c.Text = strPath;
-                foreach (Control c in All(f))
+                foreach (Control c in Controls(f))
                     if (c is Button && (c.Text.Contains("Save") || c.Text.Contains("Open")))
                     {
                         ((Button)c).PerformClick();
@@ -165,32 +209,40 @@ namespace Robotics.Tests.HugeTextEditor
             };
         }
 
-        static IEnumerable<Control> All(Control parent)
+        public static IEnumerable<Control> Controls(Control parent)
         {
             foreach (Control c in parent.Controls)
             {
                 yield return c;
-                foreach (Control d in All(c))
+                foreach (Control d in Controls(c))
                     yield return d;
             }
         }
 
-        /// <summary>Processes pending messages and waits for the progress window to close.</summary>
+        /// <summary>
+        /// Waits for the progress window to close, without drawing meanwhile (two threads drawing
+        /// at once is not safe under Mono), then processes pending messages.
+        /// </summary>
         public static void WaitIdle()
         {
             DateTime end = DateTime.Now.AddSeconds(10);
-            do
-            {
-                Application.DoEvents();
+            while (ProgressOpen() && DateTime.Now < end)
                 System.Threading.Thread.Sleep(20);
-            } while (ProgressOpen() && DateTime.Now < end);
+            Application.DoEvents();
         }
 
-        static bool ProgressOpen()
+        public static bool ProgressOpen()
         {
-            foreach (Form f in Application.OpenForms)
-                if (f is FormProgress)
-                    return true;
+            try
+            {
+                foreach (Form f in Application.OpenForms)
+                    if (f is FormProgress)
+                        return true;
+            }
+            catch (InvalidOperationException)
+            {
+                return true;
+            }
             return false;
         }
 
@@ -198,24 +250,31 @@ namespace Robotics.Tests.HugeTextEditor
         {
             Form.Dispose();
             WaitIdle();
-            foreach (KeyValuePair<string, byte[]> file in m_saved)
-            {
-                if (file.Value != null)
-                    File.WriteAllBytes(file.Key, file.Value);
-                else if (File.Exists(file.Key))
-                    File.Delete(file.Key);
-            }
-            string dir = Path.Combine(Application.StartupPath, "TextEditLanguage");
-            if (Directory.GetFileSystemEntries(dir).Length == 0)
-                Directory.Delete(dir);
+            m_files.Dispose();
         }
 
-        /// <summary>A temporary folder that is removed again.</summary>
-        public static string NewDir()
+    }
+
+    /// <summary>Base of the test classes: a temporary folder for the files a test makes.</summary>
+    public abstract class FileTest : IDisposable
+    {
+        protected readonly string m_dir = Path.Combine(Path.GetTempPath(), "hte_" + Guid.NewGuid().ToString("N"));
+
+        protected FileTest()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "hte_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
+            Directory.CreateDirectory(m_dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(m_dir, true);
+        }
+
+        protected string MakeFile(string strName, string strText)
+        {
+            string path = Path.Combine(m_dir, strName);
+            File.WriteAllBytes(path, Encoding.ASCII.GetBytes(strText));
+            return path;
         }
     }
 }
