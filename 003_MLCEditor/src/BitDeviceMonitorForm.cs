@@ -114,6 +114,11 @@ namespace MLCEditor
             if (!text.Equals(cell.Value))
             {
                 cell.Value = text;
+                // Mono does not repaint a row header for its new value.
+                if (cell is DataGridViewRowHeaderCell)
+                {
+                    cell.DataGridView.Invalidate();
+                }
             }
         }
 

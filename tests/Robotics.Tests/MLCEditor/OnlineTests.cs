@@ -276,6 +276,7 @@ namespace Robotics.Tests.MLCEditor
                     Ui.Find<ComboBox>(regs, "cbType").SelectedItem = "D";
                     DataGridView regGrid = Ui.Find<DataGridView>(regs, "dgvReg");
                     Assert.True(Ui.WaitFor(() => "77".Equals(regGrid.Rows[0].Cells[2].Value)));
+                    Assert.Equal("D0", regGrid.Rows[0].HeaderCell.Value);
 
                     form.MmViewDevice.PerformClick();
                     DeviceMonitorForm devs = DeviceMonitorForm.Control;
