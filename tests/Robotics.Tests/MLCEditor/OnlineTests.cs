@@ -33,10 +33,18 @@ namespace Robotics.Tests.MLCEditor
             public Controller(int permission)
             {
                 Directory.CreateDirectory(Folder);
-                File.WriteAllText(Path.Combine(Folder, "Controller.ini"), "Permission=" + permission + "\r\nPassword=" + Password + "\r\n");
+                Permit(permission);
                 Environment.SetEnvironmentVariable("MLC_SIM_DIR", Folder);
                 MainData.DefaultLocalIP = "127.0.0.1";
                 MainData.DefaultCNCIP = "127.0.0.1";
+            }
+
+            /// <summary>
+            /// The rights the controller gives the next connections.
+            /// </summary>
+            public void Permit(int permission)
+            {
+                File.WriteAllText(Path.Combine(Folder, "Controller.ini"), "Permission=" + permission + "\r\nPassword=" + Password + "\r\n");
             }
 
             Cnc.Communication Comm
@@ -75,7 +83,7 @@ namespace Robotics.Tests.MLCEditor
         /// <summary>
         /// A new project, compiled: LD X0, OUT Y0 on line 0 and LD X1, MOV K5 D10 on line 1.
         /// </summary>
-        static Ladder Program(MainForm form)
+        internal static Ladder Program(MainForm form)
         {
             Ui.NewProject(form);
             Ladder ld = form.LDB;
@@ -247,6 +255,22 @@ namespace Robotics.Tests.MLCEditor
                     Click(form.LdForm, "PopChgVal");
                     Assert.Equal(new byte[] { 0xFE, 0xFF }, cnc.Read(D, 10, 1));
                 }
+            });
+        }
+
+        [Fact]
+        public void DeviceMonitorButtonShowsTheVrtTables()
+        {
+            Ui.Run(form =>
+            {
+                Ui.NewProject(form);
+                ProjectFileTests.Build(form, false);
+                form.BnMonitorDev.PerformClick();
+                DebugVRTTableForm view = Application.OpenForms.OfType<DebugVRTTableForm>().Single();
+                DataGridView grid = Ui.Find<DataGridView>(view, "dgvTable");
+                Assert.Equal(new object[] { 1, "VRT", 4, "100, 101, 102, 103" },
+                             new[] { 0, 2, 3, 4 }.Select(c => grid.Rows[0].Cells[c].Value).ToArray());
+                view.Close();
             });
         }
 
