@@ -28,7 +28,8 @@ namespace MLCEditor
 
         private void ShowAddress()
         {
-            lblAddress.Text = "Local: " + (MainData.DefaultLocalIP ?? "-") + "    CNC: " + (MainData.DefaultCNCIP ?? "-");
+            lblAddress.Text = "Local: " + (string.IsNullOrEmpty(MainData.DefaultLocalIP) ? "-" : MainData.DefaultLocalIP)
+                            + "    CNC: " + (string.IsNullOrEmpty(MainData.DefaultCNCIP) ? "-" : MainData.DefaultCNCIP);
         }
 
         private void btnSetting_Click(object sender, EventArgs e)
