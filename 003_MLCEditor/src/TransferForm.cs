@@ -28,7 +28,8 @@ namespace MLCEditor
 
         private void ShowAddress()
         {
-            lblAddress.Text = "Local: " + (MainData.DefaultLocalIP ?? "-") + "    CNC: " + (MainData.DefaultCNCIP ?? "-");
+            lblAddress.Text = "Local: " + (string.IsNullOrEmpty(MainData.DefaultLocalIP) ? "-" : MainData.DefaultLocalIP)
+                            + "    CNC: " + (string.IsNullOrEmpty(MainData.DefaultCNCIP) ? "-" : MainData.DefaultCNCIP);
         }
 
         private void btnSetting_Click(object sender, EventArgs e)
@@ -127,7 +128,7 @@ namespace MLCEditor
             // CNC write permission attestation.
             if (pCNCinfo.Check_current_permission((ushort)16) != 0)
             {
-                formPassword frmPassword = new formPassword();
+                formPassword frmPassword = new formPassword(pCNCinfo);
                 DialogResult result = frmPassword.ShowDialog(this);
                 frmPassword.Dispose();
                 if (result != DialogResult.OK)
