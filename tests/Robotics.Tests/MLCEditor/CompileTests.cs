@@ -101,7 +101,7 @@ namespace Robotics.Tests.MLCEditor
                     new[] { null, "LD X5", "OUT Y3" },
                     new[] { "P5", "LD X6", "OUT Y3" },
                     new[] { null, "FEND" },
-                    new[] { "I001", "LD X7", "TMR T4 D6" },
+                    new[] { "IX01", "LD X7", "TMR T4 D6" },
                     new[] { null, "IRET" });
                 string[] before = Enumerable.Range(0, 12).Select(r => Row(ld, r)).ToArray();
 
