@@ -461,11 +461,17 @@ namespace ParamEditor
             CNCInfoClass InfoClass = new CNCInfoClass();
 
 			// Every MDI child is closed before connecting, so the open documents are gone even if
-			// the download later fails.
+			// the download later fails. Mono disables the windows behind this modal one and ignores
+			// closing a disabled window: they are enabled for their close, the main window is put
+			// back as it was.
+			bool bEnabled = ((MDIMain)this.Tag).Enabled;
+			((MDIMain)this.Tag).Enabled = true;
 			foreach (Form childrenForm in  ((MDIMain)this.Tag).MdiChildren)
 			{
+				childrenForm.Enabled = true;
 				childrenForm.Close();
 			};
+			((MDIMain)this.Tag).Enabled = bEnabled;
 			((MDIMain)this.Tag).Refresh();
 
             try

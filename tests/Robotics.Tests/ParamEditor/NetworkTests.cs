@@ -102,10 +102,9 @@ namespace Robotics.Tests.ParamEditor
             };
             Ui.Click(m_main, "networkToolStripMenuItem");
             Assert.Equal(new[] { "CNC7\\127.0.0.1" }, found);
-            // FormNetwork closes the open documents first, which Mono ignores for windows behind a
-            // modal one; the downloaded file is the document in front.
+            // The open document is closed first; the downloaded file is the only one left.
             FormOrg frm = m_main.m_frmOrg;
-            Assert.Same(frm, m_main.MdiChildren.Last());
+            Assert.Same(frm, Assert.Single(m_main.MdiChildren));
             Assert.EndsWith(".tmp", frm.Text);
             Assert.Equal(42u, frm.m_listAllDataValues[0][frm.m_listAllDataIDs[0].IndexOf(10)]);
 
