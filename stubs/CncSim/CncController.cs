@@ -20,6 +20,11 @@ namespace CncSim
         private readonly string m_strRoot;
         private readonly TcpListener m_listener;
         private readonly List<Socket> m_listSocket = new List<Socket>();
+        /// <summary>
+        /// Held while a file is stored and while a folder is listed: the last chunk is answered
+        /// before the file is written, and the PC lists on a new connection.
+        /// </summary>
+        private readonly object m_lockStore = new object();
 
         /// <summary>Reported by NOOP: the controller runs a program.</summary>
         public volatile bool m_bRunning = false;
@@ -145,7 +150,10 @@ namespace CncSim
                 case "CheckPerm":
                     return m_bTransferAllowed && Reply(socket, "");
                 case "LIST":
-                    return List(socket, strArg);
+                    lock (m_lockStore)
+                    {
+                        return List(socket, strArg);
+                    }
                 case "DISKAVAI":
                     return DiskFree(socket, strArg);
                 case "UpdateList":
@@ -277,11 +285,14 @@ namespace CncSim
         /// </summary>
         private bool Store(Socket socket, string strLocal)
         {
-            Reply(socket, "");
-            MemoryStream received = new MemoryStream();
-            if (CNCProtocol.ReceiveFile(socket, m_encoding, "STOR", received, -1, null))
+            lock (m_lockStore)
             {
-                File.WriteAllBytes(strLocal, received.ToArray());
+                Reply(socket, "");
+                MemoryStream received = new MemoryStream();
+                if (CNCProtocol.ReceiveFile(socket, m_encoding, "STOR", received, -1, null))
+                {
+                    File.WriteAllBytes(strLocal, received.ToArray());
+                }
             }
             return true;
         }
