@@ -199,6 +199,10 @@ namespace TelroRo
             }
         }
 
+        // The threads of the progress and message dialogs, which the Stop methods wait for.
+        static private Thread m_threadProgress;
+        static private Thread m_threadMsg;
+
         static private void ProgressThread()
         {
             FormProgress form = new FormProgress();
@@ -206,8 +210,8 @@ namespace TelroRo
             form.Dispose();
             form = null;
             System.GC.Collect();
-            // The dialog thread sets m_bBreak when it ends. The Stop methods wait for this, or for
-            // a user cancel, which the transfer loops check.
+            // The dialog thread sets m_bBreak when it ends, as a user cancel does; the transfer
+            // loops check it.
             CProgressGlobal.m_bBreak = true;
         }
 
@@ -215,25 +219,19 @@ namespace TelroRo
         {
             CProgressGlobal.m_bClose = false;
             CProgressGlobal.m_bBreak = false;
-            Thread t = new Thread(new ThreadStart(ProgressThread));
-            t.Start();
+            m_threadProgress = new Thread(new ThreadStart(ProgressThread));
+            m_threadProgress.Start();
         }
 
         static private void ProgressThreadStop()
         {
-            // Waits at most 10 × 100 ms for the dialog to close, then continues even if the dialog
-            // is still open.
-            int nTimeOut = 10;
-            while (!CProgressGlobal.m_bBreak)
+            // Waits until the dialog thread has ended: one ending later would raise m_bBreak in
+            // the next transfer, and draw beside the next dialog or message box.
+            CProgressGlobal.m_bClose = true;
+            if (m_threadProgress != null)
             {
-                CProgressGlobal.m_bClose = true;
-                System.Threading.Thread.Sleep(100);
-                if (--nTimeOut <= 0)
-                    break;
+                m_threadProgress.Join();
             }
-            // This extra pause gives the dialog thread time to finish disposing before another
-            // dialog starts.
-            Thread.Sleep(100);
         }
 
         static private void MsgThread()
@@ -251,19 +249,16 @@ namespace TelroRo
             CMsgGlobal.m_bClose = false;
             CMsgGlobal.m_bBreak = false;
             CMsgGlobal.m_strMsg = strMsg;
-            Thread t = new Thread(new ThreadStart(MsgThread));
-            t.Start();
+            m_threadMsg = new Thread(new ThreadStart(MsgThread));
+            m_threadMsg.Start();
         }
 
         static private void MsgThreadStop()
         {
-            int nTimeOut = 10;
-            while (!CMsgGlobal.m_bBreak)
+            CMsgGlobal.m_bClose = true;
+            if (m_threadMsg != null)
             {
-                CMsgGlobal.m_bClose = true;
-                System.Threading.Thread.Sleep(100);
-                if (--nTimeOut <= 0)
-                    break;
+                m_threadMsg.Join();
             }
         }
 
