@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
+using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
@@ -88,7 +90,8 @@ namespace Robotics.Tests.TelroRo
             using (Ui.Answer("MessageBoxForm", box => Ui.Click(box, "OK")))
                 Ui.Handler(Form, "buttonReconnect_Click");
             Assert.Equal("127.0.0.1", Ui.Get<string>(Form, "m_thisIP"));
-            Assert.True(Ui.WaitFor(() => Ui.Get<bool>(Form, "m_bThreadRunning")));
+            // The server thread runs a moment before its listener takes the port.
+            Assert.True(Ui.WaitFor(() => IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners().Any(e => e.Port == PcPort)));
         }
 
         public void Dispose()

@@ -101,8 +101,7 @@ namespace Robotics.Tests.TelroRo
                     // The machine keeps its address: the fields and the restarted server show it.
                     Assert.Equal("127.0.0.1", app.Control<TextBox>("textBoxIP").Text);
                     Assert.Equal("127.0.0.1", Ui.Get<string>(app.Form, "m_thisIP"));
-                    Ui.Pump(300);
-                    Assert.True(Ui.Get<bool>(app.Form, "m_bThreadRunning"));
+                    Assert.True(Ui.WaitFor(() => Ui.Get<bool>(app.Form, "m_bThreadRunning")));
                 }
             });
         }

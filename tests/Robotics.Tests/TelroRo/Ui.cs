@@ -5,6 +5,7 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Xunit;
 
 namespace Robotics.Tests.TelroRo
 {
@@ -60,16 +61,6 @@ namespace Robotics.Tests.TelroRo
             public override SynchronizationContext CreateCopy()
             {
                 return this;
-            }
-        }
-
-        public static void Pump(int ms)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(ms);
-            while (DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
             }
         }
 
@@ -243,7 +234,8 @@ namespace Robotics.Tests.TelroRo
             Ui.Set(mutex, "m_Mutex", new Mutex(true));
             Form = new global::TelroRo.FormMain();
             Form.Show();
-            Ui.Pump(500);
+            // The start ends when backgroundWorker1's completion has listed the folders.
+            Assert.True(Ui.WaitFor(() => !Ui.Get<System.ComponentModel.BackgroundWorker>(Form, "backgroundWorker1").IsBusy, 10000));
         }
 
         public T Control<T>(string name) where T : Control
