@@ -199,14 +199,16 @@ namespace TelroRo
             }
         }
 
-        // The threads of the progress and message dialogs, which the Stop methods wait for.
+        // The threads of the progress and message dialogs, which the Stop methods wait for. Each
+        // runs its dialog's message loop with Application.Run: ShowDialog, under Mono, disables
+        // and repaints every open window, those of the main thread too, from the dialog's thread.
         static private Thread m_threadProgress;
         static private Thread m_threadMsg;
 
         static private void ProgressThread()
         {
             FormProgress form = new FormProgress();
-            form.ShowDialog();
+            Application.Run(form);
             form.Dispose();
             form = null;
             System.GC.Collect();
@@ -237,7 +239,7 @@ namespace TelroRo
         static private void MsgThread()
         {
             FormMsg form = new FormMsg();
-            form.ShowDialog();
+            Application.Run(form);
             form.Dispose();
             form = null;
             System.GC.Collect();

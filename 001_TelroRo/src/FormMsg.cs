@@ -6,7 +6,7 @@ namespace TelroRo
     using System.Windows.Forms;
 
     /// <summary>
-    /// "Please wait" message, shown modally on its own thread by FormMain.MsgThread. It shows
+    /// "Please wait" message, shown on its own thread by FormMain.MsgThread. It shows
     /// CMsgGlobal.m_strMsg and closes itself once CMsgGlobal.m_bClose is set.
     /// </summary>
     public class FormMsg : Form

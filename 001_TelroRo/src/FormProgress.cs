@@ -6,7 +6,7 @@ namespace TelroRo
     using System.Windows.Forms;
 
     /// <summary>
-    /// Transfer progress, shown modally on its own thread by FormMain.ProgressThread. It closes
+    /// Transfer progress, shown on its own thread by FormMain.ProgressThread. It closes
     /// itself once CProgressGlobal.m_bClose is set; Cancel sets CProgressGlobal.m_bBreak, which
     /// the transfer loops check.
     /// </summary>
