@@ -140,14 +140,18 @@ namespace ParamEditor
             }; // end of if (cbLocalIP.Items.Count > 0)...
         }
 
+        // The thread of the message window, which MsgThreadStop waits for.
+        private static Thread m_threadMsg;
+
         /// <summary>
-        /// Shows the busy message modally on its own thread, so the UI thread can keep doing the
-        /// network call meanwhile.
+        /// Shows the busy message on its own thread, so the UI thread can keep doing the network
+        /// call meanwhile. Application.Run gives it its own message loop: ShowDialog, under Mono,
+        /// disables and repaints every open window from this thread.
         /// </summary>
         private static void MsgThread()
         {
             FormMsg form = new FormMsg();
-            form.ShowDialog();
+            Application.Run(form);
             form.Dispose();
             GC.Collect();
             CMsgGlobal.m_bBreak = true;
@@ -155,27 +159,23 @@ namespace ParamEditor
 
         private void MsgThreadStart(string strMsg)
         {
-            // Flags are reset before the thread starts. MsgThreadStop waits on m_bBreak, which
-            // MsgThread sets only after its dialog returns.
+            // Flags are reset before the thread starts.
             CMsgGlobal.m_bClose = false;
             CMsgGlobal.m_bBreak = false;
             CMsgGlobal.m_strMsg = strMsg;
-            Thread t = new Thread(new ThreadStart(MsgThread));
-            t.Start();
+            m_threadMsg = new Thread(new ThreadStart(MsgThread));
+            m_threadMsg.Start();
         }
 
         private static void MsgThreadStop()
         {
-            int iTimeout = 10;
-
-            // Waits at most about one second (10 x 100 ms) for MsgThread to report that its window
-            // closed, then returns either way. If no window was started for this call, the wait
-            // ends at once only when m_bBreak is still true from an earlier run.
-            while (!CMsgGlobal.m_bBreak && iTimeout-- > 0)
+            // Waits until the message window's thread has ended: one ending later would still draw
+            // beside the message box that follows, and the next start would keep it open.
+            CMsgGlobal.m_bClose = true;
+            if (m_threadMsg != null)
             {
-                CMsgGlobal.m_bClose = true;
-                Thread.Sleep(100);
-            };
+                m_threadMsg.Join();
+            }
         }
 
 		private void btnCancel_Click(object sender, System.EventArgs e)
