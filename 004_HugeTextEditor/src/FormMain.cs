@@ -796,6 +796,7 @@ namespace HugeTextEditor
         private int m_nLimitLine = 25;
         public string m_strCurFilePath = "";
         public string m_strSearch = "";
+        private Thread m_threadProgress;
         private bool m_bMouseDown;
         private bool m_bShiftDown;
         private bool m_bLinearPos;
@@ -2488,27 +2489,28 @@ namespace HugeTextEditor
             m_listPos[m_nCurPosList].Add((Int64)value);
         }
         /// <summary>
-        /// Shows FormProgress modally on its own thread, which leaves the UI thread free for the
-        /// load or save loop. Update paints the form before that loop blocks it.
+        /// Shows FormProgress on its own thread, which leaves the UI thread free for the
+        /// load or save loop. Update paints the form before that loop blocks it. A dialog still
+        /// open from the job before (a save reloads its file) is closed first.
         /// </summary>
         private void StartProgress()
         {
+            StopProgress();
             CProgressGlobal.m_bClose = false;
             CProgressGlobal.m_bBreak = false;
-            Thread thread = new Thread(new ThreadStart(ProgressThread));
-            thread.Start();
+            m_threadProgress = new Thread(new ThreadStart(ProgressThread));
+            m_threadProgress.Start();
             this.Update();
         }
         /// <summary>
-        /// Sets m_bClose, then waits up to about one second (100 polls of 10 ms) for m_bBreak.
+        /// Sets m_bClose, then waits for the dialog's thread to end: the two threads must not draw
+        /// at once under Mono.
         /// </summary>
         private void StopProgress()
         {
             CProgressGlobal.m_bClose = true;
-            int nTimeOut = 100;
-
-            while (!CProgressGlobal.m_bBreak && nTimeOut-- > 0)
-                Thread.Sleep(10);
+            if (m_threadProgress != null)
+                m_threadProgress.Join();
         }
         /// <summary>
         /// Builds the line index without keeping any text. One pass over the file in 100 KB blocks
@@ -2659,6 +2661,7 @@ namespace HugeTextEditor
                         break;
                     CProgressGlobal.m_Pos = m_nPos;
                 }
+                StopProgress();
                 // When the entry at index m_nTotalLines is the end-of-file offset, the file ends
                 // in a line break and that entry starts no line, so it is removed. Example: "a\n"
                 // gives offsets 0 and 2; 2 equals the length and is dropped, leaving one line. An
@@ -2915,6 +2918,7 @@ namespace HugeTextEditor
                         if (CProgressGlobal.m_bBreak)
                             break;
                     }
+                    StopProgress();
                     writer.Flush();
                     writer.Close();
                     writer = null;
@@ -4622,14 +4626,13 @@ namespace HugeTextEditor
             progressBarFind.Update();
         }
         /// <summary>
-        /// ShowDialog blocks this thread until the dialog closes.
+        /// Runs the dialog's own message loop until it closes. ShowDialog would do so too, but
+        /// under Mono it disables and repaints every open window from this thread.
         /// </summary>
         private static void ProgressThread()
         {
-            CProgressGlobal.m_bClose = false;
-            CProgressGlobal.m_bBreak = false;
             FormProgress progress = new FormProgress();
-            progress.ShowDialog();
+            Application.Run(progress);
         }
         #endregion
         private void EditToolStripMenuItem_Click(object sender, EventArgs e)

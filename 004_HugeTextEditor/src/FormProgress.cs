@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace HugeTextEditor
 {
     /// <summary>
-    /// Progress of a load or save, shown modally on its own thread by FormMain.ProgressThread.
+    /// Progress of a load or save, shown on its own thread by FormMain.ProgressThread.
     /// It polls CProgressGlobal and closes itself once m_Pos reaches m_Total, or when m_bClose
     /// is set. Only Cancel sets m_bBreak, which makes the running job stop.
     /// </summary>
@@ -22,7 +22,8 @@ namespace HugeTextEditor
 
         /// <summary>
         /// A job that ends within half a second closes the window before it is drawn: drawing on
-        /// this thread while the main thread draws is not safe under Mono.
+        /// this thread while the main thread draws is not safe under Mono. The close waits for
+        /// the end of Show, which would otherwise list the closed window in OpenForms again.
         /// </summary>
         private void FormProgress_Load(object sender, EventArgs e)
         {
@@ -33,7 +34,7 @@ namespace HugeTextEditor
             labelMsg.Text = CProgressGlobal.m_strMsg;
             timerPoll.Enabled = true;
             if (IsDone())
-                Close();
+                BeginInvoke(new MethodInvoker(Close));
         }
 
         private void timerPoll_Tick(object sender, EventArgs e)
@@ -42,8 +43,6 @@ namespace HugeTextEditor
             long nTotal = CProgressGlobal.m_Total;
             if (IsDone())
             {
-                // The timer keeps running: under Mono the modal loop of this thread ends only
-                // when a further message arrives after Close.
                 Close();
                 return;
             }
