@@ -206,13 +206,6 @@ namespace MLCEditor
                             item1.ContextMenuStrip = null;
                         }
                     }
-                    else
-                    {
-                        // Import, Export, Delete and Info act on the Subroutine and Interrupt
-                        // nodes and on the routines under them.
-                        TreeNode group = (e.Node.Level == 1) ? e.Node : e.Node.Parent;
-                        item1.ContextMenuStrip = (group.Name == "Subroutine" || group.Name == "Interrupt") ? cmsSubLad : null;
-                    }
                 }
             }
             catch

@@ -236,6 +236,8 @@ namespace MLCEditor
                 projectTree.ImageIndex = 2;
                 projectTree.SelectedImageIndex = 2;
                 projectTree.Name = "Subroutine";
+                // Import, Export, Delete and Info of subroutines and interrupts.
+                projectTree.ContextMenuStrip = cmsSubLad;
                 projectTree.Text = MainData.rmLang.GetString("Subroutine");
                 this.treeView1.Nodes[0].Nodes.Add(projectTree);
 
@@ -243,6 +245,7 @@ namespace MLCEditor
                 projectTree.ImageIndex = 5;
                 projectTree.SelectedImageIndex = 5;
                 projectTree.Name = "Interrupt";
+                projectTree.ContextMenuStrip = cmsSubLad;
                 projectTree.Text = MainData.rmLang.GetString("Interrupt");
                 this.treeView1.Nodes[0].Nodes.Add(projectTree);
 
@@ -436,6 +439,7 @@ namespace MLCEditor
                     // finds the subroutine by its label.
                     projectTree.Text = SubLadManger.listSubLadLabelName[DBIndex];//把标签名称本身设为子程序序号，方便以后文本搜索。
                     projectTree.ToolTipText = SubLadManger.listSubLadLabelComment[DBIndex];
+                    projectTree.ContextMenuStrip = cmsSubLad;
                     this.treeView1.Nodes[0].Nodes["Subroutine"].Nodes.Add(projectTree);
                 }
 
@@ -557,6 +561,7 @@ namespace MLCEditor
                     projectTree.Name = InterruptLadManger.listSubLadLabelName[DBIndex];
                     projectTree.Text = InterruptLadManger.listSubLadLabelName[DBIndex];
                     projectTree.ToolTipText = InterruptLadManger.listSubLadLabelComment[DBIndex];
+                    projectTree.ContextMenuStrip = cmsSubLad;
                     this.treeView1.Nodes[0].Nodes["Interrupt"].Nodes.Add(projectTree);
                 }
 
@@ -956,7 +961,7 @@ namespace MLCEditor
             {
                 this.SetFileName(menuItem.Text);
                 this.ResettingPorject();
-                this.ProjTreeInit(OpenDlg.FileName);
+                this.ProjTreeInit(menuItem.Text);
                 this.ProjTreeUpdate();
                 this.tabControl1.Visible = true;
             }

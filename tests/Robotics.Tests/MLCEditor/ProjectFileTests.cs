@@ -31,21 +31,27 @@ namespace Robotics.Tests.MLCEditor
 
         /// <summary>
         /// A main program (X0 -> Y0, a VRT table X10 of 4 values, FEND), subroutine P5 (M2 -> Y1)
-        /// and interrupt IX00 (X2 -> Y2), END; with a segment comment on top if asked.
+        /// and interrupt IX00 (X2 -> Y2), END; below a segment comment if asked.
         /// </summary>
         internal static void Build(MainForm form, bool segment)
         {
             Ladder ld = form.LDB;
-            Input(ld, 0, 0, "LD X0");
-            Input(ld, 0, 5, "OUT Y0");
-            Input(ld, 1, 0, "VRT X10 K2 D20", f =>
+            int row = 0;
+            if (segment)
+            {
+                ld.mem_x = row++;
+                ld.LadderEdit.input_SegmentComment(ref ld.mem_x, ref ld.mem_y, ref ld.cu_x, ref ld.cu_y, "Conveyor");
+            }
+            Input(ld, row, 0, "LD X0");
+            Input(ld, row, 5, "OUT Y0");
+            Input(ld, row + 1, 0, "VRT X10 K2 D20", f =>
             {
                 DataGridView grid = Ui.Find<DataGridView>(f, "dgvTable");
                 for (int i = 0; i < 4; i++)
                     grid.Rows[i].Cells[1].Value = (100 + i).ToString();
                 Ui.Find<Button>(f, "btnOK").PerformClick();
             });
-            int row = (int)ld.GetLineEnd(true) + 1;
+            row = (int)ld.GetLineEnd(true) + 1;
             Input(ld, row, 0, "FEND");
             Input(ld, row + 1, -5, "P5");
             Input(ld, row + 1, 0, "LD M2");
@@ -56,11 +62,6 @@ namespace Robotics.Tests.MLCEditor
             Input(ld, row + 3, 5, "OUT Y2");
             Input(ld, row + 4, 0, "IRET");
             Input(ld, row + 5, 0, "END");
-            if (segment)
-            {
-                ld.mem_x = 0;
-                ld.LadderEdit.input_SegmentComment(ref ld.mem_x, ref ld.mem_y, ref ld.cu_x, ref ld.cu_y, "Conveyor");
-            }
         }
 
         /// <summary>
@@ -132,6 +133,7 @@ namespace Robotics.Tests.MLCEditor
                     Ui.Pump(200);
                     next.FileMenu.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == path).PerformClick();
                     Assert.Equal(saved, Snapshot(next));
+                    Assert.Contains(path, next.treeView1.Nodes[0].Text);
                     next.Close();
 
                     // A file named on the command line is opened at start.
@@ -231,6 +233,41 @@ namespace Robotics.Tests.MLCEditor
                     Modal.Answer(() => form.MmExit.PerformClick(), Modal.Reply(DialogResult.No));
                     Assert.True(form.IsDisposed);
                     Assert.Equal(saved, File.ReadAllBytes(Path.ChangeExtension(path, ".LAD")));
+                }
+                finally
+                {
+                    Delete(path);
+                }
+            });
+        }
+
+        [Fact]
+        public void DamagedProgramFileIsRefused()
+        {
+            Ui.Run(form =>
+            {
+                string path = Ui.NewProject(form);
+                try
+                {
+                    Input(form.LDB, 0, 0, "LD X0");
+                    Input(form.LDB, 0, 5, "OUT Y0");
+                    Modal.Answer(() => form.MmSave.PerformClick(), Modal.Reply(DialogResult.OK));
+                    byte[] data = File.ReadAllBytes(path);
+                    data[data.Length - 5] ^= 0x10;
+                    File.WriteAllBytes(path, data);
+                    form.Close();
+
+                    MainData.OpenFilePath = path;
+                    MainForm next = null;
+                    List<string> said = Modal.Answer(() =>
+                    {
+                        next = new MainForm();
+                        next.Show();
+                    }, Modal.Reply(DialogResult.OK));
+                    Assert.Contains("File error", said[0]);
+                    Assert.Null(next.LDB);
+                    Assert.Equal("MLC Editor", next.Text);
+                    next.Close();
                 }
                 finally
                 {

@@ -28,7 +28,7 @@ namespace Robotics.Tests.MLCEditor
             typeof(TreeView).GetMethod("OnNodeMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form.treeView1,
                 new object[] { new TreeNodeMouseClickEventArgs(node, MouseButtons.Right, 1, r.X + r.Width / 2, r.Y + r.Height / 2) });
             Assert.Same(node, form.treeView1.SelectedNode);
-            Assert.Same(form.cmsSubLad, form.treeView1.ContextMenuStrip);
+            Assert.Same(form.cmsSubLad, node.ContextMenuStrip);
         }
 
         private static TreeNode Node(MainForm form, string group, string label)
