@@ -240,11 +240,13 @@ namespace MLCEditor
         {
             if (LDB == null)
                 return false;
-            // LadderCompile answers true when the ladder has an error; the output window lists it.
+            // LadderCompile answers true when the ladder has an error; the output window lists it,
+            // and a message tells it unless LadderCompile has already shown one.
             if (!MainData.CompileFg && new MLCCompile(LDB, INST).LadderCompile())
             {
-                MessageBox.Show(MainData.rmLang.GetString("Failed to compile"), MainData.rmLang.GetString("Ladder Diagram Error"),
-                                MessageBoxButtons.OK, MessageBoxIcon.Error);
+                if (!MainData.isCompileCompletedMessage)
+                    MessageBox.Show(MainData.rmLang.GetString("Failed to compile"), MainData.rmLang.GetString("Ladder Diagram Error"),
+                                    MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
             // Compiling redraws the ladder from the code.

@@ -223,6 +223,16 @@ namespace Robotics.Tests.MLCEditor
                     Assert.NotNull(form.LDB);
                     Assert.False(File.Exists(path));
 
+                    // A ladder that does not compile is not saved, and the project stays open.
+                    Input(form.LDB, 1, 0, "LD X1");
+                    List<string> said = Modal.Answer(() => form.MmClose.PerformClick(), Modal.Reply(DialogResult.Yes), Modal.Reply(DialogResult.OK));
+                    Assert.Equal("Failed to compile", said[1]);
+                    Assert.NotNull(form.LDB);
+                    Assert.False(File.Exists(path));
+                    form.LDB.mem_x = 1;
+                    form.LDB.mem_y = 0;
+                    form.LDB.LadderEdit.LadderDeleteLineAction(ref form.LDB.mem_x, ref form.LDB.mem_y);
+
                     Modal.Answer(() => form.MmClose.PerformClick(), Modal.Reply(DialogResult.Yes), Modal.Reply(DialogResult.OK));
                     Assert.Null(form.LDB);
                     Assert.True(File.Exists(path));
