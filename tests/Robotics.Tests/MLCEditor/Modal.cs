@@ -32,7 +32,8 @@ namespace Robotics.Tests.MLCEditor
                     forms.Add(f);
                 foreach (Form f in forms)
                 {
-                    if (!f.Visible || !f.Modal || !seen.Add(f))
+                    // Windows of other threads (another program's test left open) are not ours.
+                    if (!f.Visible || !f.Modal || f.InvokeRequired || !seen.Add(f))
                         continue;
                     FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                     if (text != null)

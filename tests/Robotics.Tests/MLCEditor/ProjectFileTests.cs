@@ -85,6 +85,17 @@ namespace Robotics.Tests.MLCEditor
             return sb.ToString();
         }
 
+        /// <summary>
+        /// A new project, with no box after each compile (the option a user can turn off), so a
+        /// save asks nothing whatever the shared settings say.
+        /// </summary>
+        internal static string NewProject(MainForm form)
+        {
+            string path = Ui.NewProject(form);
+            MainData.isCompileCompletedMessage = false;
+            return path;
+        }
+
         internal static void Delete(string gmc)
         {
             foreach (string ext in new[] { ".gmc", ".LAD", ".LCM", ".sbd", "i.sbd", "2.gmc", "2.LAD", "2.LCM" })
@@ -97,7 +108,7 @@ namespace Robotics.Tests.MLCEditor
             string title = MainData.ProgramTitle, designer = MainData.DesignerName, company = MainData.CompanyName;
             Ui.Run(form =>
             {
-                string path = Ui.NewProject(form);
+                string path = NewProject(form);
                 try
                 {
                     Build(form, true);
@@ -111,7 +122,7 @@ namespace Robotics.Tests.MLCEditor
                     MainData.CompanyName = "Works";
 
                     // Saving compiles the changed ladder first.
-                    Modal.Answer(() => form.MmSave.PerformClick(), Modal.Reply(DialogResult.OK));
+                    Modal.Answer(() => form.MmSave.PerformClick());
                     Assert.False(MainData.DataChangeFg);
                     Assert.True(MainData.MLCCodeSize > 0);
                     string saved = Snapshot(form);
@@ -160,12 +171,12 @@ namespace Robotics.Tests.MLCEditor
         {
             Ui.Run(form =>
             {
-                string path = Ui.NewProject(form);
+                string path = NewProject(form);
                 string other = Path.ChangeExtension(path, null) + "2.gmc";
                 try
                 {
                     Build(form, false);
-                    Modal.Answer(() => form.MmSaveAs.PerformClick(), Modal.PickFile(other), Modal.Reply(DialogResult.OK));
+                    Modal.Answer(() => form.MmSaveAs.PerformClick(), Modal.PickFile(other));
                     Assert.True(File.Exists(other) && File.Exists(Path.ChangeExtension(other, ".LAD")) && File.Exists(Path.ChangeExtension(other, ".LCM")));
                     Assert.False(File.Exists(path));
                     Assert.Equal(other, MainData.OpenFilePath);
@@ -185,11 +196,11 @@ namespace Robotics.Tests.MLCEditor
         {
             Ui.Run(form =>
             {
-                string path = Ui.NewProject(form);
+                string path = NewProject(form);
                 try
                 {
                     Build(form, false);
-                    Modal.Answer(() => form.MmSave.PerformClick(), Modal.Reply(DialogResult.OK));
+                    Modal.Answer(() => form.MmSave.PerformClick());
                     string saved = Snapshot(form);
                     File.Delete(Path.ChangeExtension(path, ".LAD"));
                     File.Delete(Path.ChangeExtension(path, ".LCM"));
@@ -212,7 +223,7 @@ namespace Robotics.Tests.MLCEditor
         {
             Ui.Run(form =>
             {
-                string path = Ui.NewProject(form);
+                string path = NewProject(form);
                 try
                 {
                     Input(form.LDB, 0, 0, "LD X0");
@@ -233,7 +244,7 @@ namespace Robotics.Tests.MLCEditor
                     form.LDB.mem_y = 0;
                     form.LDB.LadderEdit.LadderDeleteLineAction(ref form.LDB.mem_x, ref form.LDB.mem_y);
 
-                    Modal.Answer(() => form.MmClose.PerformClick(), Modal.Reply(DialogResult.Yes), Modal.Reply(DialogResult.OK));
+                    Modal.Answer(() => form.MmClose.PerformClick(), Modal.Reply(DialogResult.Yes));
                     Assert.Null(form.LDB);
                     Assert.True(File.Exists(path));
                     byte[] saved = File.ReadAllBytes(Path.ChangeExtension(path, ".LAD"));
@@ -256,12 +267,12 @@ namespace Robotics.Tests.MLCEditor
         {
             Ui.Run(form =>
             {
-                string path = Ui.NewProject(form);
+                string path = NewProject(form);
                 try
                 {
                     Input(form.LDB, 0, 0, "LD X0");
                     Input(form.LDB, 0, 5, "OUT Y0");
-                    Modal.Answer(() => form.MmSave.PerformClick(), Modal.Reply(DialogResult.OK));
+                    Modal.Answer(() => form.MmSave.PerformClick());
                     byte[] data = File.ReadAllBytes(path);
                     data[data.Length - 5] ^= 0x10;
                     File.WriteAllBytes(path, data);

@@ -136,5 +136,34 @@ namespace Robotics.Tests.MLCEditor
                 }
             });
         }
+
+        [Fact]
+        public void DoubleClickingARoutineInTheTreeScrollsTheLadderToIt()
+        {
+            Ui.Run(form =>
+            {
+                string path = Ui.NewProject(form);
+                for (int row = 0; row < 30; row++)
+                {
+                    ProjectFileTests.Input(form.LDB, row, 0, "LD X" + row);
+                    ProjectFileTests.Input(form.LDB, row, 5, "OUT Y" + row);
+                }
+                ProjectFileTests.Input(form.LDB, 30, 0, "FEND");
+                ProjectFileTests.Input(form.LDB, 31, -5, "P5");
+                ProjectFileTests.Input(form.LDB, 31, 0, "LD M2");
+                ProjectFileTests.Input(form.LDB, 31, 5, "OUT Y40");
+                ProjectFileTests.Input(form.LDB, 32, 0, "SRET");
+                ProjectFileTests.Input(form.LDB, 33, 0, "END");
+                form.ProjTreeUpdate();
+                MethodInfo doubleClick = typeof(TreeView).GetMethod("OnNodeMouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance);
+
+                doubleClick.Invoke(form.treeView1, new object[] { new TreeNodeMouseClickEventArgs(Node(form, "Subroutine", "P5"), MouseButtons.Left, 2, 0, 0) });
+                Ui.Pump(100);
+                Assert.Equal(31 * form.LDB.getTokenHeight(), form.LdForm.VerticalScroll.Value);
+                doubleClick.Invoke(form.treeView1, new object[] { new TreeNodeMouseClickEventArgs(Node(form, "Ladder", null), MouseButtons.Left, 2, 0, 0) });
+                Ui.Pump(100);
+                Assert.Equal(0, form.LdForm.VerticalScroll.Value);
+            });
+        }
     }
 }
