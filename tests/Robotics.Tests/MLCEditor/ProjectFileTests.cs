@@ -31,21 +31,27 @@ namespace Robotics.Tests.MLCEditor
 
         /// <summary>
         /// A main program (X0 -> Y0, a VRT table X10 of 4 values, FEND), subroutine P5 (M2 -> Y1)
-        /// and interrupt IX00 (X2 -> Y2), END; with a segment comment on top if asked.
+        /// and interrupt IX00 (X2 -> Y2), END; below a segment comment if asked.
         /// </summary>
         internal static void Build(MainForm form, bool segment)
         {
             Ladder ld = form.LDB;
-            Input(ld, 0, 0, "LD X0");
-            Input(ld, 0, 5, "OUT Y0");
-            Input(ld, 1, 0, "VRT X10 K2 D20", f =>
+            int row = 0;
+            if (segment)
+            {
+                ld.mem_x = row++;
+                ld.LadderEdit.input_SegmentComment(ref ld.mem_x, ref ld.mem_y, ref ld.cu_x, ref ld.cu_y, "Conveyor");
+            }
+            Input(ld, row, 0, "LD X0");
+            Input(ld, row, 5, "OUT Y0");
+            Input(ld, row + 1, 0, "VRT X10 K2 D20", f =>
             {
                 DataGridView grid = Ui.Find<DataGridView>(f, "dgvTable");
                 for (int i = 0; i < 4; i++)
                     grid.Rows[i].Cells[1].Value = (100 + i).ToString();
                 Ui.Find<Button>(f, "btnOK").PerformClick();
             });
-            int row = (int)ld.GetLineEnd(true) + 1;
+            row = (int)ld.GetLineEnd(true) + 1;
             Input(ld, row, 0, "FEND");
             Input(ld, row + 1, -5, "P5");
             Input(ld, row + 1, 0, "LD M2");
@@ -56,11 +62,6 @@ namespace Robotics.Tests.MLCEditor
             Input(ld, row + 3, 5, "OUT Y2");
             Input(ld, row + 4, 0, "IRET");
             Input(ld, row + 5, 0, "END");
-            if (segment)
-            {
-                ld.mem_x = 0;
-                ld.LadderEdit.input_SegmentComment(ref ld.mem_x, ref ld.mem_y, ref ld.cu_x, ref ld.cu_y, "Conveyor");
-            }
         }
 
         /// <summary>
@@ -84,6 +85,17 @@ namespace Robotics.Tests.MLCEditor
             return sb.ToString();
         }
 
+        /// <summary>
+        /// A new project, with no box after each compile (the option a user can turn off), so a
+        /// save asks nothing whatever the shared settings say.
+        /// </summary>
+        internal static string NewProject(MainForm form)
+        {
+            string path = Ui.NewProject(form);
+            MainData.isCompileCompletedMessage = false;
+            return path;
+        }
+
         internal static void Delete(string gmc)
         {
             foreach (string ext in new[] { ".gmc", ".LAD", ".LCM", ".sbd", "i.sbd", "2.gmc", "2.LAD", "2.LCM" })
@@ -96,7 +108,7 @@ namespace Robotics.Tests.MLCEditor
             string title = MainData.ProgramTitle, designer = MainData.DesignerName, company = MainData.CompanyName;
             Ui.Run(form =>
             {
-                string path = Ui.NewProject(form);
+                string path = NewProject(form);
                 try
                 {
                     Build(form, true);
@@ -110,7 +122,7 @@ namespace Robotics.Tests.MLCEditor
                     MainData.CompanyName = "Works";
 
                     // Saving compiles the changed ladder first.
-                    Modal.Answer(() => form.MmSave.PerformClick(), Modal.Reply(DialogResult.OK));
+                    Modal.Answer(() => form.MmSave.PerformClick());
                     Assert.False(MainData.DataChangeFg);
                     Assert.True(MainData.MLCCodeSize > 0);
                     string saved = Snapshot(form);
@@ -132,6 +144,7 @@ namespace Robotics.Tests.MLCEditor
                     Ui.Pump(200);
                     next.FileMenu.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == path).PerformClick();
                     Assert.Equal(saved, Snapshot(next));
+                    Assert.Contains(path, next.treeView1.Nodes[0].Text);
                     next.Close();
 
                     // A file named on the command line is opened at start.
@@ -158,12 +171,12 @@ namespace Robotics.Tests.MLCEditor
         {
             Ui.Run(form =>
             {
-                string path = Ui.NewProject(form);
+                string path = NewProject(form);
                 string other = Path.ChangeExtension(path, null) + "2.gmc";
                 try
                 {
                     Build(form, false);
-                    Modal.Answer(() => form.MmSaveAs.PerformClick(), Modal.PickFile(other), Modal.Reply(DialogResult.OK));
+                    Modal.Answer(() => form.MmSaveAs.PerformClick(), Modal.PickFile(other));
                     Assert.True(File.Exists(other) && File.Exists(Path.ChangeExtension(other, ".LAD")) && File.Exists(Path.ChangeExtension(other, ".LCM")));
                     Assert.False(File.Exists(path));
                     Assert.Equal(other, MainData.OpenFilePath);
@@ -183,11 +196,11 @@ namespace Robotics.Tests.MLCEditor
         {
             Ui.Run(form =>
             {
-                string path = Ui.NewProject(form);
+                string path = NewProject(form);
                 try
                 {
                     Build(form, false);
-                    Modal.Answer(() => form.MmSave.PerformClick(), Modal.Reply(DialogResult.OK));
+                    Modal.Answer(() => form.MmSave.PerformClick());
                     string saved = Snapshot(form);
                     File.Delete(Path.ChangeExtension(path, ".LAD"));
                     File.Delete(Path.ChangeExtension(path, ".LCM"));
@@ -210,7 +223,7 @@ namespace Robotics.Tests.MLCEditor
         {
             Ui.Run(form =>
             {
-                string path = Ui.NewProject(form);
+                string path = NewProject(form);
                 try
                 {
                     Input(form.LDB, 0, 0, "LD X0");
@@ -221,7 +234,17 @@ namespace Robotics.Tests.MLCEditor
                     Assert.NotNull(form.LDB);
                     Assert.False(File.Exists(path));
 
-                    Modal.Answer(() => form.MmClose.PerformClick(), Modal.Reply(DialogResult.Yes), Modal.Reply(DialogResult.OK));
+                    // A ladder that does not compile is not saved, and the project stays open.
+                    Input(form.LDB, 1, 0, "LD X1");
+                    List<string> said = Modal.Answer(() => form.MmClose.PerformClick(), Modal.Reply(DialogResult.Yes), Modal.Reply(DialogResult.OK));
+                    Assert.Equal("Failed to compile", said[1]);
+                    Assert.NotNull(form.LDB);
+                    Assert.False(File.Exists(path));
+                    form.LDB.mem_x = 1;
+                    form.LDB.mem_y = 0;
+                    form.LDB.LadderEdit.LadderDeleteLineAction(ref form.LDB.mem_x, ref form.LDB.mem_y);
+
+                    Modal.Answer(() => form.MmClose.PerformClick(), Modal.Reply(DialogResult.Yes));
                     Assert.Null(form.LDB);
                     Assert.True(File.Exists(path));
                     byte[] saved = File.ReadAllBytes(Path.ChangeExtension(path, ".LAD"));
@@ -231,6 +254,41 @@ namespace Robotics.Tests.MLCEditor
                     Modal.Answer(() => form.MmExit.PerformClick(), Modal.Reply(DialogResult.No));
                     Assert.True(form.IsDisposed);
                     Assert.Equal(saved, File.ReadAllBytes(Path.ChangeExtension(path, ".LAD")));
+                }
+                finally
+                {
+                    Delete(path);
+                }
+            });
+        }
+
+        [Fact]
+        public void DamagedProgramFileIsRefused()
+        {
+            Ui.Run(form =>
+            {
+                string path = NewProject(form);
+                try
+                {
+                    Input(form.LDB, 0, 0, "LD X0");
+                    Input(form.LDB, 0, 5, "OUT Y0");
+                    Modal.Answer(() => form.MmSave.PerformClick());
+                    byte[] data = File.ReadAllBytes(path);
+                    data[data.Length - 5] ^= 0x10;
+                    File.WriteAllBytes(path, data);
+                    form.Close();
+
+                    MainData.OpenFilePath = path;
+                    MainForm next = null;
+                    List<string> said = Modal.Answer(() =>
+                    {
+                        next = new MainForm();
+                        next.Show();
+                    }, Modal.Reply(DialogResult.OK));
+                    Assert.Contains("File error", said[0]);
+                    Assert.Null(next.LDB);
+                    Assert.Equal("MLC Editor", next.Text);
+                    next.Close();
                 }
                 finally
                 {
