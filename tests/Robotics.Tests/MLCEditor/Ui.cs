@@ -145,7 +145,9 @@ namespace Robotics.Tests.MLCEditor
         /// </summary>
         public static string NewProject(MainForm form)
         {
-            string path = Path.Combine(Path.GetTempPath(), "mlc" + Guid.NewGuid().ToString("N") + ".gmc");
+            // A folder of their own: the file dialogs list the folder, and a full temp folder slows them.
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "mlctests")).FullName;
+            string path = Path.Combine(folder, "mlc" + Guid.NewGuid().ToString("N") + ".gmc");
             Answer<NewProjectDialog>(d =>
             {
                 d.FileName_Txt.Text = path;
