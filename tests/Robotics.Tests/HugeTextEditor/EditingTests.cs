@@ -101,7 +101,7 @@ namespace Robotics.Tests.HugeTextEditor
                 {
                     c("textBoxFind").Text = "1";
                     c("textBoxNew").Text = "2";
-                }), Editor.Reply(DialogResult.OK));
+                }), Modal.Reply(DialogResult.OK));
                 AssertShows(ed, "A2", "B2", "C2");
                 ed.Menu("UndoToolStripMenuItem_Click");
                 AssertShows(ed, "A1", "B1", "C1");
@@ -116,8 +116,8 @@ namespace Robotics.Tests.HugeTextEditor
             using (var ed = Open("G01 x1\nG01 X2\nG00 X3\n"))
             {
                 Action<Form> find = Editor.Fill("buttonOK", c => c("textBoxFind").Text = "X");
-                ed.Answer(() => ed.Call("Search"), find, Editor.Reply(DialogResult.OK), Editor.Reply(DialogResult.OK),
-                    Editor.Reply(DialogResult.OK));
+                ed.Answer(() => ed.Call("Search"), find, Modal.Reply(DialogResult.OK), Modal.Reply(DialogResult.OK),
+                    Modal.Reply(DialogResult.OK));
                 Assert.Equal(new[] { "Found. Search for the next one?", "Found. Search for the next one?", "Matches found: 2" }, ed.Messages);
                 ed.Key(Keys.Control | Keys.Home);
                 ed.Click(0, 0);
@@ -126,7 +126,7 @@ namespace Robotics.Tests.HugeTextEditor
                 {
                     c("textBoxFind").Text = "x";
                     ((CheckBox)c("checkBoxIgnoreCase")).Checked = true;
-                }), Editor.Reply(DialogResult.OK), Editor.Reply(DialogResult.Cancel), Editor.Reply(DialogResult.OK));
+                }), Modal.Reply(DialogResult.OK), Modal.Reply(DialogResult.Cancel), Modal.Reply(DialogResult.OK));
                 Assert.Equal("Matches found: 2", ed.Messages[2]);
                 Assert.Equal("X", ed.View.SelectedText);
                 Assert.Equal("G01 X2", ed.View.Lines[0]);
@@ -138,7 +138,7 @@ namespace Robotics.Tests.HugeTextEditor
                 {
                     c("textBoxFind").Text = "X";
                     c("textBoxNew").Text = "Y";
-                }), Editor.Reply(DialogResult.OK), Editor.Reply(DialogResult.Cancel), Editor.Reply(DialogResult.OK));
+                }), Modal.Reply(DialogResult.OK), Modal.Reply(DialogResult.Cancel), Modal.Reply(DialogResult.OK));
                 Assert.Equal(new[] { "Replace this match?", "Replace this match?", "Replaced 1 time(s)." }, ed.Messages);
                 Assert.Equal("G01 x1\nG01 Y2\nG00 X3", ed.Text);
                 ed.Key(Keys.Control | Keys.Home);
@@ -148,7 +148,7 @@ namespace Robotics.Tests.HugeTextEditor
                     c("textBoxFind").Text = "x";
                     c("textBoxNew").Text = "Z";
                     ((CheckBox)c("checkBoxIgnoreCase")).Checked = true;
-                }), Editor.Reply(DialogResult.OK));
+                }), Modal.Reply(DialogResult.OK));
                 Assert.Equal("Replaced 2 time(s).", ed.Messages.Last());
                 AssertShows(ed, "G01 Z1", "G01 Y2", "G00 Z3");
             }
@@ -159,14 +159,14 @@ namespace Robotics.Tests.HugeTextEditor
         {
             using (var ed = Open("G00 X0\nM30\n"))
             {
-                ed.Answer(() => ed.Menu("NewFileToolStripMenuItem_Click"), Editor.Reply(DialogResult.Cancel));
+                ed.Answer(() => ed.Menu("NewFileToolStripMenuItem_Click"), Modal.Reply(DialogResult.Cancel));
                 Assert.Equal(2, ed.LineCount);
-                ed.Answer(() => ed.Menu("NewFileToolStripMenuItem_Click"), Editor.Reply(DialogResult.OK));
+                ed.Answer(() => ed.Menu("NewFileToolStripMenuItem_Click"), Modal.Reply(DialogResult.OK));
                 Assert.Equal(0, ed.LineCount);
                 Assert.Equal("", ed.Form.m_strCurFilePath);
                 ed.Type("G00");
                 Assert.Equal("G00", ed.Text);
-                ed.Answer(() => ed.Menu("NewFileToolStripMenuItem_Click"), Editor.Reply(DialogResult.OK));
+                ed.Answer(() => ed.Menu("NewFileToolStripMenuItem_Click"), Modal.Reply(DialogResult.OK));
                 Assert.Equal(new[] { "Discard the current document and start a new one?" }, ed.Messages.Distinct());
                 Assert.Equal("", ed.View.Text);
             }

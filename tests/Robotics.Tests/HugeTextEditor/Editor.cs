@@ -131,54 +131,13 @@ namespace Robotics.Tests.HugeTextEditor
         }
 
         /// <summary>
-        /// Runs the action; each modal dialog that opens meanwhile goes to the next answer in
-        /// turn. A message box answer gets the box and its text. Fails when answers are left over.
+        /// Runs the action, answering each modal dialog it opens in turn (Modal.Answer), and keeps
+        /// the texts of the message boxes in Messages.
         /// </summary>
         public void Answer(Action action, params Action<Form>[] answers)
         {
-            var queue = new Queue<Action<Form>>(answers);
-            var seen = new HashSet<Form>();
-            var timer = new Timer { Interval = 50 };
-            string strError = null;
-            timer.Tick += (s, e) =>
-            {
-                var forms = new List<Form>();
-                foreach (Form f in Application.OpenForms)
-                    forms.Add(f);
-                foreach (Form f in forms)
-                {
-                    if (f == Form || f is FormProgress || !f.Visible || !f.Modal || seen.Contains(f))
-                        continue;
-                    seen.Add(f);
-                    timer.Stop();
-                    FieldInfo text = f.GetType().GetField("msgbox_text", Any);
-                    if (text != null)
-                        Messages.Add((string)text.GetValue(f));
-                    if (queue.Count == 0)
-                    {
-                        strError = "unexpected dialog " + f.GetType().Name + ": " + (text != null ? text.GetValue(f) : f.Text);
-                        f.DialogResult = DialogResult.Cancel;
-                    }
-                    else
-                        queue.Dequeue()(f);
-                    timer.Start();
-                    break;
-                }
-            };
-            timer.Start();
-            try { action(); }
-            finally { timer.Dispose(); }
+            Messages.AddRange(Modal.Answer(action, answers));
             WaitIdle();
-            if (strError != null)
-                throw new InvalidOperationException(strError);
-            if (queue.Count > 0)
-                throw new InvalidOperationException(queue.Count + " dialog(s) did not open");
-        }
-
-        /// <summary>Answers for Answer().</summary>
-        public static Action<Form> Reply(DialogResult result)
-        {
-            return f => f.DialogResult = result;
         }
 
         /// <summary>Fills a dialog's controls by name, then clicks the named button.</summary>
@@ -190,33 +149,6 @@ namespace Robotics.Tests.HugeTextEditor
                 fill(find);
                 ((Button)find(strButton)).PerformClick();
             };
-        }
-
-        /// <summary>Types a full path into Mono's file dialog and clicks Open or Save.</summary>
-        public static Action<Form> PickFile(string strPath)
-        {
-            return f =>
-            {
-                foreach (Control c in Controls(f))
-                    if (c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown && c.GetType() == typeof(ComboBox))
-                        c.Text = strPath;
-                foreach (Control c in Controls(f))
-                    if (c is Button && (c.Text.Contains("Save") || c.Text.Contains("Open")))
-                    {
-                        ((Button)c).PerformClick();
-                        return;
-                    }
-            };
-        }
-
-        public static IEnumerable<Control> Controls(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                yield return c;
-                foreach (Control d in Controls(c))
-                    yield return d;
-            }
         }
 
         /// <summary>

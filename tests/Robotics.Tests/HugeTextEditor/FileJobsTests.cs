@@ -53,14 +53,14 @@ namespace Robotics.Tests.HugeTextEditor
                 {
                     ed.Answer(() => ed.Menu("FontToolStripMenuItem_Click"), f =>
                     {
-                        foreach (ListBox list in Editor.Controls(f).OfType<ListBox>())
+                        foreach (ListBox list in Modal.All(f).OfType<ListBox>())
                             if (list.Items.Contains("16"))
                                 list.SelectedItem = "16";
-                        foreach (ComboBox combo in Editor.Controls(f).OfType<ComboBox>())
+                        foreach (ComboBox combo in Modal.All(f).OfType<ComboBox>())
                             foreach (object item in combo.Items)
                                 if (item.ToString() == "Red")
                                     combo.SelectedItem = item;
-                        Editor.Controls(f).OfType<Button>().First(button => button.Text == "OK").PerformClick();
+                        Modal.All(f).OfType<Button>().First(button => button.Text == "OK").PerformClick();
                     });
                     Assert.Equal(16, ed.View.Font.Size);
                     settings.Reload();
@@ -118,20 +118,20 @@ namespace Robotics.Tests.HugeTextEditor
             }
             using (var ed = new Editor(MakeFile("small.nc", "N1 X1\nN2 X2\n")))
             {
-                ed.Answer(() => ed.Menu("SaveToolStripMenuItem_Click"), Editor.Reply(DialogResult.OK));
+                ed.Answer(() => ed.Menu("SaveToolStripMenuItem_Click"), Modal.Reply(DialogResult.OK));
                 Assert.False(Editor.ProgressOpen());
                 Assert.Equal("N1 X1\nN2 X2", ed.Text);
                 Assert.True(WatchProgress(() => ed.Load(big)));
                 Assert.Equal(0, ed.LineCount);
                 Assert.Equal("", ed.Form.m_strCurFilePath);
-                ed.Answer(() => ed.Menu("SaveToolStripMenuItem_Click"), Editor.Reply(DialogResult.Cancel));
+                ed.Answer(() => ed.Menu("SaveToolStripMenuItem_Click"), Modal.Reply(DialogResult.Cancel));
                 Assert.Equal(1L << 30, new FileInfo(big).Length);
                 ed.Type("N1");
                 ed.Answer(() => ed.Menu("ReplaceToolStripMenuItem_Click"), Editor.Fill("buttonReplaceAll", c =>
                 {
                     c("textBoxFind").Text = "N";
                     c("textBoxNew").Text = "M";
-                }), Editor.Reply(DialogResult.OK));
+                }), Modal.Reply(DialogResult.OK));
                 Assert.Equal("M1", ed.Text);
             }
         }

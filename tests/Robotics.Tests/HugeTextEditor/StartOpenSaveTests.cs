@@ -76,10 +76,10 @@ namespace Robotics.Tests.HugeTextEditor
             string copy = Path.Combine(m_dir, "e.nc");
             using (var ed = new Editor(path))
             {
-                ed.Answer(() => ed.Call("SaveToolStripMenuItem_Click", null, EventArgs.Empty), Editor.Reply(DialogResult.OK));
+                ed.Answer(() => ed.Call("SaveToolStripMenuItem_Click", null, EventArgs.Empty), Modal.Reply(DialogResult.OK));
                 Assert.Equal(text, File.ReadAllText(path, Encoding.ASCII));
                 Assert.Equal(text.Length, new FileInfo(path).Length);
-                ed.Answer(() => ed.Call("SaveAtToolStripMenuItem_Click", null, EventArgs.Empty), Editor.PickFile(copy));
+                ed.Answer(() => ed.Call("SaveAtToolStripMenuItem_Click", null, EventArgs.Empty), Modal.PickFile(copy));
                 Assert.Equal(File.ReadAllBytes(path), File.ReadAllBytes(copy));
                 Assert.Equal(copy, ed.Form.m_strCurFilePath);
                 Assert.Equal(2000, ed.LineCount);
@@ -95,9 +95,9 @@ namespace Robotics.Tests.HugeTextEditor
                 ed.View.SelectionStart = 0;
                 ed.View.SelectedText = "N1 ";
                 Assert.Equal("N1 G00 X0", ed.Line(0));
-                ed.Answer(() => ed.Form.Close(), Editor.Reply(DialogResult.Cancel));
+                ed.Answer(() => ed.Form.Close(), Modal.Reply(DialogResult.Cancel));
                 Assert.True(ed.Form.Visible);
-                ed.Answer(() => ed.Form.Close(), Editor.Reply(DialogResult.No));
+                ed.Answer(() => ed.Form.Close(), Modal.Reply(DialogResult.No));
                 Assert.False(ed.Form.Visible);
                 Assert.Equal(new[] { "The document has changed. Save it before closing?", "The document has changed. Save it before closing?" }, ed.Messages);
                 Assert.Equal("G00 X0\nM30\n", File.ReadAllText(path));

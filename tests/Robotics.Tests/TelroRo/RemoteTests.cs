@@ -135,7 +135,7 @@ namespace Robotics.Tests.TelroRo
                                 {
                                     foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                                         if (form is FormProgress && form.Visible && seen.Add(form) && seen.Count == 2)
-                                            form.Invoke((MethodInvoker)(() => Ui.Click(form, Ui.All(form).OfType<Button>().First().Text)));
+                                            form.Invoke((MethodInvoker)(() => Ui.Click(form, Modal.All(form).OfType<Button>().First().Text)));
                                 }
                                 catch (InvalidOperationException)
                                 {
@@ -231,7 +231,7 @@ namespace Robotics.Tests.TelroRo
         {
             return form =>
             {
-                Ui.All(form).OfType<TextBox>().First().Text = name;
+                Modal.All(form).OfType<TextBox>().First().Text = name;
                 Ui.Click(form, "OK");
             };
         }

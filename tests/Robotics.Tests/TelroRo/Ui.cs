@@ -114,7 +114,7 @@ namespace Robotics.Tests.TelroRo
         {
             foreach (string text in texts)
             {
-                foreach (Control control in All(form))
+                foreach (Control control in Modal.All(form))
                 {
                     if (control is Button && control.Text == text)
                     {
@@ -124,16 +124,6 @@ namespace Robotics.Tests.TelroRo
                 }
             }
             throw new InvalidOperationException("no button " + string.Join("/", texts) + " on " + form.GetType().Name);
-        }
-
-        public static IEnumerable<Control> All(Control parent)
-        {
-            foreach (Control control in parent.Controls)
-            {
-                yield return control;
-                foreach (Control child in All(control))
-                    yield return child;
-            }
         }
 
         static string MessageText(Form form)

@@ -4,11 +4,11 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 
-namespace Robotics.Tests.MLCEditor
+namespace Robotics.Tests
 {
     /// <summary>
     /// Answers the modal windows (message boxes, Mono's file dialogs, the program's dialogs)
-    /// that an action opens, in turn, as a user would.
+    /// that an action opens, in turn, as a user would. The tests of 003 and 004 use it.
     /// </summary>
     internal static class Modal
     {
@@ -57,7 +57,7 @@ namespace Robotics.Tests.MLCEditor
             try
             {
                 action();
-                Ui.Pump(100);
+                MLCEditor.Ui.Pump(100);
             }
             finally
             {
@@ -115,7 +115,7 @@ namespace Robotics.Tests.MLCEditor
             };
         }
 
-        private static IEnumerable<Control> All(Control parent)
+        public static IEnumerable<Control> All(Control parent)
         {
             foreach (Control c in parent.Controls)
             {
