@@ -93,15 +93,20 @@ namespace Robotics.Tests
                         retry.Dispose();
                         return;
                     }
+                    // The dialog lists a folder on a thread of its own: Open or Save waits for
+                    // the next tick after going to the folder, so the listing ends first.
+                    bool click = tries % 2 == 0;
                     foreach (Control c in All(f))
                     {
                         // The user goes to the file's folder first: the dialog refuses any
                         // name while it shows a folder that does not exist (a missing Desktop).
-                        if (c.GetType().Name == "MWFFileView")
+                        if (!click && c.GetType().Name == "MWFFileView")
                             c.GetType().GetMethod("ChangeDirectory", new[] { typeof(object), typeof(string) }).Invoke(c, new object[] { null, Path.GetDirectoryName(path) });
                         if (c.GetType() == typeof(ComboBox) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown)
                             c.Text = path;
                     }
+                    if (!click)
+                        return;
                     foreach (Control c in All(f))
                     {
                         if (c is Button && (c.Text.Contains("Save") || c.Text.Contains("Open")))
