@@ -77,35 +77,42 @@ namespace Robotics.Tests
 
         /// <summary>
         /// Goes to the file's folder in Mono's file dialog, types the full path and clicks Open
-        /// or Save; again while the dialog has not taken it (up to 2 s).
+        /// or Save; again while the dialog has not taken it (up to 5 s).
         /// </summary>
         public static Action<Form> PickFile(string path)
         {
             return f =>
             {
                 int tries = 0;
+                bool moved = false;
                 Timer retry = new Timer();
                 retry.Interval = 200;
                 retry.Tick += (s, e) =>
                 {
-                    if (!f.Visible || ++tries > 10)
+                    if (!f.Visible || ++tries > 25)
                     {
                         retry.Dispose();
                         return;
                     }
-                    // The dialog lists a folder on a thread of its own: Open or Save waits for
-                    // the next tick after going to the folder, so the listing ends first.
-                    bool click = tries % 2 == 0;
                     foreach (Control c in All(f))
                     {
                         // The user goes to the file's folder first: the dialog refuses any
                         // name while it shows a folder that does not exist (a missing Desktop).
-                        if (!click && c.GetType().Name == "MWFFileView")
-                            c.GetType().GetMethod("ChangeDirectory", new[] { typeof(object), typeof(string) }).Invoke(c, new object[] { null, Path.GetDirectoryName(path) });
+                        // The dialog lists the folder on a thread of its own, which posts the
+                        // listing to the dialog: Open or Save waits for the tick after, and for
+                        // that thread to end, so nothing is posted to a closed dialog.
+                        if (c.GetType().Name == "MWFFileView")
+                        {
+                            if (!moved)
+                                c.GetType().GetMethod("ChangeDirectory", new[] { typeof(object), typeof(string) }).Invoke(c, new object[] { null, Path.GetDirectoryName(path) });
+                            else if (Listing(c))
+                                return;
+                        }
                         if (c.GetType() == typeof(ComboBox) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown)
                             c.Text = path;
                     }
-                    if (!click)
+                    moved = !moved;
+                    if (moved)
                         return;
                     foreach (Control c in All(f))
                     {
@@ -118,6 +125,15 @@ namespace Robotics.Tests
                 };
                 retry.Start();
             };
+        }
+
+        /// <summary>Whether the file view's listing thread (Mono's MWFVFS.worker) still runs.</summary>
+        private static bool Listing(Control fileView)
+        {
+            const BindingFlags field = BindingFlags.Instance | BindingFlags.NonPublic;
+            object vfs = fileView.GetType().GetField("vfs", field).GetValue(fileView);
+            System.Threading.Thread worker = (System.Threading.Thread)vfs.GetType().GetField("worker", field).GetValue(vfs);
+            return worker != null && worker.IsAlive;
         }
 
         public static IEnumerable<Control> All(Control parent)
