@@ -11,6 +11,10 @@ namespace ParamEditor
     {
         public string m_strFileName = "";
         /// <summary>
+        /// Set once Load has read the whole file; a refused or unreadable file leaves it false.
+        /// </summary>
+        public bool m_bLoaded = false;
+        /// <summary>
         /// These map a section ID to its absolute offset in m_buff and to its byte length including
         /// the trailing CRC.
         /// </summary>
@@ -1122,6 +1126,7 @@ namespace ParamEditor
                         listBox1.Items.Add("Axis:" + (axisIndex) + " " + m_listAllDataIDs[axisIndex][ind] + "=" + m_listAllDataValues[axisIndex][ind]);
                     }
                 }
+                m_bLoaded = true;
 
             }
             catch

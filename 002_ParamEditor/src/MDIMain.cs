@@ -184,7 +184,8 @@ namespace ParamEditor
 
         /// <summary>
         /// Reads the file through a hidden FormInfo and returns a FormOrg holding its tables, not
-        /// yet shown. The window text is the path that saving reads and writes.
+        /// yet shown, or null when the file was refused. The window text is the path that saving
+        /// reads and writes.
         /// </summary>
         private FormOrg LoadNCP(string strFile)
         {
@@ -192,6 +193,11 @@ namespace ParamEditor
             frmInfo.m_strFileName = strFile;
             frmInfo.Show();
             frmInfo.Visible = false;
+            if (!frmInfo.m_bLoaded)
+            {
+                frmInfo.Close();
+                return null;
+            }
             LoadDefinitions();
 
             FormOrg frm = new FormOrg();
@@ -243,6 +249,8 @@ namespace ParamEditor
         public void OpenNCP(string strFile)
         {
             FormOrg frm = LoadNCP(strFile);
+            if (frm == null)
+                return;
             frm.MdiParent = this;
             frm.InitializeFont();
             frm.Show();
@@ -256,6 +264,8 @@ namespace ParamEditor
         {
             FormOrg frm1 = LoadNCP(strFile1);
             FormOrg frm2 = LoadNCP(strFile2);
+            if (frm1 == null || frm2 == null)
+                return;
             frm1.TopLevel = false;
             frm2.TopLevel = false;
             FormCompare frm = new FormCompare();

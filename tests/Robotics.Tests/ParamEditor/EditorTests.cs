@@ -55,6 +55,24 @@ namespace Robotics.Tests.ParamEditor
             Ui.Quit(main);
         }
 
+        /// <summary>
+        /// A file whose section fails its CRC check is refused at the start and in a compare,
+        /// and no empty document opens.
+        /// </summary>
+        [Fact]
+        public void A_file_that_fails_its_check_opens_no_document()
+        {
+            byte[] bytes = Samples.Mill().ToBytes();
+            bytes[BitConverter.ToUInt32(bytes, 146) + 0x100] ^= 0x55;
+            string file = Path.Combine(m_dir, "bad.ncp");
+            File.WriteAllBytes(file, bytes);
+            MDIMain main = Ui.Start(file);
+            main.CompareNCP(Save(Samples.Mill()), file);
+            Assert.Empty(main.MdiChildren);
+            Assert.Equal(new[] { "|SecID 0x1 CRC check error!", "|SecID 0x1 CRC check error!" }, m_dialogs.Texts);
+            Ui.Quit(main);
+        }
+
         [Fact]
         public void Every_tab_shows_its_rows_and_a_selected_row_its_range_and_description()
         {
