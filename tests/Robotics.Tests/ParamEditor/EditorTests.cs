@@ -134,6 +134,21 @@ namespace Robotics.Tests.ParamEditor
             Ui.Quit(main);
         }
 
+        /// <summary>
+        /// The edit box shows over the list's own item window, so the digits typed are seen.
+        /// </summary>
+        [Fact]
+        public void The_edit_box_is_shown_above_the_list_items()
+        {
+            MDIMain main = Ui.Start(Save(Samples.Mill()));
+            FormOrg frm = main.m_frmOrg;
+            Ui.DoubleClick(frm, Ui.Row(frm, "10"), 3);
+            TextBox box = Ui.Get<TextBox>(frm, "textBoxEdit");
+            Assert.True(box.Visible);
+            Assert.True(Ui.IsOnTop(box, Ui.List(frm)));
+            Ui.Quit(main);
+        }
+
         [Fact]
         public void Table_values_are_edited_in_place()
         {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using ParamEditor;
 using Xunit;
@@ -143,6 +144,40 @@ namespace Robotics.Tests.ParamEditor
         {
             Get<ToolStripMenuItem>(form, menuItem).PerformClick();
             Application.DoEvents();
+        }
+
+        [DllImport("libX11")]
+        private static extern IntPtr XOpenDisplay(IntPtr name);
+        [DllImport("libX11")]
+        private static extern int XCloseDisplay(IntPtr display);
+        [DllImport("libX11")]
+        private static extern int XFree(IntPtr data);
+        [DllImport("libX11")]
+        private static extern int XQueryTree(IntPtr display, IntPtr window, out IntPtr root, out IntPtr parent, out IntPtr children, out int count);
+
+        /// <summary>
+        /// True when the topmost of the X windows inside the parent's window is the frame that
+        /// holds the child's own window (Mono puts each control's window in a frame of its own).
+        /// </summary>
+        public static bool IsOnTop(Control child, Control parent)
+        {
+            Application.DoEvents();
+            IntPtr display = XOpenDisplay(IntPtr.Zero);
+            try
+            {
+                IntPtr root, frame, children;
+                int count;
+                XQueryTree(display, child.Handle, out root, out frame, out children, out count);
+                XFree(children);
+                XQueryTree(display, parent.Handle, out root, out root, out children, out count);
+                IntPtr top = Marshal.ReadIntPtr(children, (count - 1) * IntPtr.Size);
+                XFree(children);
+                return top == frame;
+            }
+            finally
+            {
+                XCloseDisplay(display);
+            }
         }
     }
 
