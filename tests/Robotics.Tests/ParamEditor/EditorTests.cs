@@ -55,6 +55,24 @@ namespace Robotics.Tests.ParamEditor
             Ui.Quit(main);
         }
 
+        /// <summary>
+        /// A file whose section fails its CRC check is refused at the start and in a compare,
+        /// and no empty document opens.
+        /// </summary>
+        [Fact]
+        public void A_file_that_fails_its_check_opens_no_document()
+        {
+            byte[] bytes = Samples.Mill().ToBytes();
+            bytes[BitConverter.ToUInt32(bytes, 146) + 0x100] ^= 0x55;
+            string file = Path.Combine(m_dir, "bad.ncp");
+            File.WriteAllBytes(file, bytes);
+            MDIMain main = Ui.Start(file);
+            main.CompareNCP(Save(Samples.Mill()), file);
+            Assert.Empty(main.MdiChildren);
+            Assert.Equal(new[] { "|SecID 0x1 CRC check error!", "|SecID 0x1 CRC check error!" }, m_dialogs.Texts);
+            Ui.Quit(main);
+        }
+
         [Fact]
         public void Every_tab_shows_its_rows_and_a_selected_row_its_range_and_description()
         {
@@ -113,6 +131,21 @@ namespace Robotics.Tests.ParamEditor
             };
             Ui.DoubleClick(frm, Ui.Row(frm, "3001"), 3);
             Assert.Equal(0x07E0u, Value(frm, 0, 3001));
+            Ui.Quit(main);
+        }
+
+        /// <summary>
+        /// The edit box shows over the list's own item window, so the digits typed are seen.
+        /// </summary>
+        [Fact]
+        public void The_edit_box_is_shown_above_the_list_items()
+        {
+            MDIMain main = Ui.Start(Save(Samples.Mill()));
+            FormOrg frm = main.m_frmOrg;
+            Ui.DoubleClick(frm, Ui.Row(frm, "10"), 3);
+            TextBox box = Ui.Get<TextBox>(frm, "textBoxEdit");
+            Assert.True(box.Visible);
+            Assert.True(Ui.IsOnTop(box, Ui.List(frm)));
             Ui.Quit(main);
         }
 
