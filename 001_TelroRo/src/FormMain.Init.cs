@@ -350,8 +350,10 @@ namespace TelroRo
                 string strDir;
                 if (listView1.SelectedItems[0].Text == "..")
                 {
+                    // The parent is the path less its last folder, so it has the form entering builds.
                     DirectoryInfo parent = new DirectoryInfo(m_strCurDir).Parent;
-                    strDir = (parent == null) ? "" : parent.FullName;
+                    string strCur = m_strCurDir.TrimEnd('\\', '/');
+                    strDir = (parent == null) ? "" : strCur.Substring(0, strCur.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
                 }
                 else
                 {

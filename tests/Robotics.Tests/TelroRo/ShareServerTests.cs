@@ -175,5 +175,54 @@ namespace Robotics.Tests.TelroRo
                 }
             });
         }
+        /// <summary>Deletes this entry of the PC view, answering Yes; the messages shown are returned.</summary>
+        static List<string> DeleteLocal(Bench b, string name)
+        {
+            List<string> told = new List<string>();
+            Ui.Select(b.PcView, name);
+            using (Ui.Answer("MessageBoxForm", box => Ui.Click(box, "Yes", "OK"), told))
+                Ui.Handler(b.Form, "buttonDeleteLocal_Click");
+            return told;
+        }
+
+        /// <summary>Feeds this N: file from a connection of its own; the thread ends with the feed.</summary>
+        static Thread StartFeed(Bench b, string name, int ms, Action<int> onLine = null)
+        {
+            Thread controller = new Thread(() =>
+            {
+                using (CncClient cnc = new CncClient(b.PcPort))
+                    cnc.Feed(name, ms, onLine);
+            });
+            controller.Start();
+            return controller;
+        }
+
+        [Fact]
+        public void FileBeingFedIsKeptWhenItsFolderIsReachedThroughParent()
+        {
+            Ui.Run(() =>
+            {
+                using (Bench b = new Bench())
+                {
+                    Directory.CreateDirectory(b.Local("local/sub"));
+                    File.WriteAllText(b.Local("local/O1"), "N10 G01 X1\r\nN20 M30\r\n");
+                    b.RefreshPcView();
+                    b.ServeOnLoopback();
+                    Share(b, "local");
+                    Thread controller = StartFeed(b, "N:\\local\\O1", 1000);
+                    Assert.True(Ui.WaitFor(() => b.App.Control<ComboBox>("comboBoxDNCHosts").Items.Count == 1, 10000));
+
+                    // The PC view goes into local, then sub, and back with "..".
+                    foreach (string name in new[] { "local", "sub", ".." })
+                    {
+                        Ui.Select(b.PcView, name);
+                        Ui.Call(b.Form, "listView1_MouseDoubleClick", b.PcView, null);
+                    }
+                    Assert.Equal(new[] { b.Lang("77"), b.Lang("72") }, DeleteLocal(b, "O1"));
+                    Assert.True(File.Exists(b.Local("local/O1")));
+                    Assert.True(Ui.WaitFor(() => !controller.IsAlive, 10000));
+                }
+            });
+        }
     }
 }
