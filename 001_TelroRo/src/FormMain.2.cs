@@ -31,6 +31,7 @@ namespace TelroRo
 			int maxFiles = 2024;
 			StreamReader[] openFiles = new StreamReader[maxFiles];
 			string[] openFileNames = new string[maxFiles];
+			string[] openFilePaths = new string[maxFiles];
 			int findIndex = 0;
 			ushort cmdLength = 0;
 			ushort dataLength = 0;
@@ -177,14 +178,8 @@ namespace TelroRo
 							StreamReader streamReader = new StreamReader(new FileStream(openPath, FileMode.Open, (File.GetAttributes(openPath) & FileAttributes.ReadOnly) != 0 ? FileAccess.Read : FileAccess.ReadWrite, FileShare.ReadWrite));
 							openFiles[nextHandle - 1000] = streamReader;
 							openFileNames[nextHandle - 1000] = argument;
-							this.m_listDNCFiles.Clear();
-							foreach (string openName in openFileNames)
-							{
-								if (openName != "" && openName != null)
-								{
-									this.m_listDNCFiles.Add(this.GetShareFileFullName(openName, fileList));
-								}
-							}
+							openFilePaths[nextHandle - 1000] = openPath;
+							this.m_listDNCFiles.Add(openPath);
 							if (this.frmEditor != null)
 							{
 								this.frmEditor.m_bDNCFile = this.IsDNCFileOpened(this.frmEditor.m_strCurFilePath);
@@ -236,14 +231,7 @@ namespace TelroRo
 								openFiles[handle] = null;
 								openFileNames[handle] = "";
 								GC.Collect();
-								this.m_listDNCFiles.Clear();
-								foreach (string openName in openFileNames)
-								{
-									if (openName != "" && openName != null)
-									{
-										this.m_listDNCFiles.Add(this.GetShareFileFullName(openName, fileList));
-									}
-								}
+								this.m_listDNCFiles.Remove(openFilePaths[handle]);
 								if (this.frmEditor != null)
 								{
 									this.frmEditor.m_bDNCFile = this.IsDNCFileOpened(this.frmEditor.m_strCurFilePath);
@@ -762,6 +750,7 @@ namespace TelroRo
 				{
 					openFiles[j].Close();
 					openFiles[j] = null;
+					this.m_listDNCFiles.Remove(openFilePaths[j]);
 				}
 			}
 			if (socket != null)

@@ -224,5 +224,34 @@ namespace Robotics.Tests.TelroRo
                 }
             });
         }
+
+        [Fact]
+        public void EndOfOneFeedLeavesTheOtherFeedsFileKept()
+        {
+            Ui.Run(() =>
+            {
+                using (Bench b = new Bench())
+                {
+                    File.WriteAllText(b.Local("O1"), "N10 M30\r\n");
+                    File.WriteAllText(b.Local("O2"), string.Concat(Enumerable.Range(1, 30).Select(i => "N" + i * 10 + " G01 X" + i + "\r\n")));
+                    b.RefreshPcView();
+                    b.ServeOnLoopback();
+                    Share(b, "O1", "O2");
+                    bool started = false;
+                    Thread second = StartFeed(b, "N:\\O2", 100, n => started = true);
+                    Assert.True(Ui.WaitFor(() => started, 10000));
+                    Thread first = StartFeed(b, "N:\\O1", 10);
+                    Assert.True(Ui.WaitFor(() => !first.IsAlive, 10000));
+                    Assert.True(second.IsAlive);
+
+                    // O2 is still fed, so it can't be deleted; once its feed ends it can.
+                    Assert.Equal(new[] { b.Lang("77"), b.Lang("72") }, DeleteLocal(b, "O2"));
+                    Assert.True(File.Exists(b.Local("O2")));
+                    Assert.True(Ui.WaitFor(() => !second.IsAlive, 10000));
+                    Assert.Equal(new[] { b.Lang("77") }, DeleteLocal(b, "O2"));
+                    Assert.False(File.Exists(b.Local("O2")));
+                }
+            });
+        }
     }
 }
