@@ -3979,10 +3979,10 @@ namespace HugeTextEditor
             LimitCaret();
         }
         /// <summary>
-        /// While dragging or shift-selecting, m_ptEnd follows the editor selection. Above the
-        /// anchor row it takes the selection start; below it, the selection end. On the anchor's
-        /// row it takes the selection start when the caret is left of the anchor, and the selection
-        /// end otherwise.
+        /// While dragging or shift-selecting, m_ptEnd follows the editor selection. With nothing
+        /// selected, or above the anchor row, it takes the selection start (a caret at a line's
+        /// start stays there); below it, the selection end. On the anchor's row it takes the
+        /// selection start when the caret is left of the anchor, and the selection end otherwise.
         /// </summary>
         private void SetEndPos()
         {
@@ -3990,7 +3990,7 @@ namespace HugeTextEditor
             {
                 Int64 nY = 0;
                 int nX = 0;
-                if (GetCurSelLineStart() + vScrollBar1.Value < m_ptStart.Y)
+                if (GetCurSelLineStart() + vScrollBar1.Value < m_ptStart.Y || richTextBoxEditor.SelectedText.Length == 0)
                 {
                     nY = GetCurSelLineStart() + vScrollBar1.Value;
                     nX = GetCurXPos();

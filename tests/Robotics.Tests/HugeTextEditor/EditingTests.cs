@@ -85,6 +85,24 @@ namespace Robotics.Tests.HugeTextEditor
         }
 
         [Fact]
+        public void TypingAtALineStartAfterEnterOrAClickKeepsTheLine()
+        {
+            using (var ed = Open("G01 X11 Y11 F200\nG02 X10 Y10\nM02\n"))
+            {
+                ed.Click(0, 7);
+                ed.Key(Keys.Enter);
+                ed.PressShift();
+                ed.Key(Keys.Shift | Keys.X, "X");
+                ed.ReleaseShift();
+                AssertShows(ed, "G01 X11", "X Y11 F200", "G02 X10 Y10", "M02");
+                // Mono raises SelectionChanged while the button of a plain click is down.
+                ed.Click(2, 0, 2, 0);
+                ed.Type("q");
+                AssertShows(ed, "G01 X11", "X Y11 F200", "qG02 X10 Y10", "M02");
+            }
+        }
+
+        [Fact]
         public void UndoAndRedoRevertSingleAndGroupedSteps()
         {
             using (var ed = Open("A1\nB1\nC1\n"))

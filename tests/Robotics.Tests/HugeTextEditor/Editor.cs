@@ -87,6 +87,12 @@ namespace Robotics.Tests.HugeTextEditor
                 Key((Keys)char.ToUpper(c), c.ToString());
         }
 
+        /// <summary>Presses Shift alone: its own KeyDown, which comes before a shifted key's.</summary>
+        public void PressShift()
+        {
+            Call("richTextBox1_KeyDown", View, new KeyEventArgs(Keys.ShiftKey | Keys.Shift));
+        }
+
         /// <summary>Releases Shift after a shift selection.</summary>
         public void ReleaseShift()
         {
