@@ -3935,8 +3935,9 @@ namespace HugeTextEditor
                         return;
                     }
                 }
-                else if ((int)e.KeyCode == 229)//處理輸入時的IMEkeydown
+                else if ((int)e.KeyCode == 229 || (int)e.KeyCode == 16 || (int)e.KeyCode == 18)//處理輸入時的IMEkeydown
                 {
+                    // Shift (16) and Alt (18) alone type nothing, so the selection stays.
                     e.SuppressKeyPress = true;
                     return;
                 }

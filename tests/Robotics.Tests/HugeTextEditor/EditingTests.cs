@@ -103,6 +103,26 @@ namespace Robotics.Tests.HugeTextEditor
         }
 
         [Fact]
+        public void ShiftOrAltAloneKeepsTheSelection()
+        {
+            using (var ed = Open("G01 X12 Y5\nM30\n"))
+            {
+                ed.Click(0, 4);
+                ed.PressShift();
+                for (int i = 0; i < 3; i++)
+                    ed.Key(Keys.Shift | Keys.Right);
+                ed.ReleaseShift();
+                ed.Key(Keys.Menu | Keys.Alt);
+                ed.PressShift();
+                ed.Key(Keys.Shift | Keys.Right);
+                ed.ReleaseShift();
+                AssertShows(ed, "G01 X12 Y5", "M30");
+                ed.Menu("CopyToolStripMenuItem_Click");
+                Assert.Equal("X12 ", Clipboard.GetText());
+            }
+        }
+
+        [Fact]
         public void UndoAndRedoRevertSingleAndGroupedSteps()
         {
             using (var ed = Open("A1\nB1\nC1\n"))
