@@ -5059,15 +5059,16 @@ namespace HugeTextEditor
         }
         bool m_bSuppressScroll;
         /// <summary>
-        /// After the mouse capture ends without the left button, the next scroll is cancelled by
-        /// restoring the old value.
+        /// After the mouse capture ends without the left button, the scroll that ends it is
+        /// cancelled by keeping the current value. Under Mono OldValue is -1, and the capture ends
+        /// after the EndScroll of an arrow click, so only an EndScroll is cancelled.
         /// </summary>
         private void vScrollBar1_Scroll(object sender, ScrollEventArgs e)
         {
-            if (m_bSuppressScroll)
+            if (m_bSuppressScroll && e.Type == ScrollEventType.EndScroll)
             {
                 m_bSuppressScroll = false;
-                e.NewValue = e.OldValue;
+                e.NewValue = vScrollBar1.Value;
             }
         }
 

@@ -3,6 +3,7 @@ using System.Configuration;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -227,6 +228,30 @@ namespace Robotics.Tests.HugeTextEditor
                     ed.Call("FormMain_MouseWheel", ed.View, new MouseEventArgs(MouseButtons.None, 0, 0, 0, -120));
                 Assert.NotEqual("", ed.View.Lines[0]);
                 Assert.True(ed.Bar.Value < 300);
+            }
+        }
+
+        [Fact]
+        public void EachClickOnAScrollbarArrowStepsOneLine()
+        {
+            var sb = new StringBuilder();
+            for (int i = 1; i <= 3000; i++)
+                sb.Append("N" + i + "\n");
+            using (var ed = new Editor(MakeFile("arrows.nc", sb.ToString())))
+            {
+                VScrollBar bar = ed.Bar;
+                MethodInfo wndProc = typeof(ScrollBar).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+                foreach (int nY in new[] { bar.Height - 5, bar.Height - 5, 5, bar.Height - 5 })
+                {
+                    // The button's messages as the bar receives them; under Mono the step comes on
+                    // the release, and the end of the capture is posted after it.
+                    var at = (IntPtr)((nY << 16) | (bar.Width / 2));
+                    wndProc.Invoke(bar, new object[] { Message.Create(bar.Handle, 0x201, (IntPtr)1, at) });
+                    wndProc.Invoke(bar, new object[] { Message.Create(bar.Handle, 0x202, IntPtr.Zero, at) });
+                    Application.DoEvents();
+                }
+                Assert.Equal(2, bar.Value);
+                Assert.Equal("N3", ed.View.Lines[0]);
             }
         }
 
