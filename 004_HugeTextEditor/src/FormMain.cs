@@ -3309,9 +3309,10 @@ namespace HugeTextEditor
                 return 0;
         }
         /// <summary>
-        /// Document line of the selection end. A selection ending just after a "\n" counts as the
-        /// line before it. The selection's length is taken from SelectedText here and below:
-        /// Mono's SelectionLength counts each selected line break twice.
+        /// Document line of the selection end. A selection ending just after a "\n" holds that break
+        /// and ends on the next line; a caret just after a "\n" counts as the line before it. The
+        /// selection's length is taken from SelectedText here and below: Mono's SelectionLength
+        /// counts each selected line break twice.
         /// </summary>
         private int GetCurSelLineEnd()
         {
@@ -3323,7 +3324,7 @@ namespace HugeTextEditor
                 if (strTemp[i] == '\n')
                     nEnd++;
             }
-            if (strTemp.Length > 0 && strTemp[strTemp.Length - 1] != '\n')
+            if (strTemp.Length > 0 && (strTemp[strTemp.Length - 1] != '\n' || richTextBoxEditor.SelectedText.Length > 0))
             {
                 nEnd = strTempStrings.Length - 1;
             }
@@ -3352,15 +3353,16 @@ namespace HugeTextEditor
             }
         }
         /// <summary>
-        /// Column of the selection end. Trailing "\n" are trimmed first, so an end right after a
-        /// break gives the previous line's length.
+        /// Column of the selection end, 0 when a selection holds the break before it. For a caret,
+        /// trailing "\n" are trimmed first, so one right after a break gives the previous line's
+        /// length.
         /// </summary>
         private int GetCurSelEndPos()
         {
             if (richTextBoxEditor.SelectionStart + richTextBoxEditor.SelectedText.Length > 0)
             {
                 string strTemp = richTextBoxEditor.Text.Substring(0, richTextBoxEditor.SelectionStart + richTextBoxEditor.SelectedText.Length);
-                string[] strTempStrings = strTemp.TrimEnd(new Char[] { '\n' }).Split(new Char[] { '\n' });
+                string[] strTempStrings = (richTextBoxEditor.SelectedText.Length > 0 ? strTemp : strTemp.TrimEnd(new Char[] { '\n' })).Split(new Char[] { '\n' });
                 if (strTempStrings.Length > 0)
                 {
                     return strTempStrings[strTempStrings.Length - 1].Length;
@@ -4193,8 +4195,7 @@ namespace HugeTextEditor
                 {
                     if (GetAString(m_ptStart.Y).Length == m_ptEnd.X)
                     {
-                        strCopy = strCopy + GetAString(m_ptStart.Y).Substring(m_ptStart.X)
-                            + "\n";
+                        strCopy = strCopy + GetAString(m_ptStart.Y).Substring(m_ptStart.X);
                     }
                     else if (m_ptEnd.X != m_ptStart.X)
                     {
@@ -4229,8 +4230,7 @@ namespace HugeTextEditor
                         {
                             if (GetAString(i).Length == m_ptEnd.X)
                             {
-                                strCopy = strCopy + GetAString(i).Substring(0, m_ptEnd.X)
-                                    + "\n";
+                                strCopy = strCopy + GetAString(i).Substring(0, m_ptEnd.X);
                             }
                             else if (m_ptEnd.X < GetAString(i).Length)
                             {

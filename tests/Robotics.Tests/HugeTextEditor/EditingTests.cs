@@ -73,7 +73,7 @@ namespace Robotics.Tests.HugeTextEditor
                 Assert.Equal("X1 Y1\nG0", Clipboard.GetText());
                 ed.Menu("SelAllToolStripMenuItem_Click");
                 ed.Menu("CopyToolStripMenuItem_Click");
-                Assert.Equal("G01 X1 Y1\nG02 X2\nM30\n", Clipboard.GetText());
+                Assert.Equal("G01 X1 Y1\nG02 X2\nM30", Clipboard.GetText());
                 Clipboard.SetText("N5\r\nN6");
                 ed.Click(2, 0);
                 ed.Menu("PasteToolStripMenuItem_Click");
@@ -119,6 +119,25 @@ namespace Robotics.Tests.HugeTextEditor
                 AssertShows(ed, "G01 X12 Y5", "M30");
                 ed.Menu("CopyToolStripMenuItem_Click");
                 Assert.Equal("X12 ", Clipboard.GetText());
+            }
+        }
+
+        [Fact]
+        public void ADragCopiesALineBreakOnlyWhenItReachesTheNextLine()
+        {
+            using (var ed = Open("G01 X11 Y11 F200\nG02 X10 Y10\nM02\n"))
+            {
+                ed.Click(0, 0, 1, 11);
+                ed.Menu("CopyToolStripMenuItem_Click");
+                Assert.Equal("G01 X11 Y11 F200\nG02 X10 Y10", Clipboard.GetText());
+                ed.Click(0, 12, 0, 16);
+                ed.Menu("CopyToolStripMenuItem_Click");
+                Assert.Equal("F200", Clipboard.GetText());
+                ed.Click(0, 12, 1, 0);
+                ed.Menu("CopyToolStripMenuItem_Click");
+                Assert.Equal("F200\n", Clipboard.GetText());
+                ed.Menu("DeleteToolStripMenuItem_Click");
+                AssertShows(ed, "G01 X11 Y11 G02 X10 Y10", "M02");
             }
         }
 
