@@ -3185,11 +3185,12 @@ namespace HugeTextEditor
                 m_bLinearPos = false;
                 int nPos = -1;
                 string strTemp = "";
-                int nOriginal = (int)m_ptStart.Y;
+                int nOriginal = m_ptStart.Y < nTotalCount ? (int)m_ptStart.Y : 0;
                 int nLastCompare = -1;
                 // Searches from the caret's line and column to the end, then wraps to the first
                 // line and stops on reaching the start line again. A search started on the first
-                // line does not wrap.
+                // line does not wrap, and neither does one from a caret line that an undo took
+                // away past the last line: it starts on the first line.
                 for (int i = nOriginal; i < nTotalCount; )
                 {
                     // The progress bar is updated every 1000 lines.
@@ -4441,7 +4442,8 @@ namespace HugeTextEditor
                 string strTemp = "";
                 string strSel = "";
                 string strReplaceAll = "";
-                int nOriginal = (int)m_ptStart.Y;
+                // As in Search, a caret line past the last line starts on the first line.
+                int nOriginal = m_ptStart.Y < nTotalCount ? (int)m_ptStart.Y : 0;
                 int nLastCompare = -1;
                 m_ptStart.X = 0;
                 m_ptEnd.X = 0;

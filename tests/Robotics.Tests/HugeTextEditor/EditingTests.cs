@@ -212,6 +212,35 @@ namespace Robotics.Tests.HugeTextEditor
         }
 
         [Fact]
+        public void FindAndReplaceSearchAllAfterAnUndoTookTheCaretsLine()
+        {
+            using (var ed = Open("G01 X11 Y11 F200\nG02 X10 Y10\nG00 X0\nG01 X5\nM02\n"))
+            {
+                // An Enter on the empty last line, undone, takes that line away from under the caret.
+                Action undoEnters = () =>
+                {
+                    ed.Key(Keys.Control | Keys.Home);
+                    ed.Click(4, 3);
+                    ed.Key(Keys.Enter);
+                    ed.Key(Keys.Enter);
+                    ed.Key(Keys.Control | Keys.Z);
+                };
+                undoEnters();
+                ed.Answer(() => ed.Call("Search"), Editor.Fill("buttonOK", c => c("textBoxFind").Text = "G0"), Modal.Reply(DialogResult.OK),
+                    Modal.Reply(DialogResult.OK), Modal.Reply(DialogResult.OK), Modal.Reply(DialogResult.OK), Modal.Reply(DialogResult.OK));
+                Assert.Equal("Matches found: 4", ed.Messages.Last());
+                undoEnters();
+                ed.Answer(() => ed.Menu("ReplaceToolStripMenuItem_Click"), Editor.Fill("buttonReplaceAll", c =>
+                {
+                    c("textBoxFind").Text = "G0";
+                    c("textBoxNew").Text = "Q";
+                }), Modal.Reply(DialogResult.OK));
+                Assert.Equal("Replaced 4 time(s).", ed.Messages.Last());
+                Assert.Equal("Q1 X11 Y11 F200\nQ2 X10 Y10\nQ0 X0\nQ1 X5\nM02", ed.Text);
+            }
+        }
+
+        [Fact]
         public void NewDocumentAsksWhileTheCurrentOneHasText()
         {
             using (var ed = Open("G00 X0\nM30\n"))
