@@ -3185,11 +3185,12 @@ namespace HugeTextEditor
                 m_bLinearPos = false;
                 int nPos = -1;
                 string strTemp = "";
-                int nOriginal = (int)m_ptStart.Y;
+                int nOriginal = m_ptStart.Y < nTotalCount ? (int)m_ptStart.Y : 0;
                 int nLastCompare = -1;
                 // Searches from the caret's line and column to the end, then wraps to the first
                 // line and stops on reaching the start line again. A search started on the first
-                // line does not wrap.
+                // line does not wrap, and neither does one from a caret line that an undo took
+                // away past the last line: it starts on the first line.
                 for (int i = nOriginal; i < nTotalCount; )
                 {
                     // The progress bar is updated every 1000 lines.
@@ -3309,9 +3310,10 @@ namespace HugeTextEditor
                 return 0;
         }
         /// <summary>
-        /// Document line of the selection end. A selection ending just after a "\n" counts as the
-        /// line before it. The selection's length is taken from SelectedText here and below:
-        /// Mono's SelectionLength counts each selected line break twice.
+        /// Document line of the selection end. A selection ending just after a "\n" holds that break
+        /// and ends on the next line; a caret just after a "\n" counts as the line before it. The
+        /// selection's length is taken from SelectedText here and below: Mono's SelectionLength
+        /// counts each selected line break twice.
         /// </summary>
         private int GetCurSelLineEnd()
         {
@@ -3323,7 +3325,7 @@ namespace HugeTextEditor
                 if (strTemp[i] == '\n')
                     nEnd++;
             }
-            if (strTemp.Length > 0 && strTemp[strTemp.Length - 1] != '\n')
+            if (strTemp.Length > 0 && (strTemp[strTemp.Length - 1] != '\n' || richTextBoxEditor.SelectedText.Length > 0))
             {
                 nEnd = strTempStrings.Length - 1;
             }
@@ -3352,15 +3354,16 @@ namespace HugeTextEditor
             }
         }
         /// <summary>
-        /// Column of the selection end. Trailing "\n" are trimmed first, so an end right after a
-        /// break gives the previous line's length.
+        /// Column of the selection end, 0 when a selection holds the break before it. For a caret,
+        /// trailing "\n" are trimmed first, so one right after a break gives the previous line's
+        /// length.
         /// </summary>
         private int GetCurSelEndPos()
         {
             if (richTextBoxEditor.SelectionStart + richTextBoxEditor.SelectedText.Length > 0)
             {
                 string strTemp = richTextBoxEditor.Text.Substring(0, richTextBoxEditor.SelectionStart + richTextBoxEditor.SelectedText.Length);
-                string[] strTempStrings = strTemp.TrimEnd(new Char[] { '\n' }).Split(new Char[] { '\n' });
+                string[] strTempStrings = (richTextBoxEditor.SelectedText.Length > 0 ? strTemp : strTemp.TrimEnd(new Char[] { '\n' })).Split(new Char[] { '\n' });
                 if (strTempStrings.Length > 0)
                 {
                     return strTempStrings[strTempStrings.Length - 1].Length;
@@ -3935,8 +3938,9 @@ namespace HugeTextEditor
                         return;
                     }
                 }
-                else if ((int)e.KeyCode == 229)//處理輸入時的IMEkeydown
+                else if ((int)e.KeyCode == 229 || (int)e.KeyCode == 16 || (int)e.KeyCode == 18)//處理輸入時的IMEkeydown
                 {
+                    // Shift (16) and Alt (18) alone type nothing, so the selection stays.
                     e.SuppressKeyPress = true;
                     return;
                 }
@@ -3979,10 +3983,10 @@ namespace HugeTextEditor
             LimitCaret();
         }
         /// <summary>
-        /// While dragging or shift-selecting, m_ptEnd follows the editor selection. Above the
-        /// anchor row it takes the selection start; below it, the selection end. On the anchor's
-        /// row it takes the selection start when the caret is left of the anchor, and the selection
-        /// end otherwise.
+        /// While dragging or shift-selecting, m_ptEnd follows the editor selection. With nothing
+        /// selected, or above the anchor row, it takes the selection start (a caret at a line's
+        /// start stays there); below it, the selection end. On the anchor's row it takes the
+        /// selection start when the caret is left of the anchor, and the selection end otherwise.
         /// </summary>
         private void SetEndPos()
         {
@@ -3990,7 +3994,7 @@ namespace HugeTextEditor
             {
                 Int64 nY = 0;
                 int nX = 0;
-                if (GetCurSelLineStart() + vScrollBar1.Value < m_ptStart.Y)
+                if (GetCurSelLineStart() + vScrollBar1.Value < m_ptStart.Y || richTextBoxEditor.SelectedText.Length == 0)
                 {
                     nY = GetCurSelLineStart() + vScrollBar1.Value;
                     nX = GetCurXPos();
@@ -4192,8 +4196,7 @@ namespace HugeTextEditor
                 {
                     if (GetAString(m_ptStart.Y).Length == m_ptEnd.X)
                     {
-                        strCopy = strCopy + GetAString(m_ptStart.Y).Substring(m_ptStart.X)
-                            + "\n";
+                        strCopy = strCopy + GetAString(m_ptStart.Y).Substring(m_ptStart.X);
                     }
                     else if (m_ptEnd.X != m_ptStart.X)
                     {
@@ -4228,8 +4231,7 @@ namespace HugeTextEditor
                         {
                             if (GetAString(i).Length == m_ptEnd.X)
                             {
-                                strCopy = strCopy + GetAString(i).Substring(0, m_ptEnd.X)
-                                    + "\n";
+                                strCopy = strCopy + GetAString(i).Substring(0, m_ptEnd.X);
                             }
                             else if (m_ptEnd.X < GetAString(i).Length)
                             {
@@ -4440,7 +4442,8 @@ namespace HugeTextEditor
                 string strTemp = "";
                 string strSel = "";
                 string strReplaceAll = "";
-                int nOriginal = (int)m_ptStart.Y;
+                // As in Search, a caret line past the last line starts on the first line.
+                int nOriginal = m_ptStart.Y < nTotalCount ? (int)m_ptStart.Y : 0;
                 int nLastCompare = -1;
                 m_ptStart.X = 0;
                 m_ptEnd.X = 0;
@@ -5058,15 +5061,16 @@ namespace HugeTextEditor
         }
         bool m_bSuppressScroll;
         /// <summary>
-        /// After the mouse capture ends without the left button, the next scroll is cancelled by
-        /// restoring the old value.
+        /// After the mouse capture ends without the left button, the scroll that ends it is
+        /// cancelled by keeping the current value. Under Mono OldValue is -1, and the capture ends
+        /// after the EndScroll of an arrow click, so only an EndScroll is cancelled.
         /// </summary>
         private void vScrollBar1_Scroll(object sender, ScrollEventArgs e)
         {
-            if (m_bSuppressScroll)
+            if (m_bSuppressScroll && e.Type == ScrollEventType.EndScroll)
             {
                 m_bSuppressScroll = false;
-                e.NewValue = e.OldValue;
+                e.NewValue = vScrollBar1.Value;
             }
         }
 

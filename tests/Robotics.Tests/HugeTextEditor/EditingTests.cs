@@ -73,7 +73,7 @@ namespace Robotics.Tests.HugeTextEditor
                 Assert.Equal("X1 Y1\nG0", Clipboard.GetText());
                 ed.Menu("SelAllToolStripMenuItem_Click");
                 ed.Menu("CopyToolStripMenuItem_Click");
-                Assert.Equal("G01 X1 Y1\nG02 X2\nM30\n", Clipboard.GetText());
+                Assert.Equal("G01 X1 Y1\nG02 X2\nM30", Clipboard.GetText());
                 Clipboard.SetText("N5\r\nN6");
                 ed.Click(2, 0);
                 ed.Menu("PasteToolStripMenuItem_Click");
@@ -81,6 +81,63 @@ namespace Robotics.Tests.HugeTextEditor
                 ed.Click(3, 0, 3, 2);
                 ed.Menu("DeleteToolStripMenuItem_Click");
                 AssertShows(ed, "G01 X1 Y1", "G02 X2", "N5", "M30");
+            }
+        }
+
+        [Fact]
+        public void TypingAtALineStartAfterEnterOrAClickKeepsTheLine()
+        {
+            using (var ed = Open("G01 X11 Y11 F200\nG02 X10 Y10\nM02\n"))
+            {
+                ed.Click(0, 7);
+                ed.Key(Keys.Enter);
+                ed.PressShift();
+                ed.Key(Keys.Shift | Keys.X, "X");
+                ed.ReleaseShift();
+                AssertShows(ed, "G01 X11", "X Y11 F200", "G02 X10 Y10", "M02");
+                // Mono raises SelectionChanged while the button of a plain click is down.
+                ed.Click(2, 0, 2, 0);
+                ed.Type("q");
+                AssertShows(ed, "G01 X11", "X Y11 F200", "qG02 X10 Y10", "M02");
+            }
+        }
+
+        [Fact]
+        public void ShiftOrAltAloneKeepsTheSelection()
+        {
+            using (var ed = Open("G01 X12 Y5\nM30\n"))
+            {
+                ed.Click(0, 4);
+                ed.PressShift();
+                for (int i = 0; i < 3; i++)
+                    ed.Key(Keys.Shift | Keys.Right);
+                ed.ReleaseShift();
+                ed.Key(Keys.Menu | Keys.Alt);
+                ed.PressShift();
+                ed.Key(Keys.Shift | Keys.Right);
+                ed.ReleaseShift();
+                AssertShows(ed, "G01 X12 Y5", "M30");
+                ed.Menu("CopyToolStripMenuItem_Click");
+                Assert.Equal("X12 ", Clipboard.GetText());
+            }
+        }
+
+        [Fact]
+        public void ADragCopiesALineBreakOnlyWhenItReachesTheNextLine()
+        {
+            using (var ed = Open("G01 X11 Y11 F200\nG02 X10 Y10\nM02\n"))
+            {
+                ed.Click(0, 0, 1, 11);
+                ed.Menu("CopyToolStripMenuItem_Click");
+                Assert.Equal("G01 X11 Y11 F200\nG02 X10 Y10", Clipboard.GetText());
+                ed.Click(0, 12, 0, 16);
+                ed.Menu("CopyToolStripMenuItem_Click");
+                Assert.Equal("F200", Clipboard.GetText());
+                ed.Click(0, 12, 1, 0);
+                ed.Menu("CopyToolStripMenuItem_Click");
+                Assert.Equal("F200\n", Clipboard.GetText());
+                ed.Menu("DeleteToolStripMenuItem_Click");
+                AssertShows(ed, "G01 X11 Y11 G02 X10 Y10", "M02");
             }
         }
 
@@ -151,6 +208,35 @@ namespace Robotics.Tests.HugeTextEditor
                 }), Modal.Reply(DialogResult.OK));
                 Assert.Equal("Replaced 2 time(s).", ed.Messages.Last());
                 AssertShows(ed, "G01 Z1", "G01 Y2", "G00 Z3");
+            }
+        }
+
+        [Fact]
+        public void FindAndReplaceSearchAllAfterAnUndoTookTheCaretsLine()
+        {
+            using (var ed = Open("G01 X11 Y11 F200\nG02 X10 Y10\nG00 X0\nG01 X5\nM02\n"))
+            {
+                // An Enter on the empty last line, undone, takes that line away from under the caret.
+                Action undoEnters = () =>
+                {
+                    ed.Key(Keys.Control | Keys.Home);
+                    ed.Click(4, 3);
+                    ed.Key(Keys.Enter);
+                    ed.Key(Keys.Enter);
+                    ed.Key(Keys.Control | Keys.Z);
+                };
+                undoEnters();
+                ed.Answer(() => ed.Call("Search"), Editor.Fill("buttonOK", c => c("textBoxFind").Text = "G0"), Modal.Reply(DialogResult.OK),
+                    Modal.Reply(DialogResult.OK), Modal.Reply(DialogResult.OK), Modal.Reply(DialogResult.OK), Modal.Reply(DialogResult.OK));
+                Assert.Equal("Matches found: 4", ed.Messages.Last());
+                undoEnters();
+                ed.Answer(() => ed.Menu("ReplaceToolStripMenuItem_Click"), Editor.Fill("buttonReplaceAll", c =>
+                {
+                    c("textBoxFind").Text = "G0";
+                    c("textBoxNew").Text = "Q";
+                }), Modal.Reply(DialogResult.OK));
+                Assert.Equal("Replaced 4 time(s).", ed.Messages.Last());
+                Assert.Equal("Q1 X11 Y11 F200\nQ2 X10 Y10\nQ0 X0\nQ1 X5\nM02", ed.Text);
             }
         }
 
