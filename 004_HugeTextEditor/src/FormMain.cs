@@ -110,6 +110,11 @@ namespace HugeTextEditor
             {
                 components.Dispose();
             }
+            // The document's reader holds the file open; a host that closes the editor frees it here.
+            if (disposing && m_CurStream != null)
+            {
+                m_CurStream.Close();
+            }
             base.Dispose(disposing);
         }
 
@@ -2672,7 +2677,7 @@ namespace HugeTextEditor
                 else
                     m_nTotalLines++;
                 // This reader stays open for the life of the document, because every unedited line
-                // is read through it. InitialAll and SaveFile close it.
+                // is read through it. InitialAll, SaveFile and Dispose close it.
                 m_CurStream = new StreamReader(strName, Encoding.Default);
                 // When loading was cancelled, the partial index is discarded and the document is
                 // left empty and unnamed, so that a later save cannot overwrite the file.

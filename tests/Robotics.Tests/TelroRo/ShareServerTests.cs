@@ -175,6 +175,26 @@ namespace Robotics.Tests.TelroRo
                 }
             });
         }
+        [Fact]
+        public void FileClosedInTheEditorCanBeFed()
+        {
+            Ui.Run(() =>
+            {
+                using (Bench b = new Bench())
+                {
+                    File.WriteAllText(b.Local("O1"), "N10 G01 X1\r\nN20 M30\r\n");
+                    b.RefreshPcView();
+                    b.ServeOnLoopback();
+                    Share(b, "O1");
+                    Ui.Select(b.PcView, "O1");
+                    using (Ui.Answer("HugeTextEditor.FormMain", editor => editor.Close(), null, true))
+                        Ui.Handler(b.Form, "buttonEdit_Click");
+                    using (CncClient cnc = new CncClient(b.PcPort))
+                        Assert.Equal("N10 G01 X1\r\nN20 M30\r\n", Encoding.ASCII.GetString(cnc.Feed("N:\\O1", 0, null) ?? new byte[0]));
+                }
+            });
+        }
+
         /// <summary>Deletes this entry of the PC view, answering Yes; the messages shown are returned.</summary>
         static List<string> DeleteLocal(Bench b, string name)
         {
