@@ -314,8 +314,9 @@ namespace TelroRo
                 if (parent.Parent != null)
                 {
                     // The path is normalised to end with exactly one backslash, because child
-                    // names are appended to it directly.
-                    m_strCurLocalShareDir = parent.Parent.FullName.TrimEnd(new char[] { '\\' }) + "\\";
+                    // names are appended to it directly; a root keeps its own ("/" under Mono).
+                    string strParent = parent.Parent.FullName;
+                    m_strCurLocalShareDir = strParent.EndsWith("/") ? strParent : strParent.TrimEnd(new char[] { '\\' }) + "\\";
                     UpdateLocalListView(listViewLocalShare, m_strCurLocalShareDir);
                 }
                 else

@@ -145,6 +145,16 @@ namespace Robotics.Tests.TelroRo
                     Ui.Handler(app.Form, "buttonUnshare_Click");
                     Assert.Equal(new[] { "sub" }, Ui.Texts(shared));
                     Assert.Single(File.ReadAllLines(Path.Combine(App.StartupPath, "SharedList.lst")));
+
+                    // Up from a top folder reaches the root ("/" under Mono), and a folder is entered from there.
+                    string root = Path.GetPathRoot(dir), top = dir.Substring(root.Length).Split('/', '\\')[0];
+                    Ui.Set(app.Form, "m_strCurLocalShareDir", root + top + "\\");
+                    Ui.Handler(app.Form, "buttonLocalShareParent_Click");
+                    Assert.Equal(root, app.Control<TextBox>("textBoxLocalShare").Text);
+                    local = app.Control<ListView>("listViewLocalShare");
+                    Ui.Select(local, top);
+                    Ui.Call(app.Form, "listViewLocalShare_MouseDoubleClick", local, new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
+                    Assert.Equal(root + top + "\\", Ui.Get<string>(app.Form, "m_strCurLocalShareDir"));
                 }
             });
             Directory.Delete(dir, true);
