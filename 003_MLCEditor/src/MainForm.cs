@@ -628,6 +628,8 @@ namespace MLCEditor
                     this.tabControl1.Visible = true;
                 }
             }
+            // Without a project the project's commands start off.
+            UpdateState();
         }
 
         private void MmCmtWin_Click(object sender, System.EventArgs e)

@@ -36,6 +36,17 @@ namespace Robotics.Tests.MLCEditor
         }
 
         [Fact]
+        public void BeforeAnyProjectTheProjectButtonsAreOff()
+        {
+            Ui.Run(form =>
+            {
+                // Clicked with no ladder to take the instruction, LD ended the program.
+                Assert.False(form.tsbLD.Enabled || form.BnSave.Enabled || form.BnOnline.Enabled || form.BnFindNext.Enabled);
+                Assert.True(form.BnNew.Enabled && form.BnOpen.Enabled);
+            });
+        }
+
+        [Fact]
         public void NewProjectOpensAnEmptyLadderAndTheProjectTree()
         {
             Ui.Run(form =>
