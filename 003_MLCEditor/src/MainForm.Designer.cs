@@ -1152,6 +1152,8 @@ namespace MLCEditor
             // 
             resources.ApplyResources(this.tbSearchText, "tbSearchText");
             this.tbSearchText.Name = "tbSearchText";
+            // Mono sizes a toolbar text box by its text: empty, it got no width and was never shown.
+            this.tbSearchText.TextBox.MinimumSize = this.tbSearchText.Size;
             // 
             // BnFindNext
             // 

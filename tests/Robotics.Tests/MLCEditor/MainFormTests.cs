@@ -47,6 +47,18 @@ namespace Robotics.Tests.MLCEditor
         }
 
         [Fact]
+        public void SearchBoxIsShownOnTheToolbarAtItsWidth()
+        {
+            Ui.Run(form =>
+            {
+                TextBox box = form.tbSearchText.TextBox;
+                Assert.True(box.Visible && box.IsHandleCreated);
+                Assert.Equal(new Size(100, 25), form.tbSearchText.Size);
+                Assert.Equal(form.tbSearchText.Bounds, box.Bounds);
+            });
+        }
+
+        [Fact]
         public void NewProjectOpensAnEmptyLadderAndTheProjectTree()
         {
             Ui.Run(form =>
