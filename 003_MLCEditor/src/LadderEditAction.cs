@@ -5213,7 +5213,7 @@ namespace MLCEditor
 
                     if ((LdData.LdMem[i * linesize] & 0xF0) == Dcorvline)//跳過註解串列
                     {
-                        i++;
+                        i++; j = 0;
                         continue;
                     }
 

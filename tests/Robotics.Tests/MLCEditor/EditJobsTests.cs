@@ -233,6 +233,29 @@ namespace Robotics.Tests.MLCEditor
         }
 
         [Fact]
+        public void CommentTableTicksTheDevicesOfTheRowUnderASegmentComment()
+        {
+            Ui.Run(form =>
+            {
+                Ui.NewProject(form);
+                Ladder ld = form.LDB;
+                Ui.Answer<CommandEditDialog>(d =>
+                {
+                    d.tb_InputCmd.Text = "Pump";
+                    d.AcceptButton.PerformClick();
+                });
+                form.MmBkCmt.PerformClick();
+                Put(ld, 1, 0, "LD X7");
+                Put(ld, 1, 5, "OUT Y7");
+                form.MmCmtWin.PerformClick();
+                TabControl tabs = Ui.Find<TabControl>(form.MdiChildren.Single(f => f is DeviceCommentForm), "tabControl1");
+                Assert.Equal(true, ((DataGridView)tabs.TabPages[0].Controls[0])[0, 7].Value);
+                tabs.SelectedIndex = 1;
+                Assert.Equal(true, ((DataGridView)tabs.TabPages[1].Controls[0])[0, 7].Value);
+            });
+        }
+
+        [Fact]
         public void SearchBoxAndFindReplaceDialogFindDevicesAndInstructionsAndReplaceEverywhere()
         {
             Ui.Run(form =>
