@@ -1337,7 +1337,7 @@ namespace MLCEditor
                 {
                     string symbol = Device.CmdTokenToDeviceName(words[i]);
                     if (Comment.IsSetUserDefineName(ref symbol))
-                        words[i] = symbol;
+                        words[i] = words[i].Replace(Device.CmdTokenToDeviceName(words[i]), symbol);
                 }
                 text = string.Join(" ", words);
             }

@@ -172,6 +172,25 @@ namespace Robotics.Tests.MLCEditor
             });
         }
 
+        [Fact]
+        public void ShownSymbolsKeepTheDigitsOfABitGroup()
+        {
+            Ui.Run(form =>
+            {
+                Ui.NewProject(form);
+                Ladder ld = form.LDB;
+                foreach (string line in new[] { "LD X1", "MOV K4X0 D6", "LD X1", "MOV K2X0 D6" })
+                    Assert.True(ld.InstructionCommandInput(line));
+                ld.Comment.SetUserDefineName("X0", "StartBtn");
+                form.BnSymDisp.PerformClick();
+                // The two rows differ only in K4 and K2, which must stay before the symbol.
+                Bitmap bmp = Render(form);
+                Rectangle row = new Rectangle(ld.whorzlen, 0, bmp.Width - ld.whorzlen, ld.wvertlen);
+                Rectangle next = new Rectangle(row.X, ld.wvertlen, row.Width, row.Height);
+                Assert.NotEqual(Pixels(bmp.Clone(row, bmp.PixelFormat)), Pixels(bmp.Clone(next, bmp.PixelFormat)));
+            });
+        }
+
         private static Bitmap Render(MainForm form)
         {
             Bitmap bmp = new Bitmap(form.LdForm.ClientSize.Width, form.LdForm.ClientSize.Height);
