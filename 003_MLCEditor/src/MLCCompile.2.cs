@@ -37,6 +37,8 @@ namespace MLCEditor
         public bool LadderCompile()
         {
 
+            // Each compile's messages replace those of the last one.
+            MainForm.Control.lb_OutputMsg.Items.Clear();
             LDB.DisableLadderBlock();
             // Undo points are saved before compiling because a successful compile rewrites the
             // ladder memory.

@@ -103,6 +103,7 @@ namespace MLCEditor
             MainStatusStrip_MachineItem_Update(-1);
             MainStatusStrip_MonitorItem_SetAction("");
             tslCursorItem.Text = "";
+            lb_OutputMsg.Items.Clear();
             UpdateState();
         }
 

@@ -202,6 +202,33 @@ namespace Robotics.Tests.MLCEditor
         }
 
         [Fact]
+        public void TheCompileOnSaveReplacesTheListAndAnotherProjectClearsIt()
+        {
+            Run(form =>
+            {
+                string path = MainData.OpenFilePath;
+                try
+                {
+                    Write(form.LDB, new[] { null, "LD X0", "OUT Y0" }, new[] { null, "LD X1", "OUT Y0" });
+                    Compile(form);
+                    // After an edit, Save compiles again.
+                    Write(form.LDB, new[] { null, "LD X2" });
+                    using (Boxes.Answer("MessageBoxForm", box => Boxes.Click(box, "OK")))
+                    {
+                        Assert.True(form.SaveFile());
+                        Assert.Equal(1, form.lb_OutputMsg.Items.Count);
+                        Ui.NewProject(form);
+                    }
+                    Assert.Equal(0, form.lb_OutputMsg.Items.Count);
+                }
+                finally
+                {
+                    ProjectFileTests.Delete(path);
+                }
+            });
+        }
+
+        [Fact]
         public void EveryErrorCodeTheCompileReportsHasItsText()
         {
             foreach (string code in new[] { "C401", "C403", "C404", "C405", "C406" })
