@@ -125,17 +125,6 @@ namespace MLCEditor
 
         private int Upload(CNCNetLib.CNCInfoClass pCNCinfo)
         {
-            // CNC write permission attestation.
-            if (pCNCinfo.Check_current_permission((ushort)16) != 0)
-            {
-                formPassword frmPassword = new formPassword(pCNCinfo);
-                DialogResult result = frmPassword.ShowDialog(this);
-                frmPassword.Dispose();
-                if (result != DialogResult.OK)
-                {
-                    return ErrPermission;
-                }
-            }
             string strBase = MainData.OpenFilePath.Substring(0, MainData.OpenFilePath.Length - Path.GetExtension(MainData.OpenFilePath).Length);
             string strLad = strBase + ".LAD";
             string strLcm = strBase + ".LCM";
@@ -149,6 +138,17 @@ namespace MLCEditor
 
         private int Download(CNCNetLib.CNCInfoClass pCNCinfo)
         {
+            // CNC write permission attestation.
+            if (pCNCinfo.Check_current_permission((ushort)16) != 0)
+            {
+                formPassword frmPassword = new formPassword(pCNCinfo);
+                DialogResult result = frmPassword.ShowDialog(this);
+                frmPassword.Dispose();
+                if (result != DialogResult.OK)
+                {
+                    return ErrPermission;
+                }
+            }
             string strBase = Path.GetTempFileName();
             File.Delete(strBase);
             strBase = strBase.Substring(0, strBase.LastIndexOf('.'));

@@ -4,9 +4,10 @@ using System.Windows.Forms;
 namespace MLCEditor
 {
     /// <summary>
-    /// Asks for the controller password when the controller refuses the write permission, and
-    /// hands it to the controller over the open connection. A wrong password is refused with a
-    /// message and the dialog stays open; OK closes it once the controller has unlocked writing.
+    /// Asks for the controller password when the controller refuses permission 16, which reading
+    /// its program needs, and hands it to the controller over the open connection. A wrong
+    /// password is refused with a message and the dialog stays open; OK closes it once the
+    /// controller has granted the permission.
     /// </summary>
     public partial class formPassword : Form
     {

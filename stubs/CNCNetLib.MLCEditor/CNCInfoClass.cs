@@ -1,8 +1,8 @@
 // Stand-in for the maker's controller library CNCNetLib (as 003_MLCEditor calls it): one
-// connection to the simulated controller (SimController) for program transfer and its write
-// permission. Return codes: 0 ok, -1 unreachable or not connected, -2 file error, -3 permission
-// refused or wrong password, -4 no program on the controller, -5 bad argument, -6 another
-// transfer connection is open.
+// connection to the simulated controller (SimController) for program transfer and the
+// permission (16) that reading the program needs. Return codes: 0 ok, -1 unreachable or not
+// connected, -2 file error, -3 permission refused or wrong password, -4 no program on the
+// controller, -5 bad argument, -6 another transfer connection is open.
 using System;
 using System.Net;
 
@@ -75,10 +75,9 @@ namespace CNCNetLib
         //PC -> CNC; 空路径 = 不传该文件
         public int UPLOAD_MLC(string strGmcFile, string strLadFile, string strLcmFile)
         {
-            int iErr = Check_current_permission(SimController.WritePermission);
-            if (iErr != SimController.OK)
+            if (!m_bConnect)
             {
-                return iErr;
+                return SimController.ErrConnect;
             }
             return SimController.StoreProgram(strGmcFile, strLadFile, strLcmFile);
         }
@@ -86,14 +85,15 @@ namespace CNCNetLib
         //CNC -> PC
         public int DOWNLOAD_MLC(string strGmcFile, string strLadFile, string strLcmFile)
         {
-            if (!m_bConnect)
+            int iErr = Check_current_permission(SimController.WritePermission);
+            if (iErr != SimController.OK)
             {
-                return SimController.ErrConnect;
+                return iErr;
             }
             return SimController.FetchProgram(strGmcFile, strLadFile, strLcmFile);
         }
 
-        //0 = 连接拥有 usMode 的全部权限 (16 = 写入)
+        //0 = 连接拥有 usMode 的全部权限 (16 = 读取控制器的程序)
         public int Check_current_permission(ushort usMode)
         {
             if (!m_bConnect)

@@ -10,7 +10,7 @@ namespace CNCNetLib
 {
     /// <summary>
     /// User rights of a connection; the values share the bit space of
-    /// CNCInfoClass.Check_current_permission (16 = write).
+    /// CNCInfoClass.Check_current_permission (16 = read the program).
     /// </summary>
     public enum Permission
     {

@@ -26,8 +26,8 @@ namespace CNCNetLib
         public const string Address = "127.0.0.1";
         public const string Name = "SIMCNC";
         /// <summary>
-        /// Permission bit of Check_current_permission for writing the program; Permission values
-        /// share this bit space.
+        /// Permission bit of Check_current_permission (the editor's "CNC write permission") that
+        /// reading the program from the controller needs; Permission values share this bit space.
         /// </summary>
         public const int WritePermission = 16;
         public const int RunStopMBit = 2978;
@@ -42,7 +42,7 @@ namespace CNCNetLib
         private const string SettingsFile = "Controller.ini";
         private const string DefaultSettings =
             "; Simulated controller of the CNCNetLib stand-in for 003_MLCEditor (stubs/CNCNetLib.MLCEditor).\r\n" +
-            "; Permission: rights granted to a new connection, added up: 1 = I/O monitor, 16 = write (program upload).\r\n" +
+            "; Permission: rights granted to a new connection, added up: 1 = I/O monitor, 16 = read the program (download).\r\n" +
             "; Password: unlocks further rights for one connection (CNCInfoClass.UnLockPermission).\r\n" +
             "Permission=1\r\nPassword=0000\r\n";
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using MLCEditor;
 using Xunit;
@@ -105,7 +106,7 @@ namespace Robotics.Tests.MLCEditor
         }
 
         [Fact]
-        public void TransferToALockedControllerTakesItsPasswordAndRefusesAWrongOne()
+        public void TransferWritesToALockedControllerAndReadsFromItWithItsPassword()
         {
             Ui.Run(form =>
             {
@@ -114,6 +115,10 @@ namespace Robotics.Tests.MLCEditor
                     string path = SavedProgram(form);
                     try
                     {
+                        Ui.Answer<TransferForm>(d => d.AcceptButton.PerformClick());
+                        form.BnWritePLC.PerformClick();
+                        Assert.Equal(File.ReadAllBytes(path), File.ReadAllBytes(Stored(cnc, ".gmc")));
+
                         List<string> seen = new List<string>();
                         Ui.Answer<TransferForm>(d =>
                         {
@@ -129,9 +134,10 @@ namespace Robotics.Tests.MLCEditor
                             });
                             d.AcceptButton.PerformClick();
                         });
-                        form.BnWritePLC.PerformClick();
+                        form.BnReadPLC.PerformClick();
                         Assert.Equal(new[] { "Operation is not allowed" }, seen);
-                        Assert.Equal(File.ReadAllBytes(path), File.ReadAllBytes(Stored(cnc, ".gmc")));
+                        Assert.NotEqual(path, MainData.OpenFilePath);
+                        Assert.NotNull(form.LDB);
                     }
                     finally
                     {
@@ -166,20 +172,9 @@ namespace Robotics.Tests.MLCEditor
                         byte[] gmc = File.ReadAllBytes(path);
                         List<string> seen = new List<string>();
 
-                        // Without the write right the controller refuses the upload.
-                        Dialog<FormNetwork>(form.networkToolStripMenuItem.PerformClick, d =>
-                        {
-                            Search(d);
-                            using (Boxes(seen, "OK"))
-                                Ui.Find<Button>(d, "btnUpload").PerformClick();
-                            Ui.Find<Button>(d, "btnCancel").PerformClick();
-                        });
-                        Assert.Equal(new[] { "-3" }, seen);
-                        Assert.Null(Stored(cnc, ".gmc"));
-
-                        // With it, a changed project that is not saved first uploads as saved;
-                        // the window keeps the controller for the next time.
-                        cnc.Permit(17);
+                        // A locked controller takes the upload; a changed project that is not
+                        // saved first uploads as saved; the window keeps the controller for the
+                        // next time.
                         MainData.DataChangeFg = true;
                         for (int i = 0; i < 2; i++)
                         {
@@ -200,13 +195,17 @@ namespace Robotics.Tests.MLCEditor
                         }
                         Assert.True(File.Exists(Path.Combine(StartupFiles.StartupPath, "NetworkInfo.xml")));
 
-                        // Download asks the password of a locked controller, refuses a wrong
-                        // one, and opens the controller's program as the project.
-                        cnc.Permit(1);
+                        // Download asks the password of the locked controller: without it the
+                        // controller refuses, a wrong one is refused, and with it the
+                        // controller's program opens as the project.
                         seen.Clear();
                         Dialog<FormNetwork>(form.networkToolStripMenuItem.PerformClick, d =>
                         {
                             Assert.Equal("SIMCNC\\127.0.0.1", Ui.Find<ComboBox>(d, "cbCNCIP").Text);
+                            Ui.Answer<formPassword>(p => p.CancelButton.PerformClick());
+                            using (Boxes(seen, "No", "OK"))
+                                Ui.Find<Button>(d, "btnDownload").PerformClick();
+                            Assert.Null(form.LDB);
                             Ui.Answer<formPassword>(p =>
                             {
                                 TextBox pwd = Ui.Find<TextBox>(p, "tbPassword");
@@ -216,11 +215,10 @@ namespace Robotics.Tests.MLCEditor
                                 pwd.Text = OnlineTests.Controller.Password;
                                 p.AcceptButton.PerformClick();
                             });
-                            using (Boxes(seen, "No", "OK"))
+                            using (Boxes(seen, "OK"))
                                 Ui.Find<Button>(d, "btnDownload").PerformClick();
                         });
-                        Assert.Equal(2, seen.Count);
-                        Assert.Equal("Operation is not allowed", seen[1]);
+                        Assert.Equal(new[] { "-3", "Operation is not allowed" }, seen.Skip(1));
                         Assert.NotNull(form.LDB);
                         Assert.Equal(".GMC", Path.GetExtension(MainData.OpenFilePath));
                         // Without "ladder and comments" the ladder is rebuilt from the code.
