@@ -36,6 +36,29 @@ namespace Robotics.Tests.MLCEditor
         }
 
         [Fact]
+        public void BeforeAnyProjectTheProjectButtonsAreOff()
+        {
+            Ui.Run(form =>
+            {
+                // Clicked with no ladder to take the instruction, LD ended the program.
+                Assert.False(form.tsbLD.Enabled || form.BnSave.Enabled || form.BnOnline.Enabled || form.BnFindNext.Enabled);
+                Assert.True(form.BnNew.Enabled && form.BnOpen.Enabled);
+            });
+        }
+
+        [Fact]
+        public void SearchBoxIsShownOnTheToolbarAtItsWidth()
+        {
+            Ui.Run(form =>
+            {
+                TextBox box = form.tbSearchText.TextBox;
+                Assert.True(box.Visible && box.IsHandleCreated);
+                Assert.Equal(new Size(100, 25), form.tbSearchText.Size);
+                Assert.Equal(form.tbSearchText.Bounds, box.Bounds);
+            });
+        }
+
+        [Fact]
         public void NewProjectOpensAnEmptyLadderAndTheProjectTree()
         {
             Ui.Run(form =>
@@ -146,6 +169,25 @@ namespace Robotics.Tests.MLCEditor
                 Assert.NotEqual(Pixels(plain), Pixels(Render(form)));
                 form.BnSymDisp.PerformClick();
                 Assert.False(MainData.bShowUserDefDevFlag);
+            });
+        }
+
+        [Fact]
+        public void ShownSymbolsKeepTheDigitsOfABitGroup()
+        {
+            Ui.Run(form =>
+            {
+                Ui.NewProject(form);
+                Ladder ld = form.LDB;
+                foreach (string line in new[] { "LD X1", "MOV K4X0 D6", "LD X1", "MOV K2X0 D6" })
+                    Assert.True(ld.InstructionCommandInput(line));
+                ld.Comment.SetUserDefineName("X0", "StartBtn");
+                form.BnSymDisp.PerformClick();
+                // The two rows differ only in K4 and K2, which must stay before the symbol.
+                Bitmap bmp = Render(form);
+                Rectangle row = new Rectangle(ld.whorzlen, 0, bmp.Width - ld.whorzlen, ld.wvertlen);
+                Rectangle next = new Rectangle(row.X, ld.wvertlen, row.Width, row.Height);
+                Assert.NotEqual(Pixels(bmp.Clone(row, bmp.PixelFormat)), Pixels(bmp.Clone(next, bmp.PixelFormat)));
             });
         }
 
