@@ -4981,7 +4981,7 @@ namespace MLCEditor
             int i, j;
             int tableTop = 0, tableSize = 0;
             #region 初始化參數
-            if (LDB.LadLineEnd == 0) return resultint;
+            if (LDB.LadLineEnd == 0 && isEmptyLine(0)) return resultint;
             if (srchX > LDB.LadLineEnd)
                 srchX = (int)LDB.LadLineEnd;
             j = srchY;
@@ -5032,7 +5032,7 @@ namespace MLCEditor
                     }
                     if ((LdData.LdMem[i * linesize] & 0xF0) == Dcorvline)//跳過註解串列
                     {
-                        i++;
+                        i++; j = 0;
                         continue;
                     }
 
@@ -5160,7 +5160,7 @@ namespace MLCEditor
             List<TokenInformation> srchInfo = new List<TokenInformation>();
             int tableTop = 0, tableSize = 0;
             #region 初始化參數
-            if (LDB.LadLineEnd == 0) return resultint;
+            if (LDB.LadLineEnd == 0 && isEmptyLine(0)) return resultint;
             foreach (string info in srchList)
             {
                 TokenInformation tstruct = ConvertDevStringtoTokenInformation(info);
@@ -5368,7 +5368,7 @@ namespace MLCEditor
             bool resultint = false;
             bool isSpecialFuncCmd = false;
             bool isCirculation = false;
-            if (LDB.LadLineEnd == 0) return false;
+            if (LDB.LadLineEnd == 0 && isEmptyLine(0)) return false;
             ushort ptCode;
             ushort ptCodeExtra;
             int targetno = 0xFF;

@@ -256,6 +256,48 @@ namespace Robotics.Tests.MLCEditor
         }
 
         [Fact]
+        public void SearchesFindTheDevicesOfAOneRowLadderAndOfTheRowUnderACommentFromAnyColumn()
+        {
+            Ui.Run(form =>
+            {
+                Ui.NewProject(form);
+                Ladder ld = form.LDB;
+                Put(ld, 0, 0, "LD X4");
+                Put(ld, 0, 5, "OUT Y4");
+                form.MmCmtWin.PerformClick();
+                TabControl tabs = Ui.Find<TabControl>(form.MdiChildren.Single(f => f is DeviceCommentForm), "tabControl1");
+                Assert.Equal(true, ((DataGridView)tabs.TabPages[0].Controls[0])[0, 4].Value);
+                form.LdForm.Activate();
+                form.MmRep.PerformClick();
+                SearchDialog dialog = (SearchDialog)Application.OpenForms.Cast<Form>().Single(f => f is SearchDialog);
+                Ui.Find<RadioButton>(dialog, "rbInstruction").Checked = true;
+                Ui.Find<ComboBox>(dialog, "cbInstruction").SelectedItem = "OUT";
+                Ui.Find<Button>(dialog, "btnFind").PerformClick();
+                Assert.Equal(new Point(0, 45), new Point(ld.mem_x, ld.mem_y));
+                dialog.Close();
+
+                // The dialog's find from the comment row's column 5 reaches X7 at the next row's start.
+                Ui.Answer<CommandEditDialog>(d =>
+                {
+                    d.tb_InputCmd.Text = "Pump";
+                    d.AcceptButton.PerformClick();
+                });
+                form.LdForm.Activate();
+                ld.MoveCurrsortoPostion(2, 0);
+                form.MmBkCmt.PerformClick();
+                Put(ld, 3, 0, "LD X7");
+                Put(ld, 3, 5, "OUT Y7");
+                ld.MoveCurrsortoPostion(2, 5);
+                form.MmRep.PerformClick();
+                dialog = (SearchDialog)Application.OpenForms.Cast<Form>().Single(f => f is SearchDialog);
+                Ui.Find<TextBox>(dialog, "tbFind").Text = "X7";
+                Ui.Find<Button>(dialog, "btnFind").PerformClick();
+                Assert.Equal(new Point(3, 0), new Point(ld.mem_x, ld.mem_y));
+                dialog.Close();
+            });
+        }
+
+        [Fact]
         public void SearchBoxAndFindReplaceDialogFindDevicesAndInstructionsAndReplaceEverywhere()
         {
             Ui.Run(form =>
