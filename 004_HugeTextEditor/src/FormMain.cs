@@ -1422,7 +1422,11 @@ namespace HugeTextEditor
                         // Removing added lines: the start line is kept up to nStartX and the end
                         // line from nEndX, the two are joined, and then the nCount - 2 lines
                         // between them are dropped. If the joined start line ends up empty, it is
-                        // removed as well.
+                        // removed as well where the step added it alone (an Enter in an empty
+                        // document has no end line) or ends past column 0, as a paste's does (a
+                        // paste on an empty line records a delete step that puts it back). An Enter
+                        // on an empty line, whose step ends at column 0, keeps that line.
+                        bool bAlone = nEndY >= GetStringCount();
                         for (int i = 0; i < nCount - 1; i++)
                         {
                             if (i == 0)
@@ -1457,7 +1461,7 @@ namespace HugeTextEditor
                             }
                             if (i == nCount - 2)
                             {
-                                if (GetAString(nStartY) == "")
+                                if (GetAString(nStartY) == "" && (bAlone || nEndX != 0))
                                     StringRemoveAt((int)nStartY);
                             }
                         }

@@ -168,6 +168,23 @@ namespace Robotics.Tests.HugeTextEditor
         }
 
         [Fact]
+        public void UndoOfEnterOnAnEmptyLineTakesOnlyTheNewLine()
+        {
+            using (var ed = Open("G01 X11 Y11 F200\n\nM02\n\n"))
+            {
+                ed.Click(1, 0);
+                ed.Key(Keys.Enter);
+                ed.Key(Keys.Control | Keys.Z);
+                AssertShows(ed, "G01 X11 Y11 F200", "", "M02", "");
+                ed.Click(2, 3);
+                ed.Key(Keys.Enter);
+                ed.Key(Keys.Enter);
+                ed.Key(Keys.Control | Keys.Z);
+                AssertShows(ed, "G01 X11 Y11 F200", "", "M02", "", "");
+            }
+        }
+
+        [Fact]
         public void FindAsksAtEachHitAndCountsAndReplaceHonoursCase()
         {
             using (var ed = Open("G01 x1\nG01 X2\nG00 X3\n"))
@@ -216,7 +233,7 @@ namespace Robotics.Tests.HugeTextEditor
         {
             using (var ed = Open("G01 X11 Y11 F200\nG02 X10 Y10\nG00 X0\nG01 X5\nM02\n"))
             {
-                // An Enter on the empty last line, undone, takes that line away from under the caret.
+                // Two Enters after the last line, one undone, leave the caret on an empty line at the end.
                 Action undoEnters = () =>
                 {
                     ed.Key(Keys.Control | Keys.Home);
@@ -236,7 +253,7 @@ namespace Robotics.Tests.HugeTextEditor
                     c("textBoxNew").Text = "Q";
                 }), Modal.Reply(DialogResult.OK));
                 Assert.Equal("Replaced 4 time(s).", ed.Messages.Last());
-                Assert.Equal("Q1 X11 Y11 F200\nQ2 X10 Y10\nQ0 X0\nQ1 X5\nM02", ed.Text);
+                Assert.Equal("Q1 X11 Y11 F200\nQ2 X10 Y10\nQ0 X0\nQ1 X5\nM02\n\n", ed.Text);
             }
         }
 
