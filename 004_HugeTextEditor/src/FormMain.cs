@@ -3478,7 +3478,7 @@ namespace HugeTextEditor
                 else if (m_ptStart.Y > 0)
                 {
                     m_ptStart.Y--;
-                    m_ptStart.X = GetCurSelEndPos();
+                    m_ptStart.X = GetAString(m_ptStart.Y).Length;
                     m_ptEnd.X = 0;
                     PushToUndoList(true, m_ptStart, m_ptEnd, -1, false);
                     MergeString(m_ptStart.Y, m_ptStart.Y + 1);

@@ -185,6 +185,20 @@ namespace Robotics.Tests.HugeTextEditor
         }
 
         [Fact]
+        public void UndoOfBackspaceAfterTwoEntersAtTheEndPutsTheLineBack()
+        {
+            using (var ed = Open("G01 X11 Y11 F200\nM02\n"))
+            {
+                ed.Click(1, 3);
+                ed.Key(Keys.Enter);
+                ed.Key(Keys.Enter);
+                ed.Key(Keys.Back);
+                ed.Menu("UndoToolStripMenuItem_Click");
+                AssertShows(ed, "G01 X11 Y11 F200", "M02", "", "");
+            }
+        }
+
+        [Fact]
         public void FindAsksAtEachHitAndCountsAndReplaceHonoursCase()
         {
             using (var ed = Open("G01 x1\nG01 X2\nG00 X3\n"))
