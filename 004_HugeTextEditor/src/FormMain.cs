@@ -3953,9 +3953,16 @@ namespace HugeTextEditor
                     e.SuppressKeyPress = true;
                     return;
                 }
-                else
+                else if ((int)e.KeyCode == 36 || (int)e.KeyCode == 35)  //VK_HOME, VK_END
                 {
-                    // Any other key types over the selection. The selection is deleted in the
+                    // Home and End type nothing: as Left and Right, they only move the caret.
+                    if (!m_bShiftDown)
+                        SyncCaret();
+                }
+                else if ((int)e.KeyCode != 27 && (int)e.KeyCode != 45 && ((int)e.KeyCode < 112 || (int)e.KeyCode > 135))
+                {
+                    // Any other key but Escape (27), Insert (45) and F1 to F24 (112 to 135), which
+                    // type nothing, types over the selection. The selection is deleted in the
                     // model first, then the control inserts the character and TextChanged records
                     // it.
                     if (m_bShiftDown)

@@ -199,6 +199,20 @@ namespace Robotics.Tests.HugeTextEditor
         }
 
         [Fact]
+        public void KeysThatTypeNothingKeepTheSelectedText()
+        {
+            using (var ed = Open("G01 X11 Y11 F200\nM02\n"))
+            {
+                foreach (Keys key in new[] { Keys.Home, Keys.End, Keys.Escape, Keys.Insert, Keys.F5 })
+                {
+                    ed.Click(0, 4, 0, 7);
+                    ed.Key(key);
+                    AssertShows(ed, "G01 X11 Y11 F200", "M02");
+                }
+            }
+        }
+
+        [Fact]
         public void FindAsksAtEachHitAndCountsAndReplaceHonoursCase()
         {
             using (var ed = Open("G01 x1\nG01 X2\nG00 X3\n"))
