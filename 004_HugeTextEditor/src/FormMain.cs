@@ -1422,7 +1422,11 @@ namespace HugeTextEditor
                         // Removing added lines: the start line is kept up to nStartX and the end
                         // line from nEndX, the two are joined, and then the nCount - 2 lines
                         // between them are dropped. If the joined start line ends up empty, it is
-                        // removed as well.
+                        // removed as well where the step added it alone (an Enter in an empty
+                        // document has no end line) or ends past column 0, as a paste's does (a
+                        // paste on an empty line records a delete step that puts it back). An Enter
+                        // on an empty line, whose step ends at column 0, keeps that line.
+                        bool bAlone = nEndY >= GetStringCount();
                         for (int i = 0; i < nCount - 1; i++)
                         {
                             if (i == 0)
@@ -1457,7 +1461,7 @@ namespace HugeTextEditor
                             }
                             if (i == nCount - 2)
                             {
-                                if (GetAString(nStartY) == "")
+                                if (GetAString(nStartY) == "" && (bAlone || nEndX != 0))
                                     StringRemoveAt((int)nStartY);
                             }
                         }
@@ -3474,7 +3478,7 @@ namespace HugeTextEditor
                 else if (m_ptStart.Y > 0)
                 {
                     m_ptStart.Y--;
-                    m_ptStart.X = GetCurSelEndPos();
+                    m_ptStart.X = GetAString(m_ptStart.Y).Length;
                     m_ptEnd.X = 0;
                     PushToUndoList(true, m_ptStart, m_ptEnd, -1, false);
                     MergeString(m_ptStart.Y, m_ptStart.Y + 1);
@@ -3949,9 +3953,16 @@ namespace HugeTextEditor
                     e.SuppressKeyPress = true;
                     return;
                 }
-                else
+                else if ((int)e.KeyCode == 36 || (int)e.KeyCode == 35)  //VK_HOME, VK_END
                 {
-                    // Any other key types over the selection. The selection is deleted in the
+                    // Home and End type nothing: as Left and Right, they only move the caret.
+                    if (!m_bShiftDown)
+                        SyncCaret();
+                }
+                else if ((int)e.KeyCode != 27 && (int)e.KeyCode != 45 && ((int)e.KeyCode < 112 || (int)e.KeyCode > 135))
+                {
+                    // Any other key but Escape (27), Insert (45) and F1 to F24 (112 to 135), which
+                    // type nothing, types over the selection. The selection is deleted in the
                     // model first, then the control inserts the character and TextChanged records
                     // it.
                     if (m_bShiftDown)
