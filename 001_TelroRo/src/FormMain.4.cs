@@ -527,7 +527,9 @@ namespace TelroRo
 
         private bool IsDNCFileOpened(string strName)
         {
-            if (m_listDNCFiles.IndexOf(strName) != -1)
+            // Paths are compared in their full form, so the same file is found whatever form its
+            // path was built in.
+            if (strName != "" && m_listDNCFiles.ConvertAll(Path.GetFullPath).IndexOf(Path.GetFullPath(strName)) != -1)
             {
                 return true;
             }
@@ -542,7 +544,7 @@ namespace TelroRo
                 {
                     bool flag = false;
 
-                    FileInfo fInfo = new FileInfo(listViewRemoteShare.SelectedItems[i].Text);
+                    DirectoryInfo fInfo = new DirectoryInfo(GetShareFileFullName(listViewRemoteShare.SelectedItems[i].Text, m_listShare));
                     if (fInfo.Exists)
                     {
                         string[] files = System.IO.Directory.GetFiles(GetShareFileFullName(listViewRemoteShare.SelectedItems[i].Text, m_listShare), "*.*", SearchOption.AllDirectories);
@@ -581,7 +583,7 @@ namespace TelroRo
                 }
                 else if (listViewRemoteShare.SelectedItems[i].ImageIndex == 2) // file image
                 {
-                    FileInfo fInfo = new FileInfo(listViewRemoteShare.SelectedItems[i].Text);
+                    FileInfo fInfo = new FileInfo(GetShareFileFullName(listViewRemoteShare.SelectedItems[i].Text, m_listShare));
                     if (fInfo.Exists)
                     {
                         if (IsDNCFileOpened(GetShareFileFullName(listViewRemoteShare.SelectedItems[i].Text, m_listShare)))

@@ -218,7 +218,7 @@ namespace Robotics.Tests.TelroRo
         }
 
         [Fact]
-        public void FileBeingFedIsKeptWhenItsFolderIsReachedThroughParent()
+        public void FileBeingFedIsKeptWhateverWayItsFolderIsReached()
         {
             Ui.Run(() =>
             {
@@ -228,8 +228,13 @@ namespace Robotics.Tests.TelroRo
                     File.WriteAllText(b.Local("local/O1"), "N10 G01 X1\r\nN20 M30\r\n");
                     b.RefreshPcView();
                     b.ServeOnLoopback();
-                    Share(b, "local");
-                    Thread controller = StartFeed(b, "N:\\local\\O1", 1000);
+                    // The share tab reaches local with Up from sub, so its path has another form.
+                    b.App.Control<TabControl>("tabControl1").SelectedIndex = 1;
+                    Ui.Set(b.Form, "m_strCurLocalShareDir", b.Local("local/sub") + "\\");
+                    Ui.Handler(b.Form, "buttonLocalShareParent_Click");
+                    Ui.Select(b.App.Control<ListView>("listViewLocalShare"), "O1");
+                    Ui.Handler(b.Form, "buttonShare_Click");
+                    Thread controller = StartFeed(b, "N:\\O1", 2000);
                     Assert.True(Ui.WaitFor(() => b.App.Control<ComboBox>("comboBoxDNCHosts").Items.Count == 1, 10000));
 
                     // The PC view goes into local, then sub, and back with "..".
@@ -240,6 +245,12 @@ namespace Robotics.Tests.TelroRo
                     }
                     Assert.Equal(new[] { b.Lang("77"), b.Lang("72") }, DeleteLocal(b, "O1"));
                     Assert.True(File.Exists(b.Local("local/O1")));
+                    // Unsharing it warns too; Cancel keeps it shared.
+                    List<string> told = new List<string>();
+                    Ui.Select(b.App.Control<ListView>("listViewRemoteShare"), "O1");
+                    using (Ui.Answer("MessageBoxForm", box => Ui.Click(box, "Cancel"), told))
+                        Ui.Handler(b.Form, "buttonUnshare_Click");
+                    Assert.Equal(new[] { b.Lang("46") }, told);
                     Assert.True(Ui.WaitFor(() => !controller.IsAlive, 10000));
                 }
             });
