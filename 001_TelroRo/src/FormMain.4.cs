@@ -282,13 +282,13 @@ namespace TelroRo
             {
                 string strNewDir = m_strCurLocalShareDir + listViewLocalShare.SelectedItems[0].Text;
                 // Empty segments are dropped so that doubled or trailing backslashes collapse, and
-                // the result always ends with a single backslash.
+                // the result ends with a single backslash; a root keeps its own ("/" under Mono).
                 string[] temp = strNewDir.Split(new char[] { '\\' });
                 string strDir = "";
                 foreach (string item in temp)
                 {
                     if (item != "")
-                        strDir = strDir + item + "\\";
+                        strDir = strDir + item + (item.EndsWith("/") ? "" : "\\");
                 }
 
                 DirectoryInfo dirInfo = new DirectoryInfo(strDir);

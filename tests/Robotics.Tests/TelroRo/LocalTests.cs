@@ -152,6 +152,11 @@ namespace Robotics.Tests.TelroRo
                     Ui.Handler(app.Form, "buttonLocalShareParent_Click");
                     Assert.Equal(root, app.Control<TextBox>("textBoxLocalShare").Text);
                     local = app.Control<ListView>("listViewLocalShare");
+                    // Up from the root lists the drives, and the root's drive is entered again.
+                    Ui.Handler(app.Form, "buttonLocalShareParent_Click");
+                    Ui.Select(local, root);
+                    Ui.Call(app.Form, "listViewLocalShare_MouseDoubleClick", local, new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
+                    Assert.Equal(root, Ui.Get<string>(app.Form, "m_strCurLocalShareDir"));
                     Ui.Select(local, top);
                     Ui.Call(app.Form, "listViewLocalShare_MouseDoubleClick", local, new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
                     Assert.Equal(root + top + "\\", Ui.Get<string>(app.Form, "m_strCurLocalShareDir"));
