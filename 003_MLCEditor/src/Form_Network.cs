@@ -351,8 +351,6 @@ namespace MLCEditor
                         //读取MLC数据
                         ((MainForm)Tag).MLCFileRead(strGMCFile);
                         ((MainForm)Tag).SetFileName(strGMCFile);
-
-                        ((MainForm)Tag).ResettingPorject();
                         MainData.isSaveProject = true;
 
                     }
@@ -371,6 +369,9 @@ namespace MLCEditor
                 else if (0 == iErr)
                 {
                     WriteNetworkInfo(strNetworkInfoFile);
+                    // The project is shown once the message box's thread has ended: under Mono that
+                    // thread can take the X events the project tree waits for while it redraws.
+                    ((MainForm)Tag).ResettingPorject();
                 }
                 else
                 {

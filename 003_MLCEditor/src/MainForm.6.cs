@@ -108,11 +108,14 @@ namespace MLCEditor
         }
 
         /// <summary>
-        /// Shows the opened or new project: its ladder window and status items.
+        /// Shows the opened or new project: its ladder window, project tree and status items.
         /// </summary>
         public void ResettingPorject()
         {
             BnLadWin_Click(this, EventArgs.Empty);
+            ProjTreeInit(MainData.OpenFilePath);
+            ProjTreeUpdate();
+            SetProjVisible(true);
             MainStatusStrip_SizeItem_Update(MainData.MLCCodeSize);
             MainStatusStrip_MachineItem_Update(MainData.MachineType);
             LDB.MainStatusStrip_ModeItem_Update(MainData.InsertMode);

@@ -158,6 +158,42 @@ namespace Robotics.Tests.MLCEditor
         }
 
         [Fact]
+        public void ProgramDownloadedInTheNetworkWindowOpensWithItsProjectTree()
+        {
+            Ui.Run(form =>
+            {
+                using (new StartupFiles(new string[0], "NetworkInfo.xml"))
+                using (new OnlineTests.Controller(17))
+                {
+                    string path = ProjectFileTests.NewProject(form);
+                    try
+                    {
+                        ProjectFileTests.Build(form, false);
+                        Modal.Answer(() => form.MmSave.PerformClick());
+                        // Upload closes the window; the next one offers the same controller.
+                        foreach (string button in new[] { "btnUpload", "btnDownload" })
+                            Dialog<FormNetwork>(form.networkToolStripMenuItem.PerformClick, d =>
+                            {
+                                if (button == "btnUpload")
+                                    Search(d);
+                                using (Boxes(null, "OK"))
+                                    Ui.Find<Button>(d, button).PerformClick();
+                                if (d.Visible)
+                                    Ui.Find<Button>(d, "btnCancel").PerformClick();
+                            });
+                        Assert.NotEqual(path, MainData.OpenFilePath);
+                        Assert.Equal(new[] { "P5" }, form.treeView1.Nodes[0].Nodes["Subroutine"].Nodes.Cast<TreeNode>().Select(n => n.Text));
+                        Assert.True(form.tabControl1.Visible);
+                    }
+                    finally
+                    {
+                        ProjectFileTests.Delete(path);
+                    }
+                }
+            });
+        }
+
+        [Fact]
         public void NetworkWindowFindsTheControllerUploadsTheProjectAndDownloadsItAgain()
         {
             Ui.Run(form =>
