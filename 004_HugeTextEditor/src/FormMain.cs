@@ -1421,11 +1421,12 @@ namespace HugeTextEditor
                         int nCount = listUndo[nIndex].listText.Count;
                         // Removing added lines: the start line is kept up to nStartX and the end
                         // line from nEndX, the two are joined, and then the nCount - 2 lines
-                        // between them are dropped. If the joined start line ends up empty, it is
-                        // removed as well where the step added it alone (an Enter in an empty
-                        // document has no end line) or ends past column 0, as a paste's does (a
-                        // paste on an empty line records a delete step that puts it back). An Enter
-                        // on an empty line, whose step ends at column 0, keeps that line.
+                        // between them are dropped. If the joined start line ends up empty, an
+                        // undo removes it as well where the step added it alone (an Enter in an
+                        // empty document has no end line) or ends past column 0, as a paste's does
+                        // (a paste on an empty line records a delete step that puts it back). An
+                        // Enter on an empty line, whose step ends at column 0, keeps that line, and
+                        // so does a redo, which redoes a delete that kept its joined line.
                         bool bAlone = nEndY >= GetStringCount();
                         for (int i = 0; i < nCount - 1; i++)
                         {
@@ -1461,7 +1462,7 @@ namespace HugeTextEditor
                             }
                             if (i == nCount - 2)
                             {
-                                if (GetAString(nStartY) == "" && (bAlone || nEndX != 0))
+                                if (GetAString(nStartY) == "" && listUndo == m_listUndo && (bAlone || nEndX != 0))
                                     StringRemoveAt((int)nStartY);
                             }
                         }
@@ -3959,10 +3960,10 @@ namespace HugeTextEditor
                     if (!m_bShiftDown)
                         SyncCaret();
                 }
-                else if ((int)e.KeyCode != 27 && (int)e.KeyCode != 45 && ((int)e.KeyCode < 112 || (int)e.KeyCode > 135))
+                else if ((int)e.KeyCode != 9 && (int)e.KeyCode != 27 && (int)e.KeyCode != 45 && ((int)e.KeyCode < 112 || (int)e.KeyCode > 135))
                 {
-                    // Any other key but Escape (27), Insert (45) and F1 to F24 (112 to 135), which
-                    // type nothing, types over the selection. The selection is deleted in the
+                    // Any other key but Tab (9), Escape (27), Insert (45) and F1 to F24 (112 to
+                    // 135), which type nothing, types over the selection. The selection is deleted in the
                     // model first, then the control inserts the character and TextChanged records
                     // it.
                     if (m_bShiftDown)

@@ -199,11 +199,26 @@ namespace Robotics.Tests.HugeTextEditor
         }
 
         [Fact]
+        public void RedoOfADeleteEndingAtALineEndKeepsItsEmptyLine()
+        {
+            using (var ed = Open("G01 X11 Y11 F200\nG02 X10 Y10\nM02\n"))
+            {
+                ed.Click(0, 0, 1, 11);
+                ed.Key(Keys.Delete);
+                AssertShows(ed, "", "M02");
+                ed.Key(Keys.Control | Keys.Z);
+                AssertShows(ed, "G01 X11 Y11 F200", "G02 X10 Y10", "M02");
+                ed.Key(Keys.Control | Keys.Y);
+                AssertShows(ed, "", "M02");
+            }
+        }
+
+        [Fact]
         public void KeysThatTypeNothingKeepTheSelectedText()
         {
             using (var ed = Open("G01 X11 Y11 F200\nM02\n"))
             {
-                foreach (Keys key in new[] { Keys.Home, Keys.End, Keys.Escape, Keys.Insert, Keys.F5 })
+                foreach (Keys key in new[] { Keys.Home, Keys.End, Keys.Escape, Keys.Insert, Keys.F5, Keys.Tab })
                 {
                     ed.Click(0, 4, 0, 7);
                     ed.Key(key);
