@@ -1336,7 +1336,11 @@ namespace HugeTextEditor
                                         }
                                         else
                                         {
-                                            if (i < GetStringCount() - 1)
+                                            // The empty line here is the split-off rest of the
+                                            // start line, which the end line's text fills, unless
+                                            // the start line was not split; then it is the line
+                                            // that followed the deleted range, and stays below.
+                                            if (nStartX != 0 || listUndo[nIndex].listText[0].Length == 0)
                                             {
                                                 if (listUndo[nIndex].listText[(int)(i - nStartY)].Length > nEndX)
                                                 {
@@ -1423,10 +1427,9 @@ namespace HugeTextEditor
                         // line from nEndX, the two are joined, and then the nCount - 2 lines
                         // between them are dropped. If the joined start line ends up empty, an
                         // undo removes it as well where the step added it alone (an Enter in an
-                        // empty document has no end line) or ends past column 0, as a paste's does
-                        // (a paste on an empty line records a delete step that puts it back). An
-                        // Enter on an empty line, whose step ends at column 0, keeps that line, and
-                        // so does a redo, which redoes a delete that kept its joined line.
+                        // empty document has no end line). Otherwise, as after an Enter or a paste
+                        // on an empty line, the line was there before and stays, and so does a
+                        // redo, which redoes a delete that kept its joined line.
                         bool bAlone = nEndY >= GetStringCount();
                         for (int i = 0; i < nCount - 1; i++)
                         {
@@ -1462,7 +1465,7 @@ namespace HugeTextEditor
                             }
                             if (i == nCount - 2)
                             {
-                                if (GetAString(nStartY) == "" && listUndo == m_listUndo && (bAlone || nEndX != 0))
+                                if (GetAString(nStartY) == "" && listUndo == m_listUndo && bAlone)
                                     StringRemoveAt((int)nStartY);
                             }
                         }
@@ -4309,26 +4312,14 @@ namespace HugeTextEditor
                 if (i == 0)
                 {
                     // A multi-line paste splits the caret line: a copy of its prefix is inserted,
-                    // and the original keeps the text from the caret onward. A suffix left empty
-                    // is removed.
+                    // and the original keeps the text from the caret onward, even when that is
+                    // empty, so the last piece goes in front of it and the lines below stay.
                     if (strTemp.Length > 1)
                     {
-                        if (GetAString(nPos).Length == 0)
-                        {
-                            posStart.Y = nPos;
-                            posStart.X = 0;
-                            posEnd.X = 0;
-                            posEnd.Y = nPos + 1;
-                            // When the caret line is empty, a delete step is also recorded, in the
-                            // same group.
-                            PushToUndoList(true, posStart, posEnd, nUnDoId, false);
-                        }
                         InsertAString(nPos, GetAString(nPos).Substring(0, m_ptStart.X));
                         if (m_ptStart.X != 0)
                         {
                             SetAStringValue(nPos + 1, GetAString(nPos + 1).Substring(m_ptStart.X));
-                            if (GetAString(nPos + 1).Length == 0)
-                                StringRemoveAt(nPos + 1);
                         }
                     }
                     else
@@ -4357,6 +4348,10 @@ namespace HugeTextEditor
                     if (strClips[strClips.Length - 1] == '\n' && GetAString(nPos).Length != 0)
                     {
                         InsertAString(nPos, strTemp[i]);
+                        // The step then ends at the start of the line below, which holds the text
+                        // from the caret onward, so undo joins that text to the prefix again.
+                        posEnd.Y = nPos + 1;
+                        posEnd.X = 0;
                     }
                     else
                     {
@@ -4368,12 +4363,12 @@ namespace HugeTextEditor
                         {
                             SetAStringValue(nPos, GetAString(nPos).Insert(0, strTemp[i]));
                         }
+                        posEnd.Y = nPos;
+                        if (strTemp[i].Length > 0)
+                            posEnd.X = strTemp[i].Length;
+                        else
+                            posEnd.X = 0;
                     }
-                    posEnd.Y = nPos;
-                    if (strTemp[i].Length > 0)
-                        posEnd.X = strTemp[i].Length;
-                    else
-                        posEnd.X = 0;
                     nCount++;
                 }
                 else

@@ -214,6 +214,46 @@ namespace Robotics.Tests.HugeTextEditor
         }
 
         [Fact]
+        public void APasteAtALineEndLeavesTheLinesBelowAndUndoGivesThemBack()
+        {
+            using (var ed = Open("G01 X11 Y11 F200\nG02 X10 Y10\nM02\n"))
+            {
+                Clipboard.SetText("G01 X11 Y11 F200\nG02 ");
+                ed.Click(0, 16);
+                ed.Key(Keys.Control | Keys.V);
+                AssertShows(ed, "G01 X11 Y11 F200G01 X11 Y11 F200", "G02 ", "G02 X10 Y10", "M02");
+                ed.Key(Keys.Control | Keys.Z);
+                AssertShows(ed, "G01 X11 Y11 F200", "G02 X10 Y10", "M02");
+                // A clipboard ending in a line break, pasted mid-line, puts the rest on its own line.
+                Clipboard.SetText("N1\nN2\n");
+                ed.Click(1, 4);
+                ed.Key(Keys.Control | Keys.V);
+                AssertShows(ed, "G01 X11 Y11 F200", "G02 N1", "N2", "X10 Y10", "M02");
+                ed.Key(Keys.Control | Keys.Z);
+                AssertShows(ed, "G01 X11 Y11 F200", "G02 X10 Y10", "M02");
+            }
+        }
+
+        [Fact]
+        public void RedoOfAPasteGivesThePastesText()
+        {
+            // At the end of the last line, and on an empty line with another empty line below.
+            foreach (var c in new[] { new { Row = 2, Col = 3, Text = "", Pasted = new[] { "M02G01 X11 Y11 F200", "G02 " } },
+                new { Row = 3, Col = 0, Text = "\n\n", Pasted = new[] { "M02", "G01 X11 Y11 F200", "G02 ", "" } } })
+                using (var ed = Open("G01 X11 Y11 F200\nG02 X10 Y10\nM02\n" + c.Text))
+                {
+                    Clipboard.SetText("G01 X11 Y11 F200\nG02 ");
+                    ed.Click(c.Row, c.Col);
+                    ed.Key(Keys.Control | Keys.V);
+                    string strPasted = ed.Text;
+                    Assert.Equal(string.Join("\n", new[] { "G01 X11 Y11 F200", "G02 X10 Y10" }.Concat(c.Pasted)), strPasted);
+                    ed.Key(Keys.Control | Keys.Z);
+                    ed.Key(Keys.Control | Keys.Y);
+                    AssertShows(ed, strPasted.Split('\n'));
+                }
+        }
+
+        [Fact]
         public void KeysThatTypeNothingKeepTheSelectedText()
         {
             using (var ed = Open("G01 X11 Y11 F200\nM02\n"))
