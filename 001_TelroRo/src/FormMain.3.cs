@@ -831,7 +831,7 @@ namespace TelroRo
         {
             String strCNCPath = GetRemotePath(m_strCurRemoteDir);
             String strCNCDrive = "";
-            uint uFreeSpace = 0;
+            long lFreeSpace = 0;
             MsgThreadStop();
             if (strCNCPath == "")
             {
@@ -852,12 +852,12 @@ namespace TelroRo
                     if (strCNCDrive == "USB:")
                     {
                         // USB free space is reported in 1 KiB units, and CF free space in 512-byte
-                        // units. The uint cast wraps above 4 GiB.
-                        uFreeSpace = (uint)(CmdDISKAVAI("D:") * 1024);
+                        // units.
+                        lFreeSpace = CmdDISKAVAI("D:") * 1024;
                     }
                     else if (strCNCDrive == "CF:")
                     {
-                        uFreeSpace = (uint)(CmdDISKAVAI("B") * 512);
+                        lFreeSpace = CmdDISKAVAI("B") * 512;
                     }
                     if (GlobalVar.m_bRunning == true)
                     {
@@ -865,7 +865,7 @@ namespace TelroRo
                         CloseConnect();
                         MessageBox.Show(CLangGlobal.m_dictLanguage["73"], "", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
-                    else if (Convert.ToInt64(uFreeSpace) < (GetLocalSelectedFileSize() + 1024000))
+                    else if (Convert.ToInt64(lFreeSpace) < (GetLocalSelectedFileSize() + 1024000))
                     {
                         ProgressThreadStop();
                         CloseConnect();
