@@ -419,11 +419,13 @@ namespace TelroRo
 
         private void AddLocalToShareList()
         {
-            while (m_bShareListLock) ;
-            // m_bShareListLock is a busy-wait flag and not a real lock. The check in the loop
-            // above and this set are two separate steps, and the loop spins the CPU while it
-            // waits.
-            m_bShareListLock = true;
+            // m_bShareListLock is a busy-wait flag; the lock makes its check and its set one
+            // step, and the loop spins the CPU while it waits.
+            lock (m_objShareListSync)
+            {
+                while (m_bShareListLock) ;
+                m_bShareListLock = true;
+            }
             for (int i = 0; i < listViewLocalShare.SelectedItems.Count; i++)
             {
                 int bValid = 0;
@@ -507,8 +509,11 @@ namespace TelroRo
 
         private void RemoveFromShareList(string strFileName, string strDirOrFile)
         {
-            while (m_bShareListLock) ;
-            m_bShareListLock = true;
+            lock (m_objShareListSync)
+            {
+                while (m_bShareListLock) ;
+                m_bShareListLock = true;
+            }
 
             for (int i = 0; i < m_listShare.Count; i++)
             {

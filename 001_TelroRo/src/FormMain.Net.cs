@@ -777,8 +777,11 @@ namespace TelroRo
             string strMask = strPattern.Substring(nSplit + 1);
             if (strDir.Trim('\\').ToUpper() == "N:" || strDir == "")
             {
-                while (m_bShareListLock) ;
-                m_bShareListLock = true;
+                lock (m_objShareListSync)
+                {
+                    while (m_bShareListLock) ;
+                    m_bShareListLock = true;
+                }
                 foreach (string strEntry in m_listShare)
                 {
                     if (CNCProtocol.MatchName(strEntry.Split(',')[0], strMask))

@@ -10,49 +10,60 @@ namespace TelroRo
 {
     public partial class FormMain : Form
     {
+        private readonly object m_objShareListSync = new object();
+
         /// <summary>
         /// Adds a file or folder to m_listShare once, as "name,size,attr,date,time,fullpath", then
         /// asks the remote side to refresh its list.
         /// </summary>
         private void AddLocalFileToShareList(String strFile, String strFullName)
         {
-            while (m_bShareListLock) ;
-            m_bShareListLock = true;
+            lock (m_objShareListSync)
+            {
+                while (m_bShareListLock) ;
+                m_bShareListLock = true;
+            }
 
-            FileInfo fi = new FileInfo(strFullName);
-            int date,time;
-            if((fi.Attributes&FileAttributes.Directory) == FileAttributes.Directory)
+            try
             {
-                if(!IsAlreadyInShareList(strFile,"16"))
+                FileInfo fi = new FileInfo(strFullName);
+                int date,time;
+                if((fi.Attributes&FileAttributes.Directory) == FileAttributes.Directory)
                 {
-                    // Packed date: years since 1980 in bits 9 and up, month in bits 5-8, day in
-                    // bits 0-4. 2024-03-15 gives (44<<9)|(3<<5)|15 = 22639.
-                    date = ((fi.LastWriteTime.Year-1980)<<9) | (fi.LastWriteTime.Month<<5) | (fi.LastWriteTime.Day);
-                    // Packed time keeps seconds in 2-second steps, so 10:30:45 gives
-                    // (10<<11)|(30<<5)|22 = 21462.
-                    time = (fi.LastWriteTime.Hour<<11) | (fi.LastWriteTime.Minute<<5) | (fi.LastWriteTime.Second/2);
-                    // Folders are stored with size 0 and attribute 16; files use their length and
-                    // 32.
-                    m_listShare.Add(strFile + ",0,16,"+Convert.ToString(date)+","+Convert.ToString(time)+","+strFullName);
+                    if(!IsAlreadyInShareList(strFile,"16"))
+                    {
+                        // Packed date: years since 1980 in bits 9 and up, month in bits 5-8, day in
+                        // bits 0-4. 2024-03-15 gives (44<<9)|(3<<5)|15 = 22639.
+                        date = ((fi.LastWriteTime.Year-1980)<<9) | (fi.LastWriteTime.Month<<5) | (fi.LastWriteTime.Day);
+                        // Packed time keeps seconds in 2-second steps, so 10:30:45 gives
+                        // (10<<11)|(30<<5)|22 = 21462.
+                        time = (fi.LastWriteTime.Hour<<11) | (fi.LastWriteTime.Minute<<5) | (fi.LastWriteTime.Second/2);
+                        // Folders are stored with size 0 and attribute 16; files use their length and
+                        // 32.
+                        m_listShare.Add(strFile + ",0,16,"+Convert.ToString(date)+","+Convert.ToString(time)+","+strFullName);
+                    }
+                }
+                else
+                {
+                    if(!IsAlreadyInShareList(strFile,"32"))
+                    {
+                        date = ((fi.LastWriteTime.Year-1980)<<9) | (fi.LastWriteTime.Month<<5) | (fi.LastWriteTime.Day);
+                        time = (fi.LastWriteTime.Hour<<11) | (fi.LastWriteTime.Minute<<5) | (fi.LastWriteTime.Second/2);
+                        m_listShare.Add(strFile + ","+Convert.ToString(fi.Length)+",32,"+Convert.ToString(date)+","+Convert.ToString(time)+","+strFullName);
+                    }
+                }
+                // The refresh is sent while the share list flag is still set, so other callers keep
+                // waiting until it ends.
+                if (ConnectTo(m_strRemoteIPPort, false))
+                {
+                    this.CmdUpdateList("N:\\");
+                    CloseConnect();
                 }
             }
-            else
+            finally
             {
-                if(!IsAlreadyInShareList(strFile,"32"))
-                {
-                    date = ((fi.LastWriteTime.Year-1980)<<9) | (fi.LastWriteTime.Month<<5) | (fi.LastWriteTime.Day);
-                    time = (fi.LastWriteTime.Hour<<11) | (fi.LastWriteTime.Minute<<5) | (fi.LastWriteTime.Second/2);
-                    m_listShare.Add(strFile + ","+Convert.ToString(fi.Length)+",32,"+Convert.ToString(date)+","+Convert.ToString(time)+","+strFullName);
-                }
+                m_bShareListLock = false;
             }
-            // The refresh is sent while the share list flag is still set, so other callers keep
-            // waiting until it ends.
-            if (ConnectTo(m_strRemoteIPPort, false))
-            {
-                this.CmdUpdateList("N:\\");
-                CloseConnect();
-            }
-            m_bShareListLock = false;
         }
 
         String GetIPFromInfo(String str)
