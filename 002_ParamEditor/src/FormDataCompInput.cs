@@ -81,7 +81,8 @@ namespace ParamEditor
                 }
                 // Counts both endpoints, with the division truncated. For example, start 0, end
                 // 100, step 10 gives 100/10 + 1 = 11. Start 0, end 95, step 10 gives 9 + 1 = 10.
-                this.iTargetCounts = ((int) (num / this.m_dStep)) + 1;
+                // The step's sign is dropped, as the span's; a zero step throws.
+                this.iTargetCounts = ((int) (((decimal) num) / Math.Abs((decimal) this.m_dStep))) + 1;
                 base.DialogResult = DialogResult.OK;
             }
             catch
