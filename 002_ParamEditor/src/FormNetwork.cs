@@ -424,6 +424,7 @@ namespace ParamEditor
                 }
                 catch
                 {
+                    if (iRet == 0) iRet = -1;
 
                 }
                 finally
@@ -544,6 +545,7 @@ namespace ParamEditor
             }
             catch
             {
+                if (iRet == 0) iRet = -1;
 
             }
             finally
