@@ -22,8 +22,18 @@ namespace ParamEditor
             StreamWriter writer = null;
             // Font settings are saved before the language file is written, so they persist even if
             // that write fails and the dialog stays open.
+            float fontSize;
+            try
+            {
+                fontSize = Convert.ToSingle(this.comboBoxFontSize.Text);
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(exception.Message);
+                return;
+            }
             Properties.Settings.Default.FontName = this.comboBoxFontName.Text;
-            Properties.Settings.Default.FontSize = Convert.ToSingle(this.comboBoxFontSize.Text);
+            Properties.Settings.Default.FontSize = fontSize;
             Properties.Settings.Default.Save();
             try
             {
@@ -56,10 +66,11 @@ namespace ParamEditor
 
         private void comboBoxFontName_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Convert.ToSingle throws on empty text, so the preview waits until a size is present.
-            if (this.comboBoxFontSize.Text != "")
+            // The preview waits until the typed size is a number.
+            float fontSize;
+            if (float.TryParse(this.comboBoxFontSize.Text, out fontSize))
             {
-                this.labelPreviewFont.Font = new Font(this.comboBoxFontName.Text, Convert.ToSingle(this.comboBoxFontSize.Text));
+                this.labelPreviewFont.Font = new Font(this.comboBoxFontName.Text, fontSize);
             }
         }
 
