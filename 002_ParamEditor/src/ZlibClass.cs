@@ -73,6 +73,12 @@ namespace ParamEditor
                         {
                             continue;
                         }
+                        if (nextEntry.IsDirectory)
+                        {
+                            Directory.CreateDirectory(str2);
+                            continue;
+                        }
+                        Directory.CreateDirectory(Path.GetDirectoryName(str2));
                         stream2 = File.Create(str2);
                         while (true)
                         {
