@@ -56,8 +56,8 @@ namespace MLCEditor
                         string[] delimiter = { "=" };
 
                         bool isReadData = false;
-                        // Only lines after the "[model]" header are parsed; there is no end
-                        // marker, so any later section headers are read as data too.
+                        // Only lines after the "[model]" header are parsed, up to the next
+                        // section header.
                         string sTitle = "[" + SysDef.MachineTypeString[MainData.MachineType] + "]";
                         string[] fields;
                         TDevType devtype = TDevType.X;
@@ -78,6 +78,11 @@ namespace MLCEditor
                                 parser.TextFieldType = FieldType.Delimited;
                                 parser.Delimiters = delimiter;
                                 fields = parser.ReadFields();
+
+                                if (fields[0].StartsWith("["))
+                                {
+                                    break;
+                                }
 
                                 switch (fields[0])
                                 {
