@@ -189,10 +189,14 @@ namespace MLCEditor
 
     private void DeviceCommentForm_FormClosing(object sender, FormClosingEventArgs e)
     {
-      Settings.Default.DevCommentLocation = new Point(this.Location.X, this.Location.Y);
-      Settings.Default.DevCommentClientSize = new Size(this.ClientSize.Width, this.ClientSize.Height);
-      // The window state is stored as its numeric enum value.
-      Settings.Default.DeviceCmtFormWindowState = (uint) this.WindowState;
+      // Placement is saved unless the window is minimized; the window state is stored as its
+      // numeric enum value.
+      if (this.WindowState != FormWindowState.Minimized)
+      {
+        Settings.Default.DevCommentLocation = new Point(this.Location.X, this.Location.Y);
+        Settings.Default.DevCommentClientSize = new Size(this.ClientSize.Width, this.ClientSize.Height);
+        Settings.Default.DeviceCmtFormWindowState = (uint) this.WindowState;
+      }
       Settings.Default.Save();
     }
 
@@ -212,7 +216,7 @@ namespace MLCEditor
 
     private void cmsItem_Paste_Click(object sender, EventArgs e)
     {
-      if (!(this.tabControl1.TabPages[this.tabControl1.SelectedIndex].Controls.Find("dgvDevCmt", true).FirstOrDefault<Control>() is DataGridView dataGridView))
+      if (!(this.tabControl1.TabPages[this.tabControl1.SelectedIndex].Controls.Find("dgvDevCmt", true).FirstOrDefault<Control>() is DataGridView dataGridView) || dataGridView.SelectedCells.Count == 0)
         return;
       // CRLF is folded to LF first so that splitting on '\n' leaves no stray '\r' at the end of a
       // pasted field.
@@ -230,6 +234,8 @@ namespace MLCEditor
       bool changed = false;
       foreach (string text in lines)
       {
+        if (index1 >= dataGridView.RowCount)
+          break;
         int column = index2;
         char[] chArray2 = new char[1]{ '\t' };
         string[] strArray = text.Split(chArray2);
@@ -261,12 +267,14 @@ namespace MLCEditor
 
     private void cmsItem_Delete_Click(object sender, EventArgs e)
     {
-      // Only the last selected cell's column is checked before clearing the whole selection.
-      if (!(this.tabControl1.TabPages[this.tabControl1.SelectedIndex].Controls.Find("dgvDevCmt", true).FirstOrDefault<Control>() is DataGridView dataGridView) || dataGridView.SelectedCells[dataGridView.SelectedCells.Count - 1].ColumnIndex <= 1)
+      // The last selected cell's column is checked first, and cells in Used or DevName are skipped.
+      if (!(this.tabControl1.TabPages[this.tabControl1.SelectedIndex].Controls.Find("dgvDevCmt", true).FirstOrDefault<Control>() is DataGridView dataGridView) || dataGridView.SelectedCells.Count == 0 || dataGridView.SelectedCells[dataGridView.SelectedCells.Count - 1].ColumnIndex <= 1)
         return;
       bool changed = false;
       foreach (DataGridViewCell selectedCell in (BaseCollection) dataGridView.SelectedCells)
       {
+        if (selectedCell.ColumnIndex <= 1)
+          continue;
         selectedCell.Value = (object) string.Empty;
         changed = true;
       }
@@ -296,7 +304,7 @@ namespace MLCEditor
     {
       // The menu is cancelled when the current cell is in Used or DevName. If no grid is found,
       // the menu still opens.
-      if ((!(this.tabControl1.TabPages[this.tabControl1.SelectedIndex].Controls.Find("dgvDevCmt", true).FirstOrDefault<Control>() is DataGridView dataGridView) ? 0 : (dataGridView.CurrentCell.ColumnIndex <= 1 ? 1 : 0)) == 0)
+      if ((!(this.tabControl1.TabPages[this.tabControl1.SelectedIndex].Controls.Find("dgvDevCmt", true).FirstOrDefault<Control>() is DataGridView dataGridView) ? 0 : (dataGridView.CurrentCell != null && dataGridView.CurrentCell.ColumnIndex <= 1 ? 1 : 0)) == 0)
         return;
       e.Cancel = true;
     }
