@@ -44,9 +44,17 @@ namespace MLCEditor
 			LDB.cu_y = UnRedoData.cu_y;
 
 			// ScrollProperties.Value throws ArgumentOutOfRangeException outside Minimum..Maximum;
-			// this overload has no check, so the saved values must still fit the current control.
-			LadderForm.Control.VerticalScroll.Value = UnRedoData.VerticalScroll_Value;
-			LadderForm.Control.HorizontalScroll.Value = UnRedoData.HorizontalScroll_Value;
+			// a saved value outside that range is skipped and the scroll bar stays where it is.
+			if (UnRedoData.VerticalScroll_Value <= LadderForm.Control.VerticalScroll.Maximum &&
+				UnRedoData.VerticalScroll_Value >= LadderForm.Control.VerticalScroll.Minimum)
+			{
+				LadderForm.Control.VerticalScroll.Value = UnRedoData.VerticalScroll_Value;
+			}
+			if (UnRedoData.HorizontalScroll_Value <= LadderForm.Control.HorizontalScroll.Maximum &&
+				UnRedoData.HorizontalScroll_Value >= LadderForm.Control.HorizontalScroll.Minimum)
+			{
+				LadderForm.Control.HorizontalScroll.Value = UnRedoData.HorizontalScroll_Value;
+			}
 
 			foreach (TblDataStruct tbl in UnRedoData.TblDataList)
 			{
@@ -79,13 +87,20 @@ namespace MLCEditor
 			LDB.cu_x = UnRedoData.cu_x;
 			LDB.cu_y = UnRedoData.cu_y;
 
-			// The caller's scroll bars must accept the saved values, since nothing checks them
-			// against Minimum and Maximum.
-			VScroll.Value = UnRedoData.VerticalScroll_Value;
-			HScroll.Value = UnRedoData.HorizontalScroll_Value;
-			
-			VScroll.Value = UnRedoData.VerticalScroll_Value;
-			HScroll.Value = UnRedoData.HorizontalScroll_Value;
+			// A saved value outside the caller's Minimum..Maximum is skipped, as in the overload
+			// above.
+			if (UnRedoData.VerticalScroll_Value <= VScroll.Maximum &&
+				UnRedoData.VerticalScroll_Value >= VScroll.Minimum)
+			{
+				VScroll.Value = UnRedoData.VerticalScroll_Value;
+				VScroll.Value = UnRedoData.VerticalScroll_Value;
+			}
+			if (UnRedoData.HorizontalScroll_Value <= HScroll.Maximum &&
+				UnRedoData.HorizontalScroll_Value >= HScroll.Minimum)
+			{
+				HScroll.Value = UnRedoData.HorizontalScroll_Value;
+				HScroll.Value = UnRedoData.HorizontalScroll_Value;
+			}
 
 			foreach (TblDataStruct tbl in UnRedoData.TblDataList)
 			{
