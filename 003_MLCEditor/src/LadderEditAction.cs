@@ -699,7 +699,7 @@ namespace MLCEditor
                                             }
                                             LadderUndoAdd();
                                             RowCommentUndoAdd();
-                                            ToInserLine(memx + tableSize, table_cnt);
+                                            ToInserLine(tableTop + tableSize, table_cnt);
                                         }
                                     }
                                     else
@@ -1087,7 +1087,7 @@ namespace MLCEditor
                 if ((RelayType == SpecFun) || (RelayType == CmpRy))        //Special Function
                 {
                     SaveVline = (byte)(GetLdMemType(memx, i, 2) & 0xF0);
-                    TokenWide = LDB.GetTokenLen(memx, memy) * tokenlen;
+                    TokenWide = LDB.GetTokenLen(memx, i) * tokenlen;
                     Array.Clear(LdData.LdMem, memx * linesize + i, TokenWide);
                     LdData.LdMem[memx * linesize + memy + 2] = SaveVline;
                     i += TokenWide;
@@ -3132,15 +3132,13 @@ namespace MLCEditor
                 if (curRange.StartLine <= EditLine && curRange.EndLine >= EditLine)
                 {
                     curRange.EndLine += Range;
-                    EditRangeList.RemoveAt(j);
-                    EditRangeList.Add(curRange);
+                    EditRangeList[j] = curRange;
                 }
                 else if (curRange.StartLine > EditLine)
                 {
                     curRange.StartLine += Range;
                     curRange.EndLine += Range;
-                    EditRangeList.RemoveAt(j);
-                    EditRangeList.Add(curRange);
+                    EditRangeList[j] = curRange;
                 }
             }
         }
