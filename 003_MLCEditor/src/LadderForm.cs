@@ -691,10 +691,14 @@ namespace MLCEditor
 
         private void LadderForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Placement is saved on every close and read back in LadderForm_Load.
-            MLCEditor.Properties.Settings.Default.LadderFormLastLocation = new Point(base.Location.X, base.Location.Y);
-            MLCEditor.Properties.Settings.Default.LadderFormClientSize = new Size(base.ClientSize.Width, base.ClientSize.Height);
-            MLCEditor.Properties.Settings.Default.LadderFormWindowState = (uint)base.WindowState;
+            // Placement is saved on close, unless the window is minimized, and read back in
+            // LadderForm_Load.
+            if (base.WindowState != FormWindowState.Minimized)
+            {
+                MLCEditor.Properties.Settings.Default.LadderFormLastLocation = new Point(base.Location.X, base.Location.Y);
+                MLCEditor.Properties.Settings.Default.LadderFormClientSize = new Size(base.ClientSize.Width, base.ClientSize.Height);
+                MLCEditor.Properties.Settings.Default.LadderFormWindowState = (uint)base.WindowState;
+            }
             MLCEditor.Properties.Settings.Default.Save();
         }
 
