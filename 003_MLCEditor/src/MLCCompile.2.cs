@@ -822,7 +822,7 @@ namespace MLCEditor
         private Boolean hasVerticalLine(byte[] regmem, int stline)
         {
             stline *= linesize;
-            for (int i = stline; i < stline + linesize; i++)
+            for (int i = stline; i < stline + linesize; i += tokenlen)
             {
                 if ((regmem[i + relaystate] & 0xf0) != Spectoken &&
                     (regmem[i + relaystate] & 0xf0) != Token32bs &&
