@@ -2283,7 +2283,7 @@ namespace MLCEditor
                     }
                     else if (cmdindex == (int)TCmdSet.BMPS)
                     {
-                        if (mps >= MAXLDCMDTIME)
+                        if (mps + 1 >= MAXLDCMDTIME)
                         {
                             GetErr = true;
                             break;
@@ -2393,6 +2393,7 @@ namespace MLCEditor
                             else
                             {
                                 MainData.ladderErrorfg = true;
+                                GetErr = true;
                                 break;
                             }
                         }
@@ -2442,6 +2443,7 @@ namespace MLCEditor
                             else
                             {
                                 MainData.ladderErrorfg = true;
+                                GetErr = true;
                                 break;
                             }
                         }
