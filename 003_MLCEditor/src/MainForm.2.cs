@@ -50,8 +50,12 @@ namespace MLCEditor
 
             Settings.Default.ShowCommentCheck = MainData.bShowDevComFlag;
             Settings.Default.ShowSymbolCheck = MainData.bShowUserDefDevFlag;
-            Settings.Default.Width = this.Width;
-            Settings.Default.Height = this.Height;
+            // A minimized window's size is not kept.
+            if (this.WindowState != FormWindowState.Minimized)
+            {
+                Settings.Default.Width = this.Width;
+                Settings.Default.Height = this.Height;
+            }
             Settings.Default.ZoomSize = MainData.SizeStyle;
             Settings.Default.PromptCommentEdit = MainData.isPromptCommentEdit;
             Settings.Default.CheckMultipleOutput = MainData.CheckMultiOutputInst;
@@ -109,15 +113,18 @@ namespace MLCEditor
             
             // The pin timer is stopped and disposed before the online session is closed and
             // settings are saved, so no further auto-collapse work is queued during shutdown. This
-            // runs even when e.Cancel was set above, so after a cancelled close the timer is gone.
-            timer1.Enabled = false;
-            timer1.Stop();
-            timer1.Dispose();
-            // If the editor is still online, the session is stopped before closing, so the
-            // controller connection is not left open.
-            if(MainData.OnlineModeFg)
-            {   // On closing if is online, force to close.
-                LDB.MLCMonitor.OnlineStop();
+            // is skipped when e.Cancel was set above, so a cancelled close keeps the timer.
+            if (!e.Cancel)
+            {
+                timer1.Enabled = false;
+                timer1.Stop();
+                timer1.Dispose();
+                // If the editor is still online, the session is stopped before closing, so the
+                // controller connection is not left open.
+                if(MainData.OnlineModeFg)
+                {   // On closing if is online, force to close.
+                    LDB.MLCMonitor.OnlineStop();
+                }
             }
 
             // Preferences are saved on every close attempt, including a cancelled one.
