@@ -196,7 +196,7 @@ namespace MLCEditor
 									{
 										byte[] tmp = System.Text.Encoding.UTF8.GetBytes(treeView1.SelectedNode.Text);
 										
-										Array.Copy(tmp, 0, commfile, commfilecnt, tmp.Length);
+										Array.Copy(tmp, 0, commfile, commfilecnt, Math.Min(tmp.Length, 8));
 									}
 									
 									commfilecnt += 8;
@@ -204,7 +204,7 @@ namespace MLCEditor
 									{
 										byte[] tmp = System.Text.Encoding.UTF8.GetBytes(mydlg.Comment);
 										
-										Array.Copy(tmp, 0, commfile, commfilecnt, tmp.Length);
+										Array.Copy(tmp, 0, commfile, commfilecnt, Math.Min(tmp.Length, 64));
 									}
 									
 									commfilecnt += 64;
@@ -262,7 +262,7 @@ namespace MLCEditor
 										{
 											byte[] tmp = System.Text.Encoding.UTF8.GetBytes(rowcomment);
 											
-											Array.Copy(tmp, 0, commfile, commfilecnt, tmp.Length);
+											Array.Copy(tmp, 0, commfile, commfilecnt, Math.Min(tmp.Length, 64));
 										}
 										
 										commfilecnt += 64;
@@ -363,7 +363,7 @@ namespace MLCEditor
 											{
 												byte[] tmp = System.Text.Encoding.UTF8.GetBytes(objtmp.Comment);
 												
-												Array.Copy(tmp, 0, commfile, commfilecnt, tmp.Length);
+												Array.Copy(tmp, 0, commfile, commfilecnt, Math.Min(tmp.Length, 64));
 											}
 											
 											commfilecnt += 64;
@@ -371,7 +371,7 @@ namespace MLCEditor
 											{
 												byte[] tmp = System.Text.Encoding.UTF8.GetBytes(objtmp.Symbol);
 												
-												Array.Copy(tmp, 0, commfile, commfilecnt, tmp.Length);
+												Array.Copy(tmp, 0, commfile, commfilecnt, Math.Min(tmp.Length, 32));
 											}
 											
 											commfilecnt += 32;
@@ -523,11 +523,20 @@ namespace MLCEditor
 										
 										// The resize check runs before each table is written,
 										// which relies on the spare room left by the earlier fixed
-										// sizing. The remainder is added after the loop.
+										// sizing. A large table gets its room added before it is
+										// written. The remainder is added after the loop.
 										if (cntttt2 >= 512) {
 											
 											Array.Resize(ref commfile, commfile.Length + cntttt2);
 											cntttt2 = 0;
+										}
+										
+										int tblbytes = 10 + (t.DVrtFg ? t.ftable.Length * 4 : t.table.Length * 2);
+										
+										if (tblbytes >= 512) {
+											
+											Array.Resize(ref commfile, commfile.Length + tblbytes);
+											cntttt2 -= tblbytes;
 										}
 										
 										{
@@ -670,7 +679,7 @@ namespace MLCEditor
 										{
 											byte[] tmp = System.Text.Encoding.UTF8.GetBytes(LDB.Comment.GetDeviceComment(listlabelinfo[j].Name));
 											
-											Array.Copy(tmp, 0, commfile, commfilecnt, tmp.Length);
+											Array.Copy(tmp, 0, commfile, commfilecnt, Math.Min(tmp.Length, 64));
 										}
 										
 										commfilecnt += 64;
@@ -786,7 +795,7 @@ namespace MLCEditor
 									{
 										byte[] tmp = System.Text.Encoding.UTF8.GetBytes(treeView1.SelectedNode.Text);
 										
-										Array.Copy(tmp, 0, commfile, commfilecnt, tmp.Length);
+										Array.Copy(tmp, 0, commfile, commfilecnt, Math.Min(tmp.Length, 8));
 									}
 									
 									commfilecnt += 8;
@@ -794,7 +803,7 @@ namespace MLCEditor
 									{
 										byte[] tmp = System.Text.Encoding.UTF8.GetBytes(mydlg.Comment);
 										
-										Array.Copy(tmp, 0, commfile, commfilecnt, tmp.Length);
+										Array.Copy(tmp, 0, commfile, commfilecnt, Math.Min(tmp.Length, 64));
 									}
 									
 									commfilecnt += 64;
@@ -844,7 +853,7 @@ namespace MLCEditor
 										{
 											byte[] tmp = System.Text.Encoding.UTF8.GetBytes(rowcomment);
 											
-											Array.Copy(tmp, 0, commfile, commfilecnt, tmp.Length);
+											Array.Copy(tmp, 0, commfile, commfilecnt, Math.Min(tmp.Length, 64));
 										}
 										
 										commfilecnt += 64;
@@ -923,7 +932,7 @@ namespace MLCEditor
 											{
 												byte[] tmp = System.Text.Encoding.UTF8.GetBytes(objtmp.Comment);
 												
-												Array.Copy(tmp, 0, commfile, commfilecnt, tmp.Length);
+												Array.Copy(tmp, 0, commfile, commfilecnt, Math.Min(tmp.Length, 64));
 											}
 											
 											commfilecnt += 64;
@@ -931,7 +940,7 @@ namespace MLCEditor
 											{
 												byte[] tmp = System.Text.Encoding.UTF8.GetBytes(objtmp.Symbol);
 												
-												Array.Copy(tmp, 0, commfile, commfilecnt, tmp.Length);
+												Array.Copy(tmp, 0, commfile, commfilecnt, Math.Min(tmp.Length, 32));
 											}
 											
 											commfilecnt += 32;
@@ -1060,6 +1069,14 @@ namespace MLCEditor
 											
 											Array.Resize(ref commfile, commfile.Length + cntttt2);
 											cntttt2 = 0;
+										}
+										
+										int tblbytes = 10 + (t.DVrtFg ? t.ftable.Length * 4 : t.table.Length * 2);
+										
+										if (tblbytes >= 512) {
+											
+											Array.Resize(ref commfile, commfile.Length + tblbytes);
+											cntttt2 -= tblbytes;
 										}
 										
 										{
@@ -1195,7 +1212,7 @@ namespace MLCEditor
 													{
 														byte[] tmp = System.Text.Encoding.UTF8.GetBytes(LDB.Comment.GetDeviceComment(listlabelinfo[j].Name));
 														
-														Array.Copy(tmp, 0, commfile, commfilecnt, tmp.Length);
+														Array.Copy(tmp, 0, commfile, commfilecnt, Math.Min(tmp.Length, 64));
 													}
 													
 													commfilecnt += 64;
