@@ -417,6 +417,11 @@ namespace MLCEditor
                                         }
                                     }
                                 }
+                                else
+                                {
+                                    MessageBox.Show(MainData.rmLang.GetString("MTypeError"));
+                                    return;
+                                }
                             }
                         }
                         else if (strLabel.Substring(0, 1).CompareTo("P") == 0)
