@@ -70,7 +70,7 @@ namespace MLCEditor {
                 {
                     if (List[x].tblDS.ftable != null)
                     {
-                        if (!List[x].tblDS.ftable.SequenceEqual(listBtDiff[x].tblDS.ftable))
+                        if (listBtDiff[x].tblDS.ftable == null || !List[x].tblDS.ftable.SequenceEqual(listBtDiff[x].tblDS.ftable))
                         {
                             return true;
                         }
@@ -80,7 +80,7 @@ namespace MLCEditor {
                 {
                     if (List[x].tblDS.table != null)
                     {
-                        if (!List[x].tblDS.table.SequenceEqual(listBtDiff[x].tblDS.table))
+                        if (listBtDiff[x].tblDS.table == null || !List[x].tblDS.table.SequenceEqual(listBtDiff[x].tblDS.table))
                         {
                             return true;
                         }
@@ -119,7 +119,7 @@ namespace MLCEditor {
                 {
                     if (list[x].tblDS.ftable != null)
                     {
-                        if (!list[x].tblDS.ftable.SequenceEqual(listBtDiff[x].tblDS.ftable))
+                        if (listBtDiff[x].tblDS.ftable == null || !list[x].tblDS.ftable.SequenceEqual(listBtDiff[x].tblDS.ftable))
                         {
                             return true;
                         }
@@ -129,7 +129,7 @@ namespace MLCEditor {
                 {
                     if (list[x].tblDS.table != null)
                     {
-                        if (!list[x].tblDS.table.SequenceEqual(listBtDiff[x].tblDS.table))
+                        if (listBtDiff[x].tblDS.table == null || !list[x].tblDS.table.SequenceEqual(listBtDiff[x].tblDS.table))
                         {
                             return true;
                         }
