@@ -99,7 +99,7 @@ namespace HugeTextEditor
                         // Only lines that have both text and a position are drawn.
                         for (int i = 0; i < m_Text.Length && i < m_listPos.Count; ++i)
                         {
-                            RectangleF rc = new RectangleF(0, m_listPos[i].Y, Width, m_listPos[i].Y + Font.Height);
+                            RectangleF rc = new RectangleF(0, m_listPos[i].Y, ClientSize.Width, Font.Height);
                             SolidBrush brush = new SolidBrush(m_FontColor);
                             g.DrawString(m_Text[i], this.Font, brush, rc, m_stringFormat);
                             brush.Dispose();
