@@ -380,6 +380,7 @@ namespace MLCEditor
             }
             catch
             {
+                if (iErr == 0) iErr = -1;
             }
             finally //关闭链接
             {
