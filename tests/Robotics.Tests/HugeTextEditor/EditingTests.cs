@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Robotics.Tests.HugeTextEditor
 {
-    /// <summary>Issue 3's editing jobs: keys, selection, clipboard, undo, find, replace, new.</summary>
+    /// <summary>The editor's editing jobs: keys, selection, clipboard, undo, find, replace, new.</summary>
     public class EditingTests : FileTest
     {
         Editor Open(string strText)

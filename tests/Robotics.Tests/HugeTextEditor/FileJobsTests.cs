@@ -13,8 +13,8 @@ using Xunit;
 namespace Robotics.Tests.HugeTextEditor
 {
     /// <summary>
-    /// Issue 3's jobs around files and settings (recent files, font, language, progress and
-    /// cancel), and the load and scroll slips it mends.
+    /// The editor's jobs around files and settings (recent files, font, language, progress and
+    /// cancel), and the load and scroll faults that were mended.
     /// </summary>
     public class FileJobsTests : FileTest
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Robotics.Tests.HugeTextEditor
 {
-    /// <summary>Issue 2's jobs: start, open, scroll, go to line, save, save as, exit.</summary>
+    /// <summary>The editor's jobs: start, open, scroll, go to line, save, save as, exit.</summary>
     public class StartOpenSaveTests : FileTest
     {
         static string Numbered(int nLines, string strBreak)
