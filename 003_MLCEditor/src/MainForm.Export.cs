@@ -490,8 +490,8 @@ namespace MLCEditor
 									}
 									
 									
-									int cntttt = 0;
-									int cntttt2 = 0;
+									int tablecnt = 0;
+									int tablepending = 0;
 									
 									List<TblDataStruct> listTblDataTemp = new List<TblDataStruct>();
 									
@@ -507,12 +507,12 @@ namespace MLCEditor
 											
 											listTblDataTemp.Add(objTemp);
 											
-											cntttt++;
+											tablecnt++;
 										}
 									}
 									
 									{
-										byte[] tmp = System.BitConverter.GetBytes(cntttt);
+										byte[] tmp = System.BitConverter.GetBytes(tablecnt);
 										
 										Array.Copy(tmp, 0, commfile, commfilecnt, tmp.Length);
 									}
@@ -525,10 +525,10 @@ namespace MLCEditor
 										// which relies on the spare room left by the earlier fixed
 										// sizing. A large table gets its room added before it is
 										// written. The remainder is added after the loop.
-										if (cntttt2 >= 512) {
+										if (tablepending >= 512) {
 											
-											Array.Resize(ref commfile, commfile.Length + cntttt2);
-											cntttt2 = 0;
+											Array.Resize(ref commfile, commfile.Length + tablepending);
+											tablepending = 0;
 										}
 										
 										int tblbytes = 10 + (t.DVrtFg ? t.ftable.Length * 4 : t.table.Length * 2);
@@ -536,7 +536,7 @@ namespace MLCEditor
 										if (tblbytes >= 512) {
 											
 											Array.Resize(ref commfile, commfile.Length + tblbytes);
-											cntttt2 -= tblbytes;
+											tablepending -= tblbytes;
 										}
 										
 										{
@@ -546,7 +546,7 @@ namespace MLCEditor
 										}
 										
 										commfilecnt += 4;
-										cntttt2 += 4;
+										tablepending += 4;
 										
 										
 										{
@@ -556,7 +556,7 @@ namespace MLCEditor
 										}
 										
 										commfilecnt += 4;
-										cntttt2 += 4;
+										tablepending += 4;
 										
 										{
 											// The flag is a single byte and decides which kind of
@@ -568,7 +568,7 @@ namespace MLCEditor
 										}
 										
 										commfilecnt++;
-										cntttt2++;
+										tablepending++;
 										
 										if (t.DVrtFg) {
 											
@@ -583,7 +583,7 @@ namespace MLCEditor
 											}
 											
 											commfilecnt++;
-											cntttt2++;
+											tablepending++;
 											
 											foreach (float tblData in t.ftable) {
 												
@@ -594,7 +594,7 @@ namespace MLCEditor
 												}
 												
 												commfilecnt += 4;
-												cntttt2 += 4;
+												tablepending += 4;
 											}
 											
 										} else {
@@ -606,7 +606,7 @@ namespace MLCEditor
 											}
 											
 											commfilecnt++;
-											cntttt2++;
+											tablepending++;
 											
 											foreach (ushort tblData in t.table) {
 												
@@ -617,13 +617,13 @@ namespace MLCEditor
 												}
 												
 												commfilecnt += 2;
-												cntttt2 += 2;
+												tablepending += 2;
 											}
 										}
 									}
 									
-									Array.Resize(ref commfile, commfile.Length + cntttt2);
-									cntttt2 = 0;
+									Array.Resize(ref commfile, commfile.Length + tablepending);
+									tablepending = 0;
 									
 									List<LabelInfo> listlabelinfo = new List<LabelInfo>();
 									
@@ -656,7 +656,7 @@ namespace MLCEditor
 									
 									commfilecnt += 4;
 									
-									int cntttt3 = 0;
+									int labelpending = 0;
 									
 									for (int j = 0; j < listlabelinfonum; ++j) {
 										
@@ -684,19 +684,19 @@ namespace MLCEditor
 										
 										commfilecnt += 64;
 										
-										cntttt3 += 8 + 4 + 64;
+										labelpending += 8 + 4 + 64;
 										
 										// This check uses ">" where the other sections use ">=".
 										// Both forms still keep the total growth equal to the
 										// bytes written.
-										if (cntttt3 > 512) {
+										if (labelpending > 512) {
 											
-											Array.Resize(ref commfile, commfile.Length + cntttt3);
-											cntttt3 = 0;
+											Array.Resize(ref commfile, commfile.Length + labelpending);
+											labelpending = 0;
 										}
 									}
 									
-									Array.Resize(ref commfile, commfile.Length + cntttt3);
+									Array.Resize(ref commfile, commfile.Length + labelpending);
 									// The cursor skips the 1024 bytes reserved in the fixed size,
 									// so the checksum lands right after that space.
 									commfilecnt += 1024;
@@ -1038,8 +1038,8 @@ namespace MLCEditor
 									}
 									
 									
-									int cntttt = 0;
-									int cntttt2 = 0;
+									int tablecnt = 0;
+									int tablepending = 0;
 									
 									List<TblDataStruct> listTblDataTemp = new List<TblDataStruct>();
 									
@@ -1051,12 +1051,12 @@ namespace MLCEditor
 											
 											listTblDataTemp.Add(objTemp);
 											
-											cntttt++;
+											tablecnt++;
 										}
 									}
 									
 									{
-										byte[] tmp = System.BitConverter.GetBytes(cntttt);
+										byte[] tmp = System.BitConverter.GetBytes(tablecnt);
 										
 										Array.Copy(tmp, 0, commfile, commfilecnt, tmp.Length);
 									}
@@ -1065,10 +1065,10 @@ namespace MLCEditor
 									
 									foreach (TblDataStruct t in listTblDataTemp) {
 										
-										if (cntttt2 >= 512) {
+										if (tablepending >= 512) {
 											
-											Array.Resize(ref commfile, commfile.Length + cntttt2);
-											cntttt2 = 0;
+											Array.Resize(ref commfile, commfile.Length + tablepending);
+											tablepending = 0;
 										}
 										
 										int tblbytes = 10 + (t.DVrtFg ? t.ftable.Length * 4 : t.table.Length * 2);
@@ -1076,7 +1076,7 @@ namespace MLCEditor
 										if (tblbytes >= 512) {
 											
 											Array.Resize(ref commfile, commfile.Length + tblbytes);
-											cntttt2 -= tblbytes;
+											tablepending -= tblbytes;
 										}
 										
 										{
@@ -1086,7 +1086,7 @@ namespace MLCEditor
 										}
 										
 										commfilecnt += 4;
-										cntttt2 += 4;
+										tablepending += 4;
 										
 										
 										{
@@ -1096,7 +1096,7 @@ namespace MLCEditor
 										}
 										
 										commfilecnt += 4;
-										cntttt2 += 4;
+										tablepending += 4;
 										
 										{
 											byte[] tmp = System.BitConverter.GetBytes(t.DVrtFg);
@@ -1105,7 +1105,7 @@ namespace MLCEditor
 										}
 										
 										commfilecnt++;
-										cntttt2++;
+										tablepending++;
 										
 										if (t.DVrtFg) {
 											
@@ -1116,7 +1116,7 @@ namespace MLCEditor
 											}
 											
 											commfilecnt++;
-											cntttt2++;
+											tablepending++;
 											
 											foreach (float tblData in t.ftable) {
 												
@@ -1127,7 +1127,7 @@ namespace MLCEditor
 												}
 												
 												commfilecnt += 4;
-												cntttt2 += 4;
+												tablepending += 4;
 											}
 											
 										} else {
@@ -1139,7 +1139,7 @@ namespace MLCEditor
 											}
 											
 											commfilecnt++;
-											cntttt2++;
+											tablepending++;
 											
 											foreach (ushort tblData in t.table) {
 												
@@ -1150,13 +1150,13 @@ namespace MLCEditor
 												}
 												
 												commfilecnt += 2;
-												cntttt2 += 2;
+												tablepending += 2;
 											}
 										}
 									}
 									
-									Array.Resize(ref commfile, commfile.Length + cntttt2);
-									cntttt2 = 0;
+									Array.Resize(ref commfile, commfile.Length + tablepending);
+									tablepending = 0;
 									
 									{
 										List<LabelInfo> listlabelinfo = new List<LabelInfo>();
@@ -1189,7 +1189,7 @@ namespace MLCEditor
 											commfilecnt += 4;
 											
 											{
-												int cntttt3 =0;
+												int labelpending =0;
 												
 												for (int j = 0; j < listlabelinfonum; ++j) {
 													
@@ -1217,16 +1217,16 @@ namespace MLCEditor
 													
 													commfilecnt += 64;
 													
-													cntttt3 += 8 + 4 + 64;
+													labelpending += 8 + 4 + 64;
 													
-													if (cntttt3 > 512) {
+													if (labelpending > 512) {
 														
-														Array.Resize(ref commfile, commfile.Length + cntttt3);
-														cntttt3 = 0;
+														Array.Resize(ref commfile, commfile.Length + labelpending);
+														labelpending = 0;
 													}
 												}
 												
-												Array.Resize(ref commfile, commfile.Length + cntttt3);
+												Array.Resize(ref commfile, commfile.Length + labelpending);
 											}
 										}
 									}
