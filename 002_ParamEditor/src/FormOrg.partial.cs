@@ -17,9 +17,9 @@ namespace ParamEditor
                 if(tabControl1.SelectedIndex==m_nServoTabIndex)
                 {
                     SERVO_STRUCT Servo = new SERVO_STRUCT();                        
-                    // The servo key is the number after 'P' in column 1, ORed with column 2
-                    // shifted into the high 16 bits, the same key SetServoData uses. "P12" in
-                    // group 3 gives 12 | (3<<16).
+                    // The servo key is the group after 'P' in column 1, ORed with the number in
+                    // column 2 shifted into the high 16 bits, the same key SetServoData uses. "P3"
+                    // with number 12 gives 3 | (12<<16).
                     if (m_dictServoTag.TryGetValue(Convert.ToUInt32(it.SubItems[1].Text.Substring(it.SubItems[1].Text.IndexOf('P') + 1)) | (Convert.ToUInt32(it.SubItems[2].Text) << 16), out Servo) == true)
                     {
                         strMsg = this.Text + "\r\n";
