@@ -865,7 +865,7 @@ namespace TelroRo
                         CloseConnect();
                         MessageBox.Show(CLangGlobal.m_dictLanguage["73"], "", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
-                    else if (Convert.ToInt64(lFreeSpace) < (GetLocalSelectedFileSize() + 1024000))
+                    else if (lFreeSpace < (GetLocalSelectedFileSize() + 1024000))
                     {
                         ProgressThreadStop();
                         CloseConnect();
