@@ -298,7 +298,7 @@ namespace TelroRo
                     sLanguage = sLine.Split('=');
                     if (sLanguage.Length == 2)
                     {
-                        comboBoxLanguage.Items.Add((object)sLanguage[0]);
+                        comboBoxLanguage.Items.Add(sLanguage[0]);
                     }
                     m_LangDesc.Add(sLanguage[1]);
                 }

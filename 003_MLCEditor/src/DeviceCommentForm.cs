@@ -149,7 +149,7 @@ namespace MLCEditor
         // The menu handlers look the grid up by this name inside the selected tab.
         control.Name = "dgvDevCmt";
         this.CustomizeDataGridView(control);
-        control.DataSource = (object) this.ds;
+        control.DataSource = this.ds;
         // The tab text is the table name, which selects the table this grid binds to.
         control.DataMember = tabPage.Text;
         tabPage.Controls.Add((Control) control);
@@ -171,9 +171,9 @@ namespace MLCEditor
       // unticked.
       int num = MainForm.Control.LDB.LadderEdit.LadderSearchforDevice(strList, (byte) 0, ref index1, ref index2, true);
       if (num != -1)
-        e.Value = (object) true;
+        e.Value = true;
       else
-        e.Value = (object) false;
+        e.Value = false;
     }
 
     private void DeviceCommentForm_Activated(object sender, EventArgs e) => MainForm.Control.UpdateState();
@@ -207,7 +207,7 @@ namespace MLCEditor
       try
       {
         // The clipboard can be held by another process. The copy is then silently skipped.
-        Clipboard.SetDataObject((object) dataGridView.GetClipboardContent());
+        Clipboard.SetDataObject(dataGridView.GetClipboardContent());
       }
       catch (ExternalException)
       {
@@ -245,7 +245,7 @@ namespace MLCEditor
           // "a\tb\tc" fills Symbol and Comment, and "c" is discarded.
           if (column < dataGridView.ColumnCount)
           {
-            dataGridView[column, index1].Value = (object) strArray[index3];
+            dataGridView[column, index1].Value = strArray[index3];
             // Each cell is committed as it is written so the value reaches the bound row before
             // the next cell is set.
             dataGridView[column, index1].DataGridView.EndEdit(DataGridViewDataErrorContexts.Commit);
@@ -275,7 +275,7 @@ namespace MLCEditor
       {
         if (selectedCell.ColumnIndex <= 1)
           continue;
-        selectedCell.Value = (object) string.Empty;
+        selectedCell.Value = string.Empty;
         changed = true;
       }
       if (!changed)
@@ -333,7 +333,7 @@ namespace MLCEditor
       this.tabControl1.SuspendLayout();
       this.tabPage1.SuspendLayout();
       this.SuspendLayout();
-      componentResourceManager.ApplyResources((object) this.dgvDevCmt, "dgvDevCmt");
+      componentResourceManager.ApplyResources(this.dgvDevCmt, "dgvDevCmt");
       this.dgvDevCmt.AllowUserToAddRows = false;
       this.dgvDevCmt.AllowUserToDeleteRows = false;
       this.dgvDevCmt.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
@@ -346,7 +346,7 @@ namespace MLCEditor
       this.dgvDevCmt.CellValueChanged += new DataGridViewCellEventHandler(this.dgvDevCmt_CellValueChanged);
       this.dgvDevCmt.CellValueNeeded += new DataGridViewCellValueEventHandler(this.dgvDevCmt_CellValueNeeded);
       this.dgvDevCmt.KeyDown += new KeyEventHandler(this.dgvDevCmt_KeyDown);
-      componentResourceManager.ApplyResources((object) this.cmsCopyPaste, "cmsCopyPaste");
+      componentResourceManager.ApplyResources(this.cmsCopyPaste, "cmsCopyPaste");
       this.cmsCopyPaste.Items.AddRange(new ToolStripItem[3]
       {
         (ToolStripItem) this.cmsItem_Copy,
@@ -355,30 +355,30 @@ namespace MLCEditor
       });
       this.cmsCopyPaste.Name = "cmsCopyPaste";
       this.cmsCopyPaste.Opening += new CancelEventHandler(this.cmsCopyPaste_Opening);
-      componentResourceManager.ApplyResources((object) this.cmsItem_Copy, "cmsItem_Copy");
+      componentResourceManager.ApplyResources(this.cmsItem_Copy, "cmsItem_Copy");
       this.cmsItem_Copy.Name = "cmsItem_Copy";
       this.cmsItem_Copy.Click += new EventHandler(this.cmsItem_Copy_Click);
-      componentResourceManager.ApplyResources((object) this.cmsItem_Paste, "cmsItem_Paste");
+      componentResourceManager.ApplyResources(this.cmsItem_Paste, "cmsItem_Paste");
       this.cmsItem_Paste.Name = "cmsItem_Paste";
       this.cmsItem_Paste.Click += new EventHandler(this.cmsItem_Paste_Click);
-      componentResourceManager.ApplyResources((object) this.cmsItem_Delete, "cmsItem_Delete");
+      componentResourceManager.ApplyResources(this.cmsItem_Delete, "cmsItem_Delete");
       this.cmsItem_Delete.Name = "cmsItem_Delete";
       this.cmsItem_Delete.Click += new EventHandler(this.cmsItem_Delete_Click);
-      componentResourceManager.ApplyResources((object) this.tabControl1, "tabControl1");
+      componentResourceManager.ApplyResources(this.tabControl1, "tabControl1");
       this.tabControl1.Controls.Add((Control) this.tabPage1);
       this.tabControl1.Controls.Add((Control) this.tabPage2);
       this.tabControl1.HotTrack = true;
       this.tabControl1.Multiline = true;
       this.tabControl1.Name = "tabControl1";
       this.tabControl1.SelectedIndex = 0;
-      componentResourceManager.ApplyResources((object) this.tabPage1, "tabPage1");
+      componentResourceManager.ApplyResources(this.tabPage1, "tabPage1");
       this.tabPage1.Controls.Add((Control) this.dgvDevCmt);
       this.tabPage1.Name = "tabPage1";
       this.tabPage1.UseVisualStyleBackColor = true;
-      componentResourceManager.ApplyResources((object) this.tabPage2, "tabPage2");
+      componentResourceManager.ApplyResources(this.tabPage2, "tabPage2");
       this.tabPage2.Name = "tabPage2";
       this.tabPage2.UseVisualStyleBackColor = true;
-      componentResourceManager.ApplyResources((object) this, "$this");
+      componentResourceManager.ApplyResources(this, "$this");
       this.AutoScaleMode = AutoScaleMode.Font;
       this.Controls.Add((Control) this.tabControl1);
       this.DoubleBuffered = true;
