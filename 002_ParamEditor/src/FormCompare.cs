@@ -179,7 +179,7 @@ namespace ParamEditor
         /// </summary>
         public void SaveToXLS(string strName)
         {
-            int num3;
+            int nRowCount;
             StreamWriter writer = null;
             try
             {
@@ -195,17 +195,17 @@ namespace ParamEditor
                     this.m_frmOrg1.SwitchTab(i);
                     if (this.m_frmOrg1.GetListView().Items.Count < this.m_frmOrg2.GetListView().Items.Count)
                     {
-                        num3 = this.m_frmOrg2.GetListView().Items.Count;
+                        nRowCount = this.m_frmOrg2.GetListView().Items.Count;
                     }
                     else
                     {
-                        num3 = this.m_frmOrg1.GetListView().Items.Count;
+                        nRowCount = this.m_frmOrg1.GetListView().Items.Count;
                     }
                     writer.Write("<Worksheet ss:Name=\"" + this.m_frmOrg1.GetTabControl().TabPages[i].Text + "\">");
                     // ExpandedRowCount must be at least the number of rows written. It is the
                     // longer list plus 3, for example 120 and 118 items give 123, which covers the
                     // two header rows. The column count is both sides' columns together.
-                    writer.Write(string.Concat(new object[] { "<Table ss:ExpandedColumnCount=\"", this.m_frmOrg1.GetListView().Columns.Count + this.m_frmOrg2.GetListView().Columns.Count, "\" ss:ExpandedRowCount=\"", num3 + 3, "\" x:FullColumns=\"1\" x:FullRows=\"1\" ss:DefaultColumnWidth=\"40\" ss:DefaultRowHeight=\"12\">" }));
+                    writer.Write(string.Concat(new object[] { "<Table ss:ExpandedColumnCount=\"", this.m_frmOrg1.GetListView().Columns.Count + this.m_frmOrg2.GetListView().Columns.Count, "\" ss:ExpandedRowCount=\"", nRowCount + 3, "\" x:FullColumns=\"1\" x:FullRows=\"1\" ss:DefaultColumnWidth=\"40\" ss:DefaultRowHeight=\"12\">" }));
                     if (this.m_frmOrg1 != null)
                     {
                         writer.Write("<Row>");
@@ -223,10 +223,10 @@ namespace ParamEditor
                         writer.Write("<Row>");
                         for (int j = 0; j < this.m_frmOrg1.GetListView().Columns.Count; j++)
                         {
-                            double num4;
+                            double fHeader1;
                             // Text that parses as a double is written as a Number cell, and
                             // anything else as a String cell.
-                            if (double.TryParse(this.m_frmOrg1.GetListView().Columns[j].Text, out num4))
+                            if (double.TryParse(this.m_frmOrg1.GetListView().Columns[j].Text, out fHeader1))
                             {
                                 writer.Write("<Cell  ss:StyleID=\"sStr\"><Data ss:Type=\"Number\">" + this.m_frmOrg1.GetListView().Columns[j].Text + "</Data></Cell>\n");
                             }
@@ -237,8 +237,8 @@ namespace ParamEditor
                         }
                         for (int k = 0; k < this.m_frmOrg2.GetListView().Columns.Count; k++)
                         {
-                            double num5;
-                            if (double.TryParse(this.m_frmOrg2.GetListView().Columns[k].Text, out num5))
+                            double fHeader2;
+                            if (double.TryParse(this.m_frmOrg2.GetListView().Columns[k].Text, out fHeader2))
                             {
                                 writer.Write("<Cell  ss:StyleID=\"sStr\"><Data ss:Type=\"Number\">" + this.m_frmOrg2.GetListView().Columns[k].Text + "</Data></Cell>\n");
                             }
@@ -248,14 +248,14 @@ namespace ParamEditor
                             }
                         }
                         writer.Write("</Row>");
-                        for (int m = 0; m < num3; m++)
+                        for (int m = 0; m < nRowCount; m++)
                         {
                             writer.Write("<Row>");
                             int n;
                             for (n = 0; (m < this.m_frmOrg1.GetListView().Items.Count) && (n < this.m_frmOrg1.GetListView().Columns.Count) && (n < this.m_frmOrg1.GetListView().Items[m].SubItems.Count); n++)
                             {
-                                double num7;
-                                if (double.TryParse(this.m_frmOrg1.GetListView().Items[m].SubItems[n].Text, out num7))
+                                double fCell1;
+                                if (double.TryParse(this.m_frmOrg1.GetListView().Items[m].SubItems[n].Text, out fCell1))
                                 {
                                     writer.Write("<Cell  ss:StyleID=\"sStr\"><Data ss:Type=\"Number\">" + this.m_frmOrg1.GetListView().Items[m].SubItems[n].Text + "</Data></Cell>\n");
                                 }
@@ -274,8 +274,8 @@ namespace ParamEditor
                             }
                             for (n = 0; (m < this.m_frmOrg2.GetListView().Items.Count) && (n < this.m_frmOrg2.GetListView().Columns.Count) && (n < this.m_frmOrg2.GetListView().Items[m].SubItems.Count); n++)
                             {
-                                double num8;
-                                if (double.TryParse(this.m_frmOrg2.GetListView().Items[m].SubItems[n].Text, out num8))
+                                double fCell2;
+                                if (double.TryParse(this.m_frmOrg2.GetListView().Items[m].SubItems[n].Text, out fCell2))
                                 {
                                     writer.Write("<Cell  ss:StyleID=\"sStr\"><Data ss:Type=\"Number\">" + this.m_frmOrg2.GetListView().Items[m].SubItems[n].Text + "</Data></Cell>\n");
                                 }
@@ -384,8 +384,8 @@ namespace ParamEditor
                     // The target row is the scrolled side's top row plus the offset. For example,
                     // top 40 with offset -3 gives 37. The bounds check uses the second side's
                     // count, which equals the first side's because of the outer condition.
-                    int index = frmOrg.GetListView().TopItem.Index + iItemOffset;
-                    if ((index >= 0) && (index < this.m_frmOrg2.GetListView().Items.Count))
+                    int nTargetIndex = frmOrg.GetListView().TopItem.Index + iItemOffset;
+                    if ((nTargetIndex >= 0) && (nTargetIndex < this.m_frmOrg2.GetListView().Items.Count))
                     {
                         if (frmOrg == this.m_frmOrg1)
                         {
@@ -410,34 +410,34 @@ namespace ParamEditor
             {
                 return true;
             }
-            int num = -1;
-            int num2 = -1;
-            int num3 = 0;
-            int num4 = 0;
+            int nPos1 = -1;
+            int nPos2 = -1;
+            int nGroup1 = 0;
+            int nGroup2 = 0;
             // nID must sit at the same position within its group on both sides to count as
             // matched. The group index itself may differ. When the ID is missing on either side,
-            // num stays -1 and the ID is marked as different.
-            for (num3 = 0; num3 < this.m_frmOrg1.m_listAllDataIDs.Count; num3++)
+            // nPos1 stays -1 and the ID is marked as different.
+            for (nGroup1 = 0; nGroup1 < this.m_frmOrg1.m_listAllDataIDs.Count; nGroup1++)
             {
-                num = this.m_frmOrg1.m_listAllDataIDs[num3].IndexOf(nID);
-                if (num != -1)
+                nPos1 = this.m_frmOrg1.m_listAllDataIDs[nGroup1].IndexOf(nID);
+                if (nPos1 != -1)
                 {
                     break;
                 }
             }
-            for (num4 = 0; (num4 < this.m_frmOrg2.m_listAllDataIDs.Count) && (num2 == -1); num4++)
+            for (nGroup2 = 0; (nGroup2 < this.m_frmOrg2.m_listAllDataIDs.Count) && (nPos2 == -1); nGroup2++)
             {
-                num2 = this.m_frmOrg2.m_listAllDataIDs[num4].IndexOf(nID);
-                if (num2 != -1)
+                nPos2 = this.m_frmOrg2.m_listAllDataIDs[nGroup2].IndexOf(nID);
+                if (nPos2 != -1)
                 {
                     break;
                 }
             }
-            if ((num != -1) && (num == num2))
+            if ((nPos1 != -1) && (nPos1 == nPos2))
             {
                 // For ID 0x272e the slot after the matched one is compared too, because that ID's
                 // value spans two slots. Any other ID compares one slot only.
-                if ((nID == 0x272e) && ((this.m_frmOrg1.m_listAllDataValues[num3][num] != this.m_frmOrg2.m_listAllDataValues[num4][num2]) || (this.m_frmOrg1.m_listAllDataValues[num3][num + 1] != this.m_frmOrg2.m_listAllDataValues[num4][num2 + 1])))
+                if ((nID == 0x272e) && ((this.m_frmOrg1.m_listAllDataValues[nGroup1][nPos1] != this.m_frmOrg2.m_listAllDataValues[nGroup2][nPos2]) || (this.m_frmOrg1.m_listAllDataValues[nGroup1][nPos1 + 1] != this.m_frmOrg2.m_listAllDataValues[nGroup2][nPos2 + 1])))
                 {
                     if (this.m_frmOrg1.m_listDiff.IndexOf(nID) == -1)
                     {
@@ -451,7 +451,7 @@ namespace ParamEditor
                     this.m_frmOrg2.RedrawItems(false);
                     return true;
                 }
-                if (this.m_frmOrg1.m_listAllDataValues[num3][num] != this.m_frmOrg2.m_listAllDataValues[num4][num2])
+                if (this.m_frmOrg1.m_listAllDataValues[nGroup1][nPos1] != this.m_frmOrg2.m_listAllDataValues[nGroup2][nPos2])
                 {
                     if (this.m_frmOrg1.m_listDiff.IndexOf(nID) == -1)
                     {
@@ -500,69 +500,69 @@ namespace ParamEditor
         /// </summary>
         public bool CompareAnUserVarID(ushort nID)
         {
-            int num = 0;
-            int num2 = 0;
-            bool flag = false;
-            int num3 = 0;
-            int num4 = 0;
-            bool flag2 = false;
-            int index = 0;
+            int nWord1 = 0;
+            int nDword1 = 0;
+            bool bFound1 = false;
+            int nWord2 = 0;
+            int nDword2 = 0;
+            bool bFound2 = false;
+            int nList = 0;
             // The user variable lists come in pairs. The even list supplies a 16-bit value and the
             // following odd list a 32-bit value, both read at byte offset 4 of the entry at
             // position nID. The search stops at the first pair long enough to hold that position.
-            while (!flag && (index < this.m_frmOrg1.m_listUserVar.Count))
+            while (!bFound1 && (nList < this.m_frmOrg1.m_listUserVar.Count))
             {
-                int num6 = 0;
-                while (!flag && (num6 < this.m_frmOrg1.m_listUserVar[index].Count))
+                int nEntry1 = 0;
+                while (!bFound1 && (nEntry1 < this.m_frmOrg1.m_listUserVar[nList].Count))
                 {
-                    if (nID == num6)
+                    if (nID == nEntry1)
                     {
-                        num = BitConverter.ToUInt16(this.m_frmOrg1.m_listUserVar[index][num6], 4);
-                        num2 = BitConverter.ToInt32(this.m_frmOrg1.m_listUserVar[index + 1][num6], 4);
-                        flag = true;
+                        nWord1 = BitConverter.ToUInt16(this.m_frmOrg1.m_listUserVar[nList][nEntry1], 4);
+                        nDword1 = BitConverter.ToInt32(this.m_frmOrg1.m_listUserVar[nList + 1][nEntry1], 4);
+                        bFound1 = true;
                     }
-                    num6++;
+                    nEntry1++;
                 }
-                index += 2;
+                nList += 2;
             }
-            index = 0;
-            while (!flag2 && (index < this.m_frmOrg2.m_listUserVar.Count))
+            nList = 0;
+            while (!bFound2 && (nList < this.m_frmOrg2.m_listUserVar.Count))
             {
-                int num7 = 0;
-                while (!flag2 && (num7 < this.m_frmOrg2.m_listUserVar[index].Count))
+                int nEntry2 = 0;
+                while (!bFound2 && (nEntry2 < this.m_frmOrg2.m_listUserVar[nList].Count))
                 {
-                    if (nID == num7)
+                    if (nID == nEntry2)
                     {
-                        num3 = BitConverter.ToUInt16(this.m_frmOrg2.m_listUserVar[index][num7], 4);
-                        num4 = BitConverter.ToInt32(this.m_frmOrg2.m_listUserVar[index + 1][num7], 4);
-                        flag2 = true;
+                        nWord2 = BitConverter.ToUInt16(this.m_frmOrg2.m_listUserVar[nList][nEntry2], 4);
+                        nDword2 = BitConverter.ToInt32(this.m_frmOrg2.m_listUserVar[nList + 1][nEntry2], 4);
+                        bFound2 = true;
                     }
-                    num7++;
+                    nEntry2++;
                 }
-                index += 2;
+                nList += 2;
             }
             // 0xffff (65535) is normalised to 0 on both sides before comparing, so a stored 65535
             // and a stored 0 count as equal. The 32-bit value gets the same treatment, but only
             // when it is exactly 65535.
-            if (num3 == 0xffff)
+            if (nWord2 == 0xffff)
             {
-                num3 = 0;
+                nWord2 = 0;
             }
-            if (num == 0xffff)
+            if (nWord1 == 0xffff)
             {
-                num = 0;
+                nWord1 = 0;
             }
-            if (num4 == 0xffff)
+            if (nDword2 == 0xffff)
             {
-                num4 = 0;
+                nDword2 = 0;
             }
-            if (num2 == 0xffff)
+            if (nDword1 == 0xffff)
             {
-                num2 = 0;
+                nDword1 = 0;
             }
             // If the ID exists on only one side it is marked as different. If it exists on neither
             // side, the method returns true and the diff lists are left unchanged.
-            if (flag != flag2)
+            if (bFound1 != bFound2)
             {
                 if (this.m_frmOrg1.m_listUserVarDiff.IndexOf((uint) nID) == -1)
                 {
@@ -576,9 +576,9 @@ namespace ParamEditor
                 this.m_frmOrg2.RedrawItems(false);
                 return false;
             }
-            if (flag && flag2)
+            if (bFound1 && bFound2)
             {
-                if ((num != num3) || (num2 != num4))
+                if ((nWord1 != nWord2) || (nDword1 != nDword2))
                 {
                     if (this.m_frmOrg1.m_listUserVarDiff.IndexOf((uint) nID) == -1)
                     {
@@ -609,65 +609,65 @@ namespace ParamEditor
 
         public bool CompareEquipVarID(ushort nID)
         {
-            int num = 0;
-            int num2 = 0;
-            bool flag = false;
-            int num3 = 0;
-            int num4 = 0;
-            bool flag2 = false;
-            int index = 0;
+            int nWord1 = 0;
+            int nDword1 = 0;
+            bool bFound1 = false;
+            int nWord2 = 0;
+            int nDword2 = 0;
+            bool bFound2 = false;
+            int nList = 0;
             // Equipment variables use the same paired layout as user variables: a 16-bit value at
             // offset 4 in the even list, and a 32-bit value at offset 4 in the odd list.
-            while (!flag && (index < this.m_frmOrg1.m_listEquipVar.Count))
+            while (!bFound1 && (nList < this.m_frmOrg1.m_listEquipVar.Count))
             {
-                int num6 = 0;
-                while (!flag && (num6 < this.m_frmOrg1.m_listEquipVar[index].Count))
+                int nEntry1 = 0;
+                while (!bFound1 && (nEntry1 < this.m_frmOrg1.m_listEquipVar[nList].Count))
                 {
-                    if (nID == num6)
+                    if (nID == nEntry1)
                     {
-                        num = BitConverter.ToUInt16(this.m_frmOrg1.m_listEquipVar[index][num6], 4);
-                        num2 = BitConverter.ToInt32(this.m_frmOrg1.m_listEquipVar[index + 1][num6], 4);
-                        flag = true;
+                        nWord1 = BitConverter.ToUInt16(this.m_frmOrg1.m_listEquipVar[nList][nEntry1], 4);
+                        nDword1 = BitConverter.ToInt32(this.m_frmOrg1.m_listEquipVar[nList + 1][nEntry1], 4);
+                        bFound1 = true;
                     }
-                    num6++;
+                    nEntry1++;
                 }
-                index += 2;
+                nList += 2;
             }
-            index = 0;
-            while (!flag2 && (index < this.m_frmOrg2.m_listEquipVar.Count))
+            nList = 0;
+            while (!bFound2 && (nList < this.m_frmOrg2.m_listEquipVar.Count))
             {
-                int num7 = 0;
-                while (!flag2 && (num7 < this.m_frmOrg2.m_listEquipVar[index].Count))
+                int nEntry2 = 0;
+                while (!bFound2 && (nEntry2 < this.m_frmOrg2.m_listEquipVar[nList].Count))
                 {
-                    if (nID == num7)
+                    if (nID == nEntry2)
                     {
-                        num3 = BitConverter.ToUInt16(this.m_frmOrg2.m_listEquipVar[index][num7], 4);
-                        num4 = BitConverter.ToInt32(this.m_frmOrg2.m_listEquipVar[index + 1][num7], 4);
-                        flag2 = true;
+                        nWord2 = BitConverter.ToUInt16(this.m_frmOrg2.m_listEquipVar[nList][nEntry2], 4);
+                        nDword2 = BitConverter.ToInt32(this.m_frmOrg2.m_listEquipVar[nList + 1][nEntry2], 4);
+                        bFound2 = true;
                     }
-                    num7++;
+                    nEntry2++;
                 }
-                index += 2;
+                nList += 2;
             }
             // Here too 65535 is folded to 0 before comparing, so those two values never register
             // as a difference.
-            if (num3 == 0xffff)
+            if (nWord2 == 0xffff)
             {
-                num3 = 0;
+                nWord2 = 0;
             }
-            if (num == 0xffff)
+            if (nWord1 == 0xffff)
             {
-                num = 0;
+                nWord1 = 0;
             }
-            if (num4 == 0xffff)
+            if (nDword2 == 0xffff)
             {
-                num4 = 0;
+                nDword2 = 0;
             }
-            if (num2 == 0xffff)
+            if (nDword1 == 0xffff)
             {
-                num2 = 0;
+                nDword1 = 0;
             }
-            if (flag != flag2)
+            if (bFound1 != bFound2)
             {
                 if (this.m_frmOrg1.m_listEquipVarDiff.IndexOf((uint) nID) == -1)
                 {
@@ -681,9 +681,9 @@ namespace ParamEditor
                 this.m_frmOrg2.RedrawItems(false);
                 return false;
             }
-            if (flag && flag2)
+            if (bFound1 && bFound2)
             {
-                if ((num != num3) || (num2 != num4))
+                if ((nWord1 != nWord2) || (nDword1 != nDword2))
                 {
                     if (this.m_frmOrg1.m_listEquipVarDiff.IndexOf((uint) nID) == -1)
                     {
@@ -721,39 +721,39 @@ namespace ParamEditor
             // At most three offset lists are held per side. A side with more lists, or an nID past
             // a list's length, throws and ends in the catch below, which returns true without
             // touching the diff lists.
-            object[] objArray = new object[3];
-            object[] objArray2 = new object[3];
-            bool flag = false;
-            bool flag2 = false;
+            object[] arrOffset1 = new object[3];
+            object[] arrOffset2 = new object[3];
+            bool bHasList1 = false;
+            bool bHasList2 = false;
             try
             {
                 for (int i = 0; i < this.m_frmOrg1.m_listLatheCutterOffset.Count; i++)
                 {
                     if (this.m_frmOrg1.m_listLatheCutterOffset[i].Count > 0)
                     {
-                        objArray[i] = BitConverter.ToSingle(this.m_frmOrg1.m_listLatheCutterOffset[i][nID], 4);
+                        arrOffset1[i] = BitConverter.ToSingle(this.m_frmOrg1.m_listLatheCutterOffset[i][nID], 4);
                     }
                     else
                     {
-                        objArray[i] = null;
+                        arrOffset1[i] = null;
                     }
-                    // The flag is set once a side has any offset list at all, so flag != flag2
+                    // The flag is set once a side has any offset list at all, so bHasList1 != bHasList2
                     // means exactly one side has none.
-                    flag = true;
+                    bHasList1 = true;
                 }
                 for (int j = 0; j < this.m_frmOrg2.m_listLatheCutterOffset.Count; j++)
                 {
                     if (this.m_frmOrg2.m_listLatheCutterOffset[j].Count > 0)
                     {
-                        objArray2[j] = BitConverter.ToSingle(this.m_frmOrg2.m_listLatheCutterOffset[j][nID], 4);
+                        arrOffset2[j] = BitConverter.ToSingle(this.m_frmOrg2.m_listLatheCutterOffset[j][nID], 4);
                     }
                     else
                     {
-                        objArray2[j] = null;
+                        arrOffset2[j] = null;
                     }
-                    flag2 = true;
+                    bHasList2 = true;
                 }
-                if (flag != flag2)
+                if (bHasList1 != bHasList2)
                 {
                     if (this.m_frmOrg1.m_listLatheCutterOffsetDiff.IndexOf((uint) nID) == -1)
                     {
@@ -767,33 +767,33 @@ namespace ParamEditor
                     this.m_frmOrg2.RedrawItems(false);
                     return false;
                 }
-                if (flag && flag2)
+                if (bHasList1 && bHasList2)
                 {
-                    bool flag3 = true;
+                    bool bSame = true;
                     for (int k = 0; k < 3; k++)
                     {
                         // A slot counts as equal when both sides lack it (an empty list gives
                         // null), and as different when only one side lacks it. Otherwise the two
                         // floats are compared exactly.
-                        if ((objArray[k] == null) || (objArray2[k] == null))
+                        if ((arrOffset1[k] == null) || (arrOffset2[k] == null))
                         {
-                            if ((objArray[k] == null) && (objArray2[k] == null))
+                            if ((arrOffset1[k] == null) && (arrOffset2[k] == null))
                             {
-                                flag3 = true;
+                                bSame = true;
                             }
                             else
                             {
-                                flag3 = false;
+                                bSame = false;
                                 break;
                             }
                         }
-                        else if ((float) objArray[k] != (float) objArray2[k])
+                        else if ((float) arrOffset1[k] != (float) arrOffset2[k])
                         {
-                            flag3 = false;
+                            bSame = false;
                             break;
                         }
                     }
-                    if (!flag3)
+                    if (!bSame)
                     {
                         if (this.m_frmOrg1.m_listLatheCutterOffsetDiff.IndexOf((uint) nID) == -1)
                         {
@@ -843,54 +843,54 @@ namespace ParamEditor
         /// </summary>
         public bool CompareCutterInfoID(ushort nID)
         {
-            float single = 0f;
-            float num2 = 0f;
-            float num3 = 0f;
-            float num4 = 0f;
-            uint num5 = 0;
-            bool flag = false;
-            float num6 = 0f;
-            float num7 = 0f;
-            float num8 = 0f;
-            float num9 = 0f;
-            uint num10 = 0;
-            bool flag2 = false;
+            float fValue1_0 = 0f;
+            float fValue1_1 = 0f;
+            float fValue1_2 = 0f;
+            float fValue1_3 = 0f;
+            uint nValue1_4 = 0;
+            bool bFound1 = false;
+            float fValue2_0 = 0f;
+            float fValue2_1 = 0f;
+            float fValue2_2 = 0f;
+            float fValue2_3 = 0f;
+            uint nValue2_4 = 0;
+            bool bFound2 = false;
             try
             {
                 // Cutter info comes in groups of five lists: four floats, then a 32-bit unsigned
                 // value, each read at byte offset 4. Only the first group long enough to hold
                 // position nID is used.
-                for (int i = 0; !flag && (i < this.m_frmOrg1.m_listCutterInfo.Count); i += 5)
+                for (int i = 0; !bFound1 && (i < this.m_frmOrg1.m_listCutterInfo.Count); i += 5)
                 {
-                    for (int k = 0; !flag && (k < this.m_frmOrg1.m_listCutterInfo[i].Count); k++)
+                    for (int k = 0; !bFound1 && (k < this.m_frmOrg1.m_listCutterInfo[i].Count); k++)
                     {
                         if (nID == k)
                         {
-                            single = BitConverter.ToSingle(this.m_frmOrg1.m_listCutterInfo[i][k], 4);
-                            num2 = BitConverter.ToSingle(this.m_frmOrg1.m_listCutterInfo[i + 1][k], 4);
-                            num3 = BitConverter.ToSingle(this.m_frmOrg1.m_listCutterInfo[i + 2][k], 4);
-                            num4 = BitConverter.ToSingle(this.m_frmOrg1.m_listCutterInfo[i + 3][k], 4);
-                            num5 = BitConverter.ToUInt32(this.m_frmOrg1.m_listCutterInfo[i + 4][k], 4);
-                            flag = true;
+                            fValue1_0 = BitConverter.ToSingle(this.m_frmOrg1.m_listCutterInfo[i][k], 4);
+                            fValue1_1 = BitConverter.ToSingle(this.m_frmOrg1.m_listCutterInfo[i + 1][k], 4);
+                            fValue1_2 = BitConverter.ToSingle(this.m_frmOrg1.m_listCutterInfo[i + 2][k], 4);
+                            fValue1_3 = BitConverter.ToSingle(this.m_frmOrg1.m_listCutterInfo[i + 3][k], 4);
+                            nValue1_4 = BitConverter.ToUInt32(this.m_frmOrg1.m_listCutterInfo[i + 4][k], 4);
+                            bFound1 = true;
                         }
                     }
                 }
-                for (int j = 0; !flag2 && (j < this.m_frmOrg2.m_listCutterInfo.Count); j += 5)
+                for (int j = 0; !bFound2 && (j < this.m_frmOrg2.m_listCutterInfo.Count); j += 5)
                 {
-                    for (int m = 0; !flag2 && (m < this.m_frmOrg2.m_listCutterInfo[j].Count); m++)
+                    for (int m = 0; !bFound2 && (m < this.m_frmOrg2.m_listCutterInfo[j].Count); m++)
                     {
                         if (nID == m)
                         {
-                            num6 = BitConverter.ToSingle(this.m_frmOrg2.m_listCutterInfo[j][m], 4);
-                            num7 = BitConverter.ToSingle(this.m_frmOrg2.m_listCutterInfo[j + 1][m], 4);
-                            num8 = BitConverter.ToSingle(this.m_frmOrg2.m_listCutterInfo[j + 2][m], 4);
-                            num9 = BitConverter.ToSingle(this.m_frmOrg2.m_listCutterInfo[j + 3][m], 4);
-                            num10 = BitConverter.ToUInt32(this.m_frmOrg2.m_listCutterInfo[j + 4][m], 4);
-                            flag2 = true;
+                            fValue2_0 = BitConverter.ToSingle(this.m_frmOrg2.m_listCutterInfo[j][m], 4);
+                            fValue2_1 = BitConverter.ToSingle(this.m_frmOrg2.m_listCutterInfo[j + 1][m], 4);
+                            fValue2_2 = BitConverter.ToSingle(this.m_frmOrg2.m_listCutterInfo[j + 2][m], 4);
+                            fValue2_3 = BitConverter.ToSingle(this.m_frmOrg2.m_listCutterInfo[j + 3][m], 4);
+                            nValue2_4 = BitConverter.ToUInt32(this.m_frmOrg2.m_listCutterInfo[j + 4][m], 4);
+                            bFound2 = true;
                         }
                     }
                 }
-                if (flag != flag2)
+                if (bFound1 != bFound2)
                 {
                     if (this.m_frmOrg1.m_listCutterInfoDiff.IndexOf((uint) nID) == -1)
                     {
@@ -904,11 +904,11 @@ namespace ParamEditor
                     this.m_frmOrg2.RedrawItems(false);
                     return false;
                 }
-                if (flag && flag2)
+                if (bFound1 && bFound2)
                 {
                     // All five fields must be exactly equal. Float comparison is exact here, with
                     // no tolerance.
-                    if ((((single != num6) || (num2 != num7)) || ((num3 != num8) || (num4 != num9))) || (num5 != num10))
+                    if ((((fValue1_0 != fValue2_0) || (fValue1_1 != fValue2_1)) || ((fValue1_2 != fValue2_2) || (fValue1_3 != fValue2_3))) || (nValue1_4 != nValue2_4))
                     {
                         if (this.m_frmOrg1.m_listCutterInfoDiff.IndexOf((uint) nID) == -1)
                         {
@@ -949,113 +949,113 @@ namespace ParamEditor
         {
             // The position of each letter in this string is the axis index that the third comma
             // field of a port record refers to.
-            string str = "XYZABCUVW";
-            ushort num = 0;
-            ushort num2 = 0;
-            ushort num3 = 0;
-            char[] chArray = new char[9];
-            char[] chArray2 = new char[9];
-            bool flag = true;
-            num = 0;
-            for (int i = 0; i < str.Length; i++)
+            string strAxes = "XYZABCUVW";
+            ushort nAxisCount = 0;
+            ushort nAxisCount1 = 0;
+            ushort nAxisCount2 = 0;
+            char[] arrAxes1 = new char[9];
+            char[] arrAxes2 = new char[9];
+            bool bMatch = true;
+            nAxisCount = 0;
+            for (int i = 0; i < strAxes.Length; i++)
             {
-                bool flag2 = false;
+                bool bHasPort1 = false;
                 for (int k = 0; k < this.m_frmOrg1.m_listPortInfo.Count; k++)
                 {
-                    if (flag2)
+                    if (bHasPort1)
                     {
                         break;
                     }
                     char[] separator = new char[] { ',' };
-                    string[] strArray2 = this.m_frmOrg1.m_listPortInfo[k].Split(separator);
+                    string[] strFields1 = this.m_frmOrg1.m_listPortInfo[k].Split(separator);
                     // Only records with at least five comma fields are used, and their third field
                     // must parse as an integer or Convert.ToInt32 throws. Each side builds the
                     // ordered set of axes it has ports for. For example, axes 0, 1, 2 give "XYZ".
-                    if ((strArray2.Length >= 5) && (Convert.ToInt32(strArray2[2]) == i))
+                    if ((strFields1.Length >= 5) && (Convert.ToInt32(strFields1[2]) == i))
                     {
-                        flag2 = true;
+                        bHasPort1 = true;
                     }
                 }
-                if (flag2)
+                if (bHasPort1)
                 {
-                    chArray[num++] = str[i];
+                    arrAxes1[nAxisCount++] = strAxes[i];
                 }
             }
-            num2 = num;
-            num = 0;
-            for (int j = 0; j < str.Length; j++)
+            nAxisCount1 = nAxisCount;
+            nAxisCount = 0;
+            for (int j = 0; j < strAxes.Length; j++)
             {
-                bool flag3 = false;
+                bool bHasPort2 = false;
                 for (int m = 0; m < this.m_frmOrg2.m_listPortInfo.Count; m++)
                 {
-                    if (flag3)
+                    if (bHasPort2)
                     {
                         break;
                     }
-                    char[] chArray4 = new char[] { ',' };
-                    string[] strArray3 = this.m_frmOrg2.m_listPortInfo[m].Split(chArray4);
-                    if ((strArray3.Length >= 5) && (Convert.ToInt32(strArray3[2]) == j))
+                    char[] separator = new char[] { ',' };
+                    string[] strFields2 = this.m_frmOrg2.m_listPortInfo[m].Split(separator);
+                    if ((strFields2.Length >= 5) && (Convert.ToInt32(strFields2[2]) == j))
                     {
-                        flag3 = true;
+                        bHasPort2 = true;
                     }
                 }
-                if (flag3)
+                if (bHasPort2)
                 {
-                    chArray2[num++] = str[j];
+                    arrAxes2[nAxisCount++] = strAxes[j];
                 }
             }
-            num3 = num;
+            nAxisCount2 = nAxisCount;
             // The two axis sets must match in both count and order, letter by letter. For example,
             // "XYZ" against "XYZA" fails on count. When they don't match, every coordinate ID is
             // marked as different, whatever its values.
-            if (num2 == num3)
+            if (nAxisCount1 == nAxisCount2)
             {
-                flag = true;
-                for (int n = 0; n < num2; n++)
+                bMatch = true;
+                for (int n = 0; n < nAxisCount1; n++)
                 {
-                    if (chArray[n] != chArray2[n])
+                    if (arrAxes1[n] != arrAxes2[n])
                     {
-                        flag = false;
+                        bMatch = false;
                         break;
                     }
                 }
             }
             else
             {
-                flag = false;
+                bMatch = false;
             }
-            if (flag)
+            if (bMatch)
             {
-                List<string> list = new List<string>();
-                List<string> list2 = new List<string>();
-                bool flag4 = false;
-                bool flag5 = false;
-                for (int num5 = 0; !flag4 && (num5 < this.m_frmOrg1.m_listGCoord.Count); num5++)
+                List<string> listCoordText1 = new List<string>();
+                List<string> listCoordText2 = new List<string>();
+                bool bFound1 = false;
+                bool bFound2 = false;
+                for (int nCoord1 = 0; !bFound1 && (nCoord1 < this.m_frmOrg1.m_listGCoord.Count); nCoord1++)
                 {
-                    if (nID == num5)
+                    if (nID == nCoord1)
                     {
-                        for (int num6 = 0; num6 < this.m_frmOrg1.m_listGCoord[num5].Count; num6++)
+                        for (int nEntry1 = 0; nEntry1 < this.m_frmOrg1.m_listGCoord[nCoord1].Count; nEntry1++)
                         {
                             // Coordinates are doubles at byte offset 4, compared as text in the
                             // shared decimal format. Two values that format to the same text count
                             // as equal.
-                            list.Add(this.m_frmOrg1.DoubleTransferToString(BitConverter.ToDouble(this.m_frmOrg1.m_listGCoord[num5][num6], 4), GlobalParam.DecPoint));
+                            listCoordText1.Add(this.m_frmOrg1.DoubleTransferToString(BitConverter.ToDouble(this.m_frmOrg1.m_listGCoord[nCoord1][nEntry1], 4), GlobalParam.DecPoint));
                         }
-                        flag4 = true;
+                        bFound1 = true;
                     }
                 }
-                for (int num7 = 0; !flag5 && (num7 < this.m_frmOrg2.m_listGCoord.Count); num7++)
+                for (int nCoord2 = 0; !bFound2 && (nCoord2 < this.m_frmOrg2.m_listGCoord.Count); nCoord2++)
                 {
-                    if (nID == num7)
+                    if (nID == nCoord2)
                     {
-                        for (int num8 = 0; !flag5 && (num8 < this.m_frmOrg2.m_listGCoord[num7].Count); num8++)
+                        for (int nEntry2 = 0; !bFound2 && (nEntry2 < this.m_frmOrg2.m_listGCoord[nCoord2].Count); nEntry2++)
                         {
-                            list2.Add(this.m_frmOrg2.DoubleTransferToString(BitConverter.ToDouble(this.m_frmOrg2.m_listGCoord[num7][num8], 4), GlobalParam.DecPoint));
+                            listCoordText2.Add(this.m_frmOrg2.DoubleTransferToString(BitConverter.ToDouble(this.m_frmOrg2.m_listGCoord[nCoord2][nEntry2], 4), GlobalParam.DecPoint));
                         }
-                        flag5 = true;
+                        bFound2 = true;
                     }
                 }
-                if (flag4 != flag5)
+                if (bFound1 != bFound2)
                 {
                     if (this.m_frmOrg1.m_listGCoordDiff.IndexOf((uint) nID) == -1)
                     {
@@ -1069,18 +1069,18 @@ namespace ParamEditor
                     this.m_frmOrg2.RedrawItems(false);
                     return false;
                 }
-                if (flag4 && flag5)
+                if (bFound1 && bFound2)
                 {
-                    flag = true;
-                    for (int num9 = 0; flag && (num9 < list.Count); num9++)
+                    bMatch = true;
+                    for (int nEntry = 0; bMatch && (nEntry < listCoordText1.Count); nEntry++)
                     {
-                        if (string.Compare(list[num9], list2[num9]) != 0)
+                        if (string.Compare(listCoordText1[nEntry], listCoordText2[nEntry]) != 0)
                         {
-                            flag = false;
+                            bMatch = false;
                             break;
                         }
                     }
-                    if (!flag)
+                    if (!bMatch)
                     {
                         if (this.m_frmOrg1.m_listGCoordDiff.IndexOf((uint) nID) == -1)
                         {
@@ -1130,30 +1130,30 @@ namespace ParamEditor
         /// </summary>
         public bool CompareHoldVarID(uint nID)
         {
-            double num = 0.0;
-            bool flag = false;
-            double num2 = 0.0;
-            bool flag2 = false;
-            foreach (KeyValuePair<int, double> pair in this.m_frmOrg1.m_HoldVarList)
+            double fValue1 = 0.0;
+            bool bFound1 = false;
+            double fValue2 = 0.0;
+            bool bFound2 = false;
+            foreach (KeyValuePair<int, double> pair1 in this.m_frmOrg1.m_HoldVarList)
             {
                 // The key is an int and nID a uint, so they are compared as long values, and a
                 // negative key never matches. The loop scans the whole list, so the last matching
                 // key wins.
-                if (pair.Key == nID)
+                if (pair1.Key == nID)
                 {
-                    num = pair.Value;
-                    flag = true;
+                    fValue1 = pair1.Value;
+                    bFound1 = true;
                 }
             }
             foreach (KeyValuePair<int, double> pair2 in this.m_frmOrg2.m_HoldVarList)
             {
                 if (pair2.Key == nID)
                 {
-                    num2 = pair2.Value;
-                    flag2 = true;
+                    fValue2 = pair2.Value;
+                    bFound2 = true;
                 }
             }
-            if (flag != flag2)
+            if (bFound1 != bFound2)
             {
                 if (this.m_frmOrg1.m_listHoldVarDiff.IndexOf(nID) == -1)
                 {
@@ -1167,9 +1167,9 @@ namespace ParamEditor
                 this.m_frmOrg2.RedrawItems(false);
                 return false;
             }
-            if (flag && flag2)
+            if (bFound1 && bFound2)
             {
-                if (num != num2)
+                if (fValue1 != fValue2)
                 {
                     if (this.m_frmOrg1.m_listHoldVarDiff.IndexOf(nID) == -1)
                     {
@@ -1204,27 +1204,27 @@ namespace ParamEditor
         /// </summary>
         public bool CompareExtendedVarID(uint nID)
         {
-            double num = 0.0;
-            bool flag = false;
-            double num2 = 0.0;
-            bool flag2 = false;
-            foreach (KeyValuePair<int, double> pair in this.m_frmOrg1.m_ExtendedVarList)
+            double fValue1 = 0.0;
+            bool bFound1 = false;
+            double fValue2 = 0.0;
+            bool bFound2 = false;
+            foreach (KeyValuePair<int, double> pair1 in this.m_frmOrg1.m_ExtendedVarList)
             {
-                if (pair.Key == nID)
+                if (pair1.Key == nID)
                 {
-                    num = pair.Value;
-                    flag = true;
+                    fValue1 = pair1.Value;
+                    bFound1 = true;
                 }
             }
             foreach (KeyValuePair<int, double> pair2 in this.m_frmOrg2.m_ExtendedVarList)
             {
                 if (pair2.Key == nID)
                 {
-                    num2 = pair2.Value;
-                    flag2 = true;
+                    fValue2 = pair2.Value;
+                    bFound2 = true;
                 }
             }
-            if (flag != flag2)
+            if (bFound1 != bFound2)
             {
                 if (this.m_frmOrg1.m_listExtendedVarDiff.IndexOf(nID) == -1)
                 {
@@ -1238,9 +1238,9 @@ namespace ParamEditor
                 this.m_frmOrg2.RedrawItems(false);
                 return false;
             }
-            if (flag && flag2)
+            if (bFound1 && bFound2)
             {
-                if (num != num2)
+                if (fValue1 != fValue2)
                 {
                     if (this.m_frmOrg1.m_listExtendedVarDiff.IndexOf(nID) == -1)
                     {
@@ -1275,27 +1275,27 @@ namespace ParamEditor
         /// </summary>
         public bool CompareMLCHoldVar_D_ID(uint nID)
         {
-            ushort num = 0;
-            bool flag = false;
-            ushort num2 = 0;
-            bool flag2 = false;
-            foreach (KeyValuePair<int, ushort> pair in this.m_frmOrg1.m_MLCHoldVar_D)
+            ushort nValue1 = 0;
+            bool bFound1 = false;
+            ushort nValue2 = 0;
+            bool bFound2 = false;
+            foreach (KeyValuePair<int, ushort> pair1 in this.m_frmOrg1.m_MLCHoldVar_D)
             {
-                if (pair.Key == nID)
+                if (pair1.Key == nID)
                 {
-                    num = pair.Value;
-                    flag = true;
+                    nValue1 = pair1.Value;
+                    bFound1 = true;
                 }
             }
             foreach (KeyValuePair<int, ushort> pair2 in this.m_frmOrg2.m_MLCHoldVar_D)
             {
                 if (pair2.Key == nID)
                 {
-                    num2 = pair2.Value;
-                    flag2 = true;
+                    nValue2 = pair2.Value;
+                    bFound2 = true;
                 }
             }
-            if (flag != flag2)
+            if (bFound1 != bFound2)
             {
                 if (this.m_frmOrg1.m_MLCHoldVar_D_Diff.IndexOf(nID) == -1)
                 {
@@ -1309,9 +1309,9 @@ namespace ParamEditor
                 this.m_frmOrg2.RedrawItems(false);
                 return false;
             }
-            if (flag && flag2)
+            if (bFound1 && bFound2)
             {
-                if (num != num2)
+                if (nValue1 != nValue2)
                 {
                     if (this.m_frmOrg1.m_MLCHoldVar_D_Diff.IndexOf(nID) == -1)
                     {
@@ -1345,15 +1345,15 @@ namespace ParamEditor
         /// </summary>
         public bool CompareMLCHoldVar_M_ID(uint nID)
         {
-            ushort num = 0;
-            bool flag = false;
-            ushort num2 = 0;
-            bool flag2 = false;
+            ushort nBit1 = 0;
+            bool bFound1 = false;
+            ushort nBit2 = 0;
+            bool bFound2 = false;
             // Both bit dictionaries are rebuilt on every call, and CompareAll calls this method
             // 512 times.
-            Dictionary<int, ushort> dictionary = new Dictionary<int, ushort>();
-            Dictionary<int, ushort> dictionary2 = new Dictionary<int, ushort>();
-            foreach (KeyValuePair<int, ushort> pair in this.m_frmOrg1.m_MLCHoldVar_M)
+            Dictionary<int, ushort> dictBits1 = new Dictionary<int, ushort>();
+            Dictionary<int, ushort> dictBits2 = new Dictionary<int, ushort>();
+            foreach (KeyValuePair<int, ushort> pairWord1 in this.m_frmOrg1.m_MLCHoldVar_M)
             {
                 // Each 16-bit word is expanded into 16 single-bit entries keyed Key + bit. For
                 // example, key 512 with value 0x0005 gives 512→1, 513→0, 514→1 and 515..527→0.
@@ -1361,33 +1361,33 @@ namespace ParamEditor
                 // be spaced at least 16 apart.
                 for (int j = 0; j < 0x10; j++)
                 {
-                    dictionary.Add(pair.Key + j, (ushort) ((pair.Value >> j) & 1));
+                    dictBits1.Add(pairWord1.Key + j, (ushort) ((pairWord1.Value >> j) & 1));
                 }
             }
-            foreach (KeyValuePair<int, ushort> pair2 in this.m_frmOrg2.m_MLCHoldVar_M)
+            foreach (KeyValuePair<int, ushort> pairWord2 in this.m_frmOrg2.m_MLCHoldVar_M)
             {
                 for (int k = 0; k < 0x10; k++)
                 {
-                    dictionary2.Add(pair2.Key + k, (ushort) ((pair2.Value >> k) & 1));
+                    dictBits2.Add(pairWord2.Key + k, (ushort) ((pairWord2.Value >> k) & 1));
                 }
             }
-            foreach (KeyValuePair<int, ushort> pair3 in dictionary)
+            foreach (KeyValuePair<int, ushort> pairBit1 in dictBits1)
             {
-                if (pair3.Key == nID)
+                if (pairBit1.Key == nID)
                 {
-                    num = pair3.Value;
-                    flag = true;
+                    nBit1 = pairBit1.Value;
+                    bFound1 = true;
                 }
             }
-            foreach (KeyValuePair<int, ushort> pair4 in dictionary2)
+            foreach (KeyValuePair<int, ushort> pairBit2 in dictBits2)
             {
-                if (pair4.Key == nID)
+                if (pairBit2.Key == nID)
                 {
-                    num2 = pair4.Value;
-                    flag2 = true;
+                    nBit2 = pairBit2.Value;
+                    bFound2 = true;
                 }
             }
-            if (flag != flag2)
+            if (bFound1 != bFound2)
             {
                 if (this.m_frmOrg1.m_MLCHoldVar_M_Diff.IndexOf(nID) == -1)
                 {
@@ -1401,9 +1401,9 @@ namespace ParamEditor
                 this.m_frmOrg2.RedrawItems(false);
                 return false;
             }
-            if (flag && flag2)
+            if (bFound1 && bFound2)
             {
-                if (num != num2)
+                if (nBit1 != nBit2)
                 {
                     if (this.m_frmOrg1.m_MLCHoldVar_M_Diff.IndexOf(nID) == -1)
                     {
@@ -1486,25 +1486,25 @@ namespace ParamEditor
         {
             if ((this.m_frmOrg1 != null) && (this.m_frmOrg2 != null))
             {
-                int num;
-                for (num = 0; num < 9; num++)
+                int nAxis;
+                for (nAxis = 0; nAxis < 9; nAxis++)
                 {
                     // Servo diff lists are cleared for 9 axis slots, so each side must hold at
                     // least 9 of them.
-                    this.m_frmOrg1.m_listServoDiff[num].Clear();
-                    this.m_frmOrg2.m_listServoDiff[num].Clear();
+                    this.m_frmOrg1.m_listServoDiff[nAxis].Clear();
+                    this.m_frmOrg2.m_listServoDiff[nAxis].Clear();
                 }
                 // Only the general and servo diff lists are cleared here. The per-ID compares
                 // below clear or set their own lists one ID at a time.
                 this.m_frmOrg1.m_listDiff.Clear();
                 this.m_frmOrg2.m_listDiff.Clear();
-                int num2 = 0;
-                ushort num3 = 0;
-                List<List<ushort>> list = new List<List<ushort>>();
-                List<List<ushort>> list2 = new List<List<ushort>>();
+                int nPos = 0;
+                ushort nParamID = 0;
+                List<List<ushort>> listIDs2 = new List<List<ushort>>();
+                List<List<ushort>> listIDs1 = new List<List<ushort>>();
                 // GetRange copies only the outer list. The inner ID lists are the same objects as
                 // the second side's, and they are only read here.
-                list.AddRange(this.m_frmOrg2.m_listAllDataIDs.GetRange(0, this.m_frmOrg2.m_listAllDataIDs.Count));
+                listIDs2.AddRange(this.m_frmOrg2.m_listAllDataIDs.GetRange(0, this.m_frmOrg2.m_listAllDataIDs.Count));
                 // Each first-side ID is looked up only within the group at the same index on the
                 // second side. An ID missing there, or a group index the second side lacks, is
                 // marked as different.
@@ -1512,28 +1512,28 @@ namespace ParamEditor
                 {
                     for (int n = 0; n < this.m_frmOrg1.m_listAllDataIDs[i].Count; n++)
                     {
-                        num3 = this.m_frmOrg1.m_listAllDataIDs[i][n];
+                        nParamID = this.m_frmOrg1.m_listAllDataIDs[i][n];
                         // ID 0x272e (10030) is the one general parameter that takes two
                         // consecutive value slots. Both slots must match, and the inner index is
                         // advanced past the second slot so that slot is not read as a separate ID.
-                        if (num3 == 0x272e)
+                        if (nParamID == 0x272e)
                         {
                             if (this.m_frmOrg2.m_listAllDataIDs.Count > i)
                             {
-                                num2 = list[i].IndexOf(num3);
+                                nPos = listIDs2[i].IndexOf(nParamID);
                             }
                             else
                             {
-                                num2 = -1;
+                                nPos = -1;
                             }
-                            if (num2 != -1)
+                            if (nPos != -1)
                             {
                                 // The position index is checked against the value list's length
                                 // before values are read. Past the end counts as a difference.
-                                if (((num2 >= this.m_frmOrg2.m_listAllDataValues[i].Count) || (this.m_frmOrg1.m_listAllDataValues[i][n] != this.m_frmOrg2.m_listAllDataValues[i][num2])) || (this.m_frmOrg1.m_listAllDataValues[i][n + 1] != this.m_frmOrg2.m_listAllDataValues[i][num2 + 1]))
+                                if (((nPos >= this.m_frmOrg2.m_listAllDataValues[i].Count) || (this.m_frmOrg1.m_listAllDataValues[i][n] != this.m_frmOrg2.m_listAllDataValues[i][nPos])) || (this.m_frmOrg1.m_listAllDataValues[i][n + 1] != this.m_frmOrg2.m_listAllDataValues[i][nPos + 1]))
                                 {
-                                    this.m_frmOrg1.m_listDiff.Add(num3);
-                                    this.m_frmOrg2.m_listDiff.Add(num3);
+                                    this.m_frmOrg1.m_listDiff.Add(nParamID);
+                                    this.m_frmOrg2.m_listDiff.Add(nParamID);
                                 }
                                 // This skips the second value slot of 0x272e. It only happens when
                                 // the other side also has the ID; otherwise the next slot is read
@@ -1542,91 +1542,91 @@ namespace ParamEditor
                             }
                             else
                             {
-                                this.m_frmOrg1.m_listDiff.Add(num3);
-                                this.m_frmOrg2.m_listDiff.Add(num3);
+                                this.m_frmOrg1.m_listDiff.Add(nParamID);
+                                this.m_frmOrg2.m_listDiff.Add(nParamID);
                             }
                         }
                         else
                         {
                             if (this.m_frmOrg2.m_listAllDataIDs.Count > i)
                             {
-                                num2 = list[i].IndexOf(num3);
+                                nPos = listIDs2[i].IndexOf(nParamID);
                             }
                             else
                             {
-                                num2 = -1;
+                                nPos = -1;
                             }
-                            if (num2 != -1)
+                            if (nPos != -1)
                             {
-                                if (this.m_frmOrg1.m_listAllDataValues[i][n] != this.m_frmOrg2.m_listAllDataValues[i][num2])
+                                if (this.m_frmOrg1.m_listAllDataValues[i][n] != this.m_frmOrg2.m_listAllDataValues[i][nPos])
                                 {
-                                    this.m_frmOrg1.m_listDiff.Add(num3);
-                                    this.m_frmOrg2.m_listDiff.Add(num3);
+                                    this.m_frmOrg1.m_listDiff.Add(nParamID);
+                                    this.m_frmOrg2.m_listDiff.Add(nParamID);
                                 }
                             }
                             else
                             {
-                                this.m_frmOrg1.m_listDiff.Add(num3);
-                                this.m_frmOrg2.m_listDiff.Add(num3);
+                                this.m_frmOrg1.m_listDiff.Add(nParamID);
+                                this.m_frmOrg2.m_listDiff.Add(nParamID);
                             }
                         }
                     }
                 }
                 // This second pass repeats the check from the second side's point of view, so IDs
                 // present only on the second side are also marked.
-                list2.AddRange(this.m_frmOrg1.m_listAllDataIDs.GetRange(0, this.m_frmOrg1.m_listAllDataIDs.Count));
+                listIDs1.AddRange(this.m_frmOrg1.m_listAllDataIDs.GetRange(0, this.m_frmOrg1.m_listAllDataIDs.Count));
                 for (int j = 0; j < this.m_frmOrg2.m_listAllDataIDs.Count; j++)
                 {
-                    for (int num5 = 0; num5 < this.m_frmOrg2.m_listAllDataIDs[j].Count; num5++)
+                    for (int nItem = 0; nItem < this.m_frmOrg2.m_listAllDataIDs[j].Count; nItem++)
                     {
-                        num3 = this.m_frmOrg2.m_listAllDataIDs[j][num5];
-                        if (num3 == 0x272e)
+                        nParamID = this.m_frmOrg2.m_listAllDataIDs[j][nItem];
+                        if (nParamID == 0x272e)
                         {
                             if (this.m_frmOrg1.m_listAllDataIDs.Count > j)
                             {
-                                num2 = list2[j].IndexOf(num3);
+                                nPos = listIDs1[j].IndexOf(nParamID);
                             }
                             else
                             {
-                                num2 = -1;
+                                nPos = -1;
                             }
-                            if (num2 != -1)
+                            if (nPos != -1)
                             {
-                                if (((num2 >= this.m_frmOrg1.m_listAllDataValues[j].Count) || (this.m_frmOrg2.m_listAllDataValues[j][num5] != this.m_frmOrg1.m_listAllDataValues[j][num2])) || (this.m_frmOrg2.m_listAllDataValues[j][num5 + 1] != this.m_frmOrg1.m_listAllDataValues[j][num2 + 1]))
+                                if (((nPos >= this.m_frmOrg1.m_listAllDataValues[j].Count) || (this.m_frmOrg2.m_listAllDataValues[j][nItem] != this.m_frmOrg1.m_listAllDataValues[j][nPos])) || (this.m_frmOrg2.m_listAllDataValues[j][nItem + 1] != this.m_frmOrg1.m_listAllDataValues[j][nPos + 1]))
                                 {
-                                    this.m_frmOrg1.m_listDiff.Add(num3);
-                                    this.m_frmOrg2.m_listDiff.Add(num3);
+                                    this.m_frmOrg1.m_listDiff.Add(nParamID);
+                                    this.m_frmOrg2.m_listDiff.Add(nParamID);
                                 }
-                                num5++;
+                                nItem++;
                             }
                             else
                             {
-                                this.m_frmOrg1.m_listDiff.Add(num3);
-                                this.m_frmOrg2.m_listDiff.Add(num3);
+                                this.m_frmOrg1.m_listDiff.Add(nParamID);
+                                this.m_frmOrg2.m_listDiff.Add(nParamID);
                             }
                         }
                         else
                         {
                             if (this.m_frmOrg1.m_listAllDataIDs.Count > j)
                             {
-                                num2 = list2[j].IndexOf(num3);
+                                nPos = listIDs1[j].IndexOf(nParamID);
                             }
                             else
                             {
-                                num2 = -1;
+                                nPos = -1;
                             }
-                            if (num2 != -1)
+                            if (nPos != -1)
                             {
-                                if (this.m_frmOrg2.m_listAllDataValues[j][num5] != this.m_frmOrg1.m_listAllDataValues[j][num2])
+                                if (this.m_frmOrg2.m_listAllDataValues[j][nItem] != this.m_frmOrg1.m_listAllDataValues[j][nPos])
                                 {
-                                    this.m_frmOrg1.m_listDiff.Add(num3);
-                                    this.m_frmOrg2.m_listDiff.Add(num3);
+                                    this.m_frmOrg1.m_listDiff.Add(nParamID);
+                                    this.m_frmOrg2.m_listDiff.Add(nParamID);
                                 }
                             }
                             else
                             {
-                                this.m_frmOrg1.m_listDiff.Add(num3);
-                                this.m_frmOrg2.m_listDiff.Add(num3);
+                                this.m_frmOrg1.m_listDiff.Add(nParamID);
+                                this.m_frmOrg2.m_listDiff.Add(nParamID);
                             }
                         }
                     }
@@ -1636,87 +1636,87 @@ namespace ParamEditor
                 this.m_frmOrg2.m_listDiff = new List<ushort>(new SortedSet<ushort>(this.m_frmOrg2.m_listDiff));
                 for (int k = 0; k < this.m_frmOrg1.m_listServoInfo.Count; k++)
                 {
-                    for (int num7 = 0; num7 < this.m_frmOrg1.m_listServoInfo[k].Count; num7++)
+                    for (int nEntry1 = 0; nEntry1 < this.m_frmOrg1.m_listServoInfo[k].Count; nEntry1++)
                     {
-                        bool flag = false;
-                        for (int num8 = 0; (num8 < this.m_frmOrg2.m_listServoInfo.Count) && !flag; num8++)
+                        bool bMatched = false;
+                        for (int nGroup2 = 0; (nGroup2 < this.m_frmOrg2.m_listServoInfo.Count) && !bMatched; nGroup2++)
                         {
-                            for (int num9 = 0; (num9 < this.m_frmOrg2.m_listServoInfo[num8].Count) && !flag; num9++)
+                            for (int nEntry2 = 0; (nEntry2 < this.m_frmOrg2.m_listServoInfo[nGroup2].Count) && !bMatched; nEntry2++)
                             {
                                 // A servo entry counts as matched if any entry in the same axis
                                 // group on the other side has identical first 8 bytes. Position
                                 // inside the group doesn't matter, and groups with different
                                 // indexes never match.
-                                if ((k == num8) && (BitConverter.ToUInt64(this.m_frmOrg1.m_listServoInfo[k][num7], 0) == BitConverter.ToUInt64(this.m_frmOrg2.m_listServoInfo[num8][num9], 0)))
+                                if ((k == nGroup2) && (BitConverter.ToUInt64(this.m_frmOrg1.m_listServoInfo[k][nEntry1], 0) == BitConverter.ToUInt64(this.m_frmOrg2.m_listServoInfo[nGroup2][nEntry2], 0)))
                                 {
-                                    flag = true;
+                                    bMatched = true;
                                     break;
                                 }
                             }
                         }
-                        if (!flag)
+                        if (!bMatched)
                         {
                             // The unmatched entry's 32-bit ID goes into both sides' diff lists, so
                             // both panes highlight it.
-                            this.m_frmOrg1.m_listServoDiff[k].Add((uint) (BitConverter.ToUInt16(this.m_frmOrg1.m_listServoInfo[k][num7], 0) | (BitConverter.ToUInt16(this.m_frmOrg1.m_listServoInfo[k][num7], 2) << 0x10)));
-                            this.m_frmOrg2.m_listServoDiff[k].Add((uint) (BitConverter.ToUInt16(this.m_frmOrg1.m_listServoInfo[k][num7], 0) | (BitConverter.ToUInt16(this.m_frmOrg1.m_listServoInfo[k][num7], 2) << 0x10)));
+                            this.m_frmOrg1.m_listServoDiff[k].Add((uint) (BitConverter.ToUInt16(this.m_frmOrg1.m_listServoInfo[k][nEntry1], 0) | (BitConverter.ToUInt16(this.m_frmOrg1.m_listServoInfo[k][nEntry1], 2) << 0x10)));
+                            this.m_frmOrg2.m_listServoDiff[k].Add((uint) (BitConverter.ToUInt16(this.m_frmOrg1.m_listServoInfo[k][nEntry1], 0) | (BitConverter.ToUInt16(this.m_frmOrg1.m_listServoInfo[k][nEntry1], 2) << 0x10)));
                         }
                     }
                 }
                 for (int m = 0; m < this.m_frmOrg2.m_listServoInfo.Count; m++)
                 {
-                    for (int num11 = 0; num11 < this.m_frmOrg2.m_listServoInfo[m].Count; num11++)
+                    for (int nEntry2 = 0; nEntry2 < this.m_frmOrg2.m_listServoInfo[m].Count; nEntry2++)
                     {
-                        bool flag2 = false;
-                        for (int num12 = 0; (num12 < this.m_frmOrg1.m_listServoInfo.Count) && !flag2; num12++)
+                        bool bMatched = false;
+                        for (int nGroup1 = 0; (nGroup1 < this.m_frmOrg1.m_listServoInfo.Count) && !bMatched; nGroup1++)
                         {
-                            for (int num13 = 0; (num13 < this.m_frmOrg1.m_listServoInfo[num12].Count) && !flag2; num13++)
+                            for (int nEntry1 = 0; (nEntry1 < this.m_frmOrg1.m_listServoInfo[nGroup1].Count) && !bMatched; nEntry1++)
                             {
-                                if ((m == num12) && (BitConverter.ToUInt64(this.m_frmOrg2.m_listServoInfo[m][num11], 0) == BitConverter.ToUInt64(this.m_frmOrg1.m_listServoInfo[num12][num13], 0)))
+                                if ((m == nGroup1) && (BitConverter.ToUInt64(this.m_frmOrg2.m_listServoInfo[m][nEntry2], 0) == BitConverter.ToUInt64(this.m_frmOrg1.m_listServoInfo[nGroup1][nEntry1], 0)))
                                 {
-                                    flag2 = true;
+                                    bMatched = true;
                                     break;
                                 }
                             }
                         }
-                        if (!flag2)
+                        if (!bMatched)
                         {
-                            this.m_frmOrg2.m_listServoDiff[m].Add((uint) (BitConverter.ToUInt16(this.m_frmOrg2.m_listServoInfo[m][num11], 0) | (BitConverter.ToUInt16(this.m_frmOrg2.m_listServoInfo[m][num11], 2) << 0x10)));
-                            this.m_frmOrg1.m_listServoDiff[m].Add((uint) (BitConverter.ToUInt16(this.m_frmOrg2.m_listServoInfo[m][num11], 0) | (BitConverter.ToUInt16(this.m_frmOrg2.m_listServoInfo[m][num11], 2) << 0x10)));
+                            this.m_frmOrg2.m_listServoDiff[m].Add((uint) (BitConverter.ToUInt16(this.m_frmOrg2.m_listServoInfo[m][nEntry2], 0) | (BitConverter.ToUInt16(this.m_frmOrg2.m_listServoInfo[m][nEntry2], 2) << 0x10)));
+                            this.m_frmOrg1.m_listServoDiff[m].Add((uint) (BitConverter.ToUInt16(this.m_frmOrg2.m_listServoInfo[m][nEntry2], 0) | (BitConverter.ToUInt16(this.m_frmOrg2.m_listServoInfo[m][nEntry2], 2) << 0x10)));
                         }
                     }
                 }
                 // User and equipment variables are compared for positions 0..63 (0x40 = 64).
-                for (ushort num14 = 0; num14 < 0x40; num14 = (ushort) (num14 + 1))
+                for (ushort nUserVarID = 0; nUserVarID < 0x40; nUserVarID = (ushort) (nUserVarID + 1))
                 {
-                    this.CompareAnUserVarID(num14);
+                    this.CompareAnUserVarID(nUserVarID);
                 }
-                for (ushort num15 = 0; num15 < 0x40; num15 = (ushort) (num15 + 1))
+                for (ushort nEquipVarID = 0; nEquipVarID < 0x40; nEquipVarID = (ushort) (nEquipVarID + 1))
                 {
-                    this.CompareEquipVarID(num15);
+                    this.CompareEquipVarID(nEquipVarID);
                 }
                 if ((this.m_frmOrg1.m_listLatheCutterOffset.Count > 0) || (this.m_frmOrg2.m_listLatheCutterOffset.Count > 0))
                 {
                     int count = 0;
-                    int num17 = 0;
-                    for (int num18 = 0; num18 < this.m_frmOrg1.m_listLatheCutterOffset.Count; num18++)
+                    int nCount2 = 0;
+                    for (int nList1 = 0; nList1 < this.m_frmOrg1.m_listLatheCutterOffset.Count; nList1++)
                     {
-                        // count becomes the longest offset list on the first side. num17 is taken
+                        // count becomes the longest offset list on the first side. nCount2 is taken
                         // from the second side's lists.
-                        count = (this.m_frmOrg1.m_listLatheCutterOffset[num18].Count > count) ? this.m_frmOrg1.m_listLatheCutterOffset[num18].Count : count;
+                        count = (this.m_frmOrg1.m_listLatheCutterOffset[nList1].Count > count) ? this.m_frmOrg1.m_listLatheCutterOffset[nList1].Count : count;
                     }
-                    for (int num19 = 0; num19 < this.m_frmOrg2.m_listLatheCutterOffset.Count; num19++)
+                    for (int nList2 = 0; nList2 < this.m_frmOrg2.m_listLatheCutterOffset.Count; nList2++)
                     {
-                        num17 = (this.m_frmOrg2.m_listLatheCutterOffset[num19].Count > num17) ? this.m_frmOrg2.m_listLatheCutterOffset[num19].Count : num17;
+                        nCount2 = (this.m_frmOrg2.m_listLatheCutterOffset[nList2].Count > nCount2) ? this.m_frmOrg2.m_listLatheCutterOffset[nList2].Count : nCount2;
                     }
-                    if ((count > 0) || (num17 > 0))
+                    if ((count > 0) || (nCount2 > 0))
                     {
                         // The first side's length is used when it has entries, and the second
                         // side's only when the first is empty.
-                        int num20 = (count > 0) ? count : num17;
-                        for (ushort num21 = 0; num21 < num20; num21 = (ushort) (num21 + 1))
+                        int nOffsetCount = (count > 0) ? count : nCount2;
+                        for (ushort nOffsetID = 0; nOffsetID < nOffsetCount; nOffsetID = (ushort) (nOffsetID + 1))
                         {
-                            this.CompareLatheCutterOffsetID(num21);
+                            this.CompareLatheCutterOffsetID(nOffsetID);
                         }
                     }
                 }
@@ -1724,14 +1724,14 @@ namespace ParamEditor
                 {
                     // The number of cutter positions is taken from the first list of each side's
                     // first group of five.
-                    int num22 = (this.m_frmOrg1.m_listCutterInfo.Count == 0) ? 0 : this.m_frmOrg1.m_listCutterInfo[0].Count;
-                    int num23 = (this.m_frmOrg2.m_listCutterInfo.Count == 0) ? 0 : this.m_frmOrg2.m_listCutterInfo[0].Count;
-                    if ((num22 > 0) || (num23 > 0))
+                    int nCutterCount1 = (this.m_frmOrg1.m_listCutterInfo.Count == 0) ? 0 : this.m_frmOrg1.m_listCutterInfo[0].Count;
+                    int nCutterCount2 = (this.m_frmOrg2.m_listCutterInfo.Count == 0) ? 0 : this.m_frmOrg2.m_listCutterInfo[0].Count;
+                    if ((nCutterCount1 > 0) || (nCutterCount2 > 0))
                     {
-                        int num24 = (num22 > 0) ? num22 : num23;
-                        for (ushort num25 = 0; num25 < num24; num25 = (ushort) (num25 + 1))
+                        int nCutterCount = (nCutterCount1 > 0) ? nCutterCount1 : nCutterCount2;
+                        for (ushort nCutterID = 0; nCutterID < nCutterCount; nCutterID = (ushort) (nCutterID + 1))
                         {
-                            this.CompareCutterInfoID(num25);
+                            this.CompareCutterInfoID(nCutterID);
                         }
                     }
                 }
@@ -1739,10 +1739,10 @@ namespace ParamEditor
                 {
                     // The coordinate ID range is the first side's count when it has any
                     // coordinates, otherwise the second side's.
-                    int num26 = (this.m_frmOrg1.m_listGCoord.Count > 0) ? this.m_frmOrg1.m_listGCoord.Count : this.m_frmOrg2.m_listGCoord.Count;
-                    for (ushort num27 = 0; num27 < num26; num27 = (ushort) (num27 + 1))
+                    int nCoordCount = (this.m_frmOrg1.m_listGCoord.Count > 0) ? this.m_frmOrg1.m_listGCoord.Count : this.m_frmOrg2.m_listGCoord.Count;
+                    for (ushort nCoordID = 0; nCoordID < nCoordCount; nCoordID = (ushort) (nCoordID + 1))
                     {
-                        this.CompareGCoordID(num27);
+                        this.CompareGCoordID(nCoordID);
                     }
                 }
                 // Keys come from the first side when it has any, and otherwise from the second. A
@@ -1750,41 +1750,41 @@ namespace ParamEditor
                 // presence on both sides.
                 if (this.m_frmOrg1.m_HoldVarList.Count > 0)
                 {
-                    foreach (KeyValuePair<int, double> pair in this.m_frmOrg1.m_HoldVarList)
+                    foreach (KeyValuePair<int, double> pairHold1 in this.m_frmOrg1.m_HoldVarList)
                     {
-                        this.CompareHoldVarID((uint) pair.Key);
+                        this.CompareHoldVarID((uint) pairHold1.Key);
                     }
                 }
                 else if (this.m_frmOrg2.m_HoldVarList.Count > 0)
                 {
-                    foreach (KeyValuePair<int, double> pair2 in this.m_frmOrg2.m_HoldVarList)
+                    foreach (KeyValuePair<int, double> pairHold2 in this.m_frmOrg2.m_HoldVarList)
                     {
-                        this.CompareHoldVarID((uint) pair2.Key);
+                        this.CompareHoldVarID((uint) pairHold2.Key);
                     }
                 }
                 if (this.m_frmOrg1.m_ExtendedVarList.Count > 0)
                 {
-                    foreach (KeyValuePair<int, double> pair3 in this.m_frmOrg1.m_ExtendedVarList)
+                    foreach (KeyValuePair<int, double> pairExt1 in this.m_frmOrg1.m_ExtendedVarList)
                     {
-                        this.CompareExtendedVarID((uint) pair3.Key);
+                        this.CompareExtendedVarID((uint) pairExt1.Key);
                     }
                 }
                 else if (this.m_frmOrg2.m_ExtendedVarList.Count > 0)
                 {
-                    foreach (KeyValuePair<int, double> pair4 in this.m_frmOrg2.m_ExtendedVarList)
+                    foreach (KeyValuePair<int, double> pairExt2 in this.m_frmOrg2.m_ExtendedVarList)
                     {
-                        this.CompareExtendedVarID((uint) pair4.Key);
+                        this.CompareExtendedVarID((uint) pairExt2.Key);
                     }
                 }
                 // MLC D and M variables are compared over the fixed ID range 0x200..0x3FF, which
                 // is 512..1023 (512 IDs).
-                for (int num28 = 0x200; num28 < 0x400; num28++)
+                for (int nDVarID = 0x200; nDVarID < 0x400; nDVarID++)
                 {
-                    this.CompareMLCHoldVar_D_ID((uint) num28);
+                    this.CompareMLCHoldVar_D_ID((uint) nDVarID);
                 }
-                for (int num29 = 0x200; num29 < 0x400; num29++)
+                for (int nMVarID = 0x200; nMVarID < 0x400; nMVarID++)
                 {
-                    this.CompareMLCHoldVar_M_ID((uint) num29);
+                    this.CompareMLCHoldVar_M_ID((uint) nMVarID);
                 }
             }
             // Only general parameter differences decide the result. Servo and variable differences
@@ -1801,16 +1801,16 @@ namespace ParamEditor
         /// </summary>
         public bool GotoID(ushort nID, int nbitOrder)
         {
-            bool flag = false;
+            bool bFound = false;
             if ((this.m_frmOrg1 != null) && !this.m_frmOrg1.IsDisposed)
             {
-                flag = this.m_frmOrg1.GotoID(nID, nbitOrder);
+                bFound = this.m_frmOrg1.GotoID(nID, nbitOrder);
             }
             if ((this.m_frmOrg2 != null) && !this.m_frmOrg2.IsDisposed)
             {
-                flag |= this.m_frmOrg2.GotoID(nID, nbitOrder);
+                bFound |= this.m_frmOrg2.GotoID(nID, nbitOrder);
             }
-            return flag;
+            return bFound;
         }
 
         /// <summary>
