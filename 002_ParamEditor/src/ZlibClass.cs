@@ -12,11 +12,11 @@ namespace ParamEditor
         /// </summary>
         public void CompressData(byte[] inData, string compressfile, string password)
         {
-            using (MemoryStream stream = new MemoryStream())
+            using (MemoryStream zipBuffer = new MemoryStream())
             {
-                using (ZipOutputStream stream2 = new ZipOutputStream(stream))
+                using (ZipOutputStream stream2 = new ZipOutputStream(zipBuffer))
                 {
-                    using (MemoryStream stream3 = new MemoryStream(inData))
+                    using (MemoryStream inDataStream = new MemoryStream(inData))
                     {
                         if ((password != null) && (password != string.Empty))
                         {
@@ -42,8 +42,8 @@ namespace ParamEditor
             try
             {
                 ZipEntry nextEntry;
-                string str2;
-                FileStream stream2;
+                string entryPath;
+                FileStream outFile;
                 int buffersize = 0x800;
                 byte[] buffer = new byte[0x800];
                 string directory = path.Replace(".zip", "");
@@ -62,24 +62,24 @@ namespace ParamEditor
                 }
                 while ((nextEntry = stream.GetNextEntry()) != null)
                 {
-                    str2 = directory + @"\" + nextEntry.Name;
+                    entryPath = directory + @"\" + nextEntry.Name;
                     // Entries with an empty name are skipped.
                     if (nextEntry.Name != string.Empty)
                     {
-                        str2 = Path.GetFullPath(str2);
+                        entryPath = Path.GetFullPath(entryPath);
                         // Entries whose resolved path falls outside the target folder are skipped
                         // silently.
-                        if (!str2.StartsWith(baseFull, StringComparison.OrdinalIgnoreCase))
+                        if (!entryPath.StartsWith(baseFull, StringComparison.OrdinalIgnoreCase))
                         {
                             continue;
                         }
                         if (nextEntry.IsDirectory)
                         {
-                            Directory.CreateDirectory(str2);
+                            Directory.CreateDirectory(entryPath);
                             continue;
                         }
-                        Directory.CreateDirectory(Path.GetDirectoryName(str2));
-                        stream2 = File.Create(str2);
+                        Directory.CreateDirectory(Path.GetDirectoryName(entryPath));
+                        outFile = File.Create(entryPath);
                         while (true)
                         {
                             buffersize = stream.Read(buffer, 0, buffer.Length);
@@ -87,10 +87,10 @@ namespace ParamEditor
                             {
                                 break;
                             }
-                            stream2.Write(buffer, 0, buffersize);
+                            outFile.Write(buffer, 0, buffersize);
                         }
-                        stream2.Close();
-                        stream2.Dispose();
+                        outFile.Close();
+                        outFile.Dispose();
                     }
                 }
             }
@@ -132,17 +132,17 @@ namespace ParamEditor
                 ZipEntry entry = new ZipEntry(Path.GetFileName(path));
                 entry.DateTime = DateTime.Now;
                 s.PutNextEntry(entry);
-                using (FileStream stream2 = File.OpenRead(path))
+                using (FileStream inFile = File.OpenRead(path))
                 {
-                    int num;
+                    int bytesRead;
                     // The final pass writes zero bytes before the loop ends. This leaves the
                     // output unchanged.
                     do
                     {
-                        num = stream2.Read(buffer, 0, buffer.Length);
-                        s.Write(buffer, 0, num);
+                        bytesRead = inFile.Read(buffer, 0, buffer.Length);
+                        s.Write(buffer, 0, bytesRead);
                     }
-                    while (num > 0);
+                    while (bytesRead > 0);
                 }
             }
             catch (Exception exception)
