@@ -378,13 +378,13 @@ namespace ParamEditor
                     // Only the 4-byte value of each 8-byte packet is rewritten. The axis and ID
                     // bytes stay as loaded, and every (axis, ID) in the file must exist in the
                     // save lists.
-                    ushort num = (ushort)BitConverter.ToUInt16(m_buff, (int)m_SectionAddr[m_SectionID[i]] + 6);//原来文件里的总参数数
+                    ushort cycle_num = (ushort)BitConverter.ToUInt16(m_buff, (int)m_SectionAddr[m_SectionID[i]] + 6);//原来文件里的总参数数
                     ushort item_num_temp = 0;
                     ushort item_num = 0, section_ID = 0, ID = 0;
                     int index_prev = -2, index_total = 0;
                     int[] arrPacket_Num = new int[m_listSaveAllDataValues.Count];
                     Array.Clear(arrPacket_Num, 0, arrPacket_Num.Length);
-                    for (int j = 0; j < num; j++)
+                    for (int j = 0; j < cycle_num; j++)
                     {
                         item_num = (ushort)BitConverter.ToUInt16(m_buff, (int)m_SectionAddr[m_SectionID[i]] + 32 + j * 4);//每个cylce对应项目数
                         for (int k = 0; k < item_num; k++)
@@ -1074,9 +1074,9 @@ namespace ParamEditor
                     // the affected list while the loop goes on to the next section.
                     try
                     {
-                        ushort num = (ushort)BitConverter.ToUInt16(m_buff, (int)m_SectionAddr[m_SectionID[i]] + 6);
+                        ushort cycle_num = (ushort)BitConverter.ToUInt16(m_buff, (int)m_SectionAddr[m_SectionID[i]] + 6);
                         int packet_num = 0;
-                        for (int j = 0; j < num; j++)
+                        for (int j = 0; j < cycle_num; j++)
                         {
                             ushort axisdata_num = (ushort)BitConverter.ToUInt16(m_buff, (int)m_SectionAddr[m_SectionID[i]] + 32 + j * 4);//每个cylce对应项目数
                             for (int k = 0; k < axisdata_num; k++)
