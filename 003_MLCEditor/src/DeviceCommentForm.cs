@@ -221,40 +221,38 @@ namespace MLCEditor
       // CRLF is folded to LF first so that splitting on '\n' leaves no stray '\r' at the end of a
       // pasted field.
       string str = Clipboard.GetText().Replace("\r\n", "\n");
-      char[] chArray1 = new char[1]{ '\n' };
-      string[] lines = str.Split(chArray1);
+      string[] lines = str.Split('\n');
       // The paste anchor is the last entry of SelectedCells, and the pasted block extends right
       // and down from that cell.
-      int index1 = dataGridView.SelectedCells[dataGridView.SelectedCells.Count - 1].RowIndex;
-      int index2 = dataGridView.SelectedCells[dataGridView.SelectedCells.Count - 1].ColumnIndex;
+      int row = dataGridView.SelectedCells[dataGridView.SelectedCells.Count - 1].RowIndex;
+      int startColumn = dataGridView.SelectedCells[dataGridView.SelectedCells.Count - 1].ColumnIndex;
       // Columns 0 (Used) and 1 (DevName) are read-only, so a paste anchored there is refused
       // outright.
-      if (index2 <= 1)
+      if (startColumn <= 1)
         return;
       bool changed = false;
       foreach (string text in lines)
       {
-        if (index1 >= dataGridView.RowCount)
+        if (row >= dataGridView.RowCount)
           break;
-        int column = index2;
-        char[] chArray2 = new char[1]{ '\t' };
-        string[] strArray = text.Split(chArray2);
-        for (int index3 = 0; index3 < strArray.Length; ++index3)
+        int column = startColumn;
+        string[] fields = text.Split('\t');
+        for (int field = 0; field < fields.Length; ++field)
         {
           // Fields past the last column are dropped. Anchored at Symbol (column 2), the line
           // "a\tb\tc" fills Symbol and Comment, and "c" is discarded.
           if (column < dataGridView.ColumnCount)
           {
-            dataGridView[column, index1].Value = strArray[index3];
+            dataGridView[column, row].Value = fields[field];
             // Each cell is committed as it is written so the value reaches the bound row before
             // the next cell is set.
-            dataGridView[column, index1].DataGridView.EndEdit(DataGridViewDataErrorContexts.Commit);
+            dataGridView[column, row].DataGridView.EndEdit(DataGridViewDataErrorContexts.Commit);
             ++column;
             changed = true;
           }
         }
         // Each clipboard line goes to the next grid row, starting in the same column.
-        ++index1;
+        ++row;
       }
       if (!changed)
         return;
@@ -271,7 +269,7 @@ namespace MLCEditor
       if (!(this.tabControl1.TabPages[this.tabControl1.SelectedIndex].Controls.Find("dgvDevCmt", true).FirstOrDefault<Control>() is DataGridView dataGridView) || dataGridView.SelectedCells.Count == 0 || dataGridView.SelectedCells[dataGridView.SelectedCells.Count - 1].ColumnIndex <= 1)
         return;
       bool changed = false;
-      foreach (DataGridViewCell selectedCell in (BaseCollection) dataGridView.SelectedCells)
+      foreach (DataGridViewCell selectedCell in dataGridView.SelectedCells)
       {
         if (selectedCell.ColumnIndex <= 1)
           continue;
