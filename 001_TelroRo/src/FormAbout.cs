@@ -69,14 +69,14 @@ namespace TelroRo
                 this.timerOut.Enabled = true;
             }
             // The version of this program's own assembly, four parts, whichever program hosts it.
-            string[] strArray = typeof(FormAbout).Assembly.GetName().Version.ToString().Split(new char[] { '.' });
-            if (strArray[3] != "0")
+            string[] strVersion = typeof(FormAbout).Assembly.GetName().Version.ToString().Split(new char[] { '.' });
+            if (strVersion[3] != "0")
             {
-                this.labelAbout.Text = "Version: " + strArray[0] + "." + strArray[1] + strArray[2] + "." + strArray[3] + "(Test)";
+                this.labelAbout.Text = "Version: " + strVersion[0] + "." + strVersion[1] + strVersion[2] + "." + strVersion[3] + "(Test)";
             }
             else
             {
-                this.labelAbout.Text = "Version: " + strArray[0] + "." + strArray[1] + strArray[2];
+                this.labelAbout.Text = "Version: " + strVersion[0] + "." + strVersion[1] + strVersion[2];
             }
         }
 

@@ -68,14 +68,14 @@ namespace ParamEditor
                 this.timerOut.Interval = this.m_nTimeOut;
                 this.timerOut.Enabled = true;
             }
-            string[] strArray = Application.ProductVersion.Split(new char[] { '.' });
-            if (strArray[3] != "0")
+            string[] strVersion = Application.ProductVersion.Split(new char[] { '.' });
+            if (strVersion[3] != "0")
             {
-                this.labelAbout.Text = "Version: " + strArray[0] + "." + strArray[1] + strArray[2] + "." + strArray[3] + "(Test)";
+                this.labelAbout.Text = "Version: " + strVersion[0] + "." + strVersion[1] + strVersion[2] + "." + strVersion[3] + "(Test)";
             }
             else
             {
-                this.labelAbout.Text = "Version: " + strArray[0] + "." + strArray[1] + strArray[2];
+                this.labelAbout.Text = "Version: " + strVersion[0] + "." + strVersion[1] + strVersion[2];
             }
         }
 

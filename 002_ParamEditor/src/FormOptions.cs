@@ -109,13 +109,13 @@ namespace ParamEditor
                 this.m_LangDesc.Clear();
                 while (!reader.EndOfStream)
                 {
-                    string[] strArray = reader.ReadLine().Split(new char[] { '=' });
+                    string[] strLanguage = reader.ReadLine().Split(new char[] { '=' });
                     // Only lines with exactly one '=' count; the name goes to the list and the
                     // description to m_LangDesc at the same index.
-                    if (strArray.Length == 2)
+                    if (strLanguage.Length == 2)
                     {
-                        this.comboBoxLanguage.Items.Add(strArray[0]);
-                        this.m_LangDesc.Add(strArray[1]);
+                        this.comboBoxLanguage.Items.Add(strLanguage[0]);
+                        this.m_LangDesc.Add(strLanguage[1]);
                     }
                 }
                 // An index past the loaded entries leaves no language selected.
