@@ -125,6 +125,20 @@ namespace Robotics.Tests.MLCEditor
                 ld.LdData.Init();
                 new MLCCompile(ld, form.INST).Code_to_Ladder();
                 Assert.Equal(before, Enumerable.Range(0, 12).Select(r => Row(ld, r)).ToArray());
+
+                // Code that makes no ladder is refused with a message: OUT Y0 with no contact
+                // before it, and LD X0 with ten nested MPS (LD X0 0100, MPS E300, OUT Y0 6D00,
+                // MPP E500, END EA00).
+                foreach (ushort[] words in new[] { new ushort[] { 0x6D00, 0xEA00 },
+                    new ushort[] { 0x0100 }.Concat(Enumerable.Repeat((ushort)0xE300, 10)).Concat(new ushort[] { 0x6D00, 0xE500, 0xEA00 }).ToArray() })
+                {
+                    Buffer.BlockCopy(words, 0, code, 0, words.Length * 2);
+                    MainData.MLCCodeSize = (uint)words.Length * 2;
+                    List<string> told = new List<string>();
+                    using (Boxes.Answer("MessageBoxForm", box => Boxes.Click(box, "OK"), told))
+                        new MLCCompile(ld, form.INST).Code_to_Ladder();
+                    Assert.Equal(new[] { "Code to Ladder Error !!" }, told);
+                }
             });
         }
 

@@ -117,6 +117,15 @@ namespace Robotics.Tests.MLCEditor
                 Assert.Equal("LD X7", ld.ConvertLadderTokentoInstruction(40, 0));
                 form.MmRedo.PerformClick();
                 Assert.Equal("Pump start", ld.Comment.dsRowCmt.Tables["RowComment"].Rows.Find(1)["Comment"]);
+
+                // A redo whose saved scroll is past the range of the shorter ladder now shown.
+                Put(ld, 100, 0, "LD X8");
+                int far = lad.VerticalScroll.Value;
+                form.MmUndo.PerformClick();
+                Click(form, 0, 0);
+                Assert.True(lad.VerticalScroll.Maximum < far);
+                form.MmRedo.PerformClick();
+                Assert.Equal("LD X8", ld.ConvertLadderTokentoInstruction(100, 0));
             });
         }
 
@@ -229,6 +238,18 @@ namespace Robotics.Tests.MLCEditor
                 Assert.Equal("", ld.Comment.GetDeviceComment("X4"));
                 Assert.Equal("START", ld.Comment.GetUserDefineName("X4"));
                 Assert.True(MainData.DataChangeFg);
+
+                // A paste of more lines than rows below stops at the last row.
+                Clipboard.SetText("Last\r\nPast");
+                grid.CurrentCell = grid[3, grid.RowCount - 1];
+                menu["cmsItem_Paste"].PerformClick();
+                Assert.Equal("Last", ld.Comment.GetDeviceComment("X511"));
+                // A delete over DevName and Comment clears only the comment.
+                grid.CurrentCell = grid[1, 0];
+                grid[3, 0].Selected = true;
+                menu["cmsItem_Delete"].PerformClick();
+                Assert.Equal("", ld.Comment.GetDeviceComment("X0"));
+                Assert.Equal("X0", grid[1, 0].Value);
             });
         }
 

@@ -198,6 +198,15 @@ namespace Robotics.Tests.MLCEditor
                 }
                 Assert.Equal(new[] { "Out of range" }, told);
                 Assert.Equal(10, vrt.table[0]);
+
+                // Grown from a row below its head, the table pushes the DVRT under it down whole.
+                ld.MoveCurrsortoPostion(1, 0);
+                Enter("VRT X0 K3 D0");
+                Ui.Answer<TableInputDialog>(d => Fill(d));
+                Ui.Key(form.LdForm, Keys.Return);
+                Assert.Equal("VRT X0 K3 D0", ld.ConvertLadderTokentoInstruction(2, 0));
+                Assert.Equal("DVRT M0 K1 D10", ld.ConvertLadderTokentoInstruction(3, 0));
+                Assert.Equal(new[] { 1.5f, -2.25f }, MainData.TblDataList.GetItem(3, true).ftable);
             });
         }
 
@@ -270,6 +279,17 @@ namespace Robotics.Tests.MLCEditor
                 }
                 Assert.Equal(new[] { "Out of range" }, told);
                 Assert.Equal(2, ld.mem_x);
+
+                // A line inserted above several edited networks moves each of them down by one.
+                ld.MoveCurrsortoPostion(5, 0);
+                ld.InstructionCommandInput("LD X5");
+                ld.MoveCurrsortoPostion(8, 0);
+                ld.InstructionCommandInput("LD X8");
+                ld.MoveCurrsortoPostion(1, 0);
+                form.MmInsLine.PerformClick();
+                Assert.NotEqual(-1, ld.LadderEdit.isEditRange(6));
+                Assert.NotEqual(-1, ld.LadderEdit.isEditRange(9));
+                Assert.Equal(-1, ld.LadderEdit.isEditRange(5));
             });
         }
     }

@@ -81,6 +81,10 @@ namespace Robotics.Tests.MLCEditor
             Assert.Equal("IR01", ld.CallLabeLineMatch(5));
             Assert.Equal("", ld.CallLabeLineMatch(6));
             Assert.Equal(5u, ld.GetLineEnd(false));
+
+            // Overwriting from the cell left of a compare clears all of that compare.
+            Put(ld, 2, 0, "LD= D1 K2", CmpSign);
+            Assert.Equal("LD= D1 K2", ld.ConvertLadderTokentoInstruction(2, 0));
         }
 
         [Fact]

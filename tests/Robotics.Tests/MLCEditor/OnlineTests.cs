@@ -147,6 +147,11 @@ namespace Robotics.Tests.MLCEditor
                     Assert.True(form.BnOnline.Checked && form.MmRun.Enabled && !form.MmTrans.Enabled);
                     Assert.True(Ui.WaitFor(() => form.tslMonitorItem.Text == "STOP"));
 
+                    // A close cancelled at the save question stays online.
+                    using (Box.Answer("MessageBoxForm", box => Box.Click(box, "Cancel")))
+                        form.Close();
+                    Assert.True(MainData.OnlineModeFg);
+
                     form.BnOnline.PerformClick();
                     Assert.False(MainData.OnlineModeFg);
                     Assert.Equal("", form.tslMonitorItem.Text);

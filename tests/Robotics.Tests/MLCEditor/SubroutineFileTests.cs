@@ -87,6 +87,8 @@ namespace Robotics.Tests.MLCEditor
                     ld.Comment.SetDeviceComment("M2", comment);
                     ld.Comment.SetUserDefineName("M2", symbol);
                     ld.Comment.SetDeviceComment("X2", "Door");
+                    // A comment longer than its 64 bytes, and no symbol.
+                    ld.Comment.SetDeviceComment("Y1", "A" + new string('閥', 30));
                     ld.Comment.ReviseRowCmtDataSet((int)ld.LadLineEnd + 1);
                     ld.Comment.dsRowCmt.Tables["RowComment"].Rows[4]["Comment"] = "Pump on";
                     form.ProjTreeUpdate();
@@ -113,6 +115,8 @@ namespace Robotics.Tests.MLCEditor
                     Assert.Equal("Pump", ld.Comment.GetDeviceComment("P5"));
                     Assert.Equal(comment, ld.Comment.GetDeviceComment("M2"));
                     Assert.Equal(symbol, ld.Comment.GetUserDefineName("M2"));
+                    Assert.Equal("A" + new string('閥', 21), ld.Comment.GetDeviceComment("Y1"));
+                    Assert.Equal("", ld.Comment.GetUserDefineName("Y1"));
                     Assert.Equal("Pump on", ld.Comment.dsRowCmt.Tables["RowComment"].Rows[3]["Comment"]);
                     Assert.Equal("", ld.Comment.GetDeviceComment("X2"));
                     Assert.Equal("Door", ld.Comment.GetDeviceComment("IX00"));
