@@ -81,20 +81,20 @@ namespace MLCEditor
 							
 							Array.Copy(SubLadManger.listSubroutineLdmem[i], 1, fbuf, 0, 49);
 							
-							string str56 = MainData.MLCEncoding.GetString(fbuf);
+							string strInfo = MainData.MLCEncoding.GetString(fbuf);
 							
-							if (str56.IndexOf("#Version:") != -1 && str56.IndexOf("#Author:") != -1) {
+							if (strInfo.IndexOf("#Version:") != -1 && strInfo.IndexOf("#Author:") != -1) {
 								
 								// The constants 9 and 8 are the lengths of "#Version:" and
 								// "#Author:", so these indices point just past each marker. The
 								// version is the text between the two markers.
-								int tmpi1 = str56.IndexOf("#Version:") + 9;
-								int tmpi2 = str56.IndexOf("#Author:") + 8;
+								int versionStart = strInfo.IndexOf("#Version:") + 9;
+								int authorStart = strInfo.IndexOf("#Author:") + 8;
 								
-								mydlg.Version = str56.Substring(tmpi1, str56.IndexOf("#Author:") - tmpi1);
+								mydlg.Version = strInfo.Substring(versionStart, strInfo.IndexOf("#Author:") - versionStart);
 								// Author takes everything after its marker, including any trailing
 								// zero bytes from the buffer.
-								mydlg.Author = str56.Substring(tmpi2);
+								mydlg.Author = strInfo.Substring(authorStart);
 							}
 						}
 					}
@@ -110,15 +110,15 @@ namespace MLCEditor
 							
 							Array.Copy(InterruptLadManger.listSubroutineLdmem[i], 1, fbuf, 0, 49);
 							
-							string str56 = MainData.MLCEncoding.GetString(fbuf);
+							string strInfo = MainData.MLCEncoding.GetString(fbuf);
 							
-							if (str56.IndexOf("#Version:") != -1 && str56.IndexOf("#Author:") != -1) {
+							if (strInfo.IndexOf("#Version:") != -1 && strInfo.IndexOf("#Author:") != -1) {
 								
-								int tmpi1 = str56.IndexOf("#Version:") + 9;
-								int tmpi2 = str56.IndexOf("#Author:") + 8;
+								int versionStart = strInfo.IndexOf("#Version:") + 9;
+								int authorStart = strInfo.IndexOf("#Author:") + 8;
 								
-								mydlg.Version = str56.Substring(tmpi1, str56.IndexOf("#Author:") - tmpi1);
-								mydlg.Author = str56.Substring(tmpi2);
+								mydlg.Version = strInfo.Substring(versionStart, strInfo.IndexOf("#Author:") - versionStart);
+								mydlg.Author = strInfo.Substring(authorStart);
 							}
 						}
 					}
@@ -418,7 +418,7 @@ namespace MLCEditor
 									// This rebuilds the same "#Version:...#Author:..." text that
 									// was parsed when the dialog was opened, so the file carries
 									// the values the user edited.
-									string str57 = "#Version:" + mydlg.Version + "#Author:" + mydlg.Author;
+									string strNewInfo = "#Version:" + mydlg.Version + "#Author:" + mydlg.Author;
 									
 									// The stored length counts the 50-byte header block that is
 									// added in front when the block does not already start with
@@ -446,7 +446,7 @@ namespace MLCEditor
 										
 										byte[] mywritetbl1 = new byte[49];
 										
-										byte[] tmp = MainData.MLCEncoding.GetBytes(str57);
+										byte[] tmp = MainData.MLCEncoding.GetBytes(strNewInfo);
 										
 										// Text longer than 49 bytes makes this copy throw, and the
 										// catch then reports failure.
@@ -468,7 +468,7 @@ namespace MLCEditor
 										// version and author.
 										mywritetbl1[0] = 0x10;
 										
-										byte[] tmp = MainData.MLCEncoding.GetBytes(str57);
+										byte[] tmp = MainData.MLCEncoding.GetBytes(strNewInfo);
 										
 										Array.Copy(tmp, 0, mywritetbl1, 1, tmp.Length);
 										
@@ -981,7 +981,7 @@ namespace MLCEditor
 									
 									commfilecnt += 4;
 									
-									string str57 = "#Version:" + mydlg.Version + "#Author:" + mydlg.Author;
+									string strNewInfo = "#Version:" + mydlg.Version + "#Author:" + mydlg.Author;
 									
 									if ((InterruptLadManger.listSubroutineLdmem[i][0] & 0xf0) == 0x10) {
 										
@@ -1003,7 +1003,7 @@ namespace MLCEditor
 										
 										byte[] mywritetbl1 = new byte[49];
 										
-										byte[] tmp = MainData.MLCEncoding.GetBytes(str57);
+										byte[] tmp = MainData.MLCEncoding.GetBytes(strNewInfo);
 										
 										Array.Copy(tmp, 0, mywritetbl1, 0, tmp.Length);
 										
@@ -1020,7 +1020,7 @@ namespace MLCEditor
 										
 										mywritetbl1[0] = 0x10;
 										
-										byte[] tmp = MainData.MLCEncoding.GetBytes(str57);
+										byte[] tmp = MainData.MLCEncoding.GetBytes(strNewInfo);
 										
 										Array.Copy(tmp, 0, mywritetbl1, 1, tmp.Length);
 										
