@@ -351,11 +351,11 @@ namespace TelroRo
                 for (int i = 0; i < m_listShare.Count; i++)
                 {
                     string sel = m_listShare[i];
-                    string[] xx = sel.Split(new char[] { ',' });
-                    UInt16 uDate = Convert.ToUInt16(xx[3]);
-                    UInt16 uTime = Convert.ToUInt16(xx[4]);
+                    string[] strFields = sel.Split(new char[] { ',' });
+                    UInt16 uDate = Convert.ToUInt16(strFields[3]);
+                    UInt16 uTime = Convert.ToUInt16(strFields[4]);
                     // Each entry is comma-separated as name,size,attribute,date,time,full path;
-                    // xx[3] and xx[4] are packed 16-bit FAT date and time. The date holds the year
+                    // strFields[3] and strFields[4] are packed 16-bit FAT date and time. The date holds the year
                     // offset from 1980 in bits 9-15, the month in bits 5-8 and the day in bits
                     // 0-4. The time holds the hour in bits 11-15, the minute in bits 5-10 and
                     // seconds/2 in bits 0-4. For example, date 22821 gives (22821>>9)+1980 = 2024,
@@ -366,11 +366,11 @@ namespace TelroRo
                     // Attribute 0x10 marks a directory. Directories are written first so the list
                     // file and the view show folders above files, which is the rule in the comment
                     // above.
-                    if ((Convert.ToByte(xx[2]) & 0x10) == 0x10)
+                    if ((Convert.ToByte(strFields[2]) & 0x10) == 0x10)
                     {
-                        if (xx[0] != "." && xx[0] != "..")
+                        if (strFields[0] != "." && strFields[0] != "..")
                         {
-                            ListViewAdd4(xx[0], "", FileTime.ToString(), xx[5], 1, listViewRemoteShare);
+                            ListViewAdd4(strFields[0], "", FileTime.ToString(), strFields[5], 1, listViewRemoteShare);
                             sw.WriteLine(sel);
                         }
                     }
@@ -380,16 +380,16 @@ namespace TelroRo
                 for (int i = 0; i < m_listShare.Count; i++)
                 {
                     string sel = m_listShare[i];
-                    string[] xx = sel.Split(new char[] { ',' });
-                    UInt16 uDate = Convert.ToUInt16(xx[3]);
-                    UInt16 uTime = Convert.ToUInt16(xx[4]);
+                    string[] strFields = sel.Split(new char[] { ',' });
+                    UInt16 uDate = Convert.ToUInt16(strFields[3]);
+                    UInt16 uTime = Convert.ToUInt16(strFields[4]);
                     DateTime FileTime = new DateTime(((uDate >> 9) + 1980), ((uDate & 0x01E0) >> 5), (uDate & 0x001F), (uTime >> 11), ((uTime & 0x07E0) >> 5), ((uTime & 0x001F) << 1));
 
                     // Attribute 0x20 marks a file; this second pass appends the files after every
                     // directory.
-                    if ((Convert.ToByte(xx[2]) & 0x20) == 0x20)
+                    if ((Convert.ToByte(strFields[2]) & 0x20) == 0x20)
                     {
-                        ListViewAdd4(xx[0], xx[1], FileTime.ToString(), xx[5], 2, listViewRemoteShare);
+                        ListViewAdd4(strFields[0], strFields[1], FileTime.ToString(), strFields[5], 2, listViewRemoteShare);
                         sw.WriteLine(sel);
                     }
                 }
@@ -406,10 +406,10 @@ namespace TelroRo
             for (int i = 0; i < m_listShare.Count; i++)
             {
                 string sel = m_listShare[i];
-                string[] xx = sel.Split(new char[] { ',' });
+                string[] strFields = sel.Split(new char[] { ',' });
                 // The name match ignores case but the attribute must match exactly, so a file and
                 // a directory with the same name can both be shared.
-                if (xx.Length > 0 && xx[0].ToUpper() == strToCheck.ToUpper() && strDirOrFile == xx[2])
+                if (strFields.Length > 0 && strFields[0].ToUpper() == strToCheck.ToUpper() && strDirOrFile == strFields[2])
                 {
                     return true;
                 }
@@ -518,10 +518,10 @@ namespace TelroRo
             for (int i = 0; i < m_listShare.Count; i++)
             {
                 string sel = m_listShare[i];
-                string[] xx = sel.Split(new char[] { ',' });
+                string[] strFields = sel.Split(new char[] { ',' });
                 // Unlike the duplicate check, this match is case-sensitive and needs all six
                 // fields. It removes only the first match, then stops.
-                if (xx.Length == 6 && xx[0] == strFileName && xx[2] == strDirOrFile)
+                if (strFields.Length == 6 && strFields[0] == strFileName && strFields[2] == strDirOrFile)
                 {
                     m_listShare.RemoveAt(i);
                     break;
