@@ -291,8 +291,8 @@ namespace MLCEditor
                 SubLadManger.Clear();
                 InterruptLadManger.Clear();
                 byte[] buf = new byte[5];
-                int buf1 = 1;
-                byte buf2 = 0x40;
+                int typePos = 1;
+                byte instType = 0x40;
 
                 int DBIndex;
                 string DBname;
@@ -357,7 +357,7 @@ namespace MLCEditor
                             // high nibble 0x40 marks an instruction. Its two-byte offset sits at
                             // slot bytes 3–4, and its two-byte code sits at bytes 3–4 of the next
                             // slot (j + 5 + 3).
-                            if (((byte)(buf[buf1] & 0xF0)) == buf2)
+                            if (((byte)(buf[typePos] & 0xF0)) == instType)
                             {
                                 Array.Copy(LDB.LdData.LdMem, (i * 50) + j + codePos, offset, 0, 2);
                                 Array.Copy(LDB.LdData.LdMem, (i * 50) + j + 5 + codePos, Code, 0, 2);
@@ -394,7 +394,7 @@ namespace MLCEditor
                         for (j = 0; j < 50; j += 5)//遍历一行
                         {
                             Array.Copy(LDB.LdData.LdMem, (i * 50) + j, buf, 0, 5);//复制5字节
-                            if (((byte)(buf[buf1] & 0xF0)) == buf2)
+                            if (((byte)(buf[typePos] & 0xF0)) == instType)
                             {
                                 Array.Copy(LDB.LdData.LdMem, (i * 50) + j + codePos, offset, 0, 2);
                                 Array.Copy(LDB.LdData.LdMem, (i * 50) + j + 5 + codePos, Code, 0, 2);
@@ -497,7 +497,7 @@ namespace MLCEditor
                         for (j = 0; j < 50; j += 5)//遍历一行
                         {
                             Array.Copy(LDB.LdData.LdMem, (i * 50) + j, buf, 0, 5);//复制5字节
-                            if (((byte)(buf[buf1] & 0xF0)) == buf2)
+                            if (((byte)(buf[typePos] & 0xF0)) == instType)
                             {
                                 Array.Copy(LDB.LdData.LdMem, (i * 50) + j + codePos, offset, 0, 2);
                                 Array.Copy(LDB.LdData.LdMem, (i * 50) + j + 5 + codePos, Code, 0, 2);
@@ -529,7 +529,7 @@ namespace MLCEditor
                         for (j = 0; j < 50; j += 5)//遍历一行
                         {
                             Array.Copy(LDB.LdData.LdMem, (i * 50) + j, buf, 0, 5);//复制5字节
-                            if (((byte)(buf[buf1] & 0xF0)) == buf2)
+                            if (((byte)(buf[typePos] & 0xF0)) == instType)
                             {
                                 Array.Copy(LDB.LdData.LdMem, (i * 50) + j + codePos, offset, 0, 2);
                                 Array.Copy(LDB.LdData.LdMem, (i * 50) + j + 5 + codePos, Code, 0, 2);
