@@ -14,18 +14,18 @@ namespace ParamEditor
         {
             using (MemoryStream zipBuffer = new MemoryStream())
             {
-                using (ZipOutputStream stream2 = new ZipOutputStream(zipBuffer))
+                using (ZipOutputStream zipStream = new ZipOutputStream(zipBuffer))
                 {
                     using (MemoryStream inDataStream = new MemoryStream(inData))
                     {
                         if ((password != null) && (password != string.Empty))
                         {
-                            stream2.Password = password;
+                            zipStream.Password = password;
                         }
-                        stream2.SetLevel(9);
+                        zipStream.SetLevel(9);
                         ZipEntry entry = new ZipEntry(compressfile);
                         entry.DateTime = DateTime.Now;
-                        stream2.PutNextEntry(entry);
+                        zipStream.PutNextEntry(entry);
                     }
                 }
             }
@@ -38,7 +38,7 @@ namespace ParamEditor
         /// </summary>
         public void UnZipFiles(string path, string password)
         {
-            ZipInputStream stream = null;
+            ZipInputStream zipIn = null;
             try
             {
                 ZipEntry nextEntry;
@@ -55,12 +55,12 @@ namespace ParamEditor
                 {
                     baseFull += Path.DirectorySeparatorChar;
                 }
-                stream = new ZipInputStream(File.OpenRead(path));
+                zipIn = new ZipInputStream(File.OpenRead(path));
                 if ((password != null) && (password != string.Empty))
                 {
-                    stream.Password = password;
+                    zipIn.Password = password;
                 }
-                while ((nextEntry = stream.GetNextEntry()) != null)
+                while ((nextEntry = zipIn.GetNextEntry()) != null)
                 {
                     entryPath = directory + @"\" + nextEntry.Name;
                     // Entries with an empty name are skipped.
@@ -82,7 +82,7 @@ namespace ParamEditor
                         outFile = File.Create(entryPath);
                         while (true)
                         {
-                            buffersize = stream.Read(buffer, 0, buffer.Length);
+                            buffersize = zipIn.Read(buffer, 0, buffer.Length);
                             if (buffersize <= 0)
                             {
                                 break;
@@ -100,10 +100,10 @@ namespace ParamEditor
             }
             finally
             {
-                if (stream != null)
+                if (zipIn != null)
                 {
-                    stream.Close();
-                    stream.Dispose();
+                    zipIn.Close();
+                    zipIn.Dispose();
                 }
             }
         }
