@@ -127,16 +127,12 @@ namespace MLCEditor
       {
         if (Screen.AllScreens.Length <= 1)
         {
-          Screen primaryScreen = Screen.PrimaryScreen;
-          int width = primaryScreen.Bounds.Width;
-          primaryScreen = Screen.PrimaryScreen;
-          int num = primaryScreen.Bounds.Height / 4;
-          this.Location = new Point(width / 4, num);
+          this.Location = new Point(Screen.PrimaryScreen.Bounds.Width / 4, Screen.PrimaryScreen.Bounds.Height / 4);
         }
       }
       // Removes the designer's placeholder tabs so that there is exactly one tab per table.
       this.tabControl1.TabPages.Clear();
-      foreach (DataTable table in (InternalDataCollectionBase) this.ds.Tables)
+      foreach (DataTable table in this.ds.Tables)
         this.tabControl1.TabPages.Add(table.TableName);
       foreach (TabPage tabPage in this.tabControl1.TabPages)
       {
@@ -152,7 +148,7 @@ namespace MLCEditor
         control.DataSource = this.ds;
         // The tab text is the table name, which selects the table this grid binds to.
         control.DataMember = tabPage.Text;
-        tabPage.Controls.Add((Control) control);
+        tabPage.Controls.Add(control);
       }
     }
 
@@ -165,12 +161,12 @@ namespace MLCEditor
         return;
       List<string> strList = new List<string>(1);
       strList.Add((string) dataGridView["DevName", e.RowIndex].Value);
-      int index1 = 0;
-      int index2 = 0;
+      int srchX = 0;
+      int srchY = 0;
       // A result of -1 means the device name was not found in the ladder, so the Used box is left
       // unticked.
-      int num = MainForm.Control.LDB.LadderEdit.LadderSearchforDevice(strList, (byte) 0, ref index1, ref index2, true);
-      if (num != -1)
+      int found = MainForm.Control.LDB.LadderEdit.LadderSearchforDevice(strList, 0, ref srchX, ref srchY, true);
+      if (found != -1)
         e.Value = true;
       else
         e.Value = false;
@@ -363,14 +359,14 @@ namespace MLCEditor
       this.cmsItem_Delete.Name = "cmsItem_Delete";
       this.cmsItem_Delete.Click += new EventHandler(this.cmsItem_Delete_Click);
       componentResourceManager.ApplyResources(this.tabControl1, "tabControl1");
-      this.tabControl1.Controls.Add((Control) this.tabPage1);
-      this.tabControl1.Controls.Add((Control) this.tabPage2);
+      this.tabControl1.Controls.Add(this.tabPage1);
+      this.tabControl1.Controls.Add(this.tabPage2);
       this.tabControl1.HotTrack = true;
       this.tabControl1.Multiline = true;
       this.tabControl1.Name = "tabControl1";
       this.tabControl1.SelectedIndex = 0;
       componentResourceManager.ApplyResources(this.tabPage1, "tabPage1");
-      this.tabPage1.Controls.Add((Control) this.dgvDevCmt);
+      this.tabPage1.Controls.Add(this.dgvDevCmt);
       this.tabPage1.Name = "tabPage1";
       this.tabPage1.UseVisualStyleBackColor = true;
       componentResourceManager.ApplyResources(this.tabPage2, "tabPage2");
@@ -378,7 +374,7 @@ namespace MLCEditor
       this.tabPage2.UseVisualStyleBackColor = true;
       componentResourceManager.ApplyResources(this, "$this");
       this.AutoScaleMode = AutoScaleMode.Font;
-      this.Controls.Add((Control) this.tabControl1);
+      this.Controls.Add(this.tabControl1);
       this.DoubleBuffered = true;
       this.KeyPreview = true;
       this.Name = nameof (DeviceCommentForm);
