@@ -25,7 +25,7 @@ namespace ParamEditor
             m_fRefPoint = frmInput.fRefPoint;
             m_fStartPoint = frmInput.fStartPoint;
             m_fEndPoint = frmInput.fEndPoint;
-            m_fStep = frmInput.m_dStep;
+            m_fStep = frmInput.m_fStep;
             m_fInterval = frmInput.fInterval;
             m_iComputeDirect = frmInput.iComputeDirect;
             m_iDecPoint = frmInput.iDecPoint;

@@ -32,7 +32,7 @@ namespace ParamEditor
         private Label lblCompDirect;
         private ComboBox cbCompDirect;
         public int iTargetCounts;
-        public float m_dStep;
+        public float m_fStep;
         public float fRefPoint;
         public float fStartPoint;
         public float fEndPoint;
@@ -62,11 +62,11 @@ namespace ParamEditor
         {
             try
             {
-                float num = 0f;
+                float fSpan = 0f;
                 this.fRefPoint = Convert.ToSingle(this.tbRefPoint.Text);
                 this.fStartPoint = Convert.ToSingle(this.tbStartPoint.Text);
                 this.fEndPoint = Convert.ToSingle(this.tbEndPoint.Text);
-                this.m_dStep = Convert.ToSingle(this.tbStep.Text);
+                this.m_fStep = Convert.ToSingle(this.tbStep.Text);
                 this.fInterval = Convert.ToSingle(this.tbInterval.Text);
                 this.iComputeDirect = (short) this.cbCompDirect.SelectedIndex;
                 // Takes the decimal places from the interval text as typed, not from the float.
@@ -74,15 +74,15 @@ namespace ParamEditor
                 int dotIndex = this.tbInterval.Text.IndexOf('.');
                 this.iDecPoint = (dotIndex < 0) ? 0 : ((this.tbInterval.Text.Length - dotIndex) - 1);
                 // Uses the absolute span, so the start may lie above or below the end.
-                num = this.fEndPoint - this.fStartPoint;
-                if (num < 0f)
+                fSpan = this.fEndPoint - this.fStartPoint;
+                if (fSpan < 0f)
                 {
-                    num *= -1f;
+                    fSpan *= -1f;
                 }
                 // Counts both endpoints, with the division truncated. For example, start 0, end
                 // 100, step 10 gives 100/10 + 1 = 11. Start 0, end 95, step 10 gives 9 + 1 = 10.
                 // The step's sign is dropped, as the span's; a zero step throws.
-                this.iTargetCounts = ((int) (((decimal) num) / Math.Abs((decimal) this.m_dStep))) + 1;
+                this.iTargetCounts = ((int) (((decimal) fSpan) / Math.Abs((decimal) this.m_fStep))) + 1;
                 base.DialogResult = DialogResult.OK;
             }
             catch
