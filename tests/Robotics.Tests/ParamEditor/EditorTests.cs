@@ -314,6 +314,33 @@ namespace Robotics.Tests.ParamEditor
                 Ui.Click(main, "optionsToolStripMenuItem");
                 Assert.Equal(9f, Ui.List(main.m_frmOrg).Font.Size);
                 Assert.Equal(oldLanguages, File.ReadAllBytes(languages));
+
+                // A size that is not a number is reported; the dialog stays open, the size is kept.
+                string error = null;
+                bool told = false, open = false;
+                m_dialogs.Answer = f =>
+                {
+                    if (Dialogs.IsMessage(f))
+                    {
+                        told = true;
+                        return false;
+                    }
+                    try
+                    {
+                        Ui.Get<ComboBox>(f, "comboBoxFontSize").Text = "abc";
+                        Ui.Get<Button>(f, "buttonOK").PerformClick();
+                    }
+                    catch (Exception e)
+                    {
+                        error = e.Message;
+                    }
+                    open = f.Visible;
+                    return false;
+                };
+                Ui.Click(main, "optionsToolStripMenuItem");
+                Assert.Null(error);
+                Assert.True(told && open);
+                Assert.Equal(9f, (float)fontSize.GetValue(settings));
             }
             finally
             {

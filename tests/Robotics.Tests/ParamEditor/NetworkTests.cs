@@ -119,6 +119,21 @@ namespace Robotics.Tests.ParamEditor
             Ui.Click(m_main, "networkToolStripMenuItem");
             Assert.Equal(new[] { "CNC7\\127.0.0.1" }, found);
             Assert.True(ready);
+
+            // A fault during the download is reported and the window stays open.
+            File.WriteAllLines(Path.Combine(m_device, "Controller.ini"), new[] { "EditMode=x" });
+            bool open = false;
+            m_dialogs.Answer = f =>
+            {
+                if (Dialogs.IsMessage(f))
+                    return false;
+                Press(f, "btnDownload");
+                open = !f.IsDisposed && f.Visible;
+                return false;
+            };
+            Ui.Click(m_main, "networkToolStripMenuItem");
+            Assert.Equal("|The connection to the controller was lost.", m_dialogs.Texts.Last());
+            Assert.True(open);
         }
 
         [Fact]
@@ -177,6 +192,20 @@ namespace Robotics.Tests.ParamEditor
                 Assert.True(NcpFile.CrcOk(comp, 0, 128));
                 Assert.Equal(11u, BitConverter.ToUInt32(comp, 52));
                 Assert.Equal(new[] { 30f, 0.004f }, new[] { BitConverter.ToSingle(comp, 128 + 3 * 8), BitConverter.ToSingle(comp, 132 + 3 * 8) });
+            }
+
+            // 0.9 / 0.3 falls just below 3 in float arithmetic; a step may be typed negative.
+            foreach (string[] points in new[] { new[] { "0", "0.9", "0.3", "4" }, new[] { "100", "0", "-10", "11" } })
+            {
+                m_dialogs.Answer = f =>
+                {
+                    foreach (string[] input in new[] { new[] { "tbRefPoint", "5" }, new[] { "tbStartPoint", points[0] }, new[] { "tbEndPoint", points[1] }, new[] { "tbStep", points[2] }, new[] { "tbInterval", "0.001" } })
+                        Ui.Get<TextBox>(f, input[0]).Text = input[1];
+                    Press(f, "btnApply");
+                    return true;
+                };
+                Ui.Click(m_main, "compensationToolStripMenuItem");
+                Assert.Equal(int.Parse(points[3]), Ui.Get<DataGridView>(m_main.m_frmDataComp, "dataGridView1").Rows.Count);
             }
         }
     }

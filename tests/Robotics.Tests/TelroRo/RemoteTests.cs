@@ -153,6 +153,14 @@ namespace Robotics.Tests.TelroRo
                     Assert.Equal(b.Lang("55"), told.Last());
                     Assert.False(File.Exists(b.Cf("BIG")));
                     Assert.False(File.Exists(b.Cf("O1")));
+
+                    // Free space above 4 GiB is enough, not wrapped to 64 KiB.
+                    b.Cnc.m_lCapacityB = (4L << 30) + (64L << 10);
+                    Ui.Select(b.PcView, "O1");
+                    using (Ui.Answer("MessageBoxForm", box => Ui.Click(box, "OK"), told))
+                        Ui.Handler(b.Form, "buttonUpload_Click");
+                    Assert.Equal(b.Lang("55"), told.Last());
+                    Assert.Equal("O1", File.ReadAllText(b.Cf("O1")));
                 }
             });
         }
