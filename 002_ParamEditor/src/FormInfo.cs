@@ -130,6 +130,8 @@ namespace ParamEditor
                 // BinaryWriter as raw bytes.
                 sw = new StreamWriter(strNCP);
                 bw = new BinaryWriter(sw.BaseStream);
+                // The next item of each servo slot to write back.
+                int[] arrServoIndex = new int[m_listServoInfo.Count];
                 for (int i = 0; i < m_SectionID.Count; i++)
                 {
                     // The port section is never written back.
@@ -340,16 +342,16 @@ namespace ParamEditor
                     {
                         // The number of 8-byte items is taken from the file's own counts, so the
                         // servo list at this slot must still hold exactly that many items in load
-                        // order.
+                        // order. Load appends a 0x0C0n and a 0x0C3n section to the same slot in
+                        // directory order, so each section goes on where the one before stopped.
                         ushort sub_num = (ushort)BitConverter.ToUInt16(m_buff, (int)m_SectionAddr[m_SectionID[i]] + 6);
                         int index_temp = 0;
-                        int index = 0;
                         for (int j = 0; j < sub_num; j++)
                         {
                             ushort per_cycle_sum = (ushort)BitConverter.ToUInt16(m_buff, (int)m_SectionAddr[m_SectionID[i]] + 32 + j * 4);
                             for (int k = 0; k < per_cycle_sum; k++)
                             {
-                                Array.Copy(m_listServoInfo[(m_SectionID[i]) & 0xF][index++], 0, m_buff, m_SectionAddr[m_SectionID[i]] + 0x100 + index_temp, 8);
+                                Array.Copy(m_listServoInfo[(m_SectionID[i]) & 0xF][arrServoIndex[(m_SectionID[i]) & 0xF]++], 0, m_buff, m_SectionAddr[m_SectionID[i]] + 0x100 + index_temp, 8);
                                 index_temp += 8;
                             }
                         }
@@ -361,13 +363,12 @@ namespace ParamEditor
                     {
                         ushort sub_num = (ushort)BitConverter.ToUInt16(m_buff, (int)m_SectionAddr[m_SectionID[i]] + 6);
                         int index_temp = 0;
-                        int index = 0;
                         for (int j = 0; j < sub_num; j++)
                         {
                             ushort per_cycle_sum = (ushort)BitConverter.ToUInt16(m_buff, (int)m_SectionAddr[m_SectionID[i]] + 32 + j * 4);
                             for (int k = 0; k < per_cycle_sum; k++)
                             {
-                                Array.Copy(m_listServoInfo[(m_SectionID[i]) & 0xFF][index++], 0, m_buff, m_SectionAddr[m_SectionID[i]] + 0x100 + index_temp, 8);
+                                Array.Copy(m_listServoInfo[(m_SectionID[i]) & 0xFF][arrServoIndex[(m_SectionID[i]) & 0xFF]++], 0, m_buff, m_SectionAddr[m_SectionID[i]] + 0x100 + index_temp, 8);
                                 index_temp += 8;
                             }
                         }
@@ -1070,8 +1071,9 @@ namespace ParamEditor
                     }
                     #endregion
                     #region others
-                    // Each section has its own try, so a failure shows a message and clears only
-                    // the affected list while the loop goes on to the next section.
+                    // Each section has its own try, so a failure shows a message and clears the
+                    // per-axis parameter lists, which these sections fill, while the loop goes on
+                    // to the next section. The servo lists are kept.
                     try
                     {
                         ushort cycle_num = (ushort)BitConverter.ToUInt16(m_buff, (int)m_SectionAddr[m_SectionID[i]] + 6);
@@ -1114,7 +1116,11 @@ namespace ParamEditor
                     catch
                     {
                         MessageBox.Show("Load SecID " + string.Format("0x{0:X}", m_SectionID[i]) + " error!");
-                        m_listServoInfo.Clear();
+                        for (int j = 0; j < m_listAllDataIDs.Count; j++)
+                        {
+                            m_listAllDataIDs[j].Clear();
+                            m_listAllDataValues[j].Clear();
+                        }
                     }
                     #endregion
                 }

@@ -73,6 +73,21 @@ namespace Robotics.Tests.ParamEditor
             Ui.Quit(main);
         }
 
+        /// <summary>
+        /// A parameter section that can't be read (a packet for axis 12) is reported and its
+        /// parameters dropped; the servo records read after it are kept.
+        /// </summary>
+        [Fact]
+        public void A_parameter_section_that_fails_to_read_leaves_the_servo_records()
+        {
+            NcpFile ncp = new NcpFile().Ports(0).Params(0x02, new uint[] { 0, 10, 1 }, new uint[] { 12, 11, 2 }).Records(0x0C00, Samples.Rows(2, 5));
+            MDIMain main = Ui.Start(Save(ncp));
+            Assert.Equal(new[] { "|Load SecID 0x2 error!" }, m_dialogs.Texts);
+            Assert.Empty(main.m_frmOrg.m_listAllDataIDs[0]);
+            Assert.Equal(2, main.m_frmOrg.m_listServoInfo[0].Count);
+            Ui.Quit(main);
+        }
+
         [Fact]
         public void Every_tab_shows_its_rows_and_a_selected_row_its_range_and_description()
         {
@@ -213,12 +228,14 @@ namespace Robotics.Tests.ParamEditor
 
         /// <summary>
         /// Packets of one ID on consecutive axes are separate parameters, not one parameter of
-        /// several packets.
+        /// several packets; and the two servo sections that share a slot each get their own
+        /// records back.
         /// </summary>
         [Fact]
         public void Save_keeps_one_id_on_consecutive_axes_apart()
         {
-            NcpFile ncp = new NcpFile().Ports(0, 1, 2).Params(0x02, new uint[] { 1, 1201, 10 }, new uint[] { 2, 1201, 20 }, new uint[] { 3, 1201, 30 });
+            NcpFile ncp = new NcpFile().Ports(0, 1, 2).Params(0x02, new uint[] { 1, 1201, 10 }, new uint[] { 2, 1201, 20 }, new uint[] { 3, 1201, 30 })
+                .Records(0x0C01, Samples.Rows(2, 5)).Records(0x0C31, Samples.Rows(3, 7));
             string file = Save(ncp);
             MDIMain main = Ui.Start(file);
             main.m_frmOrg.SaveToNCP(file);
