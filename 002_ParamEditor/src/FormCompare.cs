@@ -1454,8 +1454,14 @@ namespace ParamEditor
                             // compares, this method returns true when the entry differs.
                             if (BitConverter.ToUInt64(this.m_frmOrg1.m_listServoInfo[i][j], 0) != BitConverter.ToUInt64(this.m_frmOrg2.m_listServoInfo[i][j], 0))
                             {
-                                this.m_frmOrg1.m_listServoDiff[i].Add(nID);
-                                this.m_frmOrg2.m_listServoDiff[i].Add(nID);
+                                if (this.m_frmOrg1.m_listServoDiff[i].IndexOf(nID) == -1)
+                                {
+                                    this.m_frmOrg1.m_listServoDiff[i].Add(nID);
+                                }
+                                if (this.m_frmOrg2.m_listServoDiff[i].IndexOf(nID) == -1)
+                                {
+                                    this.m_frmOrg2.m_listServoDiff[i].Add(nID);
+                                }
                                 this.m_frmOrg1.RedrawItems(false);
                                 this.m_frmOrg2.RedrawItems(false);
                                 return true;

@@ -69,6 +69,14 @@ namespace Robotics.Tests.ParamEditor
             Ui.Edit(right, Ui.Row(right, "10"), 3, "1");
             Assert.Empty(cmp.m_frmOrg1.m_listDiff);
             Assert.Empty(right.m_listDiff);
+
+            // A servo value changed twice and then put back is no longer marked.
+            Ui.Tab(right, Ui.TabIndexOf(right, "Servo"));
+            Ui.Edit(right, Ui.Row(right, "P1"), 4, "500");
+            Ui.Edit(right, Ui.Row(right, "P1"), 4, "600");
+            Ui.Edit(right, Ui.Row(right, "P1"), 4, "3");
+            Assert.Empty(cmp.m_frmOrg1.m_listServoDiff[0]);
+            Assert.Empty(right.m_listServoDiff[0]);
         }
 
         [Fact]
