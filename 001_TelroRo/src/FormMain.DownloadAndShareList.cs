@@ -19,6 +19,7 @@ namespace TelroRo
         private bool RetrAllRemoteSelectedFile()
         {
             bool bRet = false;
+            bool bFailed = false;
             for (int i = 0; i < listView2.SelectedItems.Count; i++)
             {
                 if (CProgressGlobal.m_bBreak)
@@ -66,16 +67,17 @@ namespace TelroRo
                 if (listView2.SelectedItems[i].ImageIndex == 2)
                 {
                     bRet = CmdRETR(GetRealRemotePath(GetRemotePath(m_strCurRemoteDir)) + listView2.SelectedItems[i].Text, m_strCurDir + listView2.SelectedItems[i].Text);
+                    bFailed |= !bRet;
                 }
                 else if (listView2.SelectedItems[i].ImageIndex == 1)
                 {
                     bRet = RetrRemoteFolder(listView2.SelectedItems[i].Text);
+                    bFailed |= !bRet;
                 }
             }
 
-            // Only the result of the last transferred item is returned, so an earlier failed item
-            // can be hidden by a later success.
-            return bRet;
+            // A failed item fails the whole download, even when a later item succeeds.
+            return bRet && !bFailed;
         }
 
         private void buttonDownload_Click(object sender, System.EventArgs e)

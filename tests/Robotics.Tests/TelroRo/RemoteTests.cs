@@ -177,6 +177,8 @@ namespace Robotics.Tests.TelroRo
                     Directory.CreateDirectory(b.Cf("DIR/SUB"));
                     File.WriteAllText(b.Cf("DIR/O2"), "O2");
                     File.WriteAllText(b.Cf("DIR/SUB/O3"), "O3");
+                    File.WriteAllText(b.Cf("A0"), "A0");
+                    File.WriteAllText(b.Cf("O5"), "O5");
                     List<string> told = new List<string>();
                     using (Ui.Answer("MessageBoxForm", box => Ui.Click(box, "OK"), told))
                     {
@@ -197,6 +199,14 @@ namespace Robotics.Tests.TelroRo
                     Assert.Equal("O2", File.ReadAllText(b.Local("DIR/O2")));
                     Assert.Equal("O3", File.ReadAllText(b.Local("DIR/SUB/O3")));
                     Assert.Contains("O1", Ui.Texts(b.PcView));
+
+                    // A file that fails fails the download, though a later one arrives.
+                    File.Delete(b.Cf("A0"));
+                    Ui.Select(b.CncView, "A0", "O5");
+                    using (Ui.Answer("MessageBoxForm", box => Ui.Click(box, "OK"), told))
+                        Ui.Handler(b.Form, "buttonDownload_Click");
+                    Assert.Equal(b.Lang("55"), told.Last());
+                    Assert.Equal("O5", File.ReadAllText(b.Local("O5")));
                 }
             });
         }
