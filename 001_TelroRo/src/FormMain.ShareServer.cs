@@ -401,47 +401,55 @@ namespace TelroRo
 				}
 				else if (command == "NetDNCStatus")
 				{
-					string[] parts = argument.Split(new char[]
+					try
 					{
-						','
-					});
-					int index = Convert.ToInt32(parts[2]) - 1000;
-					int currentLine = Convert.ToInt32(parts[1]);
-					if (index >= 0 && index < maxFiles && openFiles[index] != null)
-					{
-						Array.Copy(encoding.GetBytes("ACK"), sendCmd, encoding.GetByteCount("ACK"));
-						cmdLength = (ushort)encoding.GetByteCount("ACK");
-						dataLength = 0;
-					}
-					else
-					{
-						Array.Copy(encoding.GetBytes("ERR"), sendCmd, encoding.GetByteCount("ERR"));
-						cmdLength = (ushort)encoding.GetByteCount("ERR");
-						dataLength = 0;
-					}
-					packetLength = this.MakePacket(packet, sendCmd, cmdLength, sendData, (uint)dataLength, 0u, dataLength);
-					socket.Send(packet, packetLength, SocketFlags.None);
-					string[] nameParts = parts[0].Split(new char[]
-					{
-						'#'
-					});
-					if (index >= 0 && index < maxFiles && openFiles[index] != null && this.m_CurTabPage == 2)
-					{
-						if (remoteAddress.ToString() == this.GetIPFromInfo(this.m_SelectedHost))
+						string[] parts = argument.Split(new char[]
 						{
-							if (lineOffsets.Count == 0 || currentDNCFile != nameParts[0])
+							','
+						});
+						int index = Convert.ToInt32(parts[2]) - 1000;
+						int currentLine = Convert.ToInt32(parts[1]);
+						if (index >= 0 && index < maxFiles && openFiles[index] != null)
+						{
+							Array.Copy(encoding.GetBytes("ACK"), sendCmd, encoding.GetByteCount("ACK"));
+							cmdLength = (ushort)encoding.GetByteCount("ACK");
+							dataLength = 0;
+						}
+						else
+						{
+							Array.Copy(encoding.GetBytes("ERR"), sendCmd, encoding.GetByteCount("ERR"));
+							cmdLength = (ushort)encoding.GetByteCount("ERR");
+							dataLength = 0;
+						}
+						packetLength = this.MakePacket(packet, sendCmd, cmdLength, sendData, (uint)dataLength, 0u, dataLength);
+						socket.Send(packet, packetLength, SocketFlags.None);
+						string[] nameParts = parts[0].Split(new char[]
+						{
+							'#'
+						});
+						if (index >= 0 && index < maxFiles && openFiles[index] != null && this.m_CurTabPage == 2)
+						{
+							if (remoteAddress.ToString() == this.GetIPFromInfo(this.m_SelectedHost))
 							{
-								this.InitialFileDNC(nameParts[0], openFiles[index], lineOffsets, out totalLines);
-								currentDNCFile = nameParts[0];
+								if (lineOffsets.Count == 0 || currentDNCFile != nameParts[0])
+								{
+									this.InitialFileDNC(nameParts[0], openFiles[index], lineOffsets, out totalLines);
+									currentDNCFile = nameParts[0];
+								}
+								this.DispCurrentDNC(nameParts[0], openFiles[index], currentLine, lineOffsets);
+								this.SetLabelText(Convert.ToString(totalLines), this.labelTotalLines);
 							}
-							this.DispCurrentDNC(nameParts[0], openFiles[index], currentLine, lineOffsets);
-							this.SetLabelText(Convert.ToString(totalLines), this.labelTotalLines);
+							else if (lineOffsets.Count > 0)
+							{
+								lineOffsets.Clear();
+								GC.Collect();
+							}
 						}
-						else if (lineOffsets.Count > 0)
-						{
-							lineOffsets.Clear();
-							GC.Collect();
-						}
+					}
+					catch (Exception exStatus)
+					{
+						this.LogToFile("NetDNCStatus" + exStatus.Message);
+						break;
 					}
 				}
 				else if (command == "NetInitialDNC")
@@ -622,7 +630,9 @@ namespace TelroRo
 									stream.Read(chunk, 0, chunkSize);
 									packetLength = this.MakePacket(packet, sendCmd, 4, chunk, (uint)fileInfo.Length, (uint)chunkIndex, (ushort)chunkSize);
 									networkStream.Write(packet, 0, packetLength);
-									while (!networkStream.DataAvailable)
+									// A closed connection reads as ready with no data, and ReceivePacket
+									// then ends the transfer.
+									while (!networkStream.DataAvailable && !socket.Poll(0, SelectMode.SelectRead))
 									{
 										Thread.Sleep(5);
 									}

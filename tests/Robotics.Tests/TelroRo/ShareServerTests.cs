@@ -76,9 +76,10 @@ namespace Robotics.Tests.TelroRo
                 using (Bench b = new Bench())
                 {
                     File.WriteAllText(b.Local("O1"), "0123456789");
+                    File.WriteAllBytes(b.Local("BIG"), new byte[7000]);
                     b.ServeOnLoopback();
                     GlobalVar.m_CNCIPAddress.Add("127.0.0.1");
-                    Share(b, "O1");
+                    Share(b, "O1", "BIG");
                     Assert.Equal(new[] { "N:\\" }, b.Cnc.m_listUpdateList);
 
                     using (CncClient cnc = new CncClient(b.PcPort))
@@ -114,6 +115,24 @@ namespace Robotics.Tests.TelroRo
                         Thread.Sleep(300);
                         Assert.Equal("ACK", CNCProtocol.Ask(client.Client, Encoding.UTF8, "NOOP", "").m_strCmd);
                     }
+
+                    // A controller that hangs up in the middle of a file, or sends a DNC status
+                    // that can't be read, loses its connection, and the server lets go of it.
+                    using (TcpClient client = new TcpClient())
+                    {
+                        client.Connect(IPAddress.Loopback, b.PcPort);
+                        client.ReceiveTimeout = 5000;
+                        Assert.Equal("ACK", CNCProtocol.Ask(client.Client, Encoding.UTF8, "STOR", "N:\\BIG").m_strCmd);
+                        CNCProtocol.Send(client.Client, Encoding.UTF8, "ACK", new byte[0], 0, 0, 0);
+                        Assert.Equal("STOR", CNCProtocol.Receive(client.Client, Encoding.UTF8).m_strCmd);
+                    }
+                    Assert.True(Ui.WaitFor(() => Ui.Get<int>(b.Form, "m_nCurrDNCConnections") == 0, 10000));
+                    using (CncClient cnc = new CncClient(b.PcPort))
+                    {
+                        Assert.Null(cnc.Ask("NetDNCStatus", "O1"));
+                        Assert.Equal("", cnc.m_strLastReply);
+                    }
+                    Assert.True(Ui.WaitFor(() => Ui.Get<int>(b.Form, "m_nCurrDNCConnections") == 0, 10000));
 
                     // Unsharing tells the controller as sharing does.
                     b.Cnc.m_listUpdateList.Clear();
