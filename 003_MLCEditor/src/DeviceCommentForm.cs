@@ -215,8 +215,11 @@ namespace MLCEditor
       if (!(this.tabControl1.TabPages[this.tabControl1.SelectedIndex].Controls.Find("dgvDevCmt", true).FirstOrDefault<Control>() is DataGridView dataGridView) || dataGridView.SelectedCells.Count == 0)
         return;
       // CRLF is folded to LF first so that splitting on '\n' leaves no stray '\r' at the end of a
-      // pasted field.
+      // pasted field. The newline that ends the last line, as in text copied from the grid, starts
+      // no line of its own.
       string str = Clipboard.GetText().Replace("\r\n", "\n");
+      if (str.EndsWith("\n"))
+        str = str.Substring(0, str.Length - 1);
       string[] lines = str.Split('\n');
       // The paste anchor is the last entry of SelectedCells, and the pasted block extends right
       // and down from that cell.

@@ -244,6 +244,13 @@ namespace Robotics.Tests.MLCEditor
                 grid.CurrentCell = grid[3, grid.RowCount - 1];
                 menu["cmsItem_Paste"].PerformClick();
                 Assert.Equal("Last", ld.Comment.GetDeviceComment("X511"));
+                // The newline that ends text copied from the grid fills no row below.
+                ld.Comment.SetDeviceComment("X6", "Kept");
+                Clipboard.SetText("Pasted\r\n");
+                grid.CurrentCell = grid[3, 5];
+                menu["cmsItem_Paste"].PerformClick();
+                Assert.Equal("Pasted", ld.Comment.GetDeviceComment("X5"));
+                Assert.Equal("Kept", ld.Comment.GetDeviceComment("X6"));
                 // A delete over DevName and Comment clears only the comment.
                 grid.CurrentCell = grid[1, 0];
                 grid[3, 0].Selected = true;
