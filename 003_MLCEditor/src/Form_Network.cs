@@ -74,6 +74,11 @@ namespace MLCEditor
             if (cbLocalIP.Items.Count > 0)
             {
                 cbLocalIP.SelectedIndex = cbLocalIP.FindStringExact(strLocalAddress);
+                // A saved address that is no longer present falls back to the first one.
+                if (cbLocalIP.SelectedIndex < 0)
+                {
+                    cbLocalIP.SelectedIndex = 0;
+                }
                 if (strCNCAddress != "")
                 {
                     cbCNCIP.Items.Add(strCNCAddress);
@@ -378,9 +383,11 @@ namespace MLCEditor
                     MessageBox.Show(iErr.ToString());
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MsgThreadStop();
                 if (iErr == 0) iErr = -1;
+                MessageBox.Show(ex.Message);
             }
             finally //关闭链接
             {

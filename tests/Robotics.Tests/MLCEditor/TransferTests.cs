@@ -184,6 +184,37 @@ namespace Robotics.Tests.MLCEditor
                         Assert.NotEqual(path, MainData.OpenFilePath);
                         Assert.Equal(new[] { "P5" }, form.treeView1.Nodes[0].Nodes["Subroutine"].Nodes.Cast<TreeNode>().Select(n => n.Text));
                         Assert.True(form.tabControl1.Visible);
+
+                        // A saved local address that is gone gives way to the first one: a search
+                        // from it finds the controller, and a saved controller downloads.
+                        string info = Path.Combine(StartupFiles.StartupPath, "NetworkInfo.xml");
+                        File.WriteAllText(info, "<Settings><LOCALADDR>0.0.0.0</LOCALADDR><CNCNETINFO></CNCNETINFO></Settings>");
+                        Dialog<FormNetwork>(form.networkToolStripMenuItem.PerformClick, d =>
+                        {
+                            Ui.Find<Button>(d, "btnSearchCNC").PerformClick();
+                            Assert.Equal("SIMCNC\\127.0.0.1", Ui.Find<ComboBox>(d, "cbCNCIP").Text);
+                            Ui.Find<Button>(d, "btnCancel").PerformClick();
+                        });
+                        // A download that fails on a saved controller without its address says
+                        // why and keeps the window.
+                        List<string> seen = new List<string>();
+                        File.WriteAllText(info, "<Settings><LOCALADDR>0.0.0.0</LOCALADDR><CNCNETINFO>SIMCNC</CNCNETINFO></Settings>");
+                        Dialog<FormNetwork>(form.networkToolStripMenuItem.PerformClick, d =>
+                        {
+                            using (Boxes(seen, "OK"))
+                                Ui.Find<Button>(d, "btnDownload").PerformClick();
+                            Assert.True(d.Visible);
+                            Ui.Find<Button>(d, "btnCancel").PerformClick();
+                        });
+                        Assert.Single(seen);
+                        Assert.Null(form.LDB);
+                        File.WriteAllText(info, "<Settings><LOCALADDR>0.0.0.0</LOCALADDR><CNCNETINFO>SIMCNC\\127.0.0.1</CNCNETINFO></Settings>");
+                        Dialog<FormNetwork>(form.networkToolStripMenuItem.PerformClick, d =>
+                        {
+                            using (Boxes(null, "OK"))
+                                Ui.Find<Button>(d, "btnDownload").PerformClick();
+                        });
+                        Assert.NotNull(form.LDB);
                     }
                     finally
                     {
