@@ -126,10 +126,6 @@ namespace ParamEditor
             BinaryWriter bw = null;
             try
             {
-                // StreamWriter is used only for its underlying stream; all writing goes through
-                // BinaryWriter as raw bytes.
-                sw = new StreamWriter(strNCP);
-                bw = new BinaryWriter(sw.BaseStream);
                 // The next item of each servo slot to write back.
                 int[] arrServoIndex = new int[m_listServoInfo.Count];
                 for (int i = 0; i < m_SectionID.Count; i++)
@@ -438,7 +434,12 @@ namespace ParamEditor
                         SetCRC(m_buff, (uint)m_SectionAddr[m_SectionID[i]], (uint)m_SectionSize[m_SectionID[i]]);
                 }
                 // The patched buffer is written whole, so the output has the same length and
-                // section addresses as the input.
+                // section addresses as the input. The file is opened only now, so a save that
+                // fails above leaves it as it was.
+                // StreamWriter is used only for its underlying stream; all writing goes through
+                // BinaryWriter as raw bytes.
+                sw = new StreamWriter(strNCP);
+                bw = new BinaryWriter(sw.BaseStream);
                 bw.Write(m_buff, 0, m_buff.Length);
                 #endregion
             }

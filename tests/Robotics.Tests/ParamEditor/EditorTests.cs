@@ -75,16 +75,20 @@ namespace Robotics.Tests.ParamEditor
 
         /// <summary>
         /// A parameter section that can't be read (a packet for axis 12) is reported and its
-        /// parameters dropped; the servo records read after it are kept.
+        /// parameters dropped; the servo records read after it are kept. A save that then fails
+        /// leaves the file as it was.
         /// </summary>
         [Fact]
         public void A_parameter_section_that_fails_to_read_leaves_the_servo_records()
         {
             NcpFile ncp = new NcpFile().Ports(0).Params(0x02, new uint[] { 0, 10, 1 }, new uint[] { 12, 11, 2 }).Records(0x0C00, Samples.Rows(2, 5));
-            MDIMain main = Ui.Start(Save(ncp));
+            string file = Save(ncp);
+            MDIMain main = Ui.Start(file);
             Assert.Equal(new[] { "|Load SecID 0x2 error!" }, m_dialogs.Texts);
             Assert.Empty(main.m_frmOrg.m_listAllDataIDs[0]);
             Assert.Equal(2, main.m_frmOrg.m_listServoInfo[0].Count);
+            main.m_frmOrg.SaveToNCP(file);
+            Assert.Equal(ncp.ToBytes(), File.ReadAllBytes(file));
             Ui.Quit(main);
         }
 
